@@ -1,0 +1,65 @@
+/*
+ * Holds a named path as a list of simulation move instructions. The constructor that takes an
+ * RsPathProcedure reads each instruction's motion type, plus the name and transform of its
+ * circular and to points, from the active task. SimOperationData.AddInPoints then numbers and
+ * stores these points.
+ */
+using System.Collections.Generic;
+
+using DRAVEVIO.Robotics.RobotStudio;
+using DRAVEVIO.Robotics.RobotStudio.Stations;
+
+
+namespace DRAVEVIO.Robotics.Process.Simulation
+{
+    public class SimPathProcedure
+    {
+        public string Name = string.Empty;
+        public List<SimMoveInstruction> Instructions = new List<SimMoveInstruction>();
+        public int MinValidNameIndex { get; set; }
+
+        public SimPathProcedure(string name)
+        {
+            Name = name;
+            MinValidNameIndex = 1;
+        }
+
+        /// <summary>
+        /// The SimPath based on the normal path
+        /// </summary>
+        /// <param name="path">normal path</param>
+        public SimPathProcedure(RsPathProcedure path)
+            : this(path.Name)
+        {
+            // The foreach casts every instruction to RsMoveInstruction, so the path must hold only
+            // move instructions.
+            foreach (RsMoveInstruction ins1 in path.Instructions)
+            {
+                RsTask denTask1 = Station.ActiveStation.ActiveTask as RsTask;
+                // The motion type comes from the instruction's description in the active task,
+                // looked up by instruction name.
+                RsMoveInstructionDescription des = (RsMoveInstructionDescription)denTask1.InstructionDescriptions[ins1.Name];
+
+                SimMoveInstruction instmp = new SimMoveInstruction(des.MotionType);
+
+                if (SimulationGlobal.HasCircPoint(ins1))
+                {
+                    // A named point must resolve to a target; if the lookup returns null, reading
+                    // its Name throws.
+                    RsTarget tgcirc = SimulationGlobal.CircPoint(ins1);
+                    instmp.Target1 = new EditPoint();
+                    instmp.Target1.Name = tgcirc.Name;
+                    instmp.Target1.MatInWobj0 = tgcirc.Transform.Matrix;
+                }
+                if (SimulationGlobal.HasToPoint(ins1))
+                {
+                    RsTarget tgto = SimulationGlobal.ToPoint(ins1);
+                    instmp.Target2 = new EditPoint();
+                    instmp.Target2.Name = tgto.Name;
+                    instmp.Target2.MatInWobj0 = tgto.Transform.Matrix;
+                }
+                Instructions.Add(instmp);
+            }
+        }
+    }
+}
