@@ -1,0 +1,50 @@
+// Stand-in for the host program: the selected objects, each held once, in the order selected.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace DRAVEVIO.Robotics.RobotStudio
+{
+    public class SelectedObjectCollection : IEnumerable<object>
+    {
+        private readonly List<object> _objects = new List<object>();
+
+        /// <summary>Raised after objects left the selection; by then they are no longer in it.</summary>
+        public event SelectionEventHandler ObjectRemoved;
+
+        public int Count
+        {
+            get { return _objects.Count; }
+        }
+
+        /// <summary>Adds the object to the selection; an object already selected stays once.</summary>
+        public void Add(object obj)
+        {
+            if (!_objects.Contains(obj))
+            {
+                _objects.Add(obj);
+            }
+        }
+
+        /// <summary>Empties the selection, then raises ObjectRemoved if anything was selected.</summary>
+        public void Clear()
+        {
+            if (_objects.Count == 0)
+            {
+                return;
+            }
+            _objects.Clear();
+            ObjectRemoved?.Invoke(this, new SelectionEventArgs());
+        }
+
+        public IEnumerator<object> GetEnumerator()
+        {
+            // A copy, so a handler may change the selection while a caller walks it.
+            return new List<object>(_objects).GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
+        }
+    }
+}
