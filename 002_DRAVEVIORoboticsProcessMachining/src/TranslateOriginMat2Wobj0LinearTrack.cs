@@ -1,6 +1,6 @@
 /*
  * Sets the linear track's external-axis value on each machining target, in one of three modes
- * chosen by the LinearTrackInterpolater. FIXED uses a constant value. PROJECTION projects the
+ * chosen by the LinearTrackInterpolater. FIXED uses a constant value. DISTANCE projects the
  * target position onto the track frame's Y axis. XOFFSET maps the path's X extent onto the range
  * between the first and last target offsets. The constructor captures the wobj0 and track base
  * frames and the track's slot in each target's external-axis array. For XOFFSET, Prepare must run
@@ -460,7 +460,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
         }
 
         /// <summary>
-        /// FIXED writes TrackOffset as it is. PROJECTION multiplies the length of the target's
+        /// FIXED writes TrackOffset as it is. DISTANCE multiplies the length of the target's
         /// position relative to wobj0 by the cosine of its angle to the track frame's Y axis, then
         /// subtracts TrackOffset. Example: position (300, 400, 0) with Y axis (0, 1, 0) gives
         /// 500·0.8 = 400, minus TrackOffset. XOFFSET reads OffsetList at targetIndex, so Prepare
@@ -472,7 +472,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
             {
                 target.ExAxisValues[this._trackIndex] = this._interpolater.TrackOffset;
             }
-            else if (this._interpolater.Mode == LinearTrackInterpolationMode.PROJECTION)
+            else if (this._interpolater.Mode == LinearTrackInterpolationMode.DISTANCE)
             {
                 Vector3 translation = target.MatInWobj0.Translation;
                 Vector3 axisVector = this._exAxisFrame.GetAxisVector(Axis.Y);
