@@ -1,5 +1,6 @@
 // Stand-in for the host program: its start.
 using System;
+using System.IO;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.RobotStudio.MainWindow;
 
@@ -17,7 +18,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
 
-            // TODO(hoststation): HostStation.Build(runDirectory) is called here once it has landed.
+            HostStation.Build(Path.Combine(Path.GetTempPath(), "HostRun"));
 
             AddInHost addIns = new AddInHost();
             HostUI.Build(addIns);

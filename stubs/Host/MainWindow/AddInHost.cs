@@ -180,6 +180,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.MainWindow
             {
                 Exception inner = e is TargetInvocationException && e.InnerException != null ? e.InnerException : e;
                 Log(inner.GetType().Name + ": " + inner.Message, LogMessageSeverity.Error);
+                Console.Error.WriteLine(inner);
             }
         }
 
