@@ -130,12 +130,18 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         /// </summary>
         internal Matrix4[] GetLinkFrames()
         {
+            return GetLinkFrames(_joints);
+        }
+
+        /// <summary>The world frames of the base and of each joint for the given joint values.</summary>
+        internal Matrix4[] GetLinkFrames(double[] joints)
+        {
             int n = _dh == null ? 0 : _dh.Length;
             Matrix4[] frames = new Matrix4[n + 1];
             frames[0] = Transform.GlobalMatrix;
             for (int i = 0; i < n; i++)
             {
-                frames[i + 1] = frames[i].Multiply(DHMatrix(_dh[i], _joints[i]));
+                frames[i + 1] = frames[i].Multiply(DHMatrix(_dh[i], joints[i]));
             }
             return frames;
         }
@@ -143,8 +149,27 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         /// <summary>The world pose of the flange (the base for an external axis).</summary>
         internal Matrix4 GetFlangeMatrix()
         {
-            Matrix4[] frames = GetLinkFrames();
+            return GetFlangeMatrix(_joints);
+        }
+
+        /// <summary>The world pose the flange would have at the given joint values.</summary>
+        internal Matrix4 GetFlangeMatrix(double[] joints)
+        {
+            Matrix4[] frames = GetLinkFrames(joints);
             return frames[frames.Length - 1];
+        }
+
+        /// <summary>True when every joint value lies within its limits.</summary>
+        internal bool WithinLimits(double[] joints)
+        {
+            for (int i = 0; i < joints.Length; i++)
+            {
+                if (joints[i] < _min[i] - 1e-9 || joints[i] > _max[i] + 1e-9)
+                {
+                    return false;
+                }
+            }
+            return true;
         }
 
         /// <summary>RotZ(q + thetaOffset) * TransZ(d) * TransX(a) * RotX(alpha).</summary>

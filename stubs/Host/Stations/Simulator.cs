@@ -49,8 +49,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         /// <summary>When true, the run would be recorded; the stand-in records nothing else than the trace.</summary>
         public static bool RecordingEnabled { get; set; }
 
-        /// <summary>Called at every tick with the virtual time step; answers true while it still has moves to make.</summary>
-        internal static readonly List<Func<double, bool>> Steppers = new List<Func<double, bool>>();
+        /// <summary>The programs that run in this simulation.</summary>
+        private static List<ProgramRunner> _runners = new List<ProgramRunner>();
 
         public static void ResetProcessTimer()
         {
@@ -63,6 +63,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             {
                 return;
             }
+            _runners = ProgramRunner.CreateAll(ActiveConfiguration);
             SetState(SimulationState.Running);
             Clock.Start();
         }
@@ -94,6 +95,11 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
                 return;
             }
             Clock.Stop();
+            foreach (ProgramRunner runner in _runners)
+            {
+                runner.End();
+            }
+            _runners.Clear();
             SetState(SimulationState.Stopped);
         }
 
@@ -109,9 +115,9 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
                 ProcessTime += TickSeconds;
             }
             bool moving = false;
-            foreach (Func<double, bool> step in Steppers.ToArray())
+            foreach (ProgramRunner runner in _runners)
             {
-                moving |= step(TickSeconds);
+                moving |= runner.Step(TickSeconds);
             }
             if (!moving)
             {
