@@ -407,7 +407,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                     // Otherwise the operation keeps its previous ConvertResult, and the completion
                     // handler and result table read that.
                     if (0 == ConvertCalculator.ConvertTargetInfo2RobotPathNode(
-                                    targetList, opr.GetConvertSettings(), ref robotPathPreview, ref optimizeResult))
+                                    targetList, opr.GetConvertSettings(), out robotPathPreview, ref optimizeResult))
                     {
 						opr.ConvertResult = optimizeResult;
 

@@ -14,7 +14,7 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.Process.Machining;
-using DRAVEVIO.Robotics.Process.Machining.Kin5AxisCNCM;
+using static DRAVEVIO.Robotics.Process.Machining.Kin5AxisCNCM;
 using DRAVEVIO.Robotics.Math;
 
 

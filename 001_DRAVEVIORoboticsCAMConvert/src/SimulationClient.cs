@@ -316,14 +316,14 @@ namespace DRAVEVIO.Robotics.CAMConvert
             MotionType Motiontype = MotionType.Undefined;
             switch (movetype)
             {
-                case MoveType.MOVEC:
+                case MoveType.Circular:
                     Motiontype = MotionType.Circular;
 
                     break;
-                case MoveType.MOVEL:
+                case MoveType.Linear:
                     Motiontype = MotionType.Linear;
                     break;
-                case MoveType.MOVEJ:
+                case MoveType.Joint:
                     Motiontype = MotionType.Joint;
                     break;
                 default:
@@ -632,7 +632,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                     }
                     else
                     {
-                        if (node.MotionType == MoveType.MOVEC)
+                        if (node.MotionType == MoveType.Circular)
                         {
                             nodeIndex += 2;
                         }

@@ -593,7 +593,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             ConvertCalculator.ConvertTargetInfo2RobotPathNode(toolPath,
                                                                  cvt,
                                                                  out rps,
-                                                                 out configResult);
+                                                                 ref configResult);
             // Relies on the conversion returning at least one node per input target.
             for (int i = 0; i < toolPath.Count; i++)
             {

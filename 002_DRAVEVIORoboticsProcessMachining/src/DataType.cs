@@ -339,18 +339,6 @@ namespace DRAVEVIO.Robotics.Process.Machining
     }
 
     /// <summary>
-    /// 运动方向
-    /// </summary>
-    public enum MotionDir
-    {
-        /// <summary>
-        /// Positive is 0, so the default MotionDir is Positive.
-        /// </summary>
-        Positive = 0,
-        Negative
-    }
-
-    /// <summary>
     /// 路径组的类型： 机器人程序目标组； 程序组； 工序组。 部分的参数可以在不同的组中进行修改 。
     /// </summary>
     public enum PathGroupType
@@ -368,7 +356,10 @@ namespace DRAVEVIO.Robotics.Process.Machining
         /// <summary>
         /// Under Operation, every child setting is overwritten whatever its Inherit flags say.
         /// </summary>
-        Operation
+        Operation,
+        Group = RobotGroup,
+        Program = ProgramGroup,
+        IndpProgram = Operation
     }
 
     /// <summary>
@@ -381,7 +372,9 @@ namespace DRAVEVIO.Robotics.Process.Machining
         /// </summary>
         NONE = 0,
         POSITIONER,
-        TRACK
+        TRACK,
+        Positioner = POSITIONER,
+        Track = TRACK
     }
 
     public interface ITranslateWobj02ActWobj
@@ -419,7 +412,8 @@ namespace DRAVEVIO.Robotics.Process.Machining
         /// <summary>
         /// APT 格式
         /// </summary>
-        APT
+        APT,
+        CAMConverter = GCode
     }
 
     /// <summary>
@@ -462,7 +456,10 @@ namespace DRAVEVIO.Robotics.Process.Machining
         /// </summary>
         FOLLOW_TYPE = 0,
         FIXED_TOOL_AXIS,
-        Z_AXIS_ROTATION
+        Z_AXIS_ROTATION,
+        AlongPath = FOLLOW_TYPE,
+        Fixed = FIXED_TOOL_AXIS,
+        FixedAngle = Z_AXIS_ROTATION
     }
 
     /// <summary>

@@ -30,6 +30,9 @@ namespace DRAVEVIO.Robotics.Process.Machining
     /// 未知方向
     /// </summary>
     UNKOWN = 2,
+
+    Positive = FORWARD,
+    Negative = REVERSE,
   }
 
   /// <summary>

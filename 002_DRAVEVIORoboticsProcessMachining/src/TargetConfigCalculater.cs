@@ -126,10 +126,10 @@ namespace DRAVEVIO.Robotics.Process.Machining
 
     private static void pvSphericalInterp(ref List<TargetInfo> listTargetInfo, PathConvertSettings settings)
     {
-      // NoZRotation selects eFixZAxis; otherwise eAutoZAxis is used.
+      // NoZRotation selects NoZRotation; otherwise WithZRotation is used.
       SphericalInterpolationHelper.eSphericalInterpType type = settings._targetConfigSettings.AxisSettings.NoZRotation
-                                                                ? SphericalInterpolationHelper.eSphericalInterpType.eFixZAxis
-                                                                : SphericalInterpolationHelper.eSphericalInterpType.eAutoZAxis;
+                                                                ? SphericalInterpolationHelper.eSphericalInterpType.NoZRotation
+                                                                : SphericalInterpolationHelper.eSphericalInterpType.WithZRotation;
       // AngleZ is in degrees and is negated here, so 90 becomes −π/2 radians.
       double angleToRotateZ = -(Globals.DegToRad(settings._targetConfigSettings.AxisSettings.AngleZ));
 
