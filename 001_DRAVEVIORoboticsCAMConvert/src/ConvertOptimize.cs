@@ -87,7 +87,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                         ucTargetConfig = new UCTargetConfig(robotGroup.GetConvertSettings(), tem, hideFirst, robotGroup.GetToolPath(), optimizer, savehandle);
                     }
                     break;
-                case PathGroupType.Program:
+                case PathGroupType.ProgramGroup:
                     {
                         ProgramGroup programGroup = (ProgramGroup)pathGroup;
                         tem.UpdateExAxis(programGroup.GetConvertSettings()._robotConfigSettings.ExAxisList);
@@ -99,7 +99,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                         pgList.Add(programGroup.GetProgramGroupData());
                         List<PathConvertSettings> settingsList = new List<PathConvertSettings>();
                         settingsList.Add(programGroup.GetConvertSettings());
-                        optimizer = new TargetConfigOptimizer(pgList, settingsList, PathGroupType.Program, 0);
+                        optimizer = new TargetConfigOptimizer(pgList, settingsList, PathGroupType.ProgramGroup, 0);
                         ucTargetConfig = new UCTargetConfig(programGroup.GetConvertSettings(), tem, temParent, hideFirst, programGroup.GetToolPath(), optimizer, savehandle);
                     }
                     break;

@@ -142,7 +142,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                                     .ToolHeightCompList;
                             // Only this branch makes a GCodeParser, which ShowCurrentTabPage
                             // relies on when it casts the stored parser for the same source type.
-                            if (m_UCImport.SourceType == SourceFileType.CAMConverter)
+                            if (m_UCImport.SourceType == SourceFileType.GCode)
                             {
                                 parser = new GCodeParser();
                                 parser.UpdateCNCRuleLibrary(fn, tmp, false);
@@ -217,7 +217,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                     InitPage(e_PageType.PageImport);
                     break;
                 case 1:
-                    if (m_UCImport.SourceType == SourceFileType.CAMConverter)
+                    if (m_UCImport.SourceType == SourceFileType.GCode)
                     {
                         // Runs on every arrival at step 1, so returning from the parameter or
                         // check page and moving forward again preprocesses the file again.
@@ -385,7 +385,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             this.m_UCImport.Margin = new System.Windows.Forms.Padding(2);
             this.m_UCImport.Name = "m_UCImport";
             this.m_UCImport.Size = new System.Drawing.Size(438, 283);
-            this.m_UCImport.SourceType = SourceFileType.CAMConverter;
+            this.m_UCImport.SourceType = SourceFileType.GCode;
             this.m_UCImport.TabIndex = 0;
             // 
             // m_UCCampara

@@ -246,7 +246,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             string name = str + this.Parent.Name.Split(' ')[1];
             ConvertOptimize.ShowTargetConfig(name + " " + this.Name, this.Property.TargetconfigSettings.Settings,
                 this.GetParentConvertSettings()._targetConfigSettings, true,
-                new SaveSettings(this.savehandle), PathGroupType.IndpProgram, this);
+                new SaveSettings(this.savehandle), PathGroupType.Operation, this);
         }
 
         void savehandle(ref TargetConfigSetting config)

@@ -826,7 +826,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
         {
             // Opens the target configuration editor for the group's settings; `savehandle` runs
             // when the user saves.
-            ConvertOptimize.ShowTargetConfig(ResManager.GetString("TREENODE_PROP_TARGET"), Property.TargetconfigSettings.Settings, null, false, savehandle, PathGroupType.Group, this);
+            ConvertOptimize.ShowTargetConfig(ResManager.GetString("TREENODE_PROP_TARGET"), Property.TargetconfigSettings.Settings, null, false, savehandle, PathGroupType.RobotGroup, this);
         }
         /// <summary>
         /// Clears the cached settings and marks the group Right. It also labels the first target as

@@ -19,7 +19,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
         /// Bound to the picture box's current bitmap; init replaces it on every resize, so drawing
         /// must come after init.
         /// </summary>
-        private Graphics _g;
+        private System.Drawing.Graphics _g;
 
         //角度改变事件
         private AngleChanged ai;
@@ -74,13 +74,13 @@ namespace DRAVEVIO.Robotics.CAMConvert
         private void init()
         {
             //半径
-            _radius = Math.Min(m_picbox.Width, m_picbox.Height)/2 - 1;
+            _radius = System.Math.Min(m_picbox.Width, m_picbox.Height)/2 - 1;
             //中心点坐标
             _mid_x = m_picbox.Width / 2;
             _mid_y = m_picbox.Height / 2;
             //绑定画板
             m_picbox.Image = new Bitmap(m_picbox.Width, m_picbox.Height);
-            _g = Graphics.FromImage(m_picbox.Image);
+            _g = System.Drawing.Graphics.FromImage(m_picbox.Image);
         }
 
         //绘制中心点处的小圆
@@ -176,8 +176,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
                     {
                         double a = _step * i;
                         double d = _radius * _datas[i];
-                        double x = _mid_x + d * Math.Cos(a * Math.PI / 180);
-                        double y = _mid_y - d * Math.Sin(a * Math.PI / 180);
+                        double x = _mid_x + d * System.Math.Cos(a * System.Math.PI / 180);
+                        double y = _mid_y - d * System.Math.Sin(a * System.Math.PI / 180);
                         points[i].X = Convert.ToInt32(x);
                         points[i].Y = Convert.ToInt32(y);
                     }
@@ -191,8 +191,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 
                 double angle = _angle;
                 // The arrow always spans the full radius from the centre, whatever the data.
-                double x2 = _mid_x + _radius * Math.Cos(angle * Math.PI / 180);
-                double y2 = _mid_y - _radius * Math.Sin(angle * Math.PI / 180);
+                double x2 = _mid_x + _radius * System.Math.Cos(angle * System.Math.PI / 180);
+                double y2 = _mid_y - _radius * System.Math.Sin(angle * System.Math.PI / 180);
                 Point p2 = new Point(Convert.ToInt32(x2), Convert.ToInt32(y2));
                 //设置指针画笔
                 Pen p_run_p = new Pen(Color.Red, 2);
@@ -216,7 +216,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             // gives a negative angle.
             double y0 = (double)(_mid_y - Y);
             //角度
-            _angle =  Math.Atan2(y0, x0) * 180 / Math.PI;
+            _angle =  System.Math.Atan2(y0, x0) * 180 / System.Math.PI;
             //更新图片
             UpdatePic();
             //FireEvent

@@ -161,7 +161,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             double[] jointValues = rotaryTable.Mechanism.GetJointValues();
             // Joint values are in radians, so 90 degrees becomes π/2 (about 1.5708); the other
             // joints keep their values.
-            jointValues[0] = (double)angleDegree * Math.PI / 180;
+            jointValues[0] = (double)angleDegree * System.Math.PI / 180;
             rotaryTable.Mechanism.SetJointValues(jointValues, false);
         }
     }
