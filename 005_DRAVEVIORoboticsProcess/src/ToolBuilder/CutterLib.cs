@@ -121,8 +121,8 @@ namespace DRAVEVIO.Robotics.Process.ToolBuilder
         #region Geometry
         /// <summary>
         /// Puts the cutter of this tool data into the station as a part at the tool's centre
-        /// point, replacing geometry mounted for it before; a tool data without cutter mounts
-        /// nothing.
+        /// point, replacing geometry mounted for it before; the part is loaded from a geometry
+        /// file written from the cutter's shape. A tool data without cutter mounts nothing.
         /// </summary>
         public void MountCutterGeometry(RsToolData toolData)
         {
@@ -133,7 +133,9 @@ namespace DRAVEVIO.Robotics.Process.ToolBuilder
                 return;
             }
             DeleteAllCutterGeometryOfTooLInStation(cutter.MountInfo.ToolGcName);
-            Part part = new Part();
+            string file = Path.Combine(Path.GetTempPath(), cutter.MountInfo.ToolGcName + ".stl");
+            cutter.WriteGeometryFile(file);
+            Part part = Part.Load(file);
             part.Name = cutter.MountInfo.ToolGcName;
             part.Transform.GlobalMatrix = toolData.Frame.GlobalMatrix;
             station.GraphicComponents.Add(part);
