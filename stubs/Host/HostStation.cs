@@ -2,7 +2,9 @@
 // (its system folder under the run directory, with a HOME folder), task T_ROB1 with tool0, a
 // milling tool tMill and wobj0, and a six-axis robot with a spherical wrist. The robot base is the
 // task frame and wobj0's user frame (the world origin).
+using System.Globalization;
 using System.IO;
+using System.Linq;
 using DRAVEVIO.Robotics.Controllers;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
@@ -83,6 +85,35 @@ namespace DRAVEVIO.Robotics.RobotStudio
 
             station.Activate();
             return station;
+        }
+
+        /// <summary>Writes what the station holds to the output log: controllers, tasks, robots and their joint values.</summary>
+        public static void Log(Station station)
+        {
+            Logger.AddMessage(new LogMessage("Station " + station.Name + (station.FileName == null ? "" : " (" + station.FileName + ")"), "Station", LogMessageSeverity.Information));
+            foreach (RsIrc5Controller controller in station.Irc5Controllers)
+            {
+                string state = controller.ControllerConnection == null ? "not running" : controller.ControllerConnection.State.ToString();
+                Logger.AddMessage(new LogMessage("Controller " + controller.Name + ": system " + controller.SystemPath + ", virtual controller " + state, "Station", LogMessageSeverity.Information));
+                foreach (RsTask task in controller.Tasks)
+                {
+                    Logger.AddMessage(new LogMessage(string.Format("Task {0}: tool data {1}; work objects {2}; active tool {3}, work object {4}",
+                        task.Name,
+                        string.Join(", ", task.FindDataDeclarationsByType(typeof(RsToolData)).Select(d => d.Name)),
+                        string.Join(", ", task.FindDataDeclarationsByType(typeof(RsWorkObject)).Select(d => d.Name)),
+                        task.ActiveTool == null ? "none" : task.ActiveTool.Name,
+                        task.ActiveWorkObject == null ? "none" : task.ActiveWorkObject.Name), "Station", LogMessageSeverity.Information));
+                    Mechanism robot = task.Mechanism;
+                    if (robot != null)
+                    {
+                        Vector3 flange = robot.GetFlangeMatrix().Translation * 1000;
+                        Logger.AddMessage(new LogMessage(string.Format(CultureInfo.InvariantCulture, "Robot {0}: joints {1} deg; flange at ({2:0.#}, {3:0.#}, {4:0.#}) mm",
+                            robot.Name,
+                            string.Join(", ", robot.GetJointValues().Select(q => (q * 180 / System.Math.PI).ToString("0.###", CultureInfo.InvariantCulture))),
+                            flange.x, flange.y, flange.z), "Station", LogMessageSeverity.Information));
+                    }
+                }
+            }
         }
 
         /// <summary>

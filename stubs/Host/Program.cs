@@ -1,15 +1,19 @@
 // Stand-in for the host program: its start.
 using System;
 using System.Windows.Forms;
+using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.MainWindow;
+using DRAVEVIO.Robotics.RobotStudio.Stations;
+using DRAVEVIO.Robotics.RobotStudio.Tools;
 
 namespace DRAVEVIO.Robotics.RobotStudio
 {
     internal static class Program
     {
         /// <summary>
-        /// Builds the station and the host's UI, loads the add-in assembly named by args[0] and
-        /// opens the main window, which activates the add-ins when it shows.
+        /// Builds the station (or opens the station file args[1]) and the host's UI, logs the station,
+        /// loads the add-in assembly named by args[0] and opens the main window, which activates the
+        /// add-ins when it shows. Closing the window closes the station.
         /// </summary>
         [STAThread]
         private static int Main(string[] args)
@@ -17,10 +21,15 @@ namespace DRAVEVIO.Robotics.RobotStudio
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
 
-            // TODO(hoststation): HostStation.Build(runDirectory) is called here once it has landed.
+            // The station is built, or opened from the station file given after the add-in, before
+            // the UI, so the add-ins find it when they activate.
+            string runDirectory = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "CAMConvertHost");
+            Station station = args.Length > 1 ? HostStation.Open(args[1], runDirectory) : HostStation.Build(runDirectory);
 
             AddInHost addIns = new AddInHost();
             HostUI.Build(addIns);
+            UIEnvironment.RibbonTabs["Home"].Groups.Add(StationCommands.CreateGroup());
+            HostStation.Log(station);
             MainForm window = new MainForm(addIns);
             if (args.Length > 0)
             {
@@ -31,6 +40,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
                 Logger.AddMessage(new LogMessage("No add-in assembly given", "Add-Ins", LogMessageSeverity.Warning));
             }
             Application.Run(window);
+            station.Close();
             return 0;
         }
     }

@@ -1,7 +1,8 @@
 // Stand-in for the host program: the station's simulation clock. Start sets Running and raises
 // StateChanged; a timer then advances virtual time, and at each tick the simulated controllers
 // step their loaded programs' moves on their robots. When no controller has a move left, or on
-// Stop, the state becomes Stopped and StateChanged is raised again.
+// Stop, the state becomes Stopped and StateChanged is raised again. A program that cannot run is
+// reported in the output log.
 using System;
 using System.Collections.Generic;
 
@@ -63,7 +64,17 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             {
                 return;
             }
-            _runners = ProgramRunner.CreateAll(ActiveConfiguration);
+            try
+            {
+                _runners = ProgramRunner.CreateAll(ActiveConfiguration);
+            }
+            catch (Exception ex)
+            {
+                // The program cannot run (a target out of reach, a missing tool): the simulation
+                // starts and stops at the first tick with nothing moved.
+                _runners = new List<ProgramRunner>();
+                Logger.AddMessage(new LogMessage("Simulation: " + ex.Message, "Simulation", LogMessageSeverity.Error));
+            }
             SetState(SimulationState.Running);
             Clock.Start();
         }
