@@ -18,7 +18,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
         }
 
         public TreeNodeCalibWobj(RsWorkObject wobj)
-          : base(wobj.Name, (int)CCImageList.TreeNodeCalibWobj)
+          : base(wobj.Name, (int)ProgBrowser.NodeImageIndex.WorkObject)
         {
             this.WorkObj = wobj;
         }

@@ -20,7 +20,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
         private CCCalibration _calibration;
 
         public TreeNodeCalibration(CCCalibration calibration)
-            : base(calibration.Name, (int)CCImageList.TreenodeCalibration)
+            : base(calibration.Name, (int)ProgBrowser.NodeImageIndex.Calibration)
         {
             _calibration = calibration;
         }

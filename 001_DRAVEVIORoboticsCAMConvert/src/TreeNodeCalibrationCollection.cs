@@ -54,7 +54,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
         public static TreeNodeCalibrationCollection Create(CCCalibrationCollection calibrationCollection)
         {
-            TreeNodeCalibrationCollection treeNode = new TreeNodeCalibrationCollection(ResManager.GetString("TREENODE_CALIBRATIONS"), (int)CCImageList.TreenodeCalibrations);
+            TreeNodeCalibrationCollection treeNode = new TreeNodeCalibrationCollection(ResManager.GetString("TREENODE_CALIBRATIONS"), (int)ProgBrowser.NodeImageIndex.Calibrations);
             treeNode.CalibrationCollection = calibrationCollection;
             
             // Child nodes follow the order of the Calibrations sequence.
