@@ -33,6 +33,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.MainWindow
 
         public void Load(string path)
         {
+            ResolveFromFolderOf(path);
             Assembly assembly;
             try
             {
@@ -69,6 +70,21 @@ namespace DRAVEVIO.Robotics.RobotStudio.MainWindow
                 Log("No add-in class found in " + path, LogMessageSeverity.Warning);
             }
             OnStateChanged();
+        }
+
+        /// <summary>
+        /// Assemblies that the runtime looks for by name on the add-in's behalf, such as the reader
+        /// named in its pre-serialized resources, are taken from the add-in's folder when the host
+        /// has none of that name.
+        /// </summary>
+        private static void ResolveFromFolderOf(string path)
+        {
+            string folder = Path.GetDirectoryName(Path.GetFullPath(path));
+            AppDomain.CurrentDomain.AssemblyResolve += delegate (object sender, ResolveEventArgs e)
+            {
+                string file = Path.Combine(folder, new AssemblyName(e.Name).Name + ".dll");
+                return File.Exists(file) ? Assembly.LoadFrom(file) : null;
+            };
         }
 
         public void ActivateAll()
