@@ -3,9 +3,10 @@
  * back when the station is opened again. OnSave writes the root data (CAMConvertMainDatas: the
  * robot group with its programs, operations and settings, the tool setup and the five-axis
  * parameters) with the binary formatter, and the path data of the programs (RgData, which the
- * robot group does not serialize) with protobuf, each as a Base64 attribute of the station.
- * OnLoad reads both back, makes them the current data and rebuilds the links and station objects
- * that are not serialized.
+ * robot group does not serialize) through PathDataSerializer, each as a Base64 attribute of the
+ * station. OnLoad reads both back, makes them the current data and rebuilds the links and station
+ * objects that are not serialized: the robot configuration, the path data of each program and
+ * operation, and the tool data of the tool setup, found again by name.
  */
 using System;
 using System.IO;
@@ -43,7 +44,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
             using (MemoryStream stream = new MemoryStream())
             {
-                ProtoBuf.Serializer.Serialize(stream, CAMConvertMainDatas.Instance.RobotGroupRoot.RgData);
+                PathDataSerializer.Write(stream, CAMConvertMainDatas.Instance.RobotGroupRoot.RgData);
                 station.Attributes[PATHDATA_KEY] = Convert.ToBase64String(stream.ToArray());
             }
         }
@@ -75,13 +76,20 @@ namespace DRAVEVIO.Robotics.CAMConvert
             {
                 using (MemoryStream stream = new MemoryStream(Convert.FromBase64String(pathText)))
                 {
-                    rgData = ProtoBuf.Serializer.Deserialize<RobotGroupData>(stream);
+                    rgData = PathDataSerializer.Read(stream);
                 }
             }
 
             CAMConvertMainDatas.Instance = datas;
             datas.RobotGroupRoot.Restore();
             datas.RobotGroupRoot.RgData = rgData;
+
+            RsTask task = station.ActiveTask;
+            foreach (ToolMapping mapping in datas.ToolSetup.ToolMappingList)
+            {
+                mapping.ToolData = StationEntity.GetToolData(task, mapping.ToolDataName);
+            }
+            datas.ToolSetup.RobotGroup = rgData;
         }
     }
 }
