@@ -1,7 +1,8 @@
 // Stand-in for the host program: the station's simulation clock. Start sets Running and raises
 // StateChanged; a timer then advances virtual time, and at each tick the simulated controllers
 // step their loaded programs' moves on their robots. When no controller has a move left, or on
-// Stop, the state becomes Stopped and StateChanged is raised again.
+// Stop, the state becomes Stopped and StateChanged is raised again. A program that cannot run is
+// reported in the output log.
 using System;
 using System.Collections.Generic;
 
@@ -49,8 +50,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         /// <summary>When true, the run would be recorded; the stand-in records nothing else than the trace.</summary>
         public static bool RecordingEnabled { get; set; }
 
-        /// <summary>Called at every tick with the virtual time step; answers true while it still has moves to make.</summary>
-        internal static readonly List<Func<double, bool>> Steppers = new List<Func<double, bool>>();
+        /// <summary>The programs that run in this simulation.</summary>
+        private static List<ProgramRunner> _runners = new List<ProgramRunner>();
 
         public static void ResetProcessTimer()
         {
@@ -62,6 +63,17 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             if (State == SimulationState.Running)
             {
                 return;
+            }
+            try
+            {
+                _runners = ProgramRunner.CreateAll(ActiveConfiguration);
+            }
+            catch (Exception ex)
+            {
+                // The program cannot run (a target out of reach, a missing tool): the simulation
+                // starts and stops at the first tick with nothing moved.
+                _runners = new List<ProgramRunner>();
+                Logger.AddMessage(new LogMessage("Simulation: " + ex.Message, "Simulation", LogMessageSeverity.Error));
             }
             SetState(SimulationState.Running);
             Clock.Start();
@@ -94,6 +106,11 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
                 return;
             }
             Clock.Stop();
+            foreach (ProgramRunner runner in _runners)
+            {
+                runner.End();
+            }
+            _runners.Clear();
             SetState(SimulationState.Stopped);
         }
 
@@ -109,9 +126,9 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
                 ProcessTime += TickSeconds;
             }
             bool moving = false;
-            foreach (Func<double, bool> step in Steppers.ToArray())
+            foreach (ProgramRunner runner in _runners)
             {
-                moving |= step(TickSeconds);
+                moving |= runner.Step(TickSeconds);
             }
             if (!moving)
             {
