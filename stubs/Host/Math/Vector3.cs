@@ -3,6 +3,7 @@ using System;
 
 namespace DRAVEVIO.Robotics.Math
 {
+    [Serializable]
     public struct Vector3
     {
         public double x;
