@@ -39,6 +39,10 @@ namespace DRAVEVIO.Robotics.Process.Simulation
         /// </summary>
         None = 0x0000,
         /// <summary>
+        /// NoError, the name the target optimisation reads for None
+        /// </summary>
+        NoError = None,
+        /// <summary>
         /// InterCollision
         /// </summary>
         InterCollision = 0x0001,
@@ -98,7 +102,11 @@ namespace DRAVEVIO.Robotics.Process.Simulation
         /// Highest bit. UCTargetBar turns an empty filtered result into NotReady to paint grey, and
         /// clears this flag from a merged pixel when any other flag is present.
         /// </summary>
-        NotReady = 0x4000
+        NotReady = 0x4000,
+        /// <summary>
+        /// NotSupport, the name the target optimisation reads for NotReady
+        /// </summary>
+        NotSupport = NotReady
 
     }
 }
