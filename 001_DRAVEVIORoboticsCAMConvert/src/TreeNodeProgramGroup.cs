@@ -27,7 +27,6 @@ using DRAVEVIO.Robotics.Process.UIControls;
 using DRAVEVIO.Robotics.Process.PathEdit;
 using DRAVEVIO.Robotics.Process.Machining;
 using DRAVEVIO.Robotics.Process.MotionControl;
-using DRAVEVIO.Robotics.Process.Simulation.Mechanical;
 using DRAVEVIO.Robotics.Process.WorkEnvelope;
 using DRAVEVIO.Robotics.Process.ToolBuilder;
 using DRAVEVIO.Robotics.CAMConvert.Resources;

@@ -7,7 +7,6 @@
  */
 using RobotStudio.Services.Kinematics;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
-using DRAVEVIO.Robotics.Process.Simulation.IKService;
 using DRAVEVIO.Robotics.Process.Motion;
 
 namespace DRAVEVIO.Robotics.Process.Simulation

@@ -112,7 +112,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
             // for an instruction named p10, its Target2 gives p10_t2 and the other gives p10_t1.
             // Other move types use the instruction name alone, and every result passes through
             // PathEdit.GetValidName.
-            if (target.Instruction.MotionType == MoveType.MoveC)
+            if (target.Instruction.MotionType == MoveType.Circular)
             {
                 if (target == target.Instruction.Target2)
                 {

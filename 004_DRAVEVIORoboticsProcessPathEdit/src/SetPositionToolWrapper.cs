@@ -16,8 +16,6 @@ using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 
 namespace DRAVEVIO.Robotics.Process.PathEdit
 {
-    public delegate void OnApplyHander();
-    public delegate void OnCancelHander();
     /// <summary> A wrapper class for set position tool window </summary>
     public class SetPositionToolWrapper
     {

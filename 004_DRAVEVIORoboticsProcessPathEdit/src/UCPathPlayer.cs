@@ -6,7 +6,6 @@
  * to the start or keeps its place after a pause.
  */
 using DRAVEVIO.Robotics.Process.Machining;
-using DRAVEVIO.Robotics.Process.Machining.Collections;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using System;
@@ -193,14 +192,4 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
         }
         #endregion
     }
-
-    #region delegates and enums
-    public enum PathPlayerState
-    {
-        Idle,
-        Running,
-        Paused,
-        Stopped
-    };
-    #endregion
 }
