@@ -65,7 +65,7 @@ namespace DRAVEVIO.Robotics.Process.UIControls
         public double MinGap
         {
             get { return _minGap; }
-            set { _minGap = Math.Max(0, value); }
+            set { _minGap = System.Math.Max(0, value); }
         }
 
         /// <summary>
@@ -74,7 +74,7 @@ namespace DRAVEVIO.Robotics.Process.UIControls
         public int Precision
         {
             get { return _precision; }
-            set { _precision = Math.Max(0, Math.Min(15, value)); }
+            set { _precision = System.Math.Max(0, System.Math.Min(15, value)); }
         }
 
         /// <summary>
@@ -90,24 +90,24 @@ namespace DRAVEVIO.Robotics.Process.UIControls
 
         private double Clamp(double value)
         {
-            return Math.Max(Math.Min(_minLimit, _maxLimit), Math.Min(Math.Max(_minLimit, _maxLimit), value));
+            return System.Math.Max(System.Math.Min(_minLimit, _maxLimit), System.Math.Min(System.Math.Max(_minLimit, _maxLimit), value));
         }
 
         private double Round(double value)
         {
-            return Math.Round(value, _precision);
+            return System.Math.Round(value, _precision);
         }
 
         private int Span
         {
-            get { return Math.Max(1, Width - 2 * kHandleWidth); }
+            get { return System.Math.Max(1, Width - 2 * kHandleWidth); }
         }
 
         private int ToX(double value)
         {
             double range = _maxLimit - _minLimit;
             double ratio = range == 0 ? 0 : (value - _minLimit) / range;
-            return kHandleWidth + (int)Math.Round(ratio * Span);
+            return kHandleWidth + (int)System.Math.Round(ratio * Span);
         }
 
         private double ToValue(int x)
@@ -124,7 +124,7 @@ namespace DRAVEVIO.Robotics.Process.UIControls
             using (Brush range = new SolidBrush(BackColor))
             {
                 g.FillRectangle(block, 0, 0, Width, Height);
-                g.FillRectangle(range, minX, 0, Math.Max(0, maxX - minX), Height);
+                g.FillRectangle(range, minX, 0, System.Math.Max(0, maxX - minX), Height);
             }
             g.FillRectangle(SystemBrushes.ControlDark, minX - kHandleWidth, 0, kHandleWidth, Height);
             g.FillRectangle(SystemBrushes.ControlDark, maxX, 0, kHandleWidth, Height);
@@ -141,7 +141,7 @@ namespace DRAVEVIO.Robotics.Process.UIControls
             // The nearer handle is taken; on a tie the one on the side of the click.
             int minX = ToX(_minValue) - kHandleWidth / 2;
             int maxX = ToX(_maxValue) + kHandleWidth / 2;
-            _dragged = Math.Abs(e.X - minX) < Math.Abs(e.X - maxX) || (e.X < minX) ? 0 : 1;
+            _dragged = System.Math.Abs(e.X - minX) < System.Math.Abs(e.X - maxX) || (e.X < minX) ? 0 : 1;
             Capture = true;
         }
 
@@ -166,26 +166,26 @@ namespace DRAVEVIO.Robotics.Process.UIControls
         /// </summary>
         private void MoveHandle(int handle, double value)
         {
-            double low = Math.Min(_minLimit, _maxLimit);
-            double high = Math.Max(_minLimit, _maxLimit);
+            double low = System.Math.Min(_minLimit, _maxLimit);
+            double high = System.Math.Max(_minLimit, _maxLimit);
             double centre = (low + high) / 2;
             value = Round(Clamp(value));
             if (Symetry)
             {
-                double half = Math.Max(_minGap / 2, handle == 0 ? centre - value : value - centre);
-                half = Math.Min(half, (high - low) / 2);
+                double half = System.Math.Max(_minGap / 2, handle == 0 ? centre - value : value - centre);
+                half = System.Math.Min(half, (high - low) / 2);
                 _minValue = Round(centre - half);
                 _maxValue = Round(centre + half);
             }
             else if (handle == 0)
             {
-                _minValue = Math.Min(value, Round(_maxValue - _minGap));
-                _minValue = Math.Max(_minValue, low);
+                _minValue = System.Math.Min(value, Round(_maxValue - _minGap));
+                _minValue = System.Math.Max(_minValue, low);
             }
             else
             {
-                _maxValue = Math.Max(value, Round(_minValue + _minGap));
-                _maxValue = Math.Min(_maxValue, high);
+                _maxValue = System.Math.Max(value, Round(_minValue + _minGap));
+                _maxValue = System.Math.Min(_maxValue, high);
             }
             Invalidate();
         }
