@@ -1,4 +1,4 @@
-// Stand-in for the host program: the 3D view. A plain panel: it shows the active station from
+// Stand-in for the host program: the 3D view. A plain panel: it shows the active station (or its RootObject alone) from
 // above (world x to the right, y up) as lines: the robots' links and traces, the outlines of the
 // other components, the temporary graphics and the selected objects. A drag in freehand mode
 // moves the selected objects; otherwise, with picking enabled, it reports the dragged rectangle.
@@ -22,6 +22,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations.Forms
         private MouseButtons _dragButton = MouseButtons.None;
         private bool _freehandMoved;
         private TemporaryGraphics _shownGraphics;
+        private GraphicComponent _rootObject;
 
         public GraphicControl()
         {
@@ -55,6 +56,21 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations.Forms
 
         /// <summary>Whether a drag outside freehand mode picks (reports MouseRectangle).</summary>
         public bool PickingEnabled { get; set; }
+
+        /// <summary>The component the view shows alone, centred on it; null shows the whole active station.</summary>
+        public GraphicComponent RootObject
+        {
+            get { return _rootObject; }
+            set
+            {
+                _rootObject = value;
+                if (value != null)
+                {
+                    _viewCenter = value.Transform.GlobalMatrix.Translation;
+                }
+                Invalidate();
+            }
+        }
 
         /// <summary>Centres the view on the world point; the view moves at once whatever the time (s).</summary>
         public void ViewCenter(Vector3 center, float time)
@@ -269,7 +285,11 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations.Forms
             DrawGrid(g);
             Station station = Station.ActiveStation;
             Watch(station != null ? station.TemporaryGraphics : null);
-            if (station != null)
+            if (_rootObject != null)
+            {
+                DrawComponent(g, _rootObject);
+            }
+            else if (station != null)
             {
                 foreach (GraphicComponent component in station.GraphicComponents)
                 {
