@@ -1,7 +1,8 @@
 // Stand-in for the host program: the 3D view. A plain panel: it shows the active station from
 // above (world x to the right, y up) as lines: the robots' links and traces, the outlines of the
-// other components, the temporary graphics and the selected objects. A drag in freehand mode
-// moves the selected objects; otherwise, with picking enabled, it reports the dragged rectangle.
+// other components, the targets, the temporary graphics and the selected objects. A click selects
+// the nearest object; a drag in freehand mode moves the selected objects; otherwise, with picking
+// enabled, it reports the dragged rectangle.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -199,6 +200,10 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations.Forms
                     Picker.OnAfterFreehand(this, new List<object>(Selection.SelectedObjects).ToArray());
                 }
             }
+            else if (Picker.EnableSelection && IsClick(_dragStart, e.Location))
+            {
+                SelectNearest(e.Location);
+            }
             else if (PickingEnabled && Picker.EnableSelection)
             {
                 Rectangle rectangle = DragRectangle(_dragStart, e.Location);
@@ -220,6 +225,79 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations.Forms
         private static Rectangle DragRectangle(Point a, Point b)
         {
             return Rectangle.FromLTRB(System.Math.Min(a.X, b.X), System.Math.Min(a.Y, b.Y), System.Math.Max(a.X, b.X), System.Math.Max(a.Y, b.Y));
+        }
+
+        private static bool IsClick(Point down, Point up)
+        {
+            return System.Math.Abs(up.X - down.X) < 3 && System.Math.Abs(up.Y - down.Y) < 3;
+        }
+
+        /// <summary>
+        /// Selects the object whose origin lies nearest the point, within 8 pixels: a station
+        /// component or target, and with SelectionModes.All also a part's frame. A click on nothing
+        /// empties the selection.
+        /// </summary>
+        private void SelectNearest(Point at)
+        {
+            object nearest = null;
+            double best = 8;
+            foreach (object candidate in Pickable())
+            {
+                Point p = ToClient(TransformOf(candidate).GlobalMatrix.Translation);
+                double distance = System.Math.Sqrt((p.X - at.X) * (p.X - at.X) + (p.Y - at.Y) * (p.Y - at.Y));
+                if (distance <= best)
+                {
+                    best = distance;
+                    nearest = candidate;
+                }
+            }
+            Selection.SelectedObjects.Clear();
+            if (nearest != null)
+            {
+                Selection.SelectedObjects.Add(nearest);
+            }
+        }
+
+        private IEnumerable<object> Pickable()
+        {
+            Station station = Station.ActiveStation;
+            if (station == null)
+            {
+                yield break;
+            }
+            foreach (GraphicComponent component in station.GraphicComponents)
+            {
+                yield return component;
+                Part part = component as Part;
+                if (part != null && Picker.SelectionMode == SelectionModes.All)
+                {
+                    foreach (Frame frame in part.Frames)
+                    {
+                        yield return frame;
+                    }
+                }
+            }
+            foreach (RsTarget target in Targets(station))
+            {
+                yield return target;
+            }
+        }
+
+        private static IEnumerable<RsTarget> Targets(Station station)
+        {
+            foreach (RsIrc5Controller controller in station.Irc5Controllers)
+            {
+                foreach (RsTask task in controller.Tasks)
+                {
+                    foreach (RsTarget target in task.Targets)
+                    {
+                        if (target.Visible)
+                        {
+                            yield return target;
+                        }
+                    }
+                }
+            }
         }
 
         /// <summary>Moves every selected object that has a pose by the world offset; returns how many moved.</summary>
@@ -274,6 +352,16 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations.Forms
                 foreach (GraphicComponent component in station.GraphicComponents)
                 {
                     DrawComponent(g, component);
+                }
+                foreach (RsTarget target in Targets(station))
+                {
+                    Point p = ToClient(target.Transform.GlobalMatrix.Translation);
+                    g.DrawLine(Pens.DarkBlue, p.X - 3, p.Y, p.X + 3, p.Y);
+                    g.DrawLine(Pens.DarkBlue, p.X, p.Y - 3, p.X, p.Y + 3);
+                    if (target.ShowName)
+                    {
+                        DrawLabel(g, target.Name, p);
+                    }
                 }
                 foreach (TemporaryGraphic graphic in station.TemporaryGraphics.Graphics)
                 {
