@@ -27,7 +27,10 @@ namespace DRAVEVIO.Robotics.RobotStudio.MainWindow
             List<ToolStripItem> items = new List<ToolStripItem>();
             foreach (CommandBarControl control in controls)
             {
-                items.AddRange(CreateItem(control, inMenu));
+                if (control != null)
+                {
+                    items.AddRange(CreateItem(control, inMenu));
+                }
             }
             return items.ToArray();
         }
@@ -88,7 +91,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.MainWindow
             item.Name = button.Id;
             item.Enabled = button.IsEnabled;
             item.ToolTipText = string.IsNullOrEmpty(button.HelpText) ? button.Caption : button.HelpText;
-            item.Click += delegate { button.Execute(); };
+            item.Click += delegate { Run(button); };
             return item;
         }
 
@@ -107,6 +110,20 @@ namespace DRAVEVIO.Robotics.RobotStudio.MainWindow
             box.SelectedIndex = comboBox.SelectedIndex;
             box.SelectedIndexChanged += delegate { comboBox.SelectedIndex = box.SelectedIndex; };
             return new ToolStripItem[] { label, box };
+        }
+
+        /// <summary>Runs a button clicked in the window; an error of the command is reported in the output pane.</summary>
+        public static void Run(CommandBarButton button)
+        {
+            try
+            {
+                button.Execute();
+            }
+            catch (Exception e)
+            {
+                Logger.AddMessage(new LogMessage(button.Id + ": " + e.GetType().Name + ": " + e.Message, "Commands", LogMessageSeverity.Error));
+                Console.Error.WriteLine(e);
+            }
         }
 
         /// <summary>The image a ribbon shows for a control: the large one when there is one.</summary>

@@ -19,8 +19,13 @@ namespace DRAVEVIO.Robotics.RobotStudio.MainWindow
         public const string ActivateAddInsId = "ActivatePowerPac";
         public const string WorkEnvelopeId = "WorkEnvelope";
 
+        /// <summary>Builds the host's UI once; later calls (tests may make several) leave it as it is.</summary>
         public static void Build(AddInHost addIns)
         {
+            if (UIEnvironment.RibbonTabs["Home"] != null)
+            {
+                return;
+            }
             GraphicControl view = new GraphicControl();
             RibbonTab home = new RibbonTab("Home", "Home");
             home.Groups.Add(CreateFreehandGroup(view.Picker));

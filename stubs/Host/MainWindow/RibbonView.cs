@@ -155,7 +155,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.MainWindow
                 face.FlatStyle = FlatStyle.Flat;
                 face.BackColor = SystemColors.GradientActiveCaption;
             }
-            face.Click += delegate { button.Execute(); };
+            face.Click += delegate { CommandBarMenus.Run(button); };
             return face;
         }
 
@@ -179,7 +179,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.MainWindow
             if (gallery.ClickButton != null)
             {
                 face.Enabled = gallery.ClickButton.IsEnabled;
-                face.Click += delegate { gallery.ClickButton.Execute(); };
+                face.Click += delegate { CommandBarMenus.Run(gallery.ClickButton); };
             }
             else
             {
