@@ -150,7 +150,8 @@ namespace DRAVEVIO.Robotics.Process.Motion
                 msg = "The robot's geometry is not a six-axis arm with a spherical wrist.";
                 return MotionErrorType.NoSolution;
             }
-            Vector3 wrist = this.WristCentre(this.FlangeInBase(pose));
+            Matrix4 flange = this.FlangeInBase(pose);
+            Vector3 wrist = this.WristCentre(flange);
             double horizontal = this.HorizontalReach(wrist);
             if (horizontal < 0)
             {
@@ -169,7 +170,7 @@ namespace DRAVEVIO.Robotics.Process.Motion
                 return MotionErrorType.OutsideReachError;
             }
             double[] joints;
-            if (!this.SolveWrist(this.FlangeInBase(pose), arm, config[2] == 0, out joints))
+            if (!this.SolveWrist(flange, arm, config[2] == 0, out joints))
             {
                 msg = "Axes 4 and 6 are in line.";
                 return MotionErrorType.SingularError;

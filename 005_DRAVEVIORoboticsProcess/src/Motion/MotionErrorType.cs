@@ -38,7 +38,8 @@ namespace DRAVEVIO.Robotics.Process.Motion
         Singularity = SingularError,
 
         /// <summary>
-        /// Joint limit error set by the reachability check.
+        /// A joint beyond its limit; the reachability check of the conversion sets it for a target
+        /// whose wrist centre axes 1 to 3 cannot reach.
         /// </summary>
         JOINT_LIMIT = 4,
         JointOutOfRange = JOINT_LIMIT,
