@@ -122,14 +122,12 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 return v;
             }
             k.Normalize();
-            double rad = deg * System.Math.PI / 180.0;
+            double rad = Globals.DegToRad(deg);
             if (axis.axis_rotation == AxisRotation.Reverse)
             {
                 rad = -rad;
             }
-            double c = System.Math.Cos(rad);
-            double s = System.Math.Sin(rad);
-            return v * c + k.Cross(v) * s + k * (k.Dot(v) * (1 - c));
+            return MathHelper.Rotate(v, k, rad);
         }
     }
 }

@@ -155,7 +155,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
         /// <summary>
         /// Rodrigues rotation of v about the unit axis by angle rad.
         /// </summary>
-        private static Vector3 Rotate(Vector3 v, Vector3 axis, double angle)
+        internal static Vector3 Rotate(Vector3 v, Vector3 axis, double angle)
         {
             double c = System.Math.Cos(angle);
             double s = System.Math.Sin(angle);

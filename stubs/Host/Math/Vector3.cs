@@ -131,6 +131,11 @@ namespace DRAVEVIO.Robotics.Math
             return new Vector3(a.x * s, a.y * s, a.z * s);
         }
 
+        public static Vector3 operator *(double s, Vector3 a)
+        {
+            return a * s;
+        }
+
         public static Vector3 operator /(Vector3 a, double s)
         {
             return new Vector3(a.x / s, a.y / s, a.z / s);
