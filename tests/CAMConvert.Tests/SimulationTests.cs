@@ -10,6 +10,7 @@ using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using Xunit;
 
+[Collection("Station")]
 public class SimulationTests
 {
     /// <summary>Tool pointing down (z axis along -z world) at a position in m.</summary>
