@@ -8,7 +8,8 @@
  * words turn the tool direction through the machine kinematics in MachineData; XYZ are taken as
  * part coordinates. A tool change starts a new program group, named after the tool number.
  * User-defined codes and the words the rules mark are carried to the move as UDEs and UDE
- * attributes. Feeds are converted from mm/min (or inch/min) to mm/s.
+ * attributes. Feeds are converted from mm/min (or inch/min) to mm/s. G43 with an H (or D) word
+ * shifts the moves back along the tool by that register of ToolHeightCompList; G49 ends it.
  */
 using System;
 using System.Collections.Generic;
@@ -374,8 +375,9 @@ namespace DRAVEVIO.Robotics.Process.Machining
             {
                 direction = Kin5AxisCNCM.GetToolDirection(MachineData, RotaryValue(MachineData.Axis4), RotaryValue(MachineData.Axis5));
             }
-            // With height compensation the tool tip lies the compensation further along the tool.
-            Vector3 position = end + direction * _toolHeight;
+            // With height compensation the programmed point is the tool tip, and the point the
+            // tool data describes lies the compensation back along the tool.
+            Vector3 position = end - direction * _toolHeight;
 
             CLBaseInfo cl;
             if (isArc && hasCentre)
