@@ -1,4 +1,4 @@
-// Stand-in for the host program: the 3D view. A plain panel: it shows the active station from
+// Stand-in for the host program: the 3D view. A plain panel: it shows the active station (or its RootObject alone) from
 // above (world x to the right, y up) as lines: the robots' links and traces, the outlines of the
 // other components, the targets, the temporary graphics and the selected objects. A click selects
 // the nearest object; a drag in freehand mode moves the selected objects; otherwise, with picking
@@ -23,6 +23,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations.Forms
         private MouseButtons _dragButton = MouseButtons.None;
         private bool _freehandMoved;
         private TemporaryGraphics _shownGraphics;
+        private GraphicComponent _rootObject;
 
         public GraphicControl()
         {
@@ -56,6 +57,21 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations.Forms
 
         /// <summary>Whether a drag outside freehand mode picks (reports MouseRectangle).</summary>
         public bool PickingEnabled { get; set; }
+
+        /// <summary>The component the view shows alone, centred on it; null shows the whole active station.</summary>
+        public GraphicComponent RootObject
+        {
+            get { return _rootObject; }
+            set
+            {
+                _rootObject = value;
+                if (value != null)
+                {
+                    _viewCenter = value.Transform.GlobalMatrix.Translation;
+                }
+                Invalidate();
+            }
+        }
 
         /// <summary>Centres the view on the world point; the view moves at once whatever the time (s).</summary>
         public void ViewCenter(Vector3 center, float time)
@@ -347,7 +363,11 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations.Forms
             DrawGrid(g);
             Station station = Station.ActiveStation;
             Watch(station != null ? station.TemporaryGraphics : null);
-            if (station != null)
+            if (_rootObject != null)
+            {
+                DrawComponent(g, _rootObject);
+            }
+            else if (station != null)
             {
                 foreach (GraphicComponent component in station.GraphicComponents)
                 {
