@@ -242,6 +242,8 @@ namespace DRAVEVIO.Robotics.Process.Machining
             bool zeroReset = false;
             string toolNumber = null;
             bool toolChange = false;
+            bool heightComp = false;
+            int? register = null;
             List<GcodeRule> lineRules = new List<GcodeRule>();
 
             foreach (StructKeyword word in words)
@@ -288,11 +290,9 @@ namespace DRAVEVIO.Robotics.Process.Machining
                     case e_CNCBehavior.TOOL_NUMBER: toolNumber = word.IntValue.ToString(CultureInfo.InvariantCulture); break;
                     case e_CNCBehavior.TOOL_CHANGE: toolChange = true; break;
                     case e_CNCBehavior.TOOL_HEIGHT_COMP_CANCEL: _toolHeight = 0; break;
+                    case e_CNCBehavior.TOOL_HEIGHT_COMP: heightComp = true; break;
                     case e_CNCBehavior.H:
-                    case e_CNCBehavior.D:
-                        ToolHeightCompItem item = ToolHeightCompList.Find(t => t.Number == word.IntValue);
-                        _toolHeight = item != null ? item.Value : 0;
-                        break;
+                    case e_CNCBehavior.D: register = word.IntValue; break;
                     case e_CNCBehavior.UDE:
                         UDE ude = new UDE(rule._name, line.Trim());
                         ude._UDEAtts.AddRange(CollectAtts(rule._UDEatts, words));
@@ -319,6 +319,12 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 {
                     _pendingUDEAtts.AddRange(CollectAtts(rule._UDEatts, words));
                 }
+            }
+
+            if (heightComp && register.HasValue)
+            {
+                ToolHeightCompItem item = ToolHeightCompList.Find(t => t.Number == register.Value);
+                _toolHeight = item != null ? item.Value : 0;
             }
 
             // A T word preselects the tool; M06, on its line or a later one, changes to it.
