@@ -11,7 +11,7 @@ namespace DRAVEVIO.Robotics.CAMConvert {
 
     private void InitializeComponent() {
       this._buttonLoad = new System.Windows.Forms.Button();
-      this._offsetEditor = new OffsetEditor();
+      this._offsetEditor = new DRAVEVIO.Robotics.Process.UIControls.OffsetEditor();
       this.SuspendLayout();
       // 
       // _buttonLoad
@@ -43,6 +43,6 @@ namespace DRAVEVIO.Robotics.CAMConvert {
     }
 
     private System.Windows.Forms.Button _buttonLoad;
-    private OffsetEditor _offsetEditor;
+    private DRAVEVIO.Robotics.Process.UIControls.OffsetEditor _offsetEditor;
   }
 }
