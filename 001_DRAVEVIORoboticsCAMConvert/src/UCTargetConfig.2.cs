@@ -789,7 +789,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                         // SimplifyPath reads.
                         TargetInfoHelper.MatM2MM(ref sliderFrame);
                         TargetInfoHelper.MatM2MM(ref wobjFrame);
-                        List<double> ydev;
+                        List<Vector3> ydev;
                         var paths = TranslateOriginMat2Wobj0LinearTrack.SimplifyPath(sliderFrame, wobjFrame, _targets, 0, out ydev);
                         List<KeyMotionLine> swingPaths = new List<KeyMotionLine>();
                         // Runs of consecutive segments no longer along x than ReturnValve are

@@ -11,6 +11,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
+using DRAVEVIO.Robotics.Process.Machining;
 
 namespace DRAVEVIO.Robotics.Process.ToolBuilder
 {
@@ -51,14 +52,7 @@ namespace DRAVEVIO.Robotics.Process.ToolBuilder
 
         private static RsToolData FindToolData(string name)
         {
-            foreach (RsDataDeclaration declaration in ActiveTask.FindDataDeclarationsByType(typeof(RsToolData)))
-            {
-                if (declaration.Name == name)
-                {
-                    return (RsToolData)declaration;
-                }
-            }
-            return null;
+            return StationEntity.GetToolData(ActiveTask, name);
         }
 
         /// <summary>
