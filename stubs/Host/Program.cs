@@ -1,10 +1,8 @@
 // Stand-in for the host program: its start.
 using System;
 using System.Windows.Forms;
-using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.MainWindow;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
-using DRAVEVIO.Robotics.RobotStudio.Tools;
 
 namespace DRAVEVIO.Robotics.RobotStudio
 {
@@ -28,7 +26,6 @@ namespace DRAVEVIO.Robotics.RobotStudio
 
             AddInHost addIns = new AddInHost();
             HostUI.Build(addIns);
-            UIEnvironment.RibbonTabs["Home"].Groups.Add(StationCommands.CreateGroup());
             HostStation.Log(station);
             MainForm window = new MainForm(addIns);
             if (args.Length > 0)

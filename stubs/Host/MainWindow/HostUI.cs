@@ -8,7 +8,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.MainWindow
 {
     /// <summary>
     /// The "Home" tab with its "Freehand" group (Controls[0]: the reference frame combo box, then
-    /// the freehand move buttons), the add-in commands and the "WorkEnvelope" command; the document
+    /// the freehand move buttons), the add-in commands, the "WorkEnvelope" command and the station
+    /// commands (FileSave, FileImportGeometry, ToolSetPosition); the document
     /// window holding the 3D view; the "AddInBrowser" window in the browser pane and the "Output"
     /// window at the bottom.
     /// </summary>
@@ -30,6 +31,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.MainWindow
             RibbonTab home = new RibbonTab("Home", "Home");
             home.Groups.Add(CreateFreehandGroup(view.Picker));
             home.Groups.Add(CreateToolsGroup());
+            home.Groups.Add(Tools.StationCommands.CreateGroup());
             home.Groups.Add(CreateAddInGroup(addIns));
             UIEnvironment.RibbonTabs.Add(home);
             UIEnvironment.ActiveRibbonTab = home;

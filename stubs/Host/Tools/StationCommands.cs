@@ -1,6 +1,6 @@
 // Stand-in for the host program: the host's own commands on the station that the add-in runs by
 // id: "FileSave" saves the station to its file, "FileImportGeometry" asks for a geometry file and
-// adds it to the station as a part.
+// adds it to the station as a part; the group also holds the Set Position tool.
 using System;
 using System.IO;
 using System.Windows.Forms;
@@ -20,7 +20,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Tools
         /// <summary>Asks where to save a station that has no file yet; null when the user cancels.</summary>
         internal static Func<string> AskStationFile = () => AskFile(new SaveFileDialog { Title = "Save Station", Filter = "Station (*.xml)|*.xml" });
 
-        /// <summary>A "Station" group with the Save and Import Geometry buttons.</summary>
+        /// <summary>A "Station" group with the Save, Import Geometry and Set Position buttons.</summary>
         public static RibbonGroup CreateGroup()
         {
             RibbonGroup group = new RibbonGroup("Station", "Station");
@@ -32,6 +32,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Tools
             import.ExecuteCommand += delegate { ImportGeometry(); };
             group.Controls.Add(save);
             group.Controls.Add(import);
+            group.Controls.Add(SetPositionTool.CreateButton());
             return group;
         }
 
