@@ -127,7 +127,10 @@ namespace DRAVEVIO.Robotics.RobotStudio.Tools
             return transform.GlobalMatrix;
         }
 
-        /// <summary>The last selected object that has a pose: a target, a part or robot, or a frame.</summary>
+        /// <summary>
+        /// The last selected object that has a pose: a target, a part or robot, a frame, or a work
+        /// object (its user frame).
+        /// </summary>
         private static bool FindSelected(out Transform transform, out string name)
         {
             transform = null;
@@ -145,6 +148,10 @@ namespace DRAVEVIO.Robotics.RobotStudio.Tools
                 else if (selected is Frame)
                 {
                     transform = ((Frame)selected).Transform;
+                }
+                else if (selected is RsWorkObject)
+                {
+                    transform = ((RsWorkObject)selected).UserFrame;
                 }
                 else
                 {
