@@ -8,7 +8,8 @@
  * words turn the tool direction through the machine kinematics in MachineData; XYZ are taken as
  * part coordinates. A tool change starts a new program group, named after the tool number.
  * User-defined codes and the words the rules mark are carried to the move as UDEs and UDE
- * attributes. Feeds are converted from mm/min (or inch/min) to mm/s.
+ * attributes. Feeds are converted from mm/min (or inch/min) to mm/s. G43 with an H (or D) word
+ * shifts the moves back along the tool by that register of ToolHeightCompList; G49 ends it.
  */
 using System;
 using System.Collections.Generic;
@@ -241,6 +242,8 @@ namespace DRAVEVIO.Robotics.Process.Machining
             bool zeroReset = false;
             string toolNumber = null;
             bool toolChange = false;
+            bool heightComp = false;
+            int? register = null;
             List<GcodeRule> lineRules = new List<GcodeRule>();
 
             foreach (StructKeyword word in words)
@@ -287,11 +290,9 @@ namespace DRAVEVIO.Robotics.Process.Machining
                     case e_CNCBehavior.TOOL_NUMBER: toolNumber = word.IntValue.ToString(CultureInfo.InvariantCulture); break;
                     case e_CNCBehavior.TOOL_CHANGE: toolChange = true; break;
                     case e_CNCBehavior.TOOL_HEIGHT_COMP_CANCEL: _toolHeight = 0; break;
+                    case e_CNCBehavior.TOOL_HEIGHT_COMP: heightComp = true; break;
                     case e_CNCBehavior.H:
-                    case e_CNCBehavior.D:
-                        ToolHeightCompItem item = ToolHeightCompList.Find(t => t.Number == word.IntValue);
-                        _toolHeight = item != null ? item.Value : 0;
-                        break;
+                    case e_CNCBehavior.D: register = word.IntValue; break;
                     case e_CNCBehavior.UDE:
                         UDE ude = new UDE(rule._name, line.Trim());
                         ude._UDEAtts.AddRange(CollectAtts(rule._UDEatts, words));
@@ -318,6 +319,12 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 {
                     _pendingUDEAtts.AddRange(CollectAtts(rule._UDEatts, words));
                 }
+            }
+
+            if (heightComp && register.HasValue)
+            {
+                ToolHeightCompItem item = ToolHeightCompList.Find(t => t.Number == register.Value);
+                _toolHeight = item != null ? item.Value : 0;
             }
 
             // A T word preselects the tool; M06, on its line or a later one, changes to it.
@@ -374,8 +381,9 @@ namespace DRAVEVIO.Robotics.Process.Machining
             {
                 direction = Kin5AxisCNCM.GetToolDirection(MachineData, RotaryValue(MachineData.Axis4), RotaryValue(MachineData.Axis5));
             }
-            // With height compensation the tool tip lies the compensation further along the tool.
-            Vector3 position = end + direction * _toolHeight;
+            // With height compensation the programmed point is the tool tip, and the point the
+            // tool data describes lies the compensation back along the tool.
+            Vector3 position = end - direction * _toolHeight;
 
             CLBaseInfo cl;
             if (isArc && hasCentre)
