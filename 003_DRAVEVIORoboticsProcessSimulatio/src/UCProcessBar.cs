@@ -196,7 +196,7 @@ namespace DRAVEVIO.Robotics.Process.Simulation
                 _previewButton, new CommandBarHeader(Resources.ShowPreview),
                 new CommandBarSeparator(),_tcpTraceButton, new CommandBarHeader(Resources.EnableTCPTrace),
                 new CommandBarSeparator(), CreateCommandBarButton(kSimRecalId, Resources.Recalculate, Resources.RecalculateHelp, Resources.Rbn16_Recal),
-                new CommandBarHeader(Resources.Recalculate), CreateCommandBarButton(kSimCloseId, Resources.Recalculate, Resources.CloseHelp, Resources.Rbn16_Close), new CommandBarHeader(Resources.Close)
+                new CommandBarHeader(Resources.Recalculate), CreateCommandBarButton(kSimCloseId, Resources.Close, Resources.CloseHelp, Resources.Rbn16_Close), new CommandBarHeader(Resources.Close)
             };
         }
 
