@@ -73,7 +73,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         private void Plan(RsTask task, List<RapidProgram.Move> moves)
         {
             double[] joints = _robot.GetJointValues();
-            Vector3 tcp = TcpOf(task, joints, task.ActiveTool);
+            Vector3 tcp = TcpOf(joints, task.ActiveTool);
             foreach (RapidProgram.Move move in moves)
             {
                 RsToolData tool = Find<RsToolData>(task, move.Tool);
@@ -87,14 +87,18 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
                     RsWorkObject wobj = Find<RsWorkObject>(task, move.WorkObject);
                     Matrix4 target = new Matrix4(new Vector3(move.Values[0], move.Values[1], move.Values[2]) * 0.001,
                         new Quaternion(move.Values[3], move.Values[4], move.Values[5], move.Values[6]));
-                    Matrix4 flange = wobj.ObjectFrame.GlobalMatrix.Multiply(target).Multiply(tool.Frame.Matrix.Inverse());
+                    // A robot-held work object carries the target to a stationary tool; otherwise
+                    // the robot carries its tool to the target.
+                    Matrix4 flange = wobj.RobotHold
+                        ? tool.Frame.GlobalMatrix.Multiply(target.Inverse()).Multiply(wobj.UserFrame.Matrix.Multiply(wobj.ObjectFrame.Matrix).Inverse())
+                        : wobj.ObjectFrame.GlobalMatrix.Multiply(target).Multiply(tool.Frame.Matrix.Inverse());
                     if (!JointSolver.Solve(_robot, flange, joints, out next))
                     {
                         throw new InvalidOperationException(string.Format("{0} cannot reach the target at ({1}, {2}, {3}) mm in {4}.",
                             _robot.Name, move.Values[0], move.Values[1], move.Values[2], wobj.Name));
                     }
                 }
-                Vector3 nextTcp = TcpOf(task, next, tool);
+                Vector3 nextTcp = TcpOf(next, tool);
                 double largest = 0;
                 for (int i = 0; i < next.Length; i++)
                 {
@@ -108,10 +112,11 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             }
         }
 
-        private Vector3 TcpOf(RsTask task, double[] joints, RsToolData tool)
+        /// <summary>Where the robot's tool centre point is at these joints; the flange when it holds no tool.</summary>
+        private Vector3 TcpOf(double[] joints, RsToolData tool)
         {
             Matrix4 flange = _robot.GetFlangeMatrix(joints);
-            return tool == null ? flange.Translation : flange.Multiply(tool.Frame.Matrix).Translation;
+            return tool == null || !tool.RobotHold ? flange.Translation : flange.Multiply(tool.Frame.Matrix).Translation;
         }
 
         private static T Find<T>(RsTask task, string name) where T : RsDataDeclaration

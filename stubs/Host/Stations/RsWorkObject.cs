@@ -1,6 +1,6 @@
-// Stand-in for the host program: a RAPID work object. The user frame lies in the world, or on the
-// flange of the mechanical unit named by UserFrameMechanicalUnit; the object frame lies in the
-// user frame.
+// Stand-in for the host program: a RAPID work object. The user frame lies on the flange of the
+// task's robot when the robot holds the work object, else on the flange of the mechanical unit
+// named by UserFrameMechanicalUnit, else in the world; the object frame lies in the user frame.
 using DRAVEVIO.Robotics.Math;
 
 namespace DRAVEVIO.Robotics.RobotStudio.Stations
@@ -30,7 +30,15 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
         private Matrix4 UserFrameParent()
         {
-            if (string.IsNullOrEmpty(UserFrameMechanicalUnit) || Task == null)
+            if (Task == null)
+            {
+                return Matrix4.Identity;
+            }
+            if (RobotHold && Task.Mechanism != null)
+            {
+                return Task.Mechanism.GetFlangeMatrix();
+            }
+            if (string.IsNullOrEmpty(UserFrameMechanicalUnit))
             {
                 return Matrix4.Identity;
             }
