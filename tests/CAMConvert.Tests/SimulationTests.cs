@@ -2,11 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.Process.Motion;
 using DRAVEVIO.Robotics.Process.Simulation;
 using DRAVEVIO.Robotics.RobotStudio;
+using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using Xunit;
 
@@ -61,7 +63,7 @@ public class SimulationTests
             path.Instructions.Add(move);
         }
 
-        // A 40 mm cube around the flange of the fourth target, in the second group of the
+        // A 40 mm cube just under the flange at the fourth target, in the second group of the
         // station's collision set; the robot is in the first.
         string obj = Path.Combine(dir, "block.obj");
         File.WriteAllText(obj, "v -20 -20 -20\nv 20 20 20\n");
@@ -72,16 +74,22 @@ public class SimulationTests
         set.FirstGroup.Add(robot);
         set.SecondGroup.Add(block);
 
-        QuickSimulator sim = new QuickSimulator();
-        sim.SetMechanism(robot, new RsMechanicalUnit[0]);
+        // The simulation window as the program opens it for the group.
+        Simulation simulation = new Simulation(robot, new RsMechanicalUnit[2]);
+        QuickSimulator sim = simulation.QuickSimulator;
+        sim.SetMechanism(robot, new RsMechanicalUnit[2]);
         sim.kin = kin;
-        sim.Setconfig(new[] { 0, 0, 0 });
         sim.Setpath(new List<SimPathProcedure> { path });
-        sim.RunSpeed = 4;
-        sim.CollisionStop = true;
-        List<string> posed = new List<string>();
+        sim.Setconfig(new[] { 0, 0, 0 });
+        UCProcessBar bar = new UCProcessBar(0);
+        bar.SetSimulate(simulation);
+        bar.SetControl(5, 1);
         int stops = 0;
-        sim.OnUpdate = (from, to) =>
+        bar.SimulationStopped = () => stops++;
+        sim.RunSpeed = 4;
+        List<string> posed = new List<string>();
+        OnUpdateHandler barUpdate = simulation.OnUpdate;
+        simulation.OnUpdate = (from, to) =>
         {
             double[] now = robot.GetJointValues();
             for (int j = 0; j < 6; j++)
@@ -89,12 +97,16 @@ public class SimulationTests
                 Assert.Equal(to.Joints[j], now[j], 9);
             }
             posed.Add(to.Name);
+            barUpdate(from, to);
         };
-        sim.OnStop = () => stops++;
 
-        Assert.True(sim.Start());
+        // The user turns on "stop when collision" and presses Start.
+        Command(bar, "Stop when collision");
+        Command(bar, "Start");
+        Assert.True(bar.RunState);
         RunUntilHalted(sim);
         Assert.Equal(SimulationState.Paused, sim.State);
+        Assert.False(bar.RunState);
         Assert.Equal(new[] { "Target_1", "Target_2", "Target_3", "Target_4" }, posed);
         Assert.Equal(1, stops);
         List<EditPoint> points = sim.Data.ShowPoints;
@@ -102,13 +114,19 @@ public class SimulationTests
         Assert.Equal(ErrorType.Collision, points[3].mError);
         Assert.False(points[4].IsReady);
 
-        // Going on finishes the path and stops at its end.
-        sim.Resume();
+        // Start again goes on from there, finishes the path and stops at its end.
+        Command(bar, "Start");
         RunUntilHalted(sim);
         Assert.Equal(SimulationState.Stopped, sim.State);
         Assert.Equal("Target_5", posed[posed.Count - 1]);
         Assert.Equal(2, stops);
         Assert.Equal(ErrorType.None, points[4].mError);
+    }
+
+    private static void Command(UCProcessBar bar, string id)
+    {
+        typeof(UCProcessBar).GetMethod("cmd_ExecuteCommand", BindingFlags.Instance | BindingFlags.NonPublic)
+            .Invoke(bar, new object[] { null, new ExecuteCommandEventArgs(id) });
     }
 
     private static void RunUntilHalted(CAMSimulator sim)
