@@ -46,8 +46,9 @@ namespace DRAVEVIO.Robotics.Process.UIControls
                 _position[i] = NewBox(positionGroup, axes[i], i, kMaxPosition, 2);
                 _orientation[i] = NewBox(orientationGroup, "R" + axes[i], i, kMaxAngle, 2);
             }
-            Controls.Add(positionGroup);
+            // The filling group goes in first, so the top group docks before it.
             Controls.Add(orientationGroup);
+            Controls.Add(positionGroup);
             Size = new Size(279, 99);
         }
 
@@ -65,13 +66,13 @@ namespace DRAVEVIO.Robotics.Process.UIControls
             Label label = new Label();
             label.Text = caption;
             label.AutoSize = true;
-            label.Location = new Point(6 + column * 90, 20);
+            label.Location = new Point(6 + column * 92, 20);
             NumericUpDown box = new NumericUpDown();
             box.DecimalPlaces = decimals;
             box.Minimum = (decimal)-limit;
             box.Maximum = (decimal)limit;
-            box.Location = new Point(28 + column * 90, 17);
-            box.Width = 62;
+            box.Location = new Point(28 + column * 92, 17);
+            box.Width = 66;
             box.ValueChanged += Box_ValueChanged;
             group.Controls.Add(label);
             group.Controls.Add(box);
