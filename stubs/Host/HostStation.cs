@@ -119,12 +119,16 @@ namespace DRAVEVIO.Robotics.RobotStudio
         /// <summary>
         /// Builds the station as Build does, then restores what was saved in stationFile (the data
         /// of every object, its tool data, work objects and targets, the robot's joints, the parts
-        /// and collision sets). Saving writes back to stationFile.
+        /// and collision sets). Saving writes back to stationFile, which is made then if it does not
+        /// exist yet.
         /// </summary>
         public static Station Open(string stationFile, string runDirectory)
         {
             Station station = Build(runDirectory);
-            StationFile.Read(station, stationFile);
+            if (File.Exists(stationFile))
+            {
+                StationFile.Read(station, stationFile);
+            }
             station.FileName = Path.GetFullPath(stationFile);
             return station;
         }

@@ -2,7 +2,7 @@
 // change while it is open: the named values (Attributes) every object carries, the UCS, the
 // tasks' tool data, work objects, robot targets and station targets, the robots' joint values
 // and base frames, the parts (by geometry file) and the collision sets. Reading applies the file
-// to a station built as the host builds it.
+// to a station built as the host builds it; a part whose geometry file is gone is left out.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -80,7 +80,16 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             }
             foreach (XElement e in root.Elements("Part"))
             {
-                Part part = Part.Load((string)e.Attribute("file"));
+                Part part;
+                try
+                {
+                    part = Part.Load((string)e.Attribute("file"));
+                }
+                catch (Exception ex)
+                {
+                    Logger.AddMessage(new LogMessage("Part " + (string)e.Attribute("name") + " left out: " + ex.Message, "Station", LogMessageSeverity.Warning));
+                    continue;
+                }
                 part.Name = (string)e.Attribute("name");
                 part.Transform.Matrix = ParseMatrix((string)e.Attribute("matrix"));
                 ReadAttributes(part, e);
@@ -95,17 +104,23 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             foreach (XElement e in root.Elements("CollisionSet"))
             {
                 CollisionSet set = new CollisionSet { Name = (string)e.Attribute("name") };
-                foreach (XElement c in e.Elements("First"))
+                foreach (GraphicComponent c in Components(station, e.Elements("First")))
                 {
-                    set.FirstGroup.Add(station.GraphicComponents.First(g => g.Name == c.Value));
+                    set.FirstGroup.Add(c);
                 }
-                foreach (XElement c in e.Elements("Second"))
+                foreach (GraphicComponent c in Components(station, e.Elements("Second")))
                 {
-                    set.SecondGroup.Add(station.GraphicComponents.First(g => g.Name == c.Value));
+                    set.SecondGroup.Add(c);
                 }
                 station.CollisionSets.Add(set);
             }
             station.IsDirty = false;
+        }
+
+        /// <summary>The station's components named by the elements; names no longer found are left out.</summary>
+        private static IEnumerable<GraphicComponent> Components(Station station, IEnumerable<XElement> names)
+        {
+            return names.Select(n => station.GraphicComponents.FirstOrDefault(g => g.Name == n.Value)).Where(g => g != null).ToList();
         }
 
         private static IEnumerable<RsTask> AllTasks(Station station)
