@@ -83,6 +83,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
             VirtualControllerSystem.Start(systemPath, SystemName, TaskName);
             controller.ControllerConnection = new ControllerConnection(ApiControllerConnectionState.Connected);
 
+            station.IsDirty = false;
             station.Activate();
             return station;
         }

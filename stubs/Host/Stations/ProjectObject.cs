@@ -68,12 +68,26 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             }
         }
 
-        /// <summary>Raises Modified once the object is part of a station; loose objects stay quiet.</summary>
+        /// <summary>
+        /// Raises Modified once the object is part of a station, and marks the station as changed;
+        /// loose objects stay quiet.
+        /// </summary>
         internal void NotifyModified()
         {
             if (Parent != null || this is Project)
             {
+                MarkDirty();
                 ProjectObjectChanged?.Invoke(this, new ProjectObjectChangedEventArgs(this, ProjectObjectChangeType.Modified));
+            }
+        }
+
+        /// <summary>Marks the project the object belongs to as having unsaved changes.</summary>
+        internal void MarkDirty()
+        {
+            Project project = ContainingProjectOf;
+            if (project != null)
+            {
+                project.IsDirty = true;
             }
         }
 

@@ -1,5 +1,6 @@
 // Stand-in for the host program: an ordered collection of station objects owned by one object.
 // Adding makes the owner the item's Parent; removing clears it and reports the item as deleted.
+// Either marks the station as changed.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -37,6 +38,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             }
             _items.Add(item);
             item.Parent = _owner;
+            item.MarkDirty();
         }
 
         public bool Remove(T item)
@@ -45,6 +47,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             {
                 return false;
             }
+            item.MarkDirty();
             item.Parent = null;
             item.NotifyDeleted();
             return true;
