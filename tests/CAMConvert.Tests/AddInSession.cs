@@ -1,0 +1,159 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DRAVEVIO.Robotics.CAMConvert;
+using DRAVEVIO.Robotics.Process.PathEdit;
+using DRAVEVIO.Robotics.Process.ToolBuilder;
+using DRAVEVIO.Robotics.RobotStudio;
+using DRAVEVIO.Robotics.RobotStudio.Environment;
+using DRAVEVIO.Robotics.RobotStudio.MainWindow;
+using DRAVEVIO.Robotics.RobotStudio.Stations;
+using Xunit;
+
+// The host and the add-in keep one active station and one UI: tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// The tests' way in behind the licence: the host's station and UI are built by the host's own
+/// code, MainClass is created and loaded as the host does it, its OnActivate is refused by the
+/// licence service, and then the steps OnActivate runs after the licence check are run in order.
+/// </summary>
+internal sealed class AddInSession
+{
+    private static readonly BindingFlags Private = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic;
+
+    public MainClass AddIn { get; private set; }
+    public Station Station { get; private set; }
+    public string RunDirectory { get; private set; }
+
+    /// <summary>The number of log messages there were before this session began.</summary>
+    public int FirstMessage { get; private set; }
+
+    public static AddInSession Activate()
+    {
+        AddInSession session = new AddInSession();
+        session.FirstMessage = Logger.Messages.Count;
+        session.RunDirectory = Path.Combine(Path.GetTempPath(), "CAMConvertTests", Guid.NewGuid().ToString("N"));
+        session.Station = HostStation.Build(session.RunDirectory);
+        HostUI.Build(new AddInHost());
+        // A tab left by an earlier session goes, as the host takes an add-in's tab away when it
+        // deactivates.
+        RibbonTab oldTab = UIEnvironment.RibbonTabs[MainClass.THIS_ADDIN_ID];
+        if (oldTab != null)
+        {
+            UIEnvironment.RibbonTabs.Remove(oldTab);
+        }
+
+        MainClass addIn = new MainClass();
+        session.AddIn = addIn;
+        addIn.OnLoad();
+        string reason;
+        Assert.True(addIn.CanActivate(out reason), reason);
+        Assert.False(addIn.OnActivate());
+
+        // OnActivate from the licence check on, step by step.
+        Project project = Project.ActiveProject;
+        project.Saving += (SavingProjectEventHandler)Delegate.CreateDelegate(typeof(SavingProjectEventHandler), addIn, Method("OnProjectSaving"));
+        project.Saved += (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), addIn, Method("OnProjectSaved"));
+        ProjectObject.ProjectObjectChanged += (ProjectObjectChangedEventHandler)Delegate.CreateDelegate(typeof(ProjectObjectChangedEventHandler), addIn, Method("ProjectObject_ProjectObjectChanged"));
+        Station station = (Station)project;
+        station.Closed += (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), Method("stn_Closed"));
+        station.IsDirty = true;
+        CAMConvertMainDatas.Instance.RobotGroupRoot.Reset();
+        session.Call("createRibbon");
+        session.Call("createPostTree");
+        CutterLib.Instance.Load();
+        object serializer = typeof(MainClass).GetField("_stationSerializer", Private).GetValue(addIn);
+        serializer.GetType().GetMethod("OnLoad").Invoke(serializer, null);
+        session.Browser.UpdateTree();
+        UIEnvironment.ActiveRibbonTabChanged += CAMConvertMainDatas.Instance.RobotGroupRoot.UIEnvironment_ActiveRibbonTabChanged;
+        CCSelection.ActiveSelection.OnActivate();
+        return session;
+    }
+
+    public ProgBrowser Browser
+    {
+        get { return (ProgBrowser)typeof(MainClass).GetField("_progbrowser", Private).GetValue(null); }
+    }
+
+    /// <summary>Runs a ribbon job as its button does: btn_ExecuteCommand with the job's id.</summary>
+    public void Run(string id)
+    {
+        Call("btn_ExecuteCommand", this, new ExecuteCommandEventArgs(id));
+    }
+
+    /// <summary>Messages logged since this session began.</summary>
+    public IEnumerable<LogMessage> Messages
+    {
+        get { return Logger.Messages.Skip(FirstMessage); }
+    }
+
+    /// <summary>
+    /// While the next action runs, every form that the match accepts, once it shows, is handed to
+    /// the answer, as a user would fill and close a modal dialog.
+    /// </summary>
+    public static void WhenShown(Func<Form, bool> match, Action<Form> answer, Action action)
+    {
+        HashSet<Form> answered = new HashSet<Form>();
+        Timer timer = new Timer { Interval = 50 };
+        timer.Tick += delegate
+        {
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+            {
+                if (form.Visible && !answered.Contains(form) && match(form))
+                {
+                    answered.Add(form);
+                    answer(form);
+                }
+            }
+        };
+        timer.Start();
+        try
+        {
+            action();
+        }
+        finally
+        {
+            timer.Stop();
+            timer.Dispose();
+        }
+    }
+
+    /// <summary>Clicks the button with the given text (mnemonic ampersands ignored) on a form.</summary>
+    public static void Click(Control form, string text)
+    {
+        Button button = All(form).OfType<Button>().First(b => b.Text.Replace("&", "") == text);
+        button.PerformClick();
+    }
+
+    /// <summary>A message box, as the framework shows it.</summary>
+    public static bool IsMessageBox(Form form)
+    {
+        return form.GetType().Name.Contains("MessageBox");
+    }
+
+    public static IEnumerable<Control> All(Control parent)
+    {
+        foreach (Control child in parent.Controls)
+        {
+            yield return child;
+            foreach (Control grandChild in All(child))
+            {
+                yield return grandChild;
+            }
+        }
+    }
+
+    private object Call(string name, params object[] args)
+    {
+        return Method(name).Invoke(AddIn, args);
+    }
+
+    private static MethodInfo Method(string name)
+    {
+        return typeof(MainClass).GetMethod(name, Private | BindingFlags.Public);
+    }
+}
