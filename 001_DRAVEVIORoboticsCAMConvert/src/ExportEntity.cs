@@ -35,14 +35,14 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 Directory.CreateDirectory(templateDir);
             }
             // The template is the first XML file returned that passes CheckExportLibrary, and only
-            // its file name after the last backslash is stored. If no file passes,
+            // its file name is stored. If no file passes,
             // _TemplateFileName keeps its value, and CheckTemplete reports it when blank.
             string[] files = Directory.GetFiles(templateDir, "*.xml");
             foreach (string file in files)
             {
                 if (ExportRuleLibraryBuilder.CheckExportLibrary(file))
                 {
-                    UIItems.Instance.Generator._TemplateFileName = file.Substring(file.LastIndexOf('\\') + 1);
+                    UIItems.Instance.Generator._TemplateFileName = Path.GetFileName(file);
                     break;
                 }
             }

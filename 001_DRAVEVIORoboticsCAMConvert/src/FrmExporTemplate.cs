@@ -67,9 +67,9 @@ namespace DRAVEVIO.Robotics.CAMConvert
              {
                  if (ExportRuleLibraryBuilder.CheckExportLibrary(templateFile))
                  {
-                     // Keeps the text after the last backslash, so "templates\\mill.xml" is listed
-                     // as "mill.xml". The generator stores and compares this bare name.
-                     string fileName = templateFile.Substring(templateFile.LastIndexOf('\\') + 1);
+                     // Keeps the file name alone, so "templates\\mill.xml" is listed as "mill.xml".
+                     // The generator stores and compares this bare name.
+                     string fileName = Path.GetFileName(templateFile);
                      this.m_CmbTemplate.Items.Add(fileName);
                  }
              }
