@@ -28,7 +28,7 @@ namespace DRAVEVIO.Robotics.CAMConvert.Options
             _speedGroup.Text = ResManager.GetString("SpeedValue");
             _newButton.Text = ResManager.GetString("EXPORT_BUTTON_NEW");
             _editButton.Text = ResManager.GetString("EXPORT_BUTTON_EDIT");
-            _deleteButton.Text = ResManager.GetString("BTN_DELETE_CURRENT_OPERATION_CAP");
+            _deleteButton.Text = ResManager.GetString("STRING_DELETE");
             _speedList.Columns.Add(ResManager.GetString("EXPORT_SPEED_NAME"), 120);
             _speedList.Columns.Add(ResManager.GetString("EXPORT_SPEED_VALUE"), 170);
 
