@@ -69,6 +69,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 }
 
                 _calibPointNode.CalibPoint.Name = _tbName.Text;
+                _calibPointNode.Text = _tbName.Text;
             }
 
             _calibPointNode.CalibPoint.Position = _pickPosition.Value;

@@ -1,7 +1,8 @@
 /*
  * The tool builder panel: makes milling cutters and the tool data that carries them. New creates
  * a robot-held tool data in the active task whose tool centre point lies the cutter's length
- * along the flange z axis, and a cutter for it in the cutter library; Apply changes the selected
+ * along the flange z axis, and a cutter of the chosen type and size for it in the cutter library
+ * (the type fixes the corner radius of flat and ball end mills); Apply changes the selected
  * cutter and moves its tool centre point; Delete asks CheckTooldataUsing whether a program still
  * uses the tool data, and only when none does removes the tool data and the cutter and raises
  * DidDeleteCutter. Every change is written to the library file.
@@ -29,6 +30,8 @@ namespace DRAVEVIO.Robotics.Process.ToolBuilder
         private ListView _cutterList;
         private Label _nameLabel;
         private TextBox _nameText;
+        private Label _typeLabel;
+        private ComboBox _typeCombo;
         private Label _diameterLabel;
         private NumericUpDown _diameterNum;
         private Label _radiusLabel;
@@ -69,6 +72,7 @@ namespace DRAVEVIO.Robotics.Process.ToolBuilder
             foreach (Cutter cutter in CutterLib.Instance.Cutters)
             {
                 ListViewItem item = new ListViewItem(cutter.Name);
+                item.SubItems.Add(cutter.Type.ToString());
                 item.SubItems.Add(cutter.Diameter.ToString());
                 item.SubItems.Add(cutter.CornerRadius.ToString());
                 item.SubItems.Add(cutter.Length.ToString());
@@ -97,9 +101,23 @@ namespace DRAVEVIO.Robotics.Process.ToolBuilder
                 return;
             }
             _nameText.Text = cutter.Name;
+            _typeCombo.SelectedItem = cutter.Type;
             _diameterNum.Value = (decimal)cutter.Diameter;
             _radiusNum.Value = (decimal)cutter.CornerRadius;
             _lengthNum.Value = (decimal)cutter.Length;
+        }
+
+        private CutterType SelectedType
+        {
+            get { return (CutterType)_typeCombo.SelectedItem; }
+        }
+
+        /// <summary>
+        /// Only a bull nose cutter takes a corner radius of its own.
+        /// </summary>
+        private void _typeCombo_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            _radiusNum.Enabled = SelectedType == CutterType.BullNose;
         }
 
         /// <summary>
@@ -113,13 +131,23 @@ namespace DRAVEVIO.Robotics.Process.ToolBuilder
                 MessageBox.Show(string.Format("'{0}' is not a free RAPID name in the task.", name));
                 return;
             }
+            Cutter cutter;
+            try
+            {
+                cutter = new Cutter(name, name, SelectedType, (double)_diameterNum.Value, (double)_radiusNum.Value, (double)_lengthNum.Value);
+            }
+            catch (ArgumentException ex)
+            {
+                MessageBox.Show(ex.Message);
+                return;
+            }
             RsToolData toolData = new RsToolData();
             toolData.Name = name;
             toolData.RobotHold = true;
             toolData.Frame.Matrix = TcpOf((double)_lengthNum.Value);
             ActiveTask.DataDeclarations.Add(toolData);
 
-            CutterLib.Instance.Add(new Cutter(name, name, (double)_diameterNum.Value, (double)_radiusNum.Value, (double)_lengthNum.Value));
+            CutterLib.Instance.Add(cutter);
             CutterLib.Instance.Save();
             FillList();
         }
@@ -131,8 +159,15 @@ namespace DRAVEVIO.Robotics.Process.ToolBuilder
             {
                 return;
             }
-            cutter.Diameter = (double)_diameterNum.Value;
-            cutter.CornerRadius = (double)_radiusNum.Value;
+            try
+            {
+                cutter.SetShape(SelectedType, (double)_diameterNum.Value, (double)_radiusNum.Value);
+            }
+            catch (ArgumentException ex)
+            {
+                MessageBox.Show(ex.Message);
+                return;
+            }
             cutter.Length = (double)_lengthNum.Value;
             RsToolData toolData = FindToolData(cutter.ToolDataName);
             if (toolData != null)
@@ -188,6 +223,8 @@ namespace DRAVEVIO.Robotics.Process.ToolBuilder
             this._cutterList = new ListView();
             this._nameLabel = new Label();
             this._nameText = new TextBox();
+            this._typeLabel = new Label();
+            this._typeCombo = new ComboBox();
             this._diameterLabel = new Label();
             this._diameterNum = new NumericUpDown();
             this._radiusLabel = new Label();
@@ -207,18 +244,24 @@ namespace DRAVEVIO.Robotics.Process.ToolBuilder
             this._cutterList.MultiSelect = false;
             this._cutterList.Size = new Size(240, 150);
             this._cutterList.View = View.Details;
-            this._cutterList.Columns.Add("Cutter", 80);
-            this._cutterList.Columns.Add("D (mm)", 50);
-            this._cutterList.Columns.Add("R (mm)", 50);
-            this._cutterList.Columns.Add("L (mm)", 55);
+            this._cutterList.Columns.Add("Cutter", 60);
+            this._cutterList.Columns.Add("Type", 55);
+            this._cutterList.Columns.Add("D (mm)", 40);
+            this._cutterList.Columns.Add("R (mm)", 40);
+            this._cutterList.Columns.Add("L (mm)", 40);
             this._cutterList.SelectedIndexChanged += new EventHandler(this._cutterList_SelectedIndexChanged);
             // 
-            // fields: diameter, corner radius and length in mm
+            // fields: type; diameter, corner radius and length in mm
             // 
             Place(this._nameLabel, this._nameText, "Name", 168);
-            Place(this._diameterLabel, this._diameterNum, "Diameter (mm)", 194);
-            Place(this._radiusLabel, this._radiusNum, "Corner radius (mm)", 220);
-            Place(this._lengthLabel, this._lengthNum, "Length (mm)", 246);
+            Place(this._typeLabel, this._typeCombo, "Type", 194);
+            Place(this._diameterLabel, this._diameterNum, "Diameter (mm)", 220);
+            Place(this._radiusLabel, this._radiusNum, "Corner radius (mm)", 246);
+            Place(this._lengthLabel, this._lengthNum, "Length (mm)", 272);
+            this._typeCombo.DropDownStyle = ComboBoxStyle.DropDownList;
+            this._typeCombo.Items.AddRange(new object[] { CutterType.FlatEnd, CutterType.BallEnd, CutterType.BullNose });
+            this._typeCombo.SelectedIndexChanged += new EventHandler(this._typeCombo_SelectedIndexChanged);
+            this._typeCombo.SelectedIndex = 0;
             this._diameterNum.DecimalPlaces = 2;
             this._diameterNum.Maximum = new decimal(new int[] { 1000, 0, 0, 0 });
             this._diameterNum.Value = new decimal(new int[] { 10, 0, 0, 0 });
@@ -231,15 +274,15 @@ namespace DRAVEVIO.Robotics.Process.ToolBuilder
             // buttons
             // 
             this._newButton.Text = "New";
-            this._newButton.Location = new Point(8, 276);
+            this._newButton.Location = new Point(8, 302);
             this._newButton.Size = new Size(75, 23);
             this._newButton.Click += new EventHandler(this._newButton_Click);
             this._applyButton.Text = "Apply";
-            this._applyButton.Location = new Point(89, 276);
+            this._applyButton.Location = new Point(89, 302);
             this._applyButton.Size = new Size(75, 23);
             this._applyButton.Click += new EventHandler(this._applyButton_Click);
             this._deleteButton.Text = "Delete";
-            this._deleteButton.Location = new Point(170, 276);
+            this._deleteButton.Location = new Point(170, 302);
             this._deleteButton.Size = new Size(75, 23);
             this._deleteButton.Click += new EventHandler(this._deleteButton_Click);
             // 
@@ -248,6 +291,8 @@ namespace DRAVEVIO.Robotics.Process.ToolBuilder
             this.Controls.Add(this._cutterList);
             this.Controls.Add(this._nameLabel);
             this.Controls.Add(this._nameText);
+            this.Controls.Add(this._typeLabel);
+            this.Controls.Add(this._typeCombo);
             this.Controls.Add(this._diameterLabel);
             this.Controls.Add(this._diameterNum);
             this.Controls.Add(this._radiusLabel);
@@ -258,7 +303,7 @@ namespace DRAVEVIO.Robotics.Process.ToolBuilder
             this.Controls.Add(this._applyButton);
             this.Controls.Add(this._deleteButton);
             this.Name = "ToolBuilderCtrl";
-            this.Size = new Size(256, 310);
+            this.Size = new Size(256, 336);
             this.ResumeLayout(false);
             this.PerformLayout();
         }
