@@ -1,6 +1,7 @@
 // Stand-in for the host program: the Set Position tool: the position (m, shown in mm) and the
 // orientation (Euler angles in degrees, R = Rz*Ry*Rx) of the selected object in a chosen reference
-// frame. Apply moves the object there and then disables Apply until a value is edited again.
+// frame. Apply moves the object there and then disables Apply until a value is edited or an object is shown
+// again; nothing else disables it.
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -49,7 +50,10 @@ namespace DRAVEVIO.Robotics.RobotStudio.Tools
             remove { _close.Click -= value; }
         }
 
-        /// <summary>Shows the pose of the selected object in the chosen frame; Apply is enabled when there is one.</summary>
+        /// <summary>
+        /// Shows the pose of the selected object in the chosen frame; Apply is enabled when there is
+        /// one. An empty selection leaves Apply as it is: only an apply disables it.
+        /// </summary>
         public void ShowSelected()
         {
             Transform transform;
@@ -62,7 +66,10 @@ namespace DRAVEVIO.Robotics.RobotStudio.Tools
             Vector3 euler = pose.EulerZYX;
             _orientation.Value = new Vector3(Degrees(euler.x), Degrees(euler.y), Degrees(euler.z));
             _showing = false;
-            _apply.Enabled = selected;
+            if (selected)
+            {
+                _apply.Enabled = true;
+            }
         }
 
         /// <summary>Moves the selected object to the entered pose in the chosen frame, then disables Apply.</summary>
@@ -100,11 +107,11 @@ namespace DRAVEVIO.Robotics.RobotStudio.Tools
 
         private void Value_Changed(object sender, EventArgs e)
         {
-            if (!_showing)
+            Transform transform;
+            string name;
+            if (!_showing && FindSelected(out transform, out name))
             {
-                Transform transform;
-                string name;
-                _apply.Enabled = FindSelected(out transform, out name);
+                _apply.Enabled = true;
             }
         }
 
