@@ -1,0 +1,101 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DRAVEVIO.Robotics.CAMConvert;
+using DRAVEVIO.Robotics.Math;
+using DRAVEVIO.Robotics.Process.Machining;
+using DRAVEVIO.Robotics.Process.UIControls;
+using DRAVEVIO.Robotics.RobotStudio;
+using DRAVEVIO.Robotics.RobotStudio.Environment;
+using DRAVEVIO.Robotics.RobotStudio.Stations;
+using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
+using DRAVEVIO.Robotics.RobotStudio.Tools;
+using Xunit;
+
+/// <summary>The station jobs: station layout, edit station, tool setup, target configuration.</summary>
+[Collection("Station")]
+public class StationJobTests
+{
+    /// <summary>Runs a ribbon job as its button does (handlers that title their windows read the button).</summary>
+    private static void Press(string id)
+    {
+        CommandBarButton.FromID(id).Execute();
+    }
+
+    /// <summary>
+    /// Adds a linear track to the active task's controller as the host models one: an external
+    /// axis mechanism of one joint (m) moved by a mechanical unit whose name starts with TRACK.
+    /// </summary>
+    private static Mechanism AddTrack(Station station, double min, double max)
+    {
+        RsTask task = station.ActiveTask;
+        Mechanism track = new Mechanism("Track", MechanismType.ExternalAxis, new[] { min }, new[] { max }, new[] { 0.0 });
+        track.Task = task;
+        station.GraphicComponents.Add(track);
+        ((RsIrc5Controller)task.Parent).MechanicalUnits.Add(new RsMechanicalUnit("TRACK_1", track, task, new[] { 7 }));
+        return track;
+    }
+
+    [Fact]
+    public void StationLayoutDocksOnTheRightAndItsOffsetMovesTheImportedPart()
+    {
+        AddInSession session = AddInSession.Activate();
+        string stl = Path.Combine(session.RunDirectory, "fixture.stl");
+        File.WriteAllText(stl, "solid f\nfacet normal 0 0 1\nouter loop\nvertex 0 0 0\nvertex 100 0 0\nvertex 0 50 20\nendloop\nendfacet\nendsolid f\n");
+        Func<string> ask = StationCommands.AskGeometryFile;
+        StationCommands.AskGeometryFile = () => stl;
+        try
+        {
+            Press(MainClass.BTN_STARTLAYOUT_ID);
+            ToolWindow window = ToolWindowManager.SearchToolWindow(MainClass.BTN_STARTLAYOUT_ID);
+            Assert.Equal(DockStyle.Right, window.DockStyle);
+            Assert.IsType<UCImportCAD>(window.Control);
+
+            // Load, then drag the new part in the view: the editor follows it, and an edit moves it.
+            AddInSession.All(window.Control).OfType<Button>().Single().PerformClick();
+            Part part = session.Station.GraphicComponents.OfType<Part>().Single(p => p.Name == "fixture");
+            GraphicControl view = (GraphicControl)UIEnvironment.Windows.OfType<DocumentWindow>().First().Control;
+            view.Picker.OnAfterFreehand(view, new object[] { part });
+            GroupBox[] groups = AddInSession.All(window.Control).OfType<GroupBox>().ToArray();
+            groups.Single(g => g.Text.StartsWith("Position")).Controls.OfType<NumericUpDown>().First().Value = 250;
+            groups.Single(g => g.Text.StartsWith("Orientation")).Controls.OfType<NumericUpDown>().Last().Value = 90;
+            Assert.Equal(0.25, part.Transform.GlobalMatrix.Translation.x, 9);
+            Assert.Equal(System.Math.PI / 2, part.Transform.GlobalMatrix.EulerZYX.z, 6);
+            ToolWindowManager.Remove(window);
+        }
+        finally
+        {
+            StationCommands.AskGeometryFile = ask;
+        }
+    }
+
+    [Fact]
+    public void EditStationListsTheStationAndOkSetsToolWorkObjectAndTrack()
+    {
+        AddInSession session = AddInSession.Activate();
+        Mechanism track = AddTrack(session.Station, -1.0, 3.0);
+        string[][] lists = null;
+        AddInSession.WhenShown(f => f is FrmEditStation, f =>
+        {
+            ComboBox[] combos = AddInSession.All(f).OfType<ComboBox>().ToArray();
+            lists = combos.Select(c => c.Items.Cast<object>().Select(o => o.ToString()).ToArray()).ToArray();
+            ComboBox tools = combos.Single(c => c.Items.Contains("tool0"));
+            tools.SelectedItem = HostStation.MillingToolName;
+            ComboBox tracks = combos.Single(c => c.Items.Contains("Track"));
+            tracks.SelectedItem = "Track";
+            AddInSession.Click(f, "OK");
+        }, () => session.Run(MainClass.POP_STATION_ID));
+
+        Assert.Contains(new[] { "", "Track" }, lists);
+        Assert.Contains(new[] { HostStation.RobotName }, lists);
+        Assert.Contains(new[] { "tool0", HostStation.MillingToolName }, lists);
+        Assert.Contains(new[] { "wobj0" }, lists);
+        Assert.Equal(HostStation.MillingToolName, session.Station.ActiveTask.ActiveTool.Name);
+        PathConvertSettings settings = CAMConvertMainDatas.Instance.RobotGroupRoot.GetConvertSettings();
+        Assert.Equal(HostStation.MillingToolName, settings._robotConfigSettings.BaseTooling.Name);
+        Assert.Equal("wobj0", settings._robotConfigSettings.WorkObject.Name);
+        Assert.Same(track, settings._robotConfigSettings.ExAxisList[1].Mechanism);
+        Assert.Equal(NodeStatus.OutOfTime, CAMConvertMainDatas.Instance.RobotGroupRoot.Property.TargetconfigSettings.Status);
+    }
+}
