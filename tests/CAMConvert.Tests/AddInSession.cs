@@ -135,6 +135,12 @@ internal sealed class AddInSession
         return form.GetType().Name.Contains("MessageBox");
     }
 
+    /// <summary>The text a message box shows.</summary>
+    public static string MessageText(Form box)
+    {
+        return (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
+    }
+
     public static IEnumerable<Control> All(Control parent)
     {
         foreach (Control child in parent.Controls)

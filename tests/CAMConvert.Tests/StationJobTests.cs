@@ -37,6 +37,18 @@ public class StationJobTests
         return track;
     }
 
+    /// <summary>Edit station with the given tool and track chosen, as a user would.</summary>
+    private static void EditStation(AddInSession session, string tool, string track)
+    {
+        AddInSession.WhenShown(f => f is FrmEditStation, f =>
+        {
+            ComboBox[] combos = AddInSession.All(f).OfType<ComboBox>().ToArray();
+            combos.Single(c => c.Items.Contains("tool0")).SelectedItem = tool;
+            combos.Single(c => c.Items.Contains("")).SelectedItem = track;
+            AddInSession.Click(f, "OK");
+        }, () => session.Run(MainClass.POP_STATION_ID));
+    }
+
     [Fact]
     public void StationLayoutDocksOnTheRightAndItsOffsetMovesTheImportedPart()
     {
@@ -97,5 +109,40 @@ public class StationJobTests
         Assert.Equal("wobj0", settings._robotConfigSettings.WorkObject.Name);
         Assert.Same(track, settings._robotConfigSettings.ExAxisList[1].Mechanism);
         Assert.Equal(NodeStatus.OutOfTime, CAMConvertMainDatas.Instance.RobotGroupRoot.Property.TargetconfigSettings.Status);
+    }
+
+    [Fact]
+    public void TargetConfigurationRefusesATrackOffsetOutsideTheTrackLimits()
+    {
+        AddInSession session = AddInSession.Activate();
+        AddTrack(session.Station, -1.0, 3.0);
+        EditStation(session, HostStation.MillingToolName, "Track");
+        RobotGroup root = CAMConvertMainDatas.Instance.RobotGroupRoot;
+        NodeStatus before = root.Property.TargetconfigSettings.Status;
+
+        Press(MainClass.BTN_TARGETCONFIG_ID);
+        UCTargetConfig panel = (UCTargetConfig)ToolWindowManager.SearchToolWindow(ResManager.GetString("TREENODE_PROP_TARGET")).Control;
+        UCTargetConfigLinearTrack track = AddInSession.All(panel).OfType<UCTargetConfigLinearTrack>().Single();
+        ComboBox strategy = AddInSession.All(track).OfType<ComboBox>().Single();
+        strategy.SelectedIndex = 2;
+        NumericUpDown end = AddInSession.All(track).OfType<NumericUpDown>().Single(b => b.Name == "m_numEndDis");
+        // The end box stops at the end of the track (3 m), which the limits leave out.
+        Assert.Equal(3000m, end.Maximum);
+        end.Value = end.Maximum;
+        string message = null;
+        AddInSession.WhenShown(AddInSession.IsMessageBox, f =>
+        {
+            message = AddInSession.MessageText(f);
+            AddInSession.Click(f, "OK");
+        }, () => AddInSession.Click(panel, ResManager.GetString("TARGETCONFIG_OK")));
+
+        Assert.Equal("The offset exceeds the joint limit, please check it!", message);
+        Assert.Equal(before, root.Property.TargetconfigSettings.Status);
+        Assert.NotEqual(3000.0, ((TrackInterpolationSetting)root.Property.TargetconfigSettings.Settings.ExAxisSetting[1]).EndDis);
+
+        end.Value = 2500;
+        AddInSession.Click(panel, ResManager.GetString("TARGETCONFIG_OK"));
+        Assert.Equal(NodeStatus.Right, root.Property.TargetconfigSettings.Status);
+        Assert.Equal(2500.0, ((TrackInterpolationSetting)root.Property.TargetconfigSettings.Settings.ExAxisSetting[1]).EndDis);
     }
 }
