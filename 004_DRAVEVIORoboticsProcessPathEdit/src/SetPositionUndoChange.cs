@@ -1,7 +1,8 @@
 /*
- * Records one undoable set-position step. The constructor saves each target's current Mat, so it
- * must run before the new matrices are applied. Undo reapplies the saved matrices and Redo the
- * given ones, both through PathEdit.ApplyNewPositionImpl.
+ * Records one undoable set-position step. The constructor saves each target's current
+ * MatInActiveWobj, the frame the new matrices are given in, so it must run before they are
+ * applied. Undo reapplies the saved matrices and Redo the given ones, both through
+ * PathEdit.ApplyNewPositionImpl.
  */
 using System.Collections.Generic;
 using DRAVEVIO.Robotics.Math;
@@ -20,7 +21,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
             _curMatrices = new List<Matrix4>();
             foreach (RobotTarget target in targets)
             {
-                _curMatrices.Add(target.Mat);
+                _curMatrices.Add(target.MatInActiveWobj);
             }
         }
         

@@ -11,17 +11,21 @@ namespace DRAVEVIO.Robotics.RobotStudio
         /// <summary>Raised after objects left the selection; by then they are no longer in it.</summary>
         public event SelectionEventHandler ObjectRemoved;
 
+        /// <summary>Raised after an object joined the selection (host-internal: its own tool windows follow it).</summary>
+        internal event SelectionEventHandler ObjectAdded;
+
         public int Count
         {
             get { return _objects.Count; }
         }
 
-        /// <summary>Adds the object to the selection; an object already selected stays once.</summary>
+        /// <summary>Adds the object to the selection, then raises ObjectAdded; an object already selected stays once.</summary>
         public void Add(object obj)
         {
             if (!_objects.Contains(obj))
             {
                 _objects.Add(obj);
+                ObjectAdded?.Invoke(this, new SelectionEventArgs());
             }
         }
 

@@ -1,7 +1,8 @@
 // Stand-in for the host program: the Set Position tool: the position (m, shown in mm) and the
 // orientation (Euler angles in degrees, R = Rz*Ry*Rx) of the selected object in a chosen reference
-// frame. Apply moves the object there and then disables Apply until a value is edited or an object is shown
-// again; nothing else disables it.
+// frame. The window follows the selection and the moves of the selected object. Apply moves the
+// object there and then disables Apply until a value is edited or an object is shown again;
+// nothing else disables it.
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -41,6 +42,14 @@ namespace DRAVEVIO.Robotics.RobotStudio.Tools
             _orientation.ValueChanged += Value_Changed;
             _apply.Click += delegate { Apply(); };
             Selection.SelectedObjects.ObjectRemoved += delegate { ShowSelected(); };
+            Selection.SelectedObjects.ObjectAdded += delegate { ShowSelected(); };
+            ProjectObject.ProjectObjectChanged += ProjectObject_ProjectObjectChanged;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            ProjectObject.ProjectObjectChanged -= ProjectObject_ProjectObjectChanged;
+            base.Dispose(disposing);
         }
 
         /// <summary>Raised when Close is clicked.</summary>
@@ -112,6 +121,19 @@ namespace DRAVEVIO.Robotics.RobotStudio.Tools
             if (!_showing && FindSelected(out transform, out name))
             {
                 _apply.Enabled = true;
+            }
+        }
+
+        /// <summary>A selected object that was moved elsewhere is shown again at its new pose.</summary>
+        private void ProjectObject_ProjectObjectChanged(object sender, ProjectObjectChangedEventArgs e)
+        {
+            foreach (object selected in Selection.SelectedObjects)
+            {
+                if (selected == e.ChangedObject || (selected is RsTarget && ((RsTarget)selected).RobTarget == e.ChangedObject))
+                {
+                    ShowSelected();
+                    return;
+                }
             }
         }
 
