@@ -1,6 +1,8 @@
 // Stand-in for the host program: the Set Position tool: the position (m, shown in mm) and the
 // orientation (Euler angles in degrees, R = Rz*Ry*Rx) of the selected object in a chosen reference
-// frame. Apply moves the object there and then disables Apply until a value is edited again.
+// frame. The window follows the selection and the moves of the selected object. Apply moves the
+// object there and then disables Apply until a value is edited or an object is shown again;
+// nothing else disables it.
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -40,6 +42,14 @@ namespace DRAVEVIO.Robotics.RobotStudio.Tools
             _orientation.ValueChanged += Value_Changed;
             _apply.Click += delegate { Apply(); };
             Selection.SelectedObjects.ObjectRemoved += delegate { ShowSelected(); };
+            Selection.SelectedObjects.ObjectAdded += delegate { ShowSelected(); };
+            ProjectObject.ProjectObjectChanged += ProjectObject_ProjectObjectChanged;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            ProjectObject.ProjectObjectChanged -= ProjectObject_ProjectObjectChanged;
+            base.Dispose(disposing);
         }
 
         /// <summary>Raised when Close is clicked.</summary>
@@ -49,7 +59,10 @@ namespace DRAVEVIO.Robotics.RobotStudio.Tools
             remove { _close.Click -= value; }
         }
 
-        /// <summary>Shows the pose of the selected object in the chosen frame; Apply is enabled when there is one.</summary>
+        /// <summary>
+        /// Shows the pose of the selected object in the chosen frame; Apply is enabled when there is
+        /// one. An empty selection leaves Apply as it is: only an apply disables it.
+        /// </summary>
         public void ShowSelected()
         {
             Transform transform;
@@ -62,7 +75,10 @@ namespace DRAVEVIO.Robotics.RobotStudio.Tools
             Vector3 euler = pose.EulerZYX;
             _orientation.Value = new Vector3(Degrees(euler.x), Degrees(euler.y), Degrees(euler.z));
             _showing = false;
-            _apply.Enabled = selected;
+            if (selected)
+            {
+                _apply.Enabled = true;
+            }
         }
 
         /// <summary>Moves the selected object to the entered pose in the chosen frame, then disables Apply.</summary>
@@ -100,11 +116,24 @@ namespace DRAVEVIO.Robotics.RobotStudio.Tools
 
         private void Value_Changed(object sender, EventArgs e)
         {
-            if (!_showing)
+            Transform transform;
+            string name;
+            if (!_showing && FindSelected(out transform, out name))
             {
-                Transform transform;
-                string name;
-                _apply.Enabled = FindSelected(out transform, out name);
+                _apply.Enabled = true;
+            }
+        }
+
+        /// <summary>A selected object that was moved elsewhere is shown again at its new pose.</summary>
+        private void ProjectObject_ProjectObjectChanged(object sender, ProjectObjectChangedEventArgs e)
+        {
+            foreach (object selected in Selection.SelectedObjects)
+            {
+                if (selected == e.ChangedObject || (selected is RsTarget && ((RsTarget)selected).RobTarget == e.ChangedObject))
+                {
+                    ShowSelected();
+                    return;
+                }
             }
         }
 
