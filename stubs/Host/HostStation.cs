@@ -83,6 +83,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
             VirtualControllerSystem.Start(systemPath, SystemName, TaskName);
             controller.ControllerConnection = new ControllerConnection(ApiControllerConnectionState.Connected);
 
+            station.IsDirty = false;
             station.Activate();
             return station;
         }
@@ -119,12 +120,16 @@ namespace DRAVEVIO.Robotics.RobotStudio
         /// <summary>
         /// Builds the station as Build does, then restores what was saved in stationFile (the data
         /// of every object, its tool data, work objects and targets, the robot's joints, the parts
-        /// and collision sets). Saving writes back to stationFile.
+        /// and collision sets). Saving writes back to stationFile, which is made then if it does not
+        /// exist yet.
         /// </summary>
         public static Station Open(string stationFile, string runDirectory)
         {
             Station station = Build(runDirectory);
-            StationFile.Read(station, stationFile);
+            if (File.Exists(stationFile))
+            {
+                StationFile.Read(station, stationFile);
+            }
             station.FileName = Path.GetFullPath(stationFile);
             return station;
         }
