@@ -58,10 +58,9 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 {
                     if (GcodeRuleLibraryBuilder.CheckCNCCodeLibrary(file))
                     {
-                        // Shows only the part after the last backslash, e.g. "C:\T\fanuc.xml"
-                        // becomes "fanuc.xml", which is the form the saved name is compared
-                        // against.
-                        name = file.Substring(file.LastIndexOf('\\') + 1);
+                        // Shows only the file name, e.g. "C:\T\fanuc.xml" becomes "fanuc.xml",
+                        // which is the form the saved name is compared against.
+                        name = Path.GetFileName(file);
                         m_cmbCNClib.Items.Add(name);
                     }
                 }
@@ -109,7 +108,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             }
             else
             {
-                m_txtImportedFile.Text = filePath.Substring(filePath.LastIndexOf('\\') + 1);
+                m_txtImportedFile.Text = Path.GetFileName(filePath);
             }
             // Read-only so the path can only change through the browse dialog, which keeps the
             // text box and settings in step.
@@ -139,7 +138,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 }
                 UICAMConverterSettings.Instance.FilePathName = dialog.FileName;
                 string filePath = UICAMConverterSettings.Instance.FilePathName;
-                m_txtImportedFile.Text = filePath.Substring(filePath.LastIndexOf('\\') + 1);
+                m_txtImportedFile.Text = Path.GetFileName(filePath);
             }
         }
 

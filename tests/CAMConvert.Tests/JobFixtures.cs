@@ -1,0 +1,142 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DRAVEVIO.Robotics.CAMConvert;
+using Xunit;
+
+/// <summary>
+/// Input and steps that job tests share: a small G-code program in reach of the station's robot,
+/// its import through the ribbon's import wizard, and the conversion through the ribbon's convert.
+/// </summary>
+internal static class JobFixtures
+{
+    /// <summary>
+    /// The tool-path targets WriteGCode's file gives, in the wobj0 frame (mm), in order: a rapid
+    /// approach, a plunge, a line, the arc's via and end point (a CCW quarter circle about
+    /// (1100,100)), a line and a rapid retract. The tool points down along every one.
+    /// </summary>
+    public static readonly double[][] GCodePoints =
+    {
+        new double[] { 1000, 0, 400 },
+        new double[] { 1000, 0, 300 },
+        new double[] { 1100, 0, 300 },
+        new double[] { 1100 + 100 * Math.Sqrt(0.5), 100 - 100 * Math.Sqrt(0.5), 300 },
+        new double[] { 1200, 100, 300 },
+        new double[] { 1200, -100, 300 },
+        new double[] { 1200, -100, 400 },
+    };
+
+    /// <summary>Writes part.nc (ISO G-code, mm) into dir and returns its path.</summary>
+    public static string WriteGCode(string dir)
+    {
+        Directory.CreateDirectory(dir);
+        string file = Path.Combine(dir, "part.nc");
+        File.WriteAllLines(file, new[]
+        {
+            "%", "O2000 (POCKET)", "N10 G21 G90 G17", "N20 T1 M06", "N30 G00 X1000 Y0 Z400 M03 S8000",
+            "N40 G01 Z300 F600", "N50 X1100", "N60 G03 X1200 Y100 I0 J100", "N70 G01 Y-100", "N80 G00 Z400", "N90 M30", "%"
+        });
+        return file;
+    }
+
+    /// <summary>Writes part.cls (APT/CL data, mm) with the same path as WriteGCode's file.</summary>
+    public static string WriteApt(string dir)
+    {
+        Directory.CreateDirectory(dir);
+        string file = Path.Combine(dir, "part.cls");
+        File.WriteAllLines(file, new[]
+        {
+            "TOOL PATH/POCKET,TOOL,MILL10", "LOADTL/1", "RAPID", "GOTO/1000.0,0.0,400.0,0.0,0.0,1.0",
+            "FEDRAT/MMPM,600.0", "GOTO/1000.0,0.0,300.0", "GOTO/1100.0,0.0,300.0",
+            "CIRCLE/1100.0,100.0,300.0,0.0,0.0,1.0,100.0", "GOTO/1200.0,100.0,300.0", "GOTO/1200.0,-100.0,300.0",
+            "RAPID", "GOTO/1200.0,-100.0,400.0", "END-OF-PATH"
+        });
+        return file;
+    }
+
+    /// <summary>Imports a G-code file as a user does: see ImportFile.</summary>
+    public static void ImportGCode(AddInSession session, string file)
+    {
+        ImportFile(session, file);
+    }
+
+    /// <summary>
+    /// Runs the ribbon's Import CNC code (BtnCncCode) and drives its wizard as a user does: the
+    /// file dialog the wizard opens is given the file (its extension decides G-code or APT), Next
+    /// goes on page by page, and OK on the check page adds the program. A message box on the way
+    /// is closed and fails the import.
+    /// </summary>
+    public static void ImportFile(AddInSession session, string file)
+    {
+        List<string> messages = new List<string>();
+        bool chosen = false;
+        AddInSession.WhenShown(
+            f => IsFileDialog(f) || AddInSession.IsMessageBox(f) || (f is FrmImportCNC && chosen && ChosenFile(f) == Path.GetFileName(file)),
+            f =>
+            {
+                if (IsFileDialog(f))
+                {
+                    ChooseFile(f, file);
+                    chosen = true;
+                }
+                else if (AddInSession.IsMessageBox(f))
+                {
+                    messages.Add(MessageText(f));
+                    AddInSession.Click(f, "OK");
+                }
+                else
+                {
+                    // Next on the import page, Next on the machine page where it shows, then OK.
+                    Button next = AddInSession.All(f).OfType<Button>().First(b => b.Name == "m_btnNext");
+                    Later(f, () =>
+                    {
+                        for (int step = 0; step < 3 && f.Visible; step++)
+                        {
+                            next.PerformClick();
+                        }
+                    });
+                }
+            },
+            () => session.Run(MainClass.BTN_CNCCODE_ID));
+        Assert.True(messages.Count == 0, "the import showed: " + string.Join(" | ", messages));
+    }
+
+    /// <summary>
+    /// Runs the action once the answer that calls this has returned: the timer that answers
+    /// dialogs does not tick while an answer runs, so a message box the action opens is answered
+    /// only when the action runs outside it.
+    /// </summary>
+    public static void Later(Control control, Action action)
+    {
+        control.BeginInvoke(action);
+    }
+
+    /// <summary>The text a message box shows.</summary>
+    public static string MessageText(Form messageBox)
+    {
+        FieldInfo text = messageBox.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+        return text != null ? (string)text.GetValue(messageBox) : messageBox.Text;
+    }
+
+    /// <summary>The framework's open-file dialog, as it shows.</summary>
+    public static bool IsFileDialog(Form form)
+    {
+        return form.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm";
+    }
+
+    /// <summary>Types the full path into a file dialog's file name box and clicks Open.</summary>
+    public static void ChooseFile(Form fileDialog, string file)
+    {
+        ComboBox name = AddInSession.All(fileDialog).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown);
+        name.Text = file;
+        AddInSession.Click(fileDialog, "Open");
+    }
+
+    private static string ChosenFile(Form importForm)
+    {
+        return AddInSession.All(importForm).OfType<TextBox>().First(t => t.Name == "m_txtImportedFile").Text;
+    }
+}
