@@ -86,7 +86,7 @@ public class MachiningTests
     }
 
     // Flange = base · A1 ⋯ A6 with A = RotZ(q + offset) · TransZ(d) · TransX(a) · RotX(alpha).
-    static Matrix4 ToolCentrePoint(Mechanism robot, RsToolData tool, float[] joints)
+    internal static Matrix4 ToolCentrePoint(Mechanism robot, RsToolData tool, float[] joints)
     {
         Matrix4 m = robot.Transform.GlobalMatrix;
         double[][] dh = robot.GetDHParameters();

@@ -1,0 +1,327 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DRAVEVIO.Robotics.CAMConvert;
+using DRAVEVIO.Robotics.Math;
+using DRAVEVIO.Robotics.Process.Machining;
+using DRAVEVIO.Robotics.Process.PathEdit;
+using DRAVEVIO.Robotics.Process.UIControls;
+using DRAVEVIO.Robotics.RobotStudio;
+using DRAVEVIO.Robotics.RobotStudio.Environment;
+using DRAVEVIO.Robotics.RobotStudio.Stations;
+using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
+using Xunit;
+using UndoContext = DRAVEVIO.Robotics.RobotStudio.Project.UndoContext;
+
+[Collection("Station")]
+public class PathEditorJobTests : IDisposable
+{
+    /// <summary>The add-in's windows go as its deactivation hides them, so the next test opens a new editor.</summary>
+    public void Dispose()
+    {
+        ToolWindowManager.HideAll();
+    }
+
+    // interim until JobFixtures lands
+    static Operation ImportAndConvert(AddInSession session)
+    {
+        string file = Path.Combine(session.RunDirectory, "part.nc");
+        File.WriteAllLines(file, new[] { "G21 G90 G17", "G00 X1200 Y0 Z500", "G01 Z450 F600", "X1300", "Y100", "X1200", "G00 Z500" });
+        GCodeParser parser = new GCodeParser();
+        parser.UpdateCNCRuleLibrary(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Templates", "Import"), "ISO_GCode_Rules_Library.xml", false);
+        RobotGroupData group = new RobotGroupData();
+        Assert.True(parser.ParseSingleFile(file, group));
+        RobotGroup root = CAMConvertMainDatas.Instance.RobotGroupRoot;
+        root.AddList(group);
+        ProgramGroup pg = root.Programlist.Last();
+        foreach (Operation opr in pg.Operationlist)
+        {
+            opr.GetConvertSettings().ToolData = StationEntity.GetToolData(Station.ActiveStation.ActiveTask, HostStation.MillingToolName);
+            ConfigurationResult r = new ConfigurationResult();
+            Assert.Equal(0, ConvertCalculator.ConvertTargetInfo2RobotPathNode(opr.GetToolPath(), opr.GetConvertSettings(), out List<RobotInstructionNode> path, ref r));
+            opr.theOperationData.RobotPath = path;
+            opr.Robotpath.Status = NodeStatus.Right;
+        }
+        session.Browser.UpdateTree();
+        return pg.Operationlist[0];
+    }
+
+    /// <summary>Opens the path editor from the ribbon on a converted program, as a user does.</summary>
+    static UCTargetListView OpenEditor(AddInSession session, out Operation operation)
+    {
+        operation = ImportAndConvert(session);
+        session.Run(MainClass.POP_PATHEDITOR_ID);
+        UCTargetListView view = (UCTargetListView)ToolWindowManager.SearchToolWindow("OperationInstructions").Control;
+        int count = operation.GetRobotPath().Count;
+        Pump(() => view.DataGrid.Rows.Count == count);
+        return view;
+    }
+
+    static void Pump(Func<bool> done)
+    {
+        Stopwatch watch = Stopwatch.StartNew();
+        while (!done() && watch.Elapsed < TimeSpan.FromSeconds(10))
+        {
+            Application.DoEvents();
+            System.Threading.Thread.Sleep(5);
+        }
+    }
+
+    static T Field<T>(object owner, string name)
+    {
+        return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+    }
+
+    static void SelectRows(DataGridView grid, params int[] rows)
+    {
+        grid.ClearSelection();
+        foreach (int row in rows)
+        {
+            grid.Rows[row].Selected = true;
+        }
+    }
+
+    /// <summary>The row menu's Set Position: the host's Set Position window, as it opens.</summary>
+    static Control SetPosition(UCTargetListView view)
+    {
+        Field<ToolStripMenuItem>(view, "setPositionToolStripMenuItem").PerformClick();
+        return UIEnvironment.Windows.Cast<Window>().Single(w => w.HelpId == "ToolSetPosition").Control;
+    }
+
+    /// <summary>Types an x (mm) into the Set Position window and clicks Apply.</summary>
+    static void ApplyX(Control setPosition, double x)
+    {
+        AddInSession.All(setPosition).OfType<PositionControl>().Single().Controls.OfType<TextBox>().First().Text = x.ToString(System.Globalization.CultureInfo.InvariantCulture);
+        AddInSession.Click(setPosition, "Apply");
+    }
+
+    static void AssertAt(RobotTarget target, Vector3 mm)
+    {
+        Assert.True(target.MatInWobj0.Translation.Subtract(mm).Length() < 1e-6, target.MatInWobj0.Translation + " is not " + mm);
+    }
+
+    [Fact]
+    public void EditorOpensOnTheConvertedProgramAndSetPositionMovesATargetAndRecalculatesIt()
+    {
+        AddInSession session = AddInSession.Activate();
+        UCTargetListView view = OpenEditor(session, out Operation operation);
+        List<RobotInstructionNode> path = operation.GetRobotPath();
+        Assert.Equal(path.Select(n => n.Name), view.DataGrid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[1].Value));
+
+        // Selecting a row puts a proxy target in the station at the row's target.
+        SelectRows(view.DataGrid, 2);
+        RobotTarget target = path[2].Target1;
+        RsTarget proxy = Assert.IsType<RsTarget>(Assert.Single(Selection.SelectedObjects));
+        Assert.True(proxy.Transform.Translation.Subtract(target.MatInWobj0.Translation / 1000).Length() < 1e-9);
+        Vector3 before = target.MatInWobj0.Translation;
+        float[] joints = target.Joints.ToArray();
+        operation.Recalculate = false;
+
+        ApplyX(SetPosition(view), before.x + 50);
+
+        AssertAt(target, before + new Vector3(50, 0, 0));
+        PathConvertSettings settings = operation.GetConvertSettings();
+        Assert.NotEqual(joints, target.Joints);
+        Matrix4 tcp = MachiningTests.ToolCentrePoint(settings._robotConfigSettings.Robot, settings.ToolData, target.Joints);
+        Assert.True(tcp.Translation.Subtract(target.MatInWobj0.Translation / 1000).Length() < 1e-5, "the robot reaches " + tcp.Translation);
+        Assert.True(operation.Recalculate);
+    }
+
+    [Fact]
+    public void SetPositionFollowsTheRowsChosenWhileItIsOpenAndUndoPutsTheTargetsBack()
+    {
+        AddInSession session = AddInSession.Activate();
+        UCTargetListView view = OpenEditor(session, out Operation operation);
+        RobotTarget second = operation.GetRobotPath()[2].Target1, third = operation.GetRobotPath()[3].Target1;
+        Vector3 secondAt = second.MatInWobj0.Translation, thirdAt = third.MatInWobj0.Translation;
+        float[] secondJoints = second.Joints.ToArray(), thirdJoints = third.Joints.ToArray();
+        SelectRows(view.DataGrid, 2);
+        Control setPosition = SetPosition(view);
+        ApplyX(setPosition, secondAt.x + 50);
+
+        // Another row, the window still open: it now shows and moves that row's target.
+        SelectRows(view.DataGrid, 3);
+        ApplyX(setPosition, thirdAt.x - 50);
+
+        AssertAt(second, secondAt + new Vector3(50, 0, 0));
+        AssertAt(third, thirdAt - new Vector3(50, 0, 0));
+        UndoContext.Undo();
+        UndoContext.Undo();
+        AssertAt(second, secondAt);
+        AssertAt(third, thirdAt);
+        Assert.Equal(secondJoints, second.Joints);
+        Assert.Equal(thirdJoints, third.Joints);
+    }
+
+    [Fact]
+    public void RelativeSetPositionMovesEverySelectedTargetByTheSameOffset()
+    {
+        CCOptions options = UICAMConverterSettings.Instance.Options;
+        int method = options.PositionMethod;
+        options.PositionMethod = 1;
+        try
+        {
+        AddInSession session = AddInSession.Activate();
+            UCTargetListView view = OpenEditor(session, out Operation operation);
+            RobotTarget second = operation.GetRobotPath()[2].Target1, third = operation.GetRobotPath()[3].Target1;
+            Vector3 secondAt = second.MatInWobj0.Translation, thirdAt = third.MatInWobj0.Translation;
+            SelectRows(view.DataGrid, 2, 3);
+            // The proxy stands at the first selected target, and the others follow its move.
+            Vector3 first = view.GetSelectedInstructions()[0].Target1.MatInWobj0.Translation;
+
+            ApplyX(SetPosition(view), first.x + 50);
+
+            AssertAt(second, secondAt + new Vector3(50, 0, 0));
+            AssertAt(third, thirdAt + new Vector3(50, 0, 0));
+        }
+        finally
+        {
+            options.PositionMethod = method;
+        }
+    }
+
+    [Fact]
+    public void CopyAndDeleteKeepTheRowsInStepWithThePathAndMarkTheOperationForRecalculation()
+    {
+        AddInSession session = AddInSession.Activate();
+        UCTargetListView view = OpenEditor(session, out Operation operation);
+        List<RobotInstructionNode> path = operation.GetRobotPath();
+        DataGridView grid = view.DataGrid;
+        Func<string[]> rowNames = () => grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[1].Value).ToArray();
+        Func<string[]> pathNames = () => path.Select(n => n.Name).ToArray();
+        RobotInstructionNode second = path[1], last = path[path.Count - 1];
+        operation.Recalculate = false;
+
+        // Copy, insert above: the copy takes the row's place and is selected; below the last row
+        // it is appended.
+        SelectRows(grid, 1);
+        Field<ToolStripMenuItem>(view, "insertAboveToolStripMenuItem1").PerformClick();
+        Assert.Same(second, path[2]);
+        Assert.Equal(1, Assert.Single(grid.SelectedRows.Cast<DataGridViewRow>()).Index);
+        AssertAt(path[1].Target1, second.Target1.MatInWobj0.Translation);
+        SelectRows(grid, path.Count - 1);
+        Field<ToolStripMenuItem>(view, "insertBelowToolStripMenuItem1").PerformClick();
+        Assert.Same(last, path[path.Count - 2]);
+        Assert.Equal(8, path.Count);
+        Assert.Equal(pathNames(), rowNames());
+        Assert.True(operation.Recalculate);
+
+        // Delete the first two rows (the first instruction and the copy), confirming the question.
+        operation.Recalculate = false;
+        SelectRows(grid, 0, 1);
+        AddInSession.WhenShown(AddInSession.IsMessageBox, box => AddInSession.Click(box, "Yes"),
+            () => Field<ToolStripMenuItem>(view, "menuDelete").PerformClick());
+        Assert.Equal(6, path.Count);
+        Assert.Same(second, path[0]);
+        Assert.Equal(pathNames(), rowNames());
+        Assert.True(operation.Recalculate);
+    }
+
+    [Fact]
+    public void PlayerStepsThroughTheRowsShowingTheToolAtEachTargetAndRewinds()
+    {
+        AddInSession session = AddInSession.Activate();
+        UCTargetListView view = OpenEditor(session, out Operation operation);
+        List<RobotInstructionNode> path = operation.GetRobotPath();
+        PathEdit editor = CAMConvertMainDatas.Instance.RobotGroupRoot.PathEdit;
+        List<int> rows = new List<int>();
+        view.DataGrid.SelectionChanged += delegate
+        {
+            if (view.DataGrid.SelectedRows.Count == 1)
+            {
+                int row = view.DataGrid.SelectedRows[0].Index;
+                rows.Add(row);
+                Vector3 tool = Field<SimTool>(editor, "_simTool").Matrix.Translation;
+                Assert.True(tool.Subtract(path[row].Target1.MatInWobj0.Translation / 1000).Length() < 1e-9, "the tool at row " + row + " stands at " + tool);
+            }
+        };
+        UCPathPlayer player = Field<UCPathPlayer>(view, "_player");
+
+        Field<Button>(player, "_playButton").PerformClick();
+        Pump(() => rows.Count == path.Count && player.State == PathPlayerState.Idle);
+
+        // The first row was selected already; the player ends back at it.
+        Assert.Equal(Enumerable.Range(1, path.Count - 1).Concat(new[] { 0 }), rows);
+        Assert.Equal(0, player.Value);
+    }
+
+    [Fact]
+    public void RectanglePickSelectsTheTargetsInsideItAndTheirRows()
+    {
+        AddInSession session = AddInSession.Activate();
+        UCTargetListView view = OpenEditor(session, out Operation operation);
+        List<RobotInstructionNode> path = operation.GetRobotPath();
+        GraphicControl graphics = RSHelper.GetMainGraphicControl();
+        // Client points of the third and fourth targets; a rectangle a little larger holds both.
+        Point[] corners = new[] { path[2], path[3] }.Select(n => graphics.ProjectPointToScreen(RSHelper.MatInActiveTask(n.Target1).Translation))
+            .Select(p => new Point(p.X, graphics.Height / 2 - p.Y)).ToArray();
+        Rectangle around = Rectangle.FromLTRB(corners.Min(p => p.X) - 5, corners.Min(p => p.Y) - 5, corners.Max(p => p.X) + 5, corners.Max(p => p.Y) + 5);
+        Assert.DoesNotContain(new[] { path[1], path[4] }.Select(n => graphics.ProjectPointToScreen(RSHelper.MatInActiveTask(n.Target1).Translation))
+            .Select(p => new Point(p.X, graphics.Height / 2 - p.Y)), around.Contains);
+
+        Mouse(graphics, "OnMouseDown", around.Location);
+        Mouse(graphics, "OnMouseUp", new Point(around.Right, around.Bottom));
+
+        Assert.Equal(new[] { 2, 3 }, view.DataGrid.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index).OrderBy(i => i));
+        RsTarget proxy = Assert.IsType<RsTarget>(Assert.Single(Selection.SelectedObjects));
+        Assert.True(proxy.Transform.Translation.Subtract(path[2].Target1.MatInWobj0.Translation / 1000).Length() < 1e-9);
+    }
+
+    static void Mouse(Control control, string handler, Point at)
+    {
+        control.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic)
+            .Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0) });
+    }
+
+    /// <summary>Right-clicks a row and clicks an item of the menu the row then shows.</summary>
+    static ToolStripItem RowMenu(UCTargetListView view, int row, ToolStripItem item)
+    {
+        typeof(DataGridView).GetMethod("OnCellMouseDown", BindingFlags.Instance | BindingFlags.NonPublic)
+            .Invoke(view.DataGrid, new object[] { new DataGridViewCellMouseEventArgs(1, row, 5, 5, new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0)) });
+        Assert.Contains(item, view.DataGrid.Rows[row].ContextMenuStrip.Items.Cast<ToolStripItem>());
+        return item;
+    }
+
+    [Fact]
+    public void ConvertSwapsLinearAndJointAndJumpHomePutsTheRobotHome()
+    {
+        AddInSession session = AddInSession.Activate();
+        UCTargetListView view = OpenEditor(session, out Operation operation);
+        RobotInstructionNode node = operation.GetRobotPath()[2];
+        Assert.Equal(MoveType.Linear, node.MotionType);
+        ToolStripItem convert = Field<ToolStripItem>(view, "_convertToolStripMenuItem");
+
+        Assert.Contains("joint", RowMenu(view, 2, convert).Text, StringComparison.OrdinalIgnoreCase);
+        convert.PerformClick();
+        Assert.Equal(MoveType.Joint, node.MotionType);
+        Assert.Equal(UCTargetListView.ACTION_JOINT_MOVE, view.DataGrid.Rows[2].Cells[2].Value);
+        Assert.Contains("linear", RowMenu(view, 2, convert).Text, StringComparison.OrdinalIgnoreCase);
+        convert.PerformClick();
+        Assert.Equal(MoveType.Linear, node.MotionType);
+
+        Mechanism robot = Station.ActiveStation.ActiveTask.Mechanism;
+        robot.SetJointValues(new double[] { 0.3, 0.2, 0.1, 0, 0.5, 0 }, false);
+        RowMenu(view, 2, Field<ToolStripItem>(view, "_jumpHomeToolStripMenuItem")).PerformClick();
+        Assert.Equal(robot.GetHomePosition(), robot.GetJointValues());
+    }
+
+    [Fact]
+    public void WithNoProgramTheEditorAsksForOneAndDoesNotOpen()
+    {
+        AddInSession session = AddInSession.Activate();
+        string said = null;
+        AddInSession.WhenShown(AddInSession.IsMessageBox, box =>
+        {
+            said = AddInSession.MessageText(box);
+            AddInSession.Click(box, "OK");
+        }, () => session.Run(MainClass.POP_PATHEDITOR_ID));
+
+        Assert.Equal(ResManager.GetString("TXT_WARNING_PLEASE_SELECT_RIGHT_PROGRAM"), said);
+        Assert.Null(ToolWindowManager.SearchToolWindow("OperationInstructions"));
+    }
+}
