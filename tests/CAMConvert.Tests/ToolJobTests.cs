@@ -60,9 +60,13 @@ public class ToolJobTests
         Assert.Equal("tool0", settings.BaseTooling.Name);
         Assert.Equal(new[] { "tBull20" }, list.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray());
 
+        // After a restart the panel shows the library again.
         AddInSession.Activate();
-        Assert.Equal(new[] { "tBull20" }, CutterLib.Instance.Cutters.Select(c => c.Name).ToArray());
-        Assert.Equal(3, CutterLib.Instance.Cutters[0].CornerRadius);
+        CommandBarButton.FromID(MainClass.BTN_TOOLBUILDER_ID).Execute();
+        panel = (ToolBuilderCtrl)ToolWindowManager.SearchToolWindow(MainClass.BTN_TOOLBUILDER_ID).Control;
+        list = AddInSession.All(panel).OfType<ListView>().Single();
+        Assert.Equal(new[] { "tBull20" }, list.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray());
+        Assert.Equal(3, CutterLib.Instance.Cutters.Single().CornerRadius);
     }
 
     private static void MakeCutter(ToolBuilderCtrl panel, string name, CutterType type, decimal diameter, decimal length, decimal cornerRadius = 0)
