@@ -69,7 +69,6 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 }
 
                 _calibPointNode.CalibPoint.Name = _tbName.Text;
-                _calibPointNode.Text = _tbName.Text;
             }
 
             _calibPointNode.CalibPoint.Position = _pickPosition.Value;

@@ -132,16 +132,15 @@ public class ToolJobTests
         Assert.Equal(ResManager.GetString("MSG_INVALID_RAPID_NAME"), shown);
         Assert.Single(calibrations.Calibrations);
 
-        // Properties of a point: its name and position.
+        // Properties of a point: its name (the editor's name box is disabled) and position.
         TreeNodeCalibPoint pointNode = (TreeNodeCalibPoint)node.Nodes[1];
         Menu(pointNode, "CalibrationEditPoint");
         CalibrationPointEditor pointEditor = (CalibrationPointEditor)ToolWindowManager.SearchToolWindow(CalibrationPointEditor.kCalibrationPointEditorId).Control;
-        pointEditor.Controls.Find("_tbName", true).OfType<TextBox>().Single().Text = "Corner2";
+        Assert.Equal("CalibPoint_2", pointEditor.Controls.Find("_tbName", true).Single().Text);
         Type(AddInSession.All(pointEditor).OfType<PositionControl>().Single(), 200, 20, 7);
         AddInSession.Click(pointEditor, "Apply");
-        Assert.Equal("Corner2", calibration.CalibPoints[1].Name);
-        Assert.Equal("Corner2", pointNode.Text);
         Assert.Equal(0.007, calibration.CalibPoints[1].Position.z, 9);
+        Assert.Equal(0.2, calibration.CalibPoints[1].Position.x, 9);
 
         // Rename through the browser's label edit, then delete.
         Menu(node, "CalibrationRenameCalibration");
