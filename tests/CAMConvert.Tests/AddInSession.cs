@@ -34,10 +34,19 @@ internal sealed class AddInSession
 
     public static AddInSession Activate()
     {
+        return Activate(null);
+    }
+
+    /// <summary>
+    /// As Activate, on the station the host opens from stationFile (a restart on a saved
+    /// station); null builds a new station.
+    /// </summary>
+    public static AddInSession Activate(string stationFile)
+    {
         AddInSession session = new AddInSession();
         session.FirstMessage = Logger.Messages.Count;
         session.RunDirectory = Path.Combine(Path.GetTempPath(), "CAMConvertTests", Guid.NewGuid().ToString("N"));
-        session.Station = HostStation.Build(session.RunDirectory);
+        session.Station = stationFile == null ? HostStation.Build(session.RunDirectory) : HostStation.Open(stationFile, session.RunDirectory);
         HostUI.Build(new AddInHost());
         // A tab left by an earlier session goes, as the host takes an add-in's tab away when it
         // deactivates.
@@ -83,6 +92,29 @@ internal sealed class AddInSession
     public void Run(string id)
     {
         Call("btn_ExecuteCommand", this, new ExecuteCommandEventArgs(id));
+    }
+
+    /// <summary>
+    /// Runs the host's deactivate command with this add-in counted among the host's active
+    /// add-ins, holding its ribbon tab, as the host counts an add-in whose activation passed;
+    /// afterwards the host holds it no more.
+    /// </summary>
+    public void DeactivateThroughHost()
+    {
+        AddInHost host = HostUI.AddIns;
+        FieldInfo addIns = typeof(AddInHost).GetField("_addIns", Private);
+        FieldInfo active = typeof(AddInHost).GetField("_active", Private);
+        ((List<HostedAddInBase>)addIns.GetValue(host)).Add(AddIn);
+        ((Dictionary<HostedAddInBase, List<RibbonTab>>)active.GetValue(host))[AddIn] = new List<RibbonTab> { UIEnvironment.RibbonTabs[MainClass.THIS_ADDIN_ID] };
+        try
+        {
+            CommandBarButton.FromID(HostUI.DeactivateAddInsId).Execute();
+        }
+        finally
+        {
+            ((List<HostedAddInBase>)addIns.GetValue(host)).Remove(AddIn);
+            ((Dictionary<HostedAddInBase, List<RibbonTab>>)active.GetValue(host)).Remove(AddIn);
+        }
     }
 
     /// <summary>Messages logged since this session began.</summary>

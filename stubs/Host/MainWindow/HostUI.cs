@@ -20,6 +20,9 @@ namespace DRAVEVIO.Robotics.RobotStudio.MainWindow
         public const string ActivateAddInsId = "ActivatePowerPac";
         public const string WorkEnvelopeId = "WorkEnvelope";
 
+        /// <summary>The add-ins the add-in commands of the UI open and close.</summary>
+        public static AddInHost AddIns { get; private set; }
+
         /// <summary>Builds the host's UI once; later calls (tests may make several) leave it as it is.</summary>
         public static void Build(AddInHost addIns)
         {
@@ -27,6 +30,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.MainWindow
             {
                 return;
             }
+            AddIns = addIns;
             GraphicControl view = new GraphicControl();
             RibbonTab home = new RibbonTab("Home", "Home");
             home.Groups.Add(CreateFreehandGroup(view.Picker));
