@@ -22,23 +22,14 @@ using Xunit;
 [Collection("Station")]
 public class GeneralJobTests
 {
-    /// <summary>
-    /// Opens the options, shows the given page, lets edit change it and presses OK; a FrmSpeed
-    /// that the page opens is answered by speed.
-    /// </summary>
-    private static void OnOptionsPage(AddInSession session, int page, Action<Control> edit, Action<Form> speed = null)
+    /// <summary>Opens the options, shows the given page, lets edit change it and presses OK.</summary>
+    private static void OnOptionsPage(AddInSession session, int page, Action<Control> edit)
     {
-        AddInSession.WhenShown(f => f is FrmOptions || f is FrmSpeed, form =>
+        AddInSession.WhenShown(f => f is FrmOptions, form =>
         {
-            if (form is FrmSpeed)
-            {
-                speed(form);
-                return;
-            }
             ListView list = AddInSession.All(form).OfType<ListView>().Single();
             list.Items[page].Selected = true;
-            Control content = AddInSession.All(form).Single(c => c is IUCContentOption);
-            edit(content);
+            edit(AddInSession.All(form).Single(c => c is IUCContentOption));
             AddInSession.Click(form, "OK");
         }, () => session.Run(MainClass.POP_OPTIONS_ID));
     }
@@ -61,16 +52,18 @@ public class GeneralJobTests
                 Named<CheckBox>(page, "_mergeCheck").Checked = true;
                 Named<TextBox>(page, "_minTargetCountText").Text = "150";
             });
-            OnOptionsPage(session, 1, page => Assert.Equal(25, AddInSession.All(page).OfType<DataGridView>().Single().Rows.Count));
-            OnOptionsPage(session, 2, page => AddInSession.Click(page, ResManager.GetString("EXPORT_BUTTON_NEW")), form =>
+            int speedRows = 0;
+            OnOptionsPage(session, 1, page => speedRows = AddInSession.All(page).OfType<DataGridView>().Single().Rows.Count);
+            OnOptionsPage(session, 2, page => AddInSession.WhenShown(f => f is FrmSpeed, form =>
             {
                 Named<TextBox>(form, "m_textTCP").Text = "123";
                 AddInSession.Click(form, "OK");
-            });
+            }, () => AddInSession.Click(page, ResManager.GetString("EXPORT_BUTTON_NEW"))));
             OnOptionsPage(session, 3, page => Named<RadioButton>(page, "_relativeRadio").Checked = true);
             OnOptionsPage(session, 4, page => Named<NumericUpDown>(page, "_heightNum").Value = 250);
 
             CCOptions options = UICAMConverterSettings.Instance.Options;
+            Assert.Equal(options.SpeedList.Count, speedRows);
             Assert.True(options.MergeOperationEnabled);
             Assert.Equal(150, options.MinPoints);
             Speedinfo speed = Assert.Single(options.CustomSpeedList);
@@ -141,7 +134,7 @@ public class GeneralJobTests
         AddInSession session = AddInSession.Activate();
         string library = CutterLib.Instance.FileName;
         CutterLib.Instance.FileName = Path.Combine(session.RunDirectory, CutterLib.LIBRARY_FILE_NAME);
-        Cutter cutter = new Cutter("Mill D10", HostStation.MillingToolName, 10, 0, 50);
+        Cutter cutter = new Cutter("Mill D10", HostStation.MillingToolName, CutterType.FlatEnd, 10, 0, 50);
         CutterLib.Instance.Add(cutter);
         try
         {
@@ -162,6 +155,9 @@ public class GeneralJobTests
         {
             CutterLib.Instance.Remove(cutter);
             CutterLib.Instance.FileName = library;
+            // OnDeactivate cleaned the robot configuration, and the next activation in this
+            // process does not set it again: it is taken from the station once more.
+            CAMConvertMainDatas.Instance.RobotGroupRoot.Property.RobotConfig.Robotconfig.Restore();
         }
     }
 }
