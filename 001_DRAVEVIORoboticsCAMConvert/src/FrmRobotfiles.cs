@@ -54,7 +54,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 // libraries can be chosen.
                 if (ExportRuleLibraryBuilder.CheckExportLibrary(file))
                 {
-                    name = file.Substring(file.LastIndexOf('\\') + 1);
+                    name = Path.GetFileName(file);
                     m_cmbTemplate.Items.Add(name);
                 }
             }
@@ -98,7 +98,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 {
                     if (GcodeRuleLibraryBuilder.CheckCNCCodeLibrary(file))
                     {
-                        name = file.Substring(file.LastIndexOf('\\') + 1);
+                        name = Path.GetFileName(file);
                         m_cmbCNClib.Items.Add(name);
                     }
                 }

@@ -88,6 +88,36 @@ internal sealed class AddInSession
         get { return (ProgBrowser)typeof(MainClass).GetField("_progbrowser", Private).GetValue(null); }
     }
 
+    /// <summary>The browser's nodes of type T, top down.</summary>
+    public IEnumerable<T> Nodes<T>() where T : TreeNodeCAM
+    {
+        TreeView tree = All(Browser).OfType<TreeView>().Single();
+        return Flatten(tree.Nodes).OfType<T>();
+    }
+
+    private static IEnumerable<TreeNode> Flatten(TreeNodeCollection nodes)
+    {
+        foreach (TreeNode node in nodes)
+        {
+            yield return node;
+            foreach (TreeNode child in Flatten(node.Nodes))
+            {
+                yield return child;
+            }
+        }
+    }
+
+    /// <summary>
+    /// A right-click on the node and a click on the menu button with the given id: the node is
+    /// selected first, as the browser selects the node under the mouse.
+    /// </summary>
+    public void Menu(TreeNodeCAM node, string id)
+    {
+        Browser.SelectNode(node);
+        CommandBarPopup popup = (CommandBarPopup)typeof(TreeNodeCAM).GetField("_popup", Private).GetValue(node);
+        popup.Controls.OfType<CommandBarButton>().Single(b => b.Id == id).Execute();
+    }
+
     /// <summary>Runs a ribbon job as its button does: btn_ExecuteCommand with the job's id.</summary>
     public void Run(string id)
     {

@@ -160,4 +160,44 @@ public class GeneralJobTests
             CAMConvertMainDatas.Instance.RobotGroupRoot.Property.RobotConfig.Robotconfig.Restore();
         }
     }
+
+    [Fact]
+    public void TheTemplatesNodeChoosesTheGCodeAndTheExportLibrary()
+    {
+        AddInSession session = AddInSession.Activate();
+        UICAMConverterSettings settings = UICAMConverterSettings.Instance;
+        string gcode = Path.Combine(settings.ImportTemplatePath, "Shop_GCode_Rules.xml");
+        string export = Path.Combine(settings.ExportTemplatePath, "Shop_Export_Rules.xml");
+        File.Copy(Path.Combine(settings.ImportTemplatePath, UICAMConverterSettings.DefaultGCodeTemplateFileName), gcode, true);
+        File.Copy(Path.Combine(settings.ExportTemplatePath, "Default_Export_Rules_Library.xml"), export, true);
+        string oldGCode = settings.GCodeTemplateFileName;
+        string oldExport = UIItems.Instance.Generator._TemplateFileName;
+        try
+        {
+            string[] gcodeNames = null;
+            string[] exportNames = null;
+            AddInSession.WhenShown(f => f is FrmRobotfiles, form =>
+            {
+                ComboBox gcodeList = Named<ComboBox>(form, "m_cmbCNClib");
+                ComboBox exportList = Named<ComboBox>(form, "m_cmbTemplate");
+                gcodeNames = gcodeList.Items.Cast<string>().OrderBy(n => n).ToArray();
+                exportNames = exportList.Items.Cast<string>().OrderBy(n => n).ToArray();
+                gcodeList.SelectedItem = "Shop_GCode_Rules.xml";
+                exportList.SelectedItem = "Shop_Export_Rules.xml";
+                AddInSession.Click(form, "OK");
+            }, () => session.Menu(session.Nodes<TreeNodeRobotFiles>().Single(), "BtnFiles"));
+
+            Assert.Equal(new[] { "ISO_GCode_Rules_Library.xml", "Shop_GCode_Rules.xml" }, gcodeNames);
+            Assert.Equal(new[] { "Default_Export_Rules_Library.xml", "Shop_Export_Rules.xml" }, exportNames);
+            Assert.Equal("Shop_GCode_Rules.xml", settings.GCodeTemplateFileName);
+            Assert.Equal("Shop_Export_Rules.xml", UIItems.Instance.Generator._TemplateFileName);
+        }
+        finally
+        {
+            File.Delete(gcode);
+            File.Delete(export);
+            settings.GCodeTemplateFileName = oldGCode;
+            UIItems.Instance.Generator._TemplateFileName = oldExport;
+        }
+    }
 }
