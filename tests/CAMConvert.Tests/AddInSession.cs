@@ -108,12 +108,25 @@ internal sealed class AddInSession
     }
 
     /// <summary>
+    /// Selects the node as a click on it does. The tree is given its window first, as the shown
+    /// browser has one, since a tree without it raises no selection events.
+    /// </summary>
+    public void Select(TreeNode node)
+    {
+        if (!node.TreeView.IsHandleCreated)
+        {
+            IntPtr handle = node.TreeView.Handle;
+        }
+        Browser.SelectNode(node);
+    }
+
+    /// <summary>
     /// A right-click on the node and a click on the menu button with the given id: the node is
     /// selected first, as the browser selects the node under the mouse.
     /// </summary>
     public void Menu(TreeNodeCAM node, string id)
     {
-        Browser.SelectNode(node);
+        Select(node);
         CommandBarPopup popup = (CommandBarPopup)typeof(TreeNodeCAM).GetField("_popup", Private).GetValue(node);
         popup.Controls.OfType<CommandBarButton>().Single(b => b.Id == id).Execute();
     }

@@ -7,6 +7,7 @@ using System.Threading;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.CAMConvert;
 using DRAVEVIO.Robotics.CAMConvert.Options;
+using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.Process.Machining;
 using DRAVEVIO.Robotics.Process.ToolBuilder;
 using DRAVEVIO.Robotics.Process.UIControls;
@@ -199,5 +200,138 @@ public class GeneralJobTests
             settings.GCodeTemplateFileName = oldGCode;
             UIItems.Instance.Generator._TemplateFileName = oldExport;
         }
+    }
+
+    /// <summary>Two programs of two operations each, each operation with a robot path.</summary>
+    private static RobotGroup TwoPrograms(AddInSession session)
+    {
+        RobotGroup root = CAMConvertMainDatas.Instance.RobotGroupRoot;
+        for (int p = 0; p < 2; p++)
+        {
+            ProgramGroupData programData = new ProgramGroupData();
+            programData.FileName = "part" + (p + 1) + ".nc";
+            programData.ToolData = StationEntity.GetToolData(session.Station.ActiveTask, HostStation.MillingToolName);
+            ProgramGroup program = new ProgramGroup(root, p);
+            program.Name = "Program " + (p + 1) + " (part" + (p + 1) + ".nc)";
+            for (int o = 0; o < 2; o++)
+            {
+                OperationData operationData = new OperationData();
+                operationData.OperationName = "Operation " + (o + 1);
+                List<RobotInstructionNode> path = new List<RobotInstructionNode>();
+                for (int t = 0; t < 3; t++)
+                {
+                    TargetInfo target = new TargetInfo(new Matrix4(new Vector3(800 + 20 * t, 50 * o, 400 + 100 * p)), false, e_MotionType.Linear, 250f);
+                    operationData.ToolPath.Add(target);
+                    path.Add(new RobotInstructionNode(MoveType.Linear, new RobotTarget(target.Mat, target.Mat, target.Mat, target.ExAxisValues, 0), 250));
+                }
+                operationData.RobotPath = path;
+                programData.OperationDataList.Add(operationData);
+                Operation operation = new Operation(program);
+                operation.Name = "Operation " + (o + 1);
+                operation.Robotpath.Status = NodeStatus.Right;
+                program.AddOperation(operation);
+            }
+            root.Programlist.Add(program);
+            root.RgData.PathCollectionList.Add(programData);
+        }
+        // Setting the data hands each program and operation its entry.
+        root.RgData = root.RgData;
+        session.Browser.UpdateTree();
+        return root;
+    }
+
+    private static List<TemporaryGraphic> Shown(AddInSession session, string kind)
+    {
+        return session.Station.TemporaryGraphics.Graphics.Where(g => g.Visible && !g.IsDeleted && g.Kind == kind).ToList();
+    }
+
+    [Fact]
+    public void SelectingANodeDrawsItsRobotPathAndTheRootShowsToolPathsAndHidesThePreviews()
+    {
+        AddInSession session = AddInSession.Activate();
+        TwoPrograms(session);
+
+        session.Select(session.Nodes<TreeNodeOperationGroup>().First());
+        Assert.Equal(2, Shown(session, "Line").Count);
+        session.Select(session.Nodes<TreeNodeProgramGroup>().Last());
+        Assert.Equal(4, Shown(session, "Line").Count);
+        Assert.All(Shown(session, "Line"), line => Assert.Equal(0.5, line.GetWorldPoints()[0].z, 9));
+
+        TreeNodeRobot root = session.Nodes<TreeNodeRobot>().Single();
+        session.Menu(root, "BtnToolPath");
+        Assert.Empty(Shown(session, "Line"));
+        List<TemporaryGraphic> clouds = Shown(session, "PointCloud");
+        Assert.Equal(4, clouds.Count);
+        Assert.All(clouds, cloud => Assert.Equal(3, cloud.GetWorldPoints().Length));
+
+        session.Menu(root, "BtnHidePathPreview");
+        Assert.Empty(session.Station.TemporaryGraphics.Graphics.Where(g => g.Visible && !g.IsDeleted));
+    }
+
+    [Fact]
+    public void MovingAProgramMovesItsPathsAndItsNodeWithIt()
+    {
+        AddInSession session = AddInSession.Activate();
+        RobotGroup root = TwoPrograms(session);
+        ProgramGroup second = root.Programlist[1];
+
+        session.Menu(session.Nodes<TreeNodeProgramGroup>().Last(), "BtnMoveUpProgram");
+        Assert.Same(second, root.Programlist[0]);
+        Assert.Equal(new[] { "part2.nc", "part1.nc" }, root.RgData.PathCollectionList.Select(d => d.FileName));
+        Assert.Equal(new[] { "Program 2 (part2.nc)", "Program 1 (part1.nc)" }, session.Nodes<TreeNodeProgramGroup>().Select(n => n.Text));
+        Assert.Same(second, ((TreeNodeCAM)session.Browser.GetSelectedNode())._ProgGoup);
+
+        session.Menu(session.Nodes<TreeNodeProgramGroup>().First(), "BtnMoveDownProgram");
+        Assert.Same(second, root.Programlist[1]);
+        Assert.Equal(new[] { "part1.nc", "part2.nc" }, root.RgData.PathCollectionList.Select(d => d.FileName));
+        Assert.Equal(new[] { "Program 1 (part1.nc)", "Program 2 (part2.nc)" }, session.Nodes<TreeNodeProgramGroup>().Select(n => n.Text));
+    }
+
+    private static void Confirmed(Action action)
+    {
+        AddInSession.WhenShown(AddInSession.IsMessageBox, box => AddInSession.Click(box, "Yes"), action);
+    }
+
+    [Fact]
+    public void DeletingOperationsProgramsAndAllProgramsRemovesDataAndNodes()
+    {
+        AddInSession session = AddInSession.Activate();
+        RobotGroup root = TwoPrograms(session);
+        ProgramGroup first = root.Programlist[0];
+
+        Confirmed(() => session.Menu(session.Nodes<TreeNodeOperationGroup>().First(), "BtnDeleteCurrentOperation"));
+        Assert.Equal(new[] { "Operation 2" }, first.Operationlist.Select(o => o.Name));
+        Assert.Equal(new[] { "Operation 2" }, root.RgData.PathCollectionList[0].OperationDataList.Select(o => o.OperationName));
+        Assert.Equal(3, session.Nodes<TreeNodeOperationGroup>().Count());
+
+        // The last operation's delete takes its program with it.
+        Confirmed(() => session.Menu(session.Nodes<TreeNodeOperationGroup>().First(), "BtnDeleteCurrentOperation"));
+        Assert.DoesNotContain(first, root.Programlist);
+        Assert.Equal(new[] { "part2.nc" }, root.RgData.PathCollectionList.Select(d => d.FileName));
+        Assert.Equal(new[] { "Program 2 (part2.nc)" }, session.Nodes<TreeNodeProgramGroup>().Select(n => n.Text));
+
+        Confirmed(() => session.Menu(session.Nodes<TreeNodeProgramGroup>().Single(), "BtnDeleteCurrentProgramme"));
+        Assert.Empty(root.Programlist);
+
+        root = TwoPrograms(session);
+        Confirmed(() => session.Menu(session.Nodes<TreeNodeRobot>().Single(), "BtnDeleteAllProgram"));
+        Assert.Empty(root.Programlist);
+        Assert.Empty(root.RgData.PathCollectionList);
+        Assert.Empty(session.Nodes<TreeNodeProgramGroup>());
+    }
+
+    [Fact]
+    public void UnlockingAUserEditedRobotPathMarksItOutOfDate()
+    {
+        AddInSession session = AddInSession.Activate();
+        Operation operation = TwoPrograms(session).Programlist[0].Operationlist[0];
+        operation.Robotpath.Status = NodeStatus.UserEdited;
+        TreeNodeOperationRobotpath node = session.Nodes<TreeNodeOperationRobotpath>().First();
+        Assert.Equal((int)ProgBrowser.NodeImageIndex.RobotPathUseredited, node.ImageIndex);
+
+        session.Menu(node, "BtnUnlock");
+
+        Assert.Equal(NodeStatus.OutOfTime, operation.Robotpath.Status);
+        Assert.Equal((int)ProgBrowser.NodeImageIndex.RobotPathOutoftime, node.ImageIndex);
     }
 }
