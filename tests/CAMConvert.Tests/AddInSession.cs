@@ -34,10 +34,19 @@ internal sealed class AddInSession
 
     public static AddInSession Activate()
     {
+        return Activate(null);
+    }
+
+    /// <summary>
+    /// As Activate, on the station the host opens from stationFile (a restart on a saved
+    /// station); null builds a new station.
+    /// </summary>
+    public static AddInSession Activate(string stationFile)
+    {
         AddInSession session = new AddInSession();
         session.FirstMessage = Logger.Messages.Count;
         session.RunDirectory = Path.Combine(Path.GetTempPath(), "CAMConvertTests", Guid.NewGuid().ToString("N"));
-        session.Station = HostStation.Build(session.RunDirectory);
+        session.Station = stationFile == null ? HostStation.Build(session.RunDirectory) : HostStation.Open(stationFile, session.RunDirectory);
         HostUI.Build(new AddInHost());
         // A tab left by an earlier session goes, as the host takes an add-in's tab away when it
         // deactivates.
@@ -79,10 +88,76 @@ internal sealed class AddInSession
         get { return (ProgBrowser)typeof(MainClass).GetField("_progbrowser", Private).GetValue(null); }
     }
 
+    /// <summary>The browser's nodes of type T, top down.</summary>
+    public IEnumerable<T> Nodes<T>() where T : TreeNodeCAM
+    {
+        TreeView tree = All(Browser).OfType<TreeView>().Single();
+        return Flatten(tree.Nodes).OfType<T>();
+    }
+
+    private static IEnumerable<TreeNode> Flatten(TreeNodeCollection nodes)
+    {
+        foreach (TreeNode node in nodes)
+        {
+            yield return node;
+            foreach (TreeNode child in Flatten(node.Nodes))
+            {
+                yield return child;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Selects the node as a click on it does. The tree is given its window first, as the shown
+    /// browser has one, since a tree without it raises no selection events.
+    /// </summary>
+    public void Select(TreeNode node)
+    {
+        if (!node.TreeView.IsHandleCreated)
+        {
+            IntPtr handle = node.TreeView.Handle;
+        }
+        Browser.SelectNode(node);
+    }
+
+    /// <summary>
+    /// A right-click on the node and a click on the menu button with the given id: the node is
+    /// selected first, as the browser selects the node under the mouse.
+    /// </summary>
+    public void Menu(TreeNodeCAM node, string id)
+    {
+        Select(node);
+        CommandBarPopup popup = (CommandBarPopup)typeof(TreeNodeCAM).GetField("_popup", Private).GetValue(node);
+        popup.Controls.OfType<CommandBarButton>().Single(b => b.Id == id).Execute();
+    }
+
     /// <summary>Runs a ribbon job as its button does: btn_ExecuteCommand with the job's id.</summary>
     public void Run(string id)
     {
         Call("btn_ExecuteCommand", this, new ExecuteCommandEventArgs(id));
+    }
+
+    /// <summary>
+    /// Runs the host's deactivate command with this add-in counted among the host's active
+    /// add-ins, holding its ribbon tab, as the host counts an add-in whose activation passed;
+    /// afterwards the host holds it no more.
+    /// </summary>
+    public void DeactivateThroughHost()
+    {
+        AddInHost host = HostUI.AddIns;
+        FieldInfo addIns = typeof(AddInHost).GetField("_addIns", Private);
+        FieldInfo active = typeof(AddInHost).GetField("_active", Private);
+        ((List<HostedAddInBase>)addIns.GetValue(host)).Add(AddIn);
+        ((Dictionary<HostedAddInBase, List<RibbonTab>>)active.GetValue(host))[AddIn] = new List<RibbonTab> { UIEnvironment.RibbonTabs[MainClass.THIS_ADDIN_ID] };
+        try
+        {
+            CommandBarButton.FromID(HostUI.DeactivateAddInsId).Execute();
+        }
+        finally
+        {
+            ((List<HostedAddInBase>)addIns.GetValue(host)).Remove(AddIn);
+            ((Dictionary<HostedAddInBase, List<RibbonTab>>)active.GetValue(host)).Remove(AddIn);
+        }
     }
 
     /// <summary>Messages logged since this session began.</summary>
