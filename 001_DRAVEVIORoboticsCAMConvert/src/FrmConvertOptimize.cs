@@ -3,8 +3,8 @@
  * then shows the per-target results in a list. The second constructor loads the optimization
  * settings into disabled controls, wires the worker and immediately starts the run, which lists
  * the operations that will be skipped and blocks on a modal progress dialog. The worker converts
- * only operations whose robot path is marked Wrong or OutOfTime, merges their counts into one
- * shared result and returns the skipped operations. The completion handler then marks each
+ * only operations whose robot path is not made yet, Wrong or OutOfTime, merges their counts into
+ * one shared result and returns the skipped operations. The completion handler then marks each
  * converted path Right or Wrong, refreshes the path editor and fills the result list. A one-second
  * timer closes the progress dialog afterwards.
  */
@@ -377,10 +377,11 @@ namespace DRAVEVIO.Robotics.CAMConvert
 				List<Operation> oprList = pg.Operationlist;
                 foreach (Operation opr in oprList)
                 {
-                    // Only operations whose robot path is Wrong or OutOfTime are converted. Any
-                    // other status makes the operation count as skipped, which matches the list
-                    // shown in the warning before the run.
-                    if (opr.Robotpath.Status != NodeStatus.Wrong && 
+                    // Only operations whose robot path is not made yet (None), Wrong or OutOfTime
+                    // are converted. Any other status makes the operation count as skipped, which
+                    // matches the list shown in the warning before the run.
+                    if (opr.Robotpath.Status != NodeStatus.None &&
+                        opr.Robotpath.Status != NodeStatus.Wrong && 
                         opr.Robotpath.Status != NodeStatus.OutOfTime)
                     {
                         skipOprList.Add(opr);
@@ -507,7 +508,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 {
                     // Uses the same status test as the worker, so the warning lists exactly the
                     // operations the worker will skip.
-                    if( opr.Robotpath.Status != NodeStatus.Wrong &&
+                    if( opr.Robotpath.Status != NodeStatus.None &&
+                        opr.Robotpath.Status != NodeStatus.Wrong &&
                         opr.Robotpath.Status != NodeStatus.OutOfTime )
                     {
                         hasoperationalertflag = true;

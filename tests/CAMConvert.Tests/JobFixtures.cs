@@ -5,6 +5,9 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.CAMConvert;
+using DRAVEVIO.Robotics.Process.UIControls;
+using DRAVEVIO.Robotics.RobotStudio;
+using DRAVEVIO.Robotics.RobotStudio.Environment;
 using Xunit;
 
 /// <summary>
@@ -102,6 +105,73 @@ internal static class JobFixtures
             },
             () => session.Run(MainClass.BTN_CNCCODE_ID));
         Assert.True(messages.Count == 0, "the import showed: " + string.Join(" | ", messages));
+    }
+
+    /// <summary>
+    /// A session on a new station with the add-in's data as at the program's start: the add-in's
+    /// data is made new while the session's station is active (earlier sessions' programs, tool
+    /// mappings and station objects are gone), and the import page has no file chosen yet.
+    /// </summary>
+    public static AddInSession Start()
+    {
+        AddInSession session = AddInSession.Activate();
+        CAMConvertMainDatas.Instance = (CAMConvertMainDatas)Activator.CreateInstance(typeof(CAMConvertMainDatas), true);
+        CAMConvertMainDatas.Instance.RobotGroupRoot.Reset();
+        UICAMConverterSettings.Instance.FilePathName = string.Empty;
+        session.Browser.UpdateTree();
+        return session;
+    }
+
+    /// <summary>
+    /// Runs the ribbon's Tool setup (BtnConvertToolSetup) and maps every CNC tool of the imported
+    /// programs to the task's tool data of that name (by default the milling tool), then confirms.
+    /// </summary>
+    public static void SetUpTool(AddInSession session, string toolData = HostStation.MillingToolName)
+    {
+        CommandBarButton.FromID(MainClass.BTN_TOOLSETUP_ID).Execute();
+        ToolWindow window = ToolWindowManager.SearchToolWindow(MainClass.BTN_TOOLSETUP_ID);
+        DataGridView grid = AddInSession.All(window.Control).OfType<DataGridView>().Single();
+        foreach (DataGridViewRow row in grid.Rows)
+        {
+            row.Cells[1].Value = toolData;
+        }
+        AddInSession.Click(window.Control, ResManager.GetString("TOOLSETUP_CONFIRM"));
+    }
+
+    /// <summary>
+    /// Runs the ribbon's Convert (BtnConvert) with the settings ready (see SetUpTool): the
+    /// conversion runs behind its progress dialog, and the convert form's result list is read and
+    /// the form closed. Returns the result list's rows (name, total, out of reach, joint error,
+    /// solved, dynamic error). A message box on the way is closed and fails the convert.
+    /// </summary>
+    public static string[][] Convert(AddInSession session)
+    {
+        return Convert(() => session.Run(MainClass.BTN_CONVERT_ID));
+    }
+
+    /// <summary>As Convert(session), for a convert started by the given action.</summary>
+    public static string[][] Convert(Action start)
+    {
+        List<string> messages = new List<string>();
+        string[][] rows = null;
+        AddInSession.WhenShown(
+            f => AddInSession.IsMessageBox(f) || f is FrmConvertOptimize,
+            f =>
+            {
+                if (AddInSession.IsMessageBox(f))
+                {
+                    messages.Add(MessageText(f));
+                    AddInSession.Click(f, "OK");
+                    return;
+                }
+                ListView list = AddInSession.All(f).OfType<ListView>().Single();
+                rows = list.Items.Cast<ListViewItem>().Select(i => i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(c => c.Text).ToArray()).ToArray();
+                Later(f, f.Close);
+            },
+            start);
+        Assert.True(messages.Count == 0, "the convert showed: " + string.Join(" | ", messages));
+        Assert.True(rows != null, "the convert form did not show");
+        return rows;
     }
 
     /// <summary>
