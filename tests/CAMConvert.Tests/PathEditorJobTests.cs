@@ -27,18 +27,11 @@ public class PathEditorJobTests : IDisposable
         ToolWindowManager.HideAll();
     }
 
-    // interim until JobFixtures lands
+    // interim until JobFixtures.Convert lands
     static Operation ImportAndConvert(AddInSession session)
     {
-        string file = Path.Combine(session.RunDirectory, "part.nc");
-        File.WriteAllLines(file, new[] { "G21 G90 G17", "G00 X1200 Y0 Z500", "G01 Z450 F600", "X1300", "Y100", "X1200", "G00 Z500" });
-        GCodeParser parser = new GCodeParser();
-        parser.UpdateCNCRuleLibrary(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Templates", "Import"), "ISO_GCode_Rules_Library.xml", false);
-        RobotGroupData group = new RobotGroupData();
-        Assert.True(parser.ParseSingleFile(file, group));
-        RobotGroup root = CAMConvertMainDatas.Instance.RobotGroupRoot;
-        root.AddList(group);
-        ProgramGroup pg = root.Programlist.Last();
+        JobFixtures.ImportGCode(session, JobFixtures.WriteGCode(Path.Combine(session.RunDirectory, "cnc")));
+        ProgramGroup pg = CAMConvertMainDatas.Instance.RobotGroupRoot.Programlist.Last();
         foreach (Operation opr in pg.Operationlist)
         {
             opr.GetConvertSettings().ToolData = StationEntity.GetToolData(Station.ActiveStation.ActiveTask, HostStation.MillingToolName);
@@ -137,7 +130,7 @@ public class PathEditorJobTests : IDisposable
     {
         AddInSession session = AddInSession.Activate();
         UCTargetListView view = OpenEditor(session, out Operation operation);
-        RobotTarget second = operation.GetRobotPath()[2].Target1, third = operation.GetRobotPath()[3].Target1;
+        RobotTarget second = operation.GetRobotPath()[2].Target1, third = operation.GetRobotPath()[4].Target1;
         Vector3 secondAt = second.MatInWobj0.Translation, thirdAt = third.MatInWobj0.Translation;
         float[] secondJoints = second.Joints.ToArray(), thirdJoints = third.Joints.ToArray();
         SelectRows(view.DataGrid, 2);
@@ -145,7 +138,7 @@ public class PathEditorJobTests : IDisposable
         ApplyX(setPosition, secondAt.x + 50);
 
         // Another row, the window still open: it now shows and moves that row's target.
-        SelectRows(view.DataGrid, 3);
+        SelectRows(view.DataGrid, 4);
         ApplyX(setPosition, thirdAt.x - 50);
 
         AssertAt(second, secondAt + new Vector3(50, 0, 0));
@@ -154,8 +147,11 @@ public class PathEditorJobTests : IDisposable
         UndoContext.Undo();
         AssertAt(second, secondAt);
         AssertAt(third, thirdAt);
-        Assert.Equal(secondJoints, second.Joints);
-        Assert.Equal(thirdJoints, third.Joints);
+        // The joints may come back as another turn of the same pose (a wrist at +180 for -180).
+        PathConvertSettings settings = operation.GetConvertSettings();
+        Func<float[], Matrix4> tcp = joints => MachiningTests.ToolCentrePoint(settings._robotConfigSettings.Robot, settings.ToolData, joints);
+        Assert.True(tcp(secondJoints).AlmostEquals(tcp(second.Joints)));
+        Assert.True(tcp(thirdJoints).AlmostEquals(tcp(third.Joints)));
     }
 
     [Fact]
@@ -166,11 +162,11 @@ public class PathEditorJobTests : IDisposable
         options.PositionMethod = 1;
         try
         {
-        AddInSession session = AddInSession.Activate();
+            AddInSession session = AddInSession.Activate();
             UCTargetListView view = OpenEditor(session, out Operation operation);
-            RobotTarget second = operation.GetRobotPath()[2].Target1, third = operation.GetRobotPath()[3].Target1;
+            RobotTarget second = operation.GetRobotPath()[1].Target1, third = operation.GetRobotPath()[2].Target1;
             Vector3 secondAt = second.MatInWobj0.Translation, thirdAt = third.MatInWobj0.Translation;
-            SelectRows(view.DataGrid, 2, 3);
+            SelectRows(view.DataGrid, 1, 2);
             // The proxy stands at the first selected target, and the others follow its move.
             Vector3 first = view.GetSelectedInstructions()[0].Target1.MatInWobj0.Translation;
 
@@ -257,12 +253,16 @@ public class PathEditorJobTests : IDisposable
         UCTargetListView view = OpenEditor(session, out Operation operation);
         List<RobotInstructionNode> path = operation.GetRobotPath();
         GraphicControl graphics = RSHelper.GetMainGraphicControl();
-        // Client points of the third and fourth targets; a rectangle a little larger holds both.
-        Point[] corners = new[] { path[2], path[3] }.Select(n => graphics.ProjectPointToScreen(RSHelper.MatInActiveTask(n.Target1).Translation))
-            .Select(p => new Point(p.X, graphics.Height / 2 - p.Y)).ToArray();
+        // Client points of the third row's target and both of the arc's on the fourth; a rectangle
+        // a little larger holds them and none of the others.
+        Func<RobotTarget, Point> client = t =>
+        {
+            Point p = graphics.ProjectPointToScreen(RSHelper.MatInActiveTask(t).Translation);
+            return new Point(p.X, graphics.Height / 2 - p.Y);
+        };
+        Point[] corners = path[2].Targets.Concat(path[3].Targets).Select(client).ToArray();
         Rectangle around = Rectangle.FromLTRB(corners.Min(p => p.X) - 5, corners.Min(p => p.Y) - 5, corners.Max(p => p.X) + 5, corners.Max(p => p.Y) + 5);
-        Assert.DoesNotContain(new[] { path[1], path[4] }.Select(n => graphics.ProjectPointToScreen(RSHelper.MatInActiveTask(n.Target1).Translation))
-            .Select(p => new Point(p.X, graphics.Height / 2 - p.Y)), around.Contains);
+        Assert.DoesNotContain(path.Where((n, i) => i != 2 && i != 3).SelectMany(n => n.Targets).Select(client), around.Contains);
 
         Mouse(graphics, "OnMouseDown", around.Location);
         Mouse(graphics, "OnMouseUp", new Point(around.Right, around.Bottom));
@@ -278,13 +278,12 @@ public class PathEditorJobTests : IDisposable
             .Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0) });
     }
 
-    /// <summary>Right-clicks a row and clicks an item of the menu the row then shows.</summary>
-    static ToolStripItem RowMenu(UCTargetListView view, int row, ToolStripItem item)
+    /// <summary>Right-clicks a row: the items of the menu the row then shows.</summary>
+    static ToolStripItem[] RightClick(UCTargetListView view, int row)
     {
         typeof(DataGridView).GetMethod("OnCellMouseDown", BindingFlags.Instance | BindingFlags.NonPublic)
             .Invoke(view.DataGrid, new object[] { new DataGridViewCellMouseEventArgs(1, row, 5, 5, new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0)) });
-        Assert.Contains(item, view.DataGrid.Rows[row].ContextMenuStrip.Items.Cast<ToolStripItem>());
-        return item;
+        return view.DataGrid.Rows[row].ContextMenuStrip.Items.Cast<ToolStripItem>().ToArray();
     }
 
     [Fact]
@@ -296,17 +295,24 @@ public class PathEditorJobTests : IDisposable
         Assert.Equal(MoveType.Linear, node.MotionType);
         ToolStripItem convert = Field<ToolStripItem>(view, "_convertToolStripMenuItem");
 
-        Assert.Contains("joint", RowMenu(view, 2, convert).Text, StringComparison.OrdinalIgnoreCase);
+        Assert.Contains(convert, RightClick(view, 2));
+        Assert.Contains("joint", convert.Text, StringComparison.OrdinalIgnoreCase);
         convert.PerformClick();
         Assert.Equal(MoveType.Joint, node.MotionType);
         Assert.Equal(UCTargetListView.ACTION_JOINT_MOVE, view.DataGrid.Rows[2].Cells[2].Value);
-        Assert.Contains("linear", RowMenu(view, 2, convert).Text, StringComparison.OrdinalIgnoreCase);
+        Assert.Contains(convert, RightClick(view, 2));
+        Assert.Contains("linear", convert.Text, StringComparison.OrdinalIgnoreCase);
         convert.PerformClick();
         Assert.Equal(MoveType.Linear, node.MotionType);
+        // An arc's row gets the menu of circular moves, which has no Convert.
+        Assert.Equal(MoveType.Circular, operation.GetRobotPath()[3].MotionType);
+        Assert.DoesNotContain(convert, RightClick(view, 3));
 
         Mechanism robot = Station.ActiveStation.ActiveTask.Mechanism;
         robot.SetJointValues(new double[] { 0.3, 0.2, 0.1, 0, 0.5, 0 }, false);
-        RowMenu(view, 2, Field<ToolStripItem>(view, "_jumpHomeToolStripMenuItem")).PerformClick();
+        ToolStripItem jumpHome = Field<ToolStripItem>(view, "_jumpHomeToolStripMenuItem");
+        Assert.Contains(jumpHome, RightClick(view, 2));
+        jumpHome.PerformClick();
         Assert.Equal(robot.GetHomePosition(), robot.GetJointValues());
     }
 
