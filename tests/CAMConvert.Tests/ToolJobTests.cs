@@ -81,12 +81,6 @@ public class ToolJobTests
         AddInSession.Click(panel, "New");
     }
 
-    private static void Menu(TreeNodeCAM node, string id)
-    {
-        CommandBarPopup popup = (CommandBarPopup)typeof(TreeNodeCAM).GetField("_popup", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(node);
-        popup.Controls.OfType<CommandBarButton>().Single(b => b.Id == id).Execute();
-    }
-
     [Fact]
     public void CalibrationIsCreatedEditedRenamedAndDeletedAndABadNameIsRefused()
     {
@@ -134,7 +128,7 @@ public class ToolJobTests
 
         // Properties of a point: its name (the editor's name box is disabled) and position.
         TreeNodeCalibPoint pointNode = (TreeNodeCalibPoint)node.Nodes[1];
-        Menu(pointNode, "CalibrationEditPoint");
+        session.Menu(pointNode, "CalibrationEditPoint");
         CalibrationPointEditor pointEditor = (CalibrationPointEditor)ToolWindowManager.SearchToolWindow(CalibrationPointEditor.kCalibrationPointEditorId).Control;
         Assert.Equal("CalibPoint_2", pointEditor.Controls.Find("_tbName", true).Single().Text);
         Type(AddInSession.All(pointEditor).OfType<PositionControl>().Single(), 200, 20, 7);
@@ -143,13 +137,13 @@ public class ToolJobTests
         Assert.Equal(0.2, calibration.CalibPoints[1].Position.x, 9);
 
         // Rename through the browser's label edit, then delete.
-        Menu(node, "CalibrationRenameCalibration");
+        session.Menu(node, "CalibrationRenameCalibration");
         node.TreeView.Controls.OfType<TextBox>().Single().Text = "CalibA";
         node.EndEdit(false);
         Assert.Equal("CalibA", calibration.Name);
         Assert.Equal("CalibA", node.Text);
 
-        Menu(node, "CalibrationDeleteCalibration");
+        session.Menu(node, "CalibrationDeleteCalibration");
         Assert.Empty(calibrations.Calibrations);
         Assert.Empty(session.Browser.CalibListNode.Nodes);
     }
