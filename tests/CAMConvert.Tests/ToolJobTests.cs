@@ -29,7 +29,7 @@ public class ToolJobTests
     }
 
     [Fact]
-    public void ToolBuilderMakesACutterAndItsToolDataDeletesItWhenNoProgramUsesItAndKeepsTheLibrary()
+    public void ToolBuilderMakesCuttersWithTheirToolDataKeepsOneAProgramUsesDeletesAnotherAndKeepsTheLibrary()
     {
         CutterLib.Instance.FileName = Path.Combine(Path.GetTempPath(), "CAMConvertTests", Guid.NewGuid().ToString("N") + ".xml");
         AddInSession session = AddInSession.Activate();
@@ -39,34 +39,52 @@ public class ToolJobTests
         ToolWindow window = ToolWindowManager.SearchToolWindow(MainClass.BTN_TOOLBUILDER_ID);
         Assert.Equal(DockStyle.Right, window.DockStyle);
         ToolBuilderCtrl panel = (ToolBuilderCtrl)window.Control;
+        panel.CreateControl();
         MakeCutter(panel, "tBall12", CutterType.BallEnd, 12, 150);
         MakeCutter(panel, "tBull20", CutterType.BullNose, 20, 120, 3);
 
         RsToolData ball = (RsToolData)session.Station.ActiveTask.DataDeclarations.Single(d => d.Name == "tBall12");
+        RsToolData bull = (RsToolData)session.Station.ActiveTask.DataDeclarations.Single(d => d.Name == "tBull20");
         Assert.Equal(0.150, ball.Frame.Matrix.t.z, 9);
         Assert.Equal(6, CutterLib.Instance.GetCutterByRsTooldata(ball).CornerRadius);
         Assert.Contains("tBull20", File.ReadAllText(CutterLib.Instance.FileName));
 
-        // The base tooling is the cutter's tool data: deleting it hands the robot group the
-        // task's first tool data instead.
-        StationSetting settings = CAMConvertMainDatas.Instance.RobotGroupRoot.GetConvertSettings()._robotConfigSettings;
-        settings.BaseTooling = ball;
-        ListView list = AddInSession.All(panel).OfType<ListView>().Single();
-        panel.CreateControl();
-        list.Items.Cast<ListViewItem>().Single(i => i.Text == "tBall12").Selected = true;
-        AddInSession.Click(panel, "Delete");
+        // An imported program's cutter is set up to use tBall12: that cutter stays.
+        JobFixtures.ImportGCode(session, JobFixtures.WriteGCode(Path.Combine(session.RunDirectory, "cnc")));
+        CommandBarButton.FromID(MainClass.BTN_TOOLSETUP_ID).Execute();
+        UCToolSetupOnly setup = (UCToolSetupOnly)ToolWindowManager.SearchToolWindow(MainClass.BTN_TOOLSETUP_ID).Control;
+        AddInSession.All(setup).OfType<DataGridView>().Single().Rows[0].Cells[1].Value = "tBall12";
+        AddInSession.Click(setup, ResManager.GetString("TOOLSETUP_CONFIRM"));
+        string said = null;
+        AddInSession.WhenShown(AddInSession.IsMessageBox, box =>
+        {
+            said = AddInSession.MessageText(box);
+            AddInSession.Click(box, "OK");
+        }, () => Delete(panel, "tBall12"));
+        Assert.Equal("The tool data 'tBall12' is used by a program and cannot be deleted.", said);
+        Assert.Contains(ball, session.Station.ActiveTask.DataDeclarations);
 
-        Assert.DoesNotContain(session.Station.ActiveTask.DataDeclarations, d => d.Name == "tBall12");
+        // tBull20, the base tooling, is in no program: it goes, and the robot group takes the
+        // task's first tool data instead (DidDeleteCutter).
+        StationSetting settings = CAMConvertMainDatas.Instance.RobotGroupRoot.GetConvertSettings()._robotConfigSettings;
+        settings.BaseTooling = bull;
+        Delete(panel, "tBull20");
+        Assert.DoesNotContain(bull, session.Station.ActiveTask.DataDeclarations);
         Assert.Equal("tool0", settings.BaseTooling.Name);
-        Assert.Equal(new[] { "tBull20" }, list.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray());
+        Assert.Equal(new[] { "tBall12" }, CutterLib.Instance.Cutters.Select(c => c.Name).ToArray());
 
         // After a restart the panel shows the library again.
         AddInSession.Activate();
         CommandBarButton.FromID(MainClass.BTN_TOOLBUILDER_ID).Execute();
         panel = (ToolBuilderCtrl)ToolWindowManager.SearchToolWindow(MainClass.BTN_TOOLBUILDER_ID).Control;
-        list = AddInSession.All(panel).OfType<ListView>().Single();
-        Assert.Equal(new[] { "tBull20" }, list.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray());
-        Assert.Equal(3, CutterLib.Instance.Cutters.Single().CornerRadius);
+        Assert.Equal(new[] { "tBall12" }, AddInSession.All(panel).OfType<ListView>().Single().Items.Cast<ListViewItem>().Select(i => i.Text).ToArray());
+        Assert.Equal(6, CutterLib.Instance.Cutters.Single().CornerRadius);
+    }
+
+    private static void Delete(ToolBuilderCtrl panel, string cutter)
+    {
+        AddInSession.All(panel).OfType<ListView>().Single().Items.Cast<ListViewItem>().Single(i => i.Text == cutter).Selected = true;
+        AddInSession.Click(panel, "Delete");
     }
 
     private static void MakeCutter(ToolBuilderCtrl panel, string name, CutterType type, decimal diameter, decimal length, decimal cornerRadius = 0)
