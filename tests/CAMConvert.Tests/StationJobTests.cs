@@ -17,10 +17,25 @@ using Xunit;
 [Collection("Station")]
 public class StationJobTests
 {
-    /// <summary>Runs a ribbon job as its button does (handlers that title their windows read the button).</summary>
+    /// <summary>
+    /// Clicks the add-in's ribbon button with this id (handlers that title their windows read the
+    /// button); browser nodes make menu buttons with some of the same ids.
+    /// </summary>
     private static void Press(string id)
     {
-        CommandBarButton.FromID(id).Execute();
+        foreach (RibbonGroup group in UIEnvironment.RibbonTabs[MainClass.THIS_ADDIN_ID].Groups)
+        {
+            foreach (CommandBarGalleryPopup popup in group.Controls.OfType<CommandBarGalleryPopup>())
+            {
+                CommandBarButton button = popup.GalleryControls.OfType<CommandBarButton>().FirstOrDefault(b => b.Id == id);
+                if (button != null)
+                {
+                    button.Execute();
+                    return;
+                }
+            }
+        }
+        throw new ArgumentException("No ribbon button " + id);
     }
 
     /// <summary>
