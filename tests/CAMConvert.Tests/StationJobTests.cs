@@ -18,6 +18,19 @@ using Xunit;
 public class StationJobTests
 {
     /// <summary>
+    /// The add-in behind the licence on a new station, its data new as after a start of the
+    /// program: the robot configuration is taken from this station, as from the station a start
+    /// opens, not from one an earlier test left.
+    /// </summary>
+    private static AddInSession Start()
+    {
+        CAMConvertMainDatas.Instance = (CAMConvertMainDatas)Activator.CreateInstance(typeof(CAMConvertMainDatas), true);
+        AddInSession session = AddInSession.Activate();
+        CAMConvertMainDatas.Instance.RobotGroupRoot.Property.RobotConfig.Robotconfig.Restore();
+        return session;
+    }
+
+    /// <summary>
     /// Clicks the add-in's ribbon button with this id (handlers that title their windows read the
     /// button); browser nodes make menu buttons with some of the same ids.
     /// </summary>
@@ -67,7 +80,7 @@ public class StationJobTests
     [Fact]
     public void StationLayoutDocksOnTheRightAndItsOffsetMovesTheImportedPart()
     {
-        AddInSession session = AddInSession.Activate();
+        AddInSession session = Start();
         string stl = Path.Combine(session.RunDirectory, "fixture.stl");
         File.WriteAllText(stl, "solid f\nfacet normal 0 0 1\nouter loop\nvertex 0 0 0\nvertex 100 0 0\nvertex 0 50 20\nendloop\nendfacet\nendsolid f\n");
         Func<string> ask = StationCommands.AskGeometryFile;
@@ -100,7 +113,7 @@ public class StationJobTests
     [Fact]
     public void EditStationListsTheStationAndOkSetsToolWorkObjectAndTrack()
     {
-        AddInSession session = AddInSession.Activate();
+        AddInSession session = Start();
         Mechanism track = AddTrack(session.Station, -1.0, 3.0);
         string[][] lists = null;
         AddInSession.WhenShown(f => f is FrmEditStation, f =>
@@ -129,7 +142,7 @@ public class StationJobTests
     [Fact]
     public void TargetConfigurationRefusesATrackOffsetOutsideTheTrackLimits()
     {
-        AddInSession session = AddInSession.Activate();
+        AddInSession session = Start();
         AddTrack(session.Station, -1.0, 3.0);
         EditStation(session, HostStation.MillingToolName, "Track");
         RobotGroup root = CAMConvertMainDatas.Instance.RobotGroupRoot;
@@ -159,5 +172,101 @@ public class StationJobTests
         AddInSession.Click(panel, ResManager.GetString("TARGETCONFIG_OK"));
         Assert.Equal(NodeStatus.Right, root.Property.TargetconfigSettings.Status);
         Assert.Equal(2500.0, ((TrackInterpolationSetting)root.Property.TargetconfigSettings.Settings.ExAxisSetting[1]).EndDis);
+    }
+
+    /// <summary>The imported program's CNC tool mapped to the tool data on the tool setup panel, confirmed.</summary>
+    private static ToolWindow SetUpTool(string tool)
+    {
+        Press(MainClass.BTN_TOOLSETUP_ID);
+        ToolWindow window = ToolWindowManager.SearchToolWindow(MainClass.BTN_TOOLSETUP_ID);
+        DataGridView grid = AddInSession.All(window.Control).OfType<DataGridView>().Single();
+        grid.Rows[0].Cells[1].Value = tool;
+        AddInSession.Click(window.Control, ResManager.GetString("TOOLSETUP_CONFIRM"));
+        return window;
+    }
+
+    [Fact]
+    public void ToolSetupMapsTheProgramsCncToolToStationToolData()
+    {
+        AddInSession session = Start();
+        JobFixtures.ImportGCode(session, JobFixtures.WriteGCode(Path.Combine(session.RunDirectory, "cnc")));
+        RobotGroup root = CAMConvertMainDatas.Instance.RobotGroupRoot;
+        ProgramGroup program = root.Programlist.Single();
+        Assert.Null(program.GetRsToolData());
+
+        ToolWindow window = SetUpTool(HostStation.MillingToolName);
+
+        Assert.Equal(DockStyle.Right, window.DockStyle);
+        Assert.False(window.Visible);
+        ToolMapping mapping = CAMConvertMainDatas.Instance.ToolSetup.ToolMappingList.Single();
+        Assert.Equal("1", mapping.CutterTag);
+        Assert.Equal(HostStation.MillingToolName, mapping.ToolDataName);
+        Assert.Equal(HostStation.MillingToolName, program.GetRsToolData().Name);
+        Assert.Equal(HostStation.MillingToolName, program.GetConvertSettings().ToolData.Name);
+        Assert.Equal(NodeStatus.Right, program.Property.Tooling.Status);
+        Assert.Equal(NodeStatus.Right, root.Property.ToolSetup.Status);
+    }
+
+    [Fact]
+    public void TargetConfigurationSavesIntoTheLevelItWasOpenedOnAndInheritorsFollow()
+    {
+        AddInSession session = Start();
+        JobFixtures.ImportGCode(session, JobFixtures.WriteGCode(Path.Combine(session.RunDirectory, "cnc")));
+        SetUpTool(HostStation.MillingToolName);
+        RobotGroup root = CAMConvertMainDatas.Instance.RobotGroupRoot;
+        ProgramGroup program = root.Programlist.Single();
+        Operation operation = program.Operationlist.Single();
+        Mechanism robot = session.Station.ActiveTask.Mechanism;
+        string ok = ResManager.GetString("TARGETCONFIG_OK");
+        string preview = ResManager.GetString("TARGETCONFIG_PREVIEW");
+
+        // The robot group. The robot configuration page previews the first target (the tool
+        // 200 mm below the flange at 1000, 0, 400 mm) in the configuration it shows: axis 5
+        // negative as the group starts, positive once the wrist is set positive.
+        Press(MainClass.BTN_TARGETCONFIG_ID);
+        UCTargetConfig panel = (UCTargetConfig)ToolWindowManager.SearchToolWindow(ResManager.GetString("TREENODE_PROP_TARGET")).Control;
+        AddInSession.Click(panel, preview);
+        Assert.True(robot.GetJointValues()[4] < 0);
+        AddInSession.All(panel).OfType<UCTargetConfigRobot>().Single().m_radWristPositive.Checked = true;
+        AddInSession.Click(panel, preview);
+        Assert.True(robot.GetJointValues()[4] > 0);
+        Vector3 flange = robot.GetFlangeMatrix().Translation;
+        Assert.Equal(new[] { 1.0, 0.0, 0.6 }, new[] { flange.x, flange.y, flange.z }.Select(v => System.Math.Round(v, 6)));
+        AddInSession.All(panel).OfType<UCTargetConfigToolAxis>().Single().m_cmbType.SelectedIndex = (int)ToolRollInterpolationType.Fixed;
+        AddInSession.Click(panel, ok);
+
+        TargetConfigSetting group = root.Property.TargetconfigSettings.Settings;
+        TargetConfigSetting own = program.Property.TargetconfigSettings.Settings;
+        Assert.Equal(new[] { 0, 0, 0 }, group.Config.config.Take(3));
+        Assert.Equal(ToolRollInterpolationType.Fixed, group.AxisSettings.Type);
+        Assert.Equal(NodeStatus.Right, root.Property.TargetconfigSettings.Status);
+        Assert.NotSame(group, own);
+        Assert.Equal(ToolRollInterpolationType.Fixed, own.AxisSettings.Type);
+        Assert.Equal(ToolRollInterpolationType.Fixed, operation.Property.TargetconfigSettings.Settings.AxisSettings.Type);
+        Assert.Equal(NodeStatus.Inherit, program.Property.TargetconfigSettings.Status);
+
+        // The program, from its Target node: no robot configuration page; its own settings, a
+        // tool angle of 30 degrees, which its inheriting operation takes.
+        session.Menu(session.Nodes<TreeNodeProgramTargetcfg>().Single(), "BtnSettings");
+        panel = (UCTargetConfig)ToolWindowManager.SearchToolWindow(program.Name).Control;
+        Assert.Empty(AddInSession.All(panel).OfType<UCTargetConfigRobot>());
+        AddInSession.Click(panel, ResManager.GetString("ActivateLocalSettings"));
+        AddInSession.All(panel).OfType<UCTargetConfigToolAxis>().Single().m_numAngleZ.Value = 30;
+        AddInSession.Click(panel, ok);
+        Assert.Equal(NodeStatus.Right, program.Property.TargetconfigSettings.Status);
+        Assert.Equal(30, program.Property.TargetconfigSettings.Settings.AxisSettings.AngleZ);
+        Assert.NotEqual(30, group.AxisSettings.AngleZ);
+        Assert.Equal(30, operation.Property.TargetconfigSettings.Settings.AxisSettings.AngleZ);
+        Assert.Equal(NodeStatus.Inherit, operation.Property.TargetconfigSettings.Status);
+
+        // The operation, from its Target node: its own angle of 45 degrees.
+        session.Menu(session.Nodes<TreeNodeOperationTargetcfg>().Single(), "BtnSettings");
+        panel = (UCTargetConfig)ToolWindowManager.SearchToolWindow("Program1 Operation 1").Control;
+        AddInSession.Click(panel, ResManager.GetString("ActivateLocalSettings"));
+        AddInSession.All(panel).OfType<UCTargetConfigToolAxis>().Single().m_numAngleZ.Value = 45;
+        AddInSession.Click(panel, ok);
+        Assert.Equal(NodeStatus.UserEdited, operation.Property.TargetconfigSettings.Status);
+        Assert.Equal(45, operation.Property.TargetconfigSettings.Settings.AxisSettings.AngleZ);
+        Assert.Equal(30, program.Property.TargetconfigSettings.Settings.AxisSettings.AngleZ);
     }
 }
