@@ -18,15 +18,15 @@ using Xunit;
 public class StationJobTests
 {
     /// <summary>
-    /// The add-in behind the licence on a new station, its data new as after a start of the
-    /// program: the robot configuration is taken from this station, as from the station a start
-    /// opens, not from one an earlier test left.
+    /// The add-in behind the licence on a new station, as after a start of the program: the
+    /// robot configuration is taken from this station, not from one an earlier test left, and
+    /// there is no tool mapping yet.
     /// </summary>
     private static AddInSession Start()
     {
-        CAMConvertMainDatas.Instance = (CAMConvertMainDatas)Activator.CreateInstance(typeof(CAMConvertMainDatas), true);
         AddInSession session = AddInSession.Activate();
         CAMConvertMainDatas.Instance.RobotGroupRoot.Property.RobotConfig.Robotconfig.Restore();
+        CAMConvertMainDatas.Instance.ToolSetup.ToolMappingList.Clear();
         return session;
     }
 
