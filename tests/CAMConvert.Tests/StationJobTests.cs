@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using DRAVEVIO.Robotics.CAMConvert;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.Process.Machining;
+using DRAVEVIO.Robotics.Process.Motion;
 using DRAVEVIO.Robotics.Process.UIControls;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
@@ -140,19 +141,28 @@ public class StationJobTests
     }
 
     [Fact]
-    public void TargetConfigurationRefusesATrackOffsetOutsideTheTrackLimits()
+    public void TargetConfigurationTrackPagePreviewsOnTheTrackAndRefusesAnOffsetOutsideItsLimits()
     {
         AddInSession session = Start();
-        AddTrack(session.Station, -1.0, 3.0);
+        JobFixtures.ImportGCode(session, JobFixtures.WriteGCode(Path.Combine(session.RunDirectory, "cnc")));
+        SetUpTool(HostStation.MillingToolName);
+        Mechanism rail = AddTrack(session.Station, -1.0, 3.0);
         EditStation(session, HostStation.MillingToolName, "Track");
         RobotGroup root = CAMConvertMainDatas.Instance.RobotGroupRoot;
         NodeStatus before = root.Property.TargetconfigSettings.Status;
 
         Press(MainClass.BTN_TARGETCONFIG_ID);
         UCTargetConfig panel = (UCTargetConfig)ToolWindowManager.SearchToolWindow(ResManager.GetString("TREENODE_PROP_TARGET")).Control;
+        TabControl pages = AddInSession.All(panel).OfType<TabControl>().First();
+        pages.SelectedTab = pages.TabPages.Cast<TabPage>().Single(p => p.Name == "_tabExAxis");
         UCTargetConfigLinearTrack track = AddInSession.All(panel).OfType<UCTargetConfigLinearTrack>().Single();
-        ComboBox strategy = AddInSession.All(track).OfType<ComboBox>().Single();
-        strategy.SelectedIndex = 2;
+
+        // A fixed offset of 500 mm previews the robot there on the track.
+        AddInSession.All(track).OfType<NumericUpDown>().Single(b => b.Name == "_offsetNum").Value = 500;
+        Assert.Equal(0.5, rail.GetJointValues()[0], 9);
+
+        // The track following the path between a start and an end offset.
+        AddInSession.All(track).OfType<ComboBox>().Single().SelectedIndex = (int)LinearTrackInterpolationMode.PROJECTION;
         NumericUpDown end = AddInSession.All(track).OfType<NumericUpDown>().Single(b => b.Name == "m_numEndDis");
         // The end box stops at the end of the track (3 m), which the limits leave out.
         Assert.Equal(3000m, end.Maximum);
