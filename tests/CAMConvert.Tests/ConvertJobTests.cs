@@ -65,4 +65,50 @@ public class ConvertJobTests
         // The robot path preview: a line from each target to the next.
         Assert.Equal(targets.Count - 1, session.Station.TemporaryGraphics.Graphics.Count(g => g.Kind == "Line" && g.Visible));
     }
+
+    [Fact]
+    public void WithTheWorkObjectFarAwayEveryTargetIsOutOfReachAndThePathWrong()
+    {
+        AddInSession session = ImportedAndToolSet();
+        session.Station.ActiveTask.ActiveWorkObject.ObjectFrame.Matrix = new Matrix4(new Vector3(4, 0, 0));
+
+        string[][] rows = JobFixtures.Convert(session);
+
+        Operation operation = CAMConvertMainDatas.Instance.RobotGroupRoot.Programlist.Single().Operationlist.Single();
+        Assert.Equal(NodeStatus.Wrong, operation.Robotpath.Status);
+        Assert.Equal(new[] { "Operation 1", "7", "7", "0", "0", "0" }, rows.Last());
+        Assert.All(operation.theOperationData.RobotPath.SelectMany(n => n.Targets), t => Assert.Equal(MotionErrorType.OutsideReachError, t.ErrorType));
+    }
+
+    [Fact]
+    public void ConvertWithNothingImportedWarns()
+    {
+        AddInSession session = JobFixtures.Start();
+        List<string> shown = new List<string>();
+
+        AddInSession.WhenShown(f => true, f =>
+        {
+            shown.Add(AddInSession.IsMessageBox(f) ? AddInSession.MessageText(f) : f.GetType().Name);
+            if (AddInSession.IsMessageBox(f)) AddInSession.Click(f, "OK"); else f.Close();
+        }, () => session.Run(MainClass.BTN_CONVERT_ID));
+
+        Assert.Equal(new[] { ResManager.GetString("TXT_WARNING_NO_PROGRAM") }, shown);
+    }
+
+    [Fact]
+    public void TheProgramsMenuConvertsThatProgramAlone()
+    {
+        AddInSession session = ImportedAndToolSet();
+        JobFixtures.ImportFile(session, JobFixtures.WriteApt(Path.Combine(session.RunDirectory, "cnc")));
+        JobFixtures.SetUpTool(session);
+        TreeNodeProgramGroup second = session.Nodes<TreeNodeProgramGroup>().Last();
+
+        string[][] rows = JobFixtures.Convert(() => session.Menu(second, "BtnConvertGroup"));
+
+        List<ProgramGroup> programs = CAMConvertMainDatas.Instance.RobotGroupRoot.Programlist;
+        Assert.Equal(NodeStatus.None, programs[0].Operationlist.Single().Robotpath.Status);
+        Assert.Equal(NodeStatus.Right, programs[1].Operationlist.Single().Robotpath.Status);
+        Assert.Equal("Program 2 (part.cls)", Assert.Single(rows, r => r[0].StartsWith("Program"))[0]);
+        Assert.Equal(7, programs[1].GetRobotTargets().Count);
+    }
 }

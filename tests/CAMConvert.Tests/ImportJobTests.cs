@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -5,7 +6,9 @@ using System.Windows.Forms;
 using DRAVEVIO.Robotics.CAMConvert;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.Process.Machining;
+using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
+using DRAVEVIO.Robotics.RobotStudio.Tools;
 using Xunit;
 
 [Collection("Station")]
@@ -42,7 +45,7 @@ public class ImportJobTests
     [Fact]
     public void GCodeImportThroughTheRibbonAddsAProgramWithItsToolPath()
     {
-        AddInSession session = AddInSession.Activate();
+        AddInSession session = JobFixtures.Start();
         string file = JobFixtures.WriteGCode(Path.Combine(session.RunDirectory, "cnc"));
 
         JobFixtures.ImportGCode(session, file);
@@ -55,7 +58,7 @@ public class ImportJobTests
     [Fact]
     public void AptImportThroughTheRibbonAddsTheSameProgram()
     {
-        AddInSession session = AddInSession.Activate();
+        AddInSession session = JobFixtures.Start();
         string file = JobFixtures.WriteApt(Path.Combine(session.RunDirectory, "cnc"));
 
         JobFixtures.ImportFile(session, file);
@@ -67,13 +70,13 @@ public class ImportJobTests
     [Fact]
     public void WithNoStationOpenTheImportWarnsAndOpensNoForm()
     {
-        AddInSession session = AddInSession.Activate();
+        AddInSession session = JobFixtures.Start();
         session.Station.Close();
         List<string> shown = new List<string>();
 
         AddInSession.WhenShown(f => true, f =>
         {
-            shown.Add(AddInSession.IsMessageBox(f) ? JobFixtures.MessageText(f) : f.GetType().Name);
+            shown.Add(AddInSession.IsMessageBox(f) ? AddInSession.MessageText(f) : f.GetType().Name);
             if (AddInSession.IsMessageBox(f)) AddInSession.Click(f, "OK"); else f.Close();
         }, () => session.Run(MainClass.BTN_CNCCODE_ID));
 
@@ -83,9 +86,7 @@ public class ImportJobTests
     [Fact]
     public void NextWithNoFileChosenWarnsAndStaysOnTheImportPage()
     {
-        AddInSession session = AddInSession.Activate();
-        // As at the program's start: no file chosen before.
-        UICAMConverterSettings.Instance.FilePathName = string.Empty;
+        AddInSession session = JobFixtures.Start();
         List<string> messages = new List<string>();
         bool dialogCancelled = false, stayed = false;
 
@@ -98,7 +99,7 @@ public class ImportJobTests
             }
             else if (AddInSession.IsMessageBox(f))
             {
-                messages.Add(JobFixtures.MessageText(f));
+                messages.Add(AddInSession.MessageText(f));
                 AddInSession.Click(f, "OK");
             }
             else
@@ -115,5 +116,28 @@ public class ImportJobTests
         Assert.Equal(new[] { ResManager.GetString("TXT_WARNING_SELECT_FILE") }, messages);
         Assert.True(stayed);
         Assert.Empty(CAMConvertMainDatas.Instance.RobotGroupRoot.Programlist);
+    }
+
+    [Fact]
+    public void CadImportThroughTheRibbonAddsTheChosenModelAsAPart()
+    {
+        AddInSession session = JobFixtures.Start();
+        string stl = Path.Combine(session.RunDirectory, "fixture.stl");
+        File.WriteAllText(stl, "solid f\nfacet normal 0 0 1\nouter loop\nvertex 0 0 0\nvertex 100 0 0\nvertex 0 50 20\nendloop\nendfacet\nendsolid f\n");
+        Func<string> ask = StationCommands.AskGeometryFile;
+        StationCommands.AskGeometryFile = () => stl;
+        try
+        {
+            session.Run(MainClass.BTN_CADMODEL_ID);
+        }
+        finally
+        {
+            StationCommands.AskGeometryFile = ask;
+        }
+
+        Part part = Assert.Single(session.Station.GraphicComponents.OfType<Part>(), p => p.SourceFile == stl);
+        Assert.Equal("fixture", part.Name);
+        Assert.True(part.LocalMax.Subtract(new Vector3(0.1, 0.05, 0.02)).Length() < 1e-9, "part extends to " + part.LocalMax);
+        Assert.Contains(part, Selection.SelectedObjects.Cast<object>());
     }
 }

@@ -87,7 +87,7 @@ internal static class JobFixtures
                 }
                 else if (AddInSession.IsMessageBox(f))
                 {
-                    messages.Add(MessageText(f));
+                    messages.Add(AddInSession.MessageText(f));
                     AddInSession.Click(f, "OK");
                 }
                 else
@@ -160,7 +160,7 @@ internal static class JobFixtures
             {
                 if (AddInSession.IsMessageBox(f))
                 {
-                    messages.Add(MessageText(f));
+                    messages.Add(AddInSession.MessageText(f));
                     AddInSession.Click(f, "OK");
                     return;
                 }
@@ -182,13 +182,6 @@ internal static class JobFixtures
     public static void Later(Control control, Action action)
     {
         control.BeginInvoke(action);
-    }
-
-    /// <summary>The text a message box shows.</summary>
-    public static string MessageText(Form messageBox)
-    {
-        FieldInfo text = messageBox.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
-        return text != null ? (string)text.GetValue(messageBox) : messageBox.Text;
     }
 
     /// <summary>The framework's open-file dialog, as it shows.</summary>
