@@ -330,4 +330,22 @@ public class PathEditorJobTests : IDisposable
         Assert.Equal(ResManager.GetString("TXT_WARNING_PLEASE_SELECT_RIGHT_PROGRAM"), said);
         Assert.Null(ToolWindowManager.SearchToolWindow("OperationInstructions"));
     }
+
+    [Fact]
+    public void AnOperationsMenuOpensTheEditorOnThatOperationAndTheProgramsMenuOnTheWholeProgram()
+    {
+        AddInSession session = AddInSession.Activate();
+        Operation operation = ImportAndConvert(session);
+
+        session.Menu(session.Nodes<TreeNodeOperationGroup>().Single(), "PopPathEditor");
+        UCTargetListView view = (UCTargetListView)ToolWindowManager.SearchToolWindow("OperationInstructions").Control;
+        ComboBox operations = Field<ComboBox>(view, "_operationComboBox");
+        Assert.Equal(UCTargetListView.ActionObjectType.Operation, view.ActionObject);
+        Assert.Same(operation.theOperationData, view.oprData);
+        Assert.False(operations.Enabled);
+
+        session.Menu(session.Nodes<TreeNodeProgramGroup>().Single(), "PopPathEditor");
+        Assert.Equal(UCTargetListView.ActionObjectType.ProgramGroup, view.ActionObject);
+        Assert.True(operations.Enabled);
+    }
 }
