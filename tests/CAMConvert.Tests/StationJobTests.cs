@@ -53,27 +53,30 @@ public class StationJobTests
     }
 
     /// <summary>
-    /// Adds a linear track to the active task's controller as the host models one: an external
-    /// axis mechanism of one joint (m) moved by a mechanical unit whose name starts with TRACK.
+    /// Adds an external axis to the active task's controller as the host models one: a mechanism
+    /// of one joint (m for a track, rad for a positioner) moved by the named mechanical unit; the
+    /// program takes a unit whose name starts with TRACK for a track.
     /// </summary>
-    private static Mechanism AddTrack(Station station, double min, double max)
+    private static Mechanism AddAxis(Station station, string unit, string name, double min, double max)
     {
         RsTask task = station.ActiveTask;
-        Mechanism track = new Mechanism("Track", MechanismType.ExternalAxis, new[] { min }, new[] { max }, new[] { 0.0 });
-        track.Task = task;
-        station.GraphicComponents.Add(track);
-        ((RsIrc5Controller)task.Parent).MechanicalUnits.Add(new RsMechanicalUnit("TRACK_1", track, task, new[] { 7 }));
-        return track;
+        Mechanism axis = new Mechanism(name, MechanismType.ExternalAxis, new[] { min }, new[] { max }, new[] { 0.0 });
+        axis.Task = task;
+        station.GraphicComponents.Add(axis);
+        ((RsIrc5Controller)task.Parent).MechanicalUnits.Add(new RsMechanicalUnit(unit, axis, task, new[] { 7 }));
+        return axis;
     }
 
-    /// <summary>Edit station with the given tool and track chosen, as a user would.</summary>
-    private static void EditStation(AddInSession session, string tool, string track)
+    /// <summary>Edit station with the given tool, track and work object chosen, as a user would.</summary>
+    private static void EditStation(AddInSession session, string tool, string track, string workObject = "wobj0")
     {
         AddInSession.WhenShown(f => f is FrmEditStation, f =>
         {
             ComboBox[] combos = AddInSession.All(f).OfType<ComboBox>().ToArray();
             combos.Single(c => c.Items.Contains("tool0")).SelectedItem = tool;
             combos.Single(c => c.Items.Contains("")).SelectedItem = track;
+            ComboBox workObjects = combos.Single(c => c.Items.Contains("wobj0"));
+            workObjects.SelectedIndex = workObjects.Items.Cast<string>().ToList().FindIndex(w => w.StartsWith(workObject));
             AddInSession.Click(f, "OK");
         }, () => session.Run(MainClass.POP_STATION_ID));
     }
@@ -115,7 +118,7 @@ public class StationJobTests
     public void EditStationListsTheStationAndOkSetsToolWorkObjectAndTrack()
     {
         AddInSession session = Start();
-        Mechanism track = AddTrack(session.Station, -1.0, 3.0);
+        Mechanism track = AddAxis(session.Station, "TRACK_1", "Track", -1.0, 3.0);
         string[][] lists = null;
         AddInSession.WhenShown(f => f is FrmEditStation, f =>
         {
@@ -146,7 +149,7 @@ public class StationJobTests
         AddInSession session = Start();
         JobFixtures.ImportGCode(session, JobFixtures.WriteGCode(Path.Combine(session.RunDirectory, "cnc")));
         SetUpTool(HostStation.MillingToolName);
-        Mechanism rail = AddTrack(session.Station, -1.0, 3.0);
+        Mechanism rail = AddAxis(session.Station, "TRACK_1", "Track", -1.0, 3.0);
         EditStation(session, HostStation.MillingToolName, "Track");
         RobotGroup root = CAMConvertMainDatas.Instance.RobotGroupRoot;
         NodeStatus before = root.Property.TargetconfigSettings.Status;
@@ -278,5 +281,32 @@ public class StationJobTests
         Assert.Equal(NodeStatus.UserEdited, operation.Property.TargetconfigSettings.Status);
         Assert.Equal(45, operation.Property.TargetconfigSettings.Settings.AxisSettings.AngleZ);
         Assert.Equal(30, program.Property.TargetconfigSettings.Settings.AxisSettings.AngleZ);
+    }
+
+    [Fact]
+    public void TargetConfigurationPositionerPageTurnsTheTableAndSavesItsSetting()
+    {
+        AddInSession session = Start();
+        JobFixtures.ImportGCode(session, JobFixtures.WriteGCode(Path.Combine(session.RunDirectory, "cnc")));
+        SetUpTool(HostStation.MillingToolName);
+        Mechanism table = AddAxis(session.Station, "STN1", "Positioner", -Math.PI, Math.PI);
+        session.Station.ActiveTask.DataDeclarations.Add(new RsWorkObject { Name = "wobjTable", UserFrameProgrammed = false, UserFrameMechanicalUnit = "STN1" });
+        EditStation(session, HostStation.MillingToolName, "", "wobjTable");
+        RobotGroup root = CAMConvertMainDatas.Instance.RobotGroupRoot;
+        Assert.Same(table, root.GetConvertSettings()._robotConfigSettings.ExAxisList[0].Mechanism);
+
+        Press(MainClass.BTN_TARGETCONFIG_ID);
+        UCTargetConfig panel = (UCTargetConfig)ToolWindowManager.SearchToolWindow(ResManager.GetString("TREENODE_PROP_TARGET")).Control;
+        UCTargetConfigRotaryTable rotary = AddInSession.All(panel).OfType<UCTargetConfigRotaryTable>().Single();
+        // A fixed table angle of 90 degrees turns the table there.
+        rotary.m_comType.SelectedIndex = 0;
+        rotary.m_numValue.Value = 90;
+        Assert.Equal(Math.PI / 2, table.GetJointValues()[0], 9);
+        AddInSession.Click(panel, ResManager.GetString("TARGETCONFIG_OK"));
+
+        PositionerInterpolationSetting saved = (PositionerInterpolationSetting)root.Property.TargetconfigSettings.Settings.ExAxisSetting[0];
+        Assert.Equal(0, saved.type);
+        Assert.Equal(90, saved.FixedValue);
+        Assert.Equal(NodeStatus.Right, root.Property.TargetconfigSettings.Status);
     }
 }
