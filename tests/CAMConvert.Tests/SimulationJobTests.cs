@@ -131,6 +131,7 @@ public class SimulationJobTests
     {
         AddInSession session = AddInSession.Activate();
         Assert.False(CommandBarButton.FromID(MainClass.POP_TARGETOPTIMIZE_ID).IsEnabled);
+        ToolWindow earlier = ToolWindowManager.SearchToolWindow(MainClass.POP_TARGETOPTIMIZE_ID);
 
         string said = null;
         AddInSession.WhenShown(AddInSession.IsMessageBox, f =>
@@ -140,7 +141,7 @@ public class SimulationJobTests
         }, () => session.Run(MainClass.POP_TARGETOPTIMIZE_ID));
 
         Assert.Equal("The robot group is empty!", said);
-        Assert.Null(ToolWindowManager.SearchToolWindow(MainClass.POP_TARGETOPTIMIZE_ID));
+        Assert.Same(earlier, ToolWindowManager.SearchToolWindow(MainClass.POP_TARGETOPTIMIZE_ID));
     }
 
     [Fact]
@@ -195,6 +196,13 @@ public class SimulationJobTests
         slider.Value = 4;
         Pump(() => editor.DataGrid.SelectedRows.Count > 0);
         Assert.Equal(new[] { 3 }, editor.DataGrid.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index));
+
+        // Close: the window goes and the ribbon is as before.
+        UIEnvironment.Windows.OfType<ToolWindow>().Single(w => w.Control is UCTargetListView).Close();
+        Press(bar, "Close Simulation");
+        Assert.Null(ToolWindowManager.SearchToolWindow(UCProcessBar.kToolWindowId));
+        Assert.False(CommandBarButton.FromID(MainClass.POP_TARGETOPTIMIZE_ID).IsEnabled);
+        Assert.Null(CAMConvertMainDatas.Instance.RobotGroupRoot.SimulationProgram);
     }
 
     [Fact]
@@ -232,7 +240,8 @@ public class SimulationJobTests
         // Optimize with the panel's settings: the collision check finds the sixth target, and the
         // smallest turn that clears it is kept.
         session.Run(MainClass.POP_TARGETOPTIMIZE_ID);
-        Control panel = ToolWindowManager.SearchToolWindow(MainClass.POP_TARGETOPTIMIZE_ID).Control;
+        ToolWindow window = ToolWindowManager.SearchToolWindow(MainClass.POP_TARGETOPTIMIZE_ID);
+        Control panel = window.Control;
         AddInSession.Click(panel, "Optimize");
         DataGridViewRow collision = AddInSession.All(panel).OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[1].Value == "Collision");
         Assert.Equal("1", collision.Cells[2].Value);
@@ -252,5 +261,8 @@ public class SimulationJobTests
         EditPoint point = Program().Sim.Simulate.QuickSimulator.Data.ShowPoints[5];
         AssertJoints(target.DoubleJoints(), point.Joints);
         AssertJoints(target.DoubleJoints(), point.OpPoint.Joints);
+
+        window.Close();
+        Press((UCProcessBar)ToolWindowManager.SearchToolWindow(UCProcessBar.kToolWindowId).Control, "Close Simulation");
     }
 }
