@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.CAMConvert;
+using DRAVEVIO.Robotics.Controllers;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.Process.Machining;
 using DRAVEVIO.Robotics.Process.PathEdit;
@@ -31,13 +32,20 @@ public class SimulationJobTests
         return block;
     }
 
-    /// <summary>JobFixtures' program imported, its tool set up and converted; the block against the robot in the collision set.</summary>
-    private static AddInSession ConvertedProgramAndBlock(Vector3 at, double hx, double hy, double hz)
+    /// <summary>JobFixtures' program imported, its tool set up and converted.</summary>
+    private static AddInSession ConvertedProgram()
     {
         AddInSession session = JobFixtures.Start();
         JobFixtures.ImportGCode(session, JobFixtures.WriteGCode(Path.Combine(session.RunDirectory, "cnc")));
         JobFixtures.SetUpTool(session);
         JobFixtures.Convert(session);
+        return session;
+    }
+
+    /// <summary>The converted program, and a block against the robot in the collision set.</summary>
+    private static AddInSession ConvertedProgramAndBlock(Vector3 at, double hx, double hy, double hz)
+    {
+        AddInSession session = ConvertedProgram();
         CollisionSet set = SimulationGlobal.GetStationCollisionSet();
         set.FirstGroup.Add(session.Station.ActiveTask.Mechanism);
         set.SecondGroup.Add(AddBlock(session, "Block", at, hx, hy, hz));
@@ -264,5 +272,38 @@ public class SimulationJobTests
 
         window.Close();
         Press((UCProcessBar)ToolWindowManager.SearchToolWindow(UCProcessBar.kToolWindowId).Control, "Close Simulation");
+    }
+
+    [Fact]
+    public void SimulateOnTheVirtualControllerRunsTheSimulationModule()
+    {
+        AddInSession session = ConvertedProgram();
+        Mechanism robot = session.Station.ActiveTask.Mechanism;
+        session.Run(MainClass.BTN_SIMULATE_ID);
+        string module = SimulationGlobal.VCFileFolder + SimulationGlobal.VCModulename + ".mod";
+        Assert.Contains("PROC mppSim()", File.ReadAllText(module));
+        UCProcessBar bar = (UCProcessBar)ToolWindowManager.SearchToolWindow(UCProcessBar.kToolWindowId).Control;
+
+        // Virtual controller mode, Start: the module is loaded into the station's controller, and
+        // the host's simulation runs it from mppSim.
+        Tool<CommandBarComboBox>(bar, c => c.Items.Count == 2).SelectedIndex = 1;
+        Press(bar, "Start");
+        Assert.True(bar.RunState);
+        Assert.Equal(SimulationState.Running, Simulator.State);
+        Assert.Equal(SimulationGlobal.VCEntryPoint, session.Station.ActiveTask.EntryPoint);
+        VirtualControllerSystem controller = VirtualControllerSystem.Find(((RsIrc5Controller)session.Station.ActiveTask.Parent).SystemPath);
+        Assert.Contains("PROC mppSim()", controller.Tasks.Single(t => t.Name == session.Station.ActiveTask.Name).GetModuleText(SimulationGlobal.VCModulename));
+
+        // The clock runs until the program ends: the robot has followed the path to its last
+        // target, (1200, -100, 400) mm with the tool 200 mm long, and the window is stopped.
+        for (int tick = 0; tick < 100000 && Simulator.State == SimulationState.Running; tick++)
+        {
+            Simulator.Tick();
+        }
+        Assert.Equal(SimulationState.Stopped, Simulator.State);
+        Assert.False(bar.RunState);
+        Assert.True((robot.GetFlangeMatrix().Translation - new Vector3(1.2, -0.1, 0.6)).Length() < 1e-6);
+
+        Press(bar, "Close Simulation");
     }
 }
