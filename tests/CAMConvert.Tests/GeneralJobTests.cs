@@ -9,6 +9,7 @@ using DRAVEVIO.Robotics.CAMConvert;
 using DRAVEVIO.Robotics.CAMConvert.Options;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.Process.Machining;
+using DRAVEVIO.Robotics.Process.PathEdit;
 using DRAVEVIO.Robotics.Process.ToolBuilder;
 using DRAVEVIO.Robotics.Process.UIControls;
 using DRAVEVIO.Robotics.RobotStudio;
@@ -333,5 +334,66 @@ public class GeneralJobTests
 
         Assert.Equal(NodeStatus.OutOfTime, operation.Robotpath.Status);
         Assert.Equal((int)ProgBrowser.NodeImageIndex.RobotPathOutoftime, node.ImageIndex);
+    }
+
+    [Fact]
+    public void FileSaveStoresTheAddInsDataInTheStationAndARestartLoadsItBackIntoTheBrowser()
+    {
+        AddInSession session = AddInSession.Activate();
+        RobotGroup root = TwoPrograms(session);
+        root.Programlist[1].Operationlist[0].Robotpath.Status = NodeStatus.UserEdited;
+        root.Programlist[1].Operationlist[0].Property.TargetconfigSettings.Settings.Inherit = false;
+        CCCalibration calibration = new CCCalibration("CalibTable");
+        calibration.WorkObject = session.Station.ActiveTask.ActiveWorkObject;
+        for (int i = 0; i < calibration.CalibPoints.Length; i++)
+        {
+            calibration.CalibPoints[i] = new CCCalibPoint("CalibTable_" + (i + 1));
+            calibration.CalibPoints[i].Position = new Vector3(100 * i, 20, -5);
+        }
+        root.Property.CalibrationCollection.Add(calibration);
+        session.Browser.UpdateTree();
+
+        // A target the path editor shows, and the geometry of the milling tool's cutter.
+        RsTarget shown = RSHelper.CreateRsTarget(root.Programlist[0].Operationlist[0].GetRobotTargets()[0], session.Station.ActiveTask.ActiveWorkObject);
+        session.Station.ActiveTask.DataDeclarations.Add(shown.RobTarget);
+        session.Station.ActiveTask.Targets.Add(shown);
+        string library = CutterLib.Instance.FileName;
+        CutterLib.Instance.FileName = Path.Combine(session.RunDirectory, CutterLib.LIBRARY_FILE_NAME);
+        Cutter cutter = new Cutter("Mill D10", HostStation.MillingToolName, CutterType.FlatEnd, 10, 0, 50);
+        CutterLib.Instance.Add(cutter);
+        try
+        {
+            CutterLib.Instance.MountCutterGeometry(StationEntity.GetToolData(session.Station.ActiveTask, HostStation.MillingToolName));
+
+            CommandBarButton.FromID("FileSave").Execute();
+
+            Assert.DoesNotContain(shown, session.Station.ActiveTask.Targets.Cast<RsTarget>());
+            string saved = File.ReadAllText(session.Station.FileName);
+            Assert.Contains(StationSerializer.MAINDATA_KEY, saved);
+            Assert.DoesNotContain("\"" + cutter.MountInfo.ToolGcName + "\"", saved);
+            Assert.True(File.Exists(CutterLib.Instance.FileName));
+
+            // A restart: the add-in's data starts as new, the host opens the saved station.
+            CAMConvertMainDatas.Instance = (CAMConvertMainDatas)Activator.CreateInstance(typeof(CAMConvertMainDatas), true);
+            AddInSession restarted = AddInSession.Activate(session.Station.FileName);
+
+            Assert.Equal(new[] { "Program 1 (part1.nc)", "Program 2 (part2.nc)" }, restarted.Nodes<TreeNodeProgramGroup>().Select(n => n.Text));
+            Assert.Equal(Enumerable.Repeat("Operation {0} (3/3 points)", 4).Select((f, i) => string.Format(f, i % 2 + 1)), restarted.Nodes<TreeNodeOperationGroup>().Select(n => n.Text));
+            Operation operation = CAMConvertMainDatas.Instance.RobotGroupRoot.Programlist[1].Operationlist[0];
+            Assert.Equal(NodeStatus.UserEdited, operation.Robotpath.Status);
+            Assert.False(operation.Property.TargetconfigSettings.Settings.Inherit);
+            Assert.Equal(0.5, operation.GetRobotTargets()[0].Mat.Translation.z / 1000, 9);
+            Assert.Equal(new[] { "CalibTable" }, restarted.Nodes<TreeNodeCalibration>().Select(n => n.Text));
+            Assert.Equal(400, CAMConvertMainDatas.Instance.RobotGroupRoot.Property.CalibrationCollection.Calibrations.Single().CalibPoints[4].Position.x);
+            Assert.Empty(restarted.Station.ActiveTask.Targets.Cast<RsTarget>());
+        }
+        finally
+        {
+            // The restart loaded the library from the test's file: it is read again from its own.
+            CutterLib.Instance.FileName = library;
+            CutterLib.Instance.Load();
+            // Activation keeps the calibrations: this test's one goes.
+            CAMConvertMainDatas.Instance.RobotGroupRoot.Property.CalibrationCollection.Calibrations.Clear();
+        }
     }
 }
