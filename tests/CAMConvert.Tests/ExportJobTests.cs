@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.CAMConvert;
 using DRAVEVIO.Robotics.Process.Machining;
@@ -51,7 +53,7 @@ public class ExportJobTests
     [Fact]
     public void ExportSettingsRefuseAModuleNameTheRobotLanguageRefusesAndOkKeepsTheNamesAndZoneAndMakesTheModuleFolder()
     {
-        AddInSession session = ActivateOnThisStation();
+        AddInSession session = JobFixtures.Start();
         JobFixtures.ImportGCode(session, JobFixtures.WriteGCode(Path.Combine(session.RunDirectory, "cnc")));
         ExportUserDefinedAtts atts = UIItems.Instance.Generator._ExportSettings.exportUserDefinedAtts;
         string home = UIItems.Instance.Generator._ExportSettings.exportBaseAtts._fileFord;
@@ -92,15 +94,69 @@ public class ExportJobTests
         Assert.Equal(NodeStatus.Right, CAMConvertMainDatas.Instance.RobotGroupRoot.Property.ExportConfig.Status);
     }
 
-    /// <summary>
-    /// The add-in's data live as long as the test process, and its robot settings come from the
-    /// station of the first session; here they are taken from this session's station, as in a
-    /// program started on it.
-    /// </summary>
-    private static AddInSession ActivateOnThisStation()
+    [Fact]
+    public void ExportSaysConvertFirstThenWritesTheModuleWithOneMovePerRobotTargetUnderTheControllersHome()
     {
-        AddInSession session = AddInSession.Activate();
-        CAMConvertMainDatas.Instance.RobotGroupRoot.Property.RobotConfig.Robotconfig.Restore();
-        return session;
+        AddInSession session = JobFixtures.Start();
+        JobFixtures.ImportGCode(session, JobFixtures.WriteGCode(Path.Combine(session.RunDirectory, "cnc")));
+        JobFixtures.SetUpTool(session);
+        string said = null;
+        AddInSession.WhenShown(AddInSession.IsMessageBox, box =>
+        {
+            said = AddInSession.MessageText(box);
+            AddInSession.Click(box, "OK");
+        }, () => session.Run(MainClass.BTN_EXPORT_ID));
+        Assert.Equal("Some robot paths are not converted. Convert them before the export.", said);
+
+        JobFixtures.Convert(session);
+        string listed = null;
+        AddInSession.WhenShown(f => f is FrmExportResult, f =>
+        {
+            listed = AddInSession.All(f).OfType<TextBoxBase>().Single().Text;
+            f.Close();
+        }, () => session.Run(MainClass.POP_EXPORT_ID));
+
+        // The settings split the program by operation: the main module loads the sub-module of
+        // the one operation, and the calibration data module lies beside them.
+        string folder = Path.Combine(session.Station.Irc5Controllers[0].SystemPath, "HOME", "Main_part");
+        Assert.Contains("\tMain_part.mod\n\tGroup_001_001_000.mod\n", listed);
+        Assert.True(File.Exists(Path.Combine(folder, "Main_part_CalibData.mod")));
+        string main = File.ReadAllText(Path.Combine(folder, "Main_part.mod"));
+        Assert.Contains("PERS string SubFiles{1} := [\"_001_001_000\"];", main);
+        Assert.Contains("PERS zonedata customized_zone := [FALSE,1,15,15,1.5,15,1.5];", main);
+
+        // One move a path instruction, a MoveC carrying its via and end targets, each target at
+        // its tool-path point with the tool down and the configuration the convert found.
+        List<RobotInstructionNode> path = CAMConvertMainDatas.Instance.RobotGroupRoot.Programlist.Single().Operationlist.Single().theOperationData.RobotPath;
+        string[] moves = File.ReadAllLines(Path.Combine(folder, "Group_001_001_000.mod")).Where(l => l.TrimStart().StartsWith("Move")).ToArray();
+        Assert.Equal(path.Select(n => n.MotionType == MoveType.Joint ? "MoveJ" : n.MotionType == MoveType.Linear ? "MoveL" : "MoveC"), moves.Select(l => l.Trim().Substring(0, 5)));
+        int k = 0;
+        for (int i = 0; i < moves.Length; i++)
+        {
+            List<RobotTarget> targets = path[i].Targets.ToList();
+            MatchCollection robtargets = Regex.Matches(moves[i], @"\[\[([^\]]*)\],\[([^\]]*)\],\[([^\]]*)\],\[9E9,9E9,9E9,9E9,9E9,9E9\]\]");
+            Assert.Equal(targets.Count, robtargets.Count);
+            for (int t = 0; t < targets.Count; t++, k++)
+            {
+                double[] position = Numbers(robtargets[t].Groups[1].Value);
+                double[] q = Numbers(robtargets[t].Groups[2].Value);
+                for (int c = 0; c < 3; c++)
+                {
+                    Assert.Equal(JobFixtures.GCodePoints[k][c], position[c], 6);
+                }
+                // The tool's z axis, from the quaternion (q1 the scalar part), points down.
+                Assert.Equal(-1, 1 - 2 * (q[1] * q[1] + q[2] * q[2]), 6);
+                Assert.Equal(targets[t].Config.Select(v => (double)v), Numbers(robtargets[t].Groups[3].Value));
+            }
+            Match tail = Regex.Match(moves[i], @"\]\], (\w+), (\w+), (\w+)\\WObj:=(\w+);$");
+            Assert.Equal(new[] { "customized_zone", "tMill", "wobj0" }, new[] { tail.Groups[2].Value, tail.Groups[3].Value, tail.Groups[4].Value });
+            Assert.Contains("PERS speeddata " + tail.Groups[1].Value + " := [" + path[i].Speed + ",", main);
+        }
+        Assert.Equal(JobFixtures.GCodePoints.Length, k);
+    }
+
+    private static double[] Numbers(string list)
+    {
+        return list.Split(',').Select(n => double.Parse(n, CultureInfo.InvariantCulture)).ToArray();
     }
 }
