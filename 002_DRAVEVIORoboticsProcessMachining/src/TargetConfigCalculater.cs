@@ -111,7 +111,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
     {
       // The first target's frame is turned by AngleZ degrees, and its X axis becomes one common
       // direction. Each target is rotated about Z toward that direction, and the result is stored
-      // in Mat.
+      // in MatInWobj0, which the active work object's frame and the robot are computed from.
       Vector3 rotateInAngle_Global = new Vector3(0, 0, settings._targetConfigSettings.AxisSettings.AngleZ);//绕Z轴旋转AngleZ度
 
       //Calc vector
@@ -120,7 +120,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
 
       foreach (TargetInfo targ in listTargetInfo)
       {
-        targ.Mat = TargetInfoHelper.RotateAround_Z_To_Vector(targ.MatInWobj0, vct);
+        targ.MatInWobj0 = TargetInfoHelper.RotateAround_Z_To_Vector(targ.MatInWobj0, vct);
       }
     }
 

@@ -5,7 +5,7 @@
  * TransformPoint and each axis through TransformVector, and the Transform2Wobj0 and
  * Transform2ActiveWobj wrappers only choose the source and target frames. ApplyOffsetAngleXYS
  * multiplies an input pose by the frame that Matrix_from_Trans_XYS builds from an offset and three
- * angles. All methods are static and keep no state; the unit conversions change the caller's
+ * angles (given in degrees, built in radians). All methods are static and keep no state; the unit conversions change the caller's
  * matrix through ref, and every other method returns a new matrix.
  */
 using System;
@@ -240,7 +240,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
         /// <param name="mat"></param>
         /// <param name="isTCPMat">是否是TCP矩阵</param>
         /// <param name="offset"></param>
-        /// <param name="angleXYS"></param>
+        /// <param name="angleXYS">角度，单位：度 (degrees, as the tool-roll settings give them)</param>
         /// <returns></returns>
         public static Matrix4 ApplyOffsetAngleXYS(Matrix4 mat, bool isTCPMat, Vector3 offset, Vector3 angleXYS)
         {
@@ -255,7 +255,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 tempMatrix.z = Reverse(tempMatrix.z);
             }
             //获取XYS矩阵
-            Matrix4 temp = Matrix_from_Trans_XYS(offset, angleXYS);
+            Matrix4 temp = Matrix_from_Trans_XYS(offset, new Vector3(Globals.DegToRad(angleXYS.x), Globals.DegToRad(angleXYS.y), Globals.DegToRad(angleXYS.z)));
 
             //矩阵求乘
             Matrix4 temp2 = tempMatrix.Multiply(temp);
