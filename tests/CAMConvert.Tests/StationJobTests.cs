@@ -19,19 +19,6 @@ using Xunit;
 public class StationJobTests
 {
     /// <summary>
-    /// The add-in behind the licence on a new station, as after a start of the program: the
-    /// robot configuration is taken from this station, not from one an earlier test left, and
-    /// there is no tool mapping yet.
-    /// </summary>
-    private static AddInSession Start()
-    {
-        AddInSession session = AddInSession.Activate();
-        CAMConvertMainDatas.Instance.RobotGroupRoot.Property.RobotConfig.Robotconfig.Restore();
-        CAMConvertMainDatas.Instance.ToolSetup.ToolMappingList.Clear();
-        return session;
-    }
-
-    /// <summary>
     /// Clicks the add-in's ribbon button with this id (handlers that title their windows read the
     /// button); browser nodes make menu buttons with some of the same ids.
     /// </summary>
@@ -84,7 +71,7 @@ public class StationJobTests
     [Fact]
     public void StationLayoutDocksOnTheRightAndItsOffsetMovesTheImportedPart()
     {
-        AddInSession session = Start();
+        AddInSession session = JobFixtures.Start();
         string stl = Path.Combine(session.RunDirectory, "fixture.stl");
         File.WriteAllText(stl, "solid f\nfacet normal 0 0 1\nouter loop\nvertex 0 0 0\nvertex 100 0 0\nvertex 0 50 20\nendloop\nendfacet\nendsolid f\n");
         Func<string> ask = StationCommands.AskGeometryFile;
@@ -117,7 +104,12 @@ public class StationJobTests
     [Fact]
     public void EditStationListsTheStationAndOkSetsToolWorkObjectAndTrack()
     {
-        AddInSession session = Start();
+        AddInSession session = JobFixtures.Start();
+        JobFixtures.ImportGCode(session, JobFixtures.WriteGCode(Path.Combine(session.RunDirectory, "cnc")));
+        JobFixtures.SetUpTool(session);
+        JobFixtures.Convert(session);
+        Operation operation = CAMConvertMainDatas.Instance.RobotGroupRoot.Programlist.Single().Operationlist.Single();
+        Assert.Equal(NodeStatus.Right, operation.Robotpath.Status);
         Mechanism track = AddAxis(session.Station, "TRACK_1", "Track", -1.0, 3.0);
         string[][] lists = null;
         AddInSession.WhenShown(f => f is FrmEditStation, f =>
@@ -141,14 +133,15 @@ public class StationJobTests
         Assert.Equal("wobj0", settings._robotConfigSettings.WorkObject.Name);
         Assert.Same(track, settings._robotConfigSettings.ExAxisList[1].Mechanism);
         Assert.Equal(NodeStatus.OutOfTime, CAMConvertMainDatas.Instance.RobotGroupRoot.Property.TargetconfigSettings.Status);
+        Assert.Equal(NodeStatus.OutOfTime, operation.Robotpath.Status);
     }
 
     [Fact]
     public void TargetConfigurationTrackPagePreviewsOnTheTrackAndRefusesAnOffsetOutsideItsLimits()
     {
-        AddInSession session = Start();
+        AddInSession session = JobFixtures.Start();
         JobFixtures.ImportGCode(session, JobFixtures.WriteGCode(Path.Combine(session.RunDirectory, "cnc")));
-        SetUpTool(HostStation.MillingToolName);
+        JobFixtures.SetUpTool(session);
         Mechanism rail = AddAxis(session.Station, "TRACK_1", "Track", -1.0, 3.0);
         EditStation(session, HostStation.MillingToolName, "Track");
         RobotGroup root = CAMConvertMainDatas.Instance.RobotGroupRoot;
@@ -187,45 +180,59 @@ public class StationJobTests
         Assert.Equal(2500.0, ((TrackInterpolationSetting)root.Property.TargetconfigSettings.Settings.ExAxisSetting[1]).EndDis);
     }
 
-    /// <summary>The imported program's CNC tool mapped to the tool data on the tool setup panel, confirmed.</summary>
-    private static ToolWindow SetUpTool(string tool)
+    /// <summary>Tool setup from the ribbon: the program's CNC tool mapped to the tool data, confirmed.</summary>
+    private static ToolWindow MapTool(string tool)
     {
         Press(MainClass.BTN_TOOLSETUP_ID);
         ToolWindow window = ToolWindowManager.SearchToolWindow(MainClass.BTN_TOOLSETUP_ID);
         DataGridView grid = AddInSession.All(window.Control).OfType<DataGridView>().Single();
+        Assert.Equal("1", grid.Rows.Cast<DataGridViewRow>().Single().Cells[0].Value);
         grid.Rows[0].Cells[1].Value = tool;
         AddInSession.Click(window.Control, ResManager.GetString("TOOLSETUP_CONFIRM"));
         return window;
     }
 
     [Fact]
-    public void ToolSetupMapsTheProgramsCncToolToStationToolData()
+    public void ToolSetupMapsTheProgramsCncToolToStationToolDataWhichTheConversionUses()
     {
-        AddInSession session = Start();
+        AddInSession session = JobFixtures.Start();
         JobFixtures.ImportGCode(session, JobFixtures.WriteGCode(Path.Combine(session.RunDirectory, "cnc")));
         RobotGroup root = CAMConvertMainDatas.Instance.RobotGroupRoot;
         ProgramGroup program = root.Programlist.Single();
+        Operation operation = program.Operationlist.Single();
+        Mechanism robot = session.Station.ActiveTask.Mechanism;
         Assert.Null(program.GetRsToolData());
 
-        ToolWindow window = SetUpTool(HostStation.MillingToolName);
-
+        ToolWindow window = MapTool("tool0");
         Assert.Equal(DockStyle.Right, window.DockStyle);
         Assert.False(window.Visible);
+        Assert.Equal(NodeStatus.Right, program.Property.Tooling.Status);
+        Assert.Equal(NodeStatus.Right, root.Property.ToolSetup.Status);
+        JobFixtures.Convert(session);
+        Assert.Equal(NodeStatus.Right, operation.Robotpath.Status);
+
+        // Another tool: the converted path goes out of date, and converting again puts that
+        // tool's tip (200 mm below the flange) on the first point.
+        MapTool(HostStation.MillingToolName);
         ToolMapping mapping = CAMConvertMainDatas.Instance.ToolSetup.ToolMappingList.Single();
         Assert.Equal("1", mapping.CutterTag);
         Assert.Equal(HostStation.MillingToolName, mapping.ToolDataName);
-        Assert.Equal(HostStation.MillingToolName, program.GetRsToolData().Name);
         Assert.Equal(HostStation.MillingToolName, program.GetConvertSettings().ToolData.Name);
-        Assert.Equal(NodeStatus.Right, program.Property.Tooling.Status);
-        Assert.Equal(NodeStatus.Right, root.Property.ToolSetup.Status);
+        Assert.Equal(NodeStatus.OutOfTime, operation.Robotpath.Status);
+        JobFixtures.Convert(session);
+        Assert.Equal(NodeStatus.Right, operation.Robotpath.Status);
+        robot.SetJointValues(operation.GetRobotTargets()[0].DoubleJoints(), false);
+        Vector3 flange = robot.GetFlangeMatrix().Translation * 1000;
+        Assert.Equal(JobFixtures.GCodePoints[0].Select((v, i) => i == 2 ? v + 200 : v), new[] { flange.x, flange.y, flange.z }.Select(v => System.Math.Round(v, 3)));
     }
 
     [Fact]
     public void TargetConfigurationSavesIntoTheLevelItWasOpenedOnAndInheritorsFollow()
     {
-        AddInSession session = Start();
+        AddInSession session = JobFixtures.Start();
         JobFixtures.ImportGCode(session, JobFixtures.WriteGCode(Path.Combine(session.RunDirectory, "cnc")));
-        SetUpTool(HostStation.MillingToolName);
+        JobFixtures.SetUpTool(session);
+        JobFixtures.Convert(session);
         RobotGroup root = CAMConvertMainDatas.Instance.RobotGroupRoot;
         ProgramGroup program = root.Programlist.Single();
         Operation operation = program.Operationlist.Single();
@@ -257,6 +264,7 @@ public class StationJobTests
         Assert.Equal(ToolRollInterpolationType.Fixed, own.AxisSettings.Type);
         Assert.Equal(ToolRollInterpolationType.Fixed, operation.Property.TargetconfigSettings.Settings.AxisSettings.Type);
         Assert.Equal(NodeStatus.Inherit, program.Property.TargetconfigSettings.Status);
+        Assert.Equal(NodeStatus.OutOfTime, operation.Robotpath.Status);
 
         // The program, from its Target node: no robot configuration page; its own settings, a
         // tool angle of 30 degrees, which its inheriting operation takes.
@@ -286,9 +294,9 @@ public class StationJobTests
     [Fact]
     public void TargetConfigurationPositionerPageTurnsTheTableAndSavesItsSetting()
     {
-        AddInSession session = Start();
+        AddInSession session = JobFixtures.Start();
         JobFixtures.ImportGCode(session, JobFixtures.WriteGCode(Path.Combine(session.RunDirectory, "cnc")));
-        SetUpTool(HostStation.MillingToolName);
+        JobFixtures.SetUpTool(session);
         Mechanism table = AddAxis(session.Station, "STN1", "Positioner", -Math.PI, Math.PI);
         session.Station.ActiveTask.DataDeclarations.Add(new RsWorkObject { Name = "wobjTable", UserFrameProgrammed = false, UserFrameMechanicalUnit = "STN1" });
         EditStation(session, HostStation.MillingToolName, "", "wobjTable");
