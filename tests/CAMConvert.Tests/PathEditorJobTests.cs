@@ -21,27 +21,27 @@ using UndoContext = DRAVEVIO.Robotics.RobotStudio.Project.UndoContext;
 [Collection("Station")]
 public class PathEditorJobTests : IDisposable
 {
-    /// <summary>The add-in's windows go as its deactivation hides them, so the next test opens a new editor.</summary>
+    /// <summary>
+    /// The add-in's windows go as its deactivation hides them, and the host's Set Position window
+    /// is closed: the next test's editor (a new one after JobFixtures.Start) opens its own.
+    /// </summary>
     public void Dispose()
     {
         ToolWindowManager.HideAll();
+        Window setPosition = UIEnvironment.Windows.Cast<Window>().SingleOrDefault(w => w.HelpId == "ToolSetPosition");
+        if (setPosition != null)
+        {
+            AddInSession.Click(setPosition.Control, "Close");
+        }
     }
 
-    // interim until JobFixtures.Convert lands
+    /// <summary>JobFixtures' G-code program imported and converted through the ribbon: its one operation.</summary>
     static Operation ImportAndConvert(AddInSession session)
     {
         JobFixtures.ImportGCode(session, JobFixtures.WriteGCode(Path.Combine(session.RunDirectory, "cnc")));
-        ProgramGroup pg = CAMConvertMainDatas.Instance.RobotGroupRoot.Programlist.Last();
-        foreach (Operation opr in pg.Operationlist)
-        {
-            opr.GetConvertSettings().ToolData = StationEntity.GetToolData(Station.ActiveStation.ActiveTask, HostStation.MillingToolName);
-            ConfigurationResult r = new ConfigurationResult();
-            Assert.Equal(0, ConvertCalculator.ConvertTargetInfo2RobotPathNode(opr.GetToolPath(), opr.GetConvertSettings(), out List<RobotInstructionNode> path, ref r));
-            opr.theOperationData.RobotPath = path;
-            opr.Robotpath.Status = NodeStatus.Right;
-        }
-        session.Browser.UpdateTree();
-        return pg.Operationlist[0];
+        JobFixtures.SetUpTool(session);
+        JobFixtures.Convert(session);
+        return CAMConvertMainDatas.Instance.RobotGroupRoot.Programlist.Single().Operationlist.Single();
     }
 
     /// <summary>Opens the path editor from the ribbon on a converted program, as a user does.</summary>
@@ -101,7 +101,7 @@ public class PathEditorJobTests : IDisposable
     [Fact]
     public void EditorOpensOnTheConvertedProgramAndSetPositionMovesATargetAndRecalculatesIt()
     {
-        AddInSession session = AddInSession.Activate();
+        AddInSession session = JobFixtures.Start();
         UCTargetListView view = OpenEditor(session, out Operation operation);
         List<RobotInstructionNode> path = operation.GetRobotPath();
         Assert.Equal(path.Select(n => n.Name), view.DataGrid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[1].Value));
@@ -128,7 +128,7 @@ public class PathEditorJobTests : IDisposable
     [Fact]
     public void SetPositionFollowsTheRowsChosenWhileItIsOpenAndUndoPutsTheTargetsBack()
     {
-        AddInSession session = AddInSession.Activate();
+        AddInSession session = JobFixtures.Start();
         UCTargetListView view = OpenEditor(session, out Operation operation);
         RobotTarget second = operation.GetRobotPath()[2].Target1, third = operation.GetRobotPath()[4].Target1;
         Vector3 secondAt = second.MatInWobj0.Translation, thirdAt = third.MatInWobj0.Translation;
@@ -162,7 +162,7 @@ public class PathEditorJobTests : IDisposable
         options.PositionMethod = 1;
         try
         {
-            AddInSession session = AddInSession.Activate();
+            AddInSession session = JobFixtures.Start();
             UCTargetListView view = OpenEditor(session, out Operation operation);
             RobotTarget second = operation.GetRobotPath()[1].Target1, third = operation.GetRobotPath()[2].Target1;
             Vector3 secondAt = second.MatInWobj0.Translation, thirdAt = third.MatInWobj0.Translation;
@@ -184,7 +184,7 @@ public class PathEditorJobTests : IDisposable
     [Fact]
     public void CopyAndDeleteKeepTheRowsInStepWithThePathAndMarkTheOperationForRecalculation()
     {
-        AddInSession session = AddInSession.Activate();
+        AddInSession session = JobFixtures.Start();
         UCTargetListView view = OpenEditor(session, out Operation operation);
         List<RobotInstructionNode> path = operation.GetRobotPath();
         DataGridView grid = view.DataGrid;
@@ -221,7 +221,7 @@ public class PathEditorJobTests : IDisposable
     [Fact]
     public void PlayerStepsThroughTheRowsShowingTheToolAtEachTargetAndRewinds()
     {
-        AddInSession session = AddInSession.Activate();
+        AddInSession session = JobFixtures.Start();
         UCTargetListView view = OpenEditor(session, out Operation operation);
         List<RobotInstructionNode> path = operation.GetRobotPath();
         PathEdit editor = CAMConvertMainDatas.Instance.RobotGroupRoot.PathEdit;
@@ -249,7 +249,7 @@ public class PathEditorJobTests : IDisposable
     [Fact]
     public void RectanglePickSelectsTheTargetsInsideItAndTheirRows()
     {
-        AddInSession session = AddInSession.Activate();
+        AddInSession session = JobFixtures.Start();
         UCTargetListView view = OpenEditor(session, out Operation operation);
         List<RobotInstructionNode> path = operation.GetRobotPath();
         GraphicControl graphics = RSHelper.GetMainGraphicControl();
@@ -289,7 +289,7 @@ public class PathEditorJobTests : IDisposable
     [Fact]
     public void ConvertSwapsLinearAndJointAndJumpHomePutsTheRobotHome()
     {
-        AddInSession session = AddInSession.Activate();
+        AddInSession session = JobFixtures.Start();
         UCTargetListView view = OpenEditor(session, out Operation operation);
         RobotInstructionNode node = operation.GetRobotPath()[2];
         Assert.Equal(MoveType.Linear, node.MotionType);
@@ -319,7 +319,7 @@ public class PathEditorJobTests : IDisposable
     [Fact]
     public void WithNoProgramTheEditorAsksForOneAndDoesNotOpen()
     {
-        AddInSession session = AddInSession.Activate();
+        AddInSession session = JobFixtures.Start();
         string said = null;
         AddInSession.WhenShown(AddInSession.IsMessageBox, box =>
         {
@@ -334,7 +334,7 @@ public class PathEditorJobTests : IDisposable
     [Fact]
     public void AnOperationsMenuOpensTheEditorOnThatOperationAndTheProgramsMenuOnTheWholeProgram()
     {
-        AddInSession session = AddInSession.Activate();
+        AddInSession session = JobFixtures.Start();
         Operation operation = ImportAndConvert(session);
 
         session.Menu(session.Nodes<TreeNodeOperationGroup>().Single(), "PopPathEditor");
