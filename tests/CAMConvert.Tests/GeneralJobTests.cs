@@ -203,42 +203,24 @@ public class GeneralJobTests
         }
     }
 
-    /// <summary>Two programs of two operations each, each operation with a robot path.</summary>
+    /// <summary>
+    /// Two programs, partA.cls and partB.cls, of two operations each (the pocket of
+    /// JobFixtures.WriteApt, then a contour), imported, set up and converted as a user does.
+    /// </summary>
     private static RobotGroup TwoPrograms(AddInSession session)
     {
-        RobotGroup root = CAMConvertMainDatas.Instance.RobotGroupRoot;
-        for (int p = 0; p < 2; p++)
+        string dir = Path.Combine(session.RunDirectory, "cnc");
+        string pocket = JobFixtures.WriteApt(dir);
+        string[] contour = { "TOOL PATH/CONTOUR", "RAPID", "GOTO/1000.0,50.0,400.0", "FEDRAT/MMPM,600.0", "GOTO/1000.0,50.0,300.0", "GOTO/1150.0,50.0,300.0", "RAPID", "GOTO/1150.0,50.0,400.0", "END-OF-PATH" };
+        foreach (string name in new[] { "partA.cls", "partB.cls" })
         {
-            ProgramGroupData programData = new ProgramGroupData();
-            programData.FileName = "part" + (p + 1) + ".nc";
-            programData.ToolData = StationEntity.GetToolData(session.Station.ActiveTask, HostStation.MillingToolName);
-            ProgramGroup program = new ProgramGroup(root, p);
-            program.Name = "Program " + (p + 1) + " (part" + (p + 1) + ".nc)";
-            for (int o = 0; o < 2; o++)
-            {
-                OperationData operationData = new OperationData();
-                operationData.OperationName = "Operation " + (o + 1);
-                List<RobotInstructionNode> path = new List<RobotInstructionNode>();
-                for (int t = 0; t < 3; t++)
-                {
-                    TargetInfo target = new TargetInfo(new Matrix4(new Vector3(800 + 20 * t, 50 * o, 400 + 100 * p)), false, e_MotionType.Linear, 250f);
-                    operationData.ToolPath.Add(target);
-                    path.Add(new RobotInstructionNode(MoveType.Linear, new RobotTarget(target.Mat, target.Mat, target.Mat, target.ExAxisValues, 0), 250));
-                }
-                operationData.RobotPath = path;
-                programData.OperationDataList.Add(operationData);
-                Operation operation = new Operation(program);
-                operation.Name = "Operation " + (o + 1);
-                operation.Robotpath.Status = NodeStatus.Right;
-                program.AddOperation(operation);
-            }
-            root.Programlist.Add(program);
-            root.RgData.PathCollectionList.Add(programData);
+            string file = Path.Combine(dir, name);
+            File.WriteAllLines(file, File.ReadAllLines(pocket).Concat(contour));
+            JobFixtures.ImportFile(session, file);
         }
-        // Setting the data hands each program and operation its entry.
-        root.RgData = root.RgData;
-        session.Browser.UpdateTree();
-        return root;
+        JobFixtures.SetUpTool(session);
+        JobFixtures.Convert(session);
+        return CAMConvertMainDatas.Instance.RobotGroupRoot;
     }
 
     private static List<TemporaryGraphic> Shown(AddInSession session, string kind)
@@ -249,21 +231,22 @@ public class GeneralJobTests
     [Fact]
     public void SelectingANodeDrawsItsRobotPathAndTheRootShowsToolPathsAndHidesThePreviews()
     {
-        AddInSession session = AddInSession.Activate();
+        AddInSession session = JobFixtures.Start();
         TwoPrograms(session);
 
-        session.Select(session.Nodes<TreeNodeOperationGroup>().First());
-        Assert.Equal(2, Shown(session, "Line").Count);
+        session.Select(session.Nodes<TreeNodeOperationGroup>().Skip(1).First());
+        List<TemporaryGraphic> contour = Shown(session, "Line");
+        Assert.Equal(3, contour.Count);
+        Assert.All(contour, line => Assert.Equal(0.05, line.GetWorldPoints()[0].y, 6));
         session.Select(session.Nodes<TreeNodeProgramGroup>().Last());
-        Assert.Equal(4, Shown(session, "Line").Count);
-        Assert.All(Shown(session, "Line"), line => Assert.Equal(0.5, line.GetWorldPoints()[0].z, 9));
+        Assert.True(Shown(session, "Line").Count > 3);
+        Assert.DoesNotContain(contour, line => line.Visible && !line.IsDeleted);
 
         TreeNodeRobot root = session.Nodes<TreeNodeRobot>().Single();
         session.Menu(root, "BtnToolPath");
         Assert.Empty(Shown(session, "Line"));
         List<TemporaryGraphic> clouds = Shown(session, "PointCloud");
-        Assert.Equal(4, clouds.Count);
-        Assert.All(clouds, cloud => Assert.Equal(3, cloud.GetWorldPoints().Length));
+        Assert.Equal(new[] { 4, 4, 7, 7 }, clouds.Select(cloud => cloud.GetWorldPoints().Length).OrderBy(n => n));
 
         session.Menu(root, "BtnHidePathPreview");
         Assert.Empty(session.Station.TemporaryGraphics.Graphics.Where(g => g.Visible && !g.IsDeleted));
@@ -272,20 +255,20 @@ public class GeneralJobTests
     [Fact]
     public void MovingAProgramMovesItsPathsAndItsNodeWithIt()
     {
-        AddInSession session = AddInSession.Activate();
+        AddInSession session = JobFixtures.Start();
         RobotGroup root = TwoPrograms(session);
         ProgramGroup second = root.Programlist[1];
 
         session.Menu(session.Nodes<TreeNodeProgramGroup>().Last(), "BtnMoveUpProgram");
         Assert.Same(second, root.Programlist[0]);
-        Assert.Equal(new[] { "part2.nc", "part1.nc" }, root.RgData.PathCollectionList.Select(d => d.FileName));
-        Assert.Equal(new[] { "Program 2 (part2.nc)", "Program 1 (part1.nc)" }, session.Nodes<TreeNodeProgramGroup>().Select(n => n.Text));
+        Assert.Equal(new[] { "partB.cls", "partA.cls" }, root.RgData.PathCollectionList.Select(d => d.FileName));
+        Assert.Equal(new[] { "Program 2 (partB.cls)", "Program 1 (partA.cls)" }, session.Nodes<TreeNodeProgramGroup>().Select(n => n.Text));
         Assert.Same(second, ((TreeNodeCAM)session.Browser.GetSelectedNode())._ProgGoup);
 
         session.Menu(session.Nodes<TreeNodeProgramGroup>().First(), "BtnMoveDownProgram");
         Assert.Same(second, root.Programlist[1]);
-        Assert.Equal(new[] { "part1.nc", "part2.nc" }, root.RgData.PathCollectionList.Select(d => d.FileName));
-        Assert.Equal(new[] { "Program 1 (part1.nc)", "Program 2 (part2.nc)" }, session.Nodes<TreeNodeProgramGroup>().Select(n => n.Text));
+        Assert.Equal(new[] { "partA.cls", "partB.cls" }, root.RgData.PathCollectionList.Select(d => d.FileName));
+        Assert.Equal(new[] { "Program 1 (partA.cls)", "Program 2 (partB.cls)" }, session.Nodes<TreeNodeProgramGroup>().Select(n => n.Text));
     }
 
     private static void Confirmed(Action action)
@@ -296,7 +279,7 @@ public class GeneralJobTests
     [Fact]
     public void DeletingOperationsProgramsAndAllProgramsRemovesDataAndNodes()
     {
-        AddInSession session = AddInSession.Activate();
+        AddInSession session = JobFixtures.Start();
         RobotGroup root = TwoPrograms(session);
         ProgramGroup first = root.Programlist[0];
 
@@ -308,8 +291,8 @@ public class GeneralJobTests
         // The last operation's delete takes its program with it.
         Confirmed(() => session.Menu(session.Nodes<TreeNodeOperationGroup>().First(), "BtnDeleteCurrentOperation"));
         Assert.DoesNotContain(first, root.Programlist);
-        Assert.Equal(new[] { "part2.nc" }, root.RgData.PathCollectionList.Select(d => d.FileName));
-        Assert.Equal(new[] { "Program 2 (part2.nc)" }, session.Nodes<TreeNodeProgramGroup>().Select(n => n.Text));
+        Assert.Equal(new[] { "partB.cls" }, root.RgData.PathCollectionList.Select(d => d.FileName));
+        Assert.Equal(new[] { "Program 2 (partB.cls)" }, session.Nodes<TreeNodeProgramGroup>().Select(n => n.Text));
 
         Confirmed(() => session.Menu(session.Nodes<TreeNodeProgramGroup>().Single(), "BtnDeleteCurrentProgramme"));
         Assert.Empty(root.Programlist);
@@ -324,7 +307,7 @@ public class GeneralJobTests
     [Fact]
     public void UnlockingAUserEditedRobotPathMarksItOutOfDate()
     {
-        AddInSession session = AddInSession.Activate();
+        AddInSession session = JobFixtures.Start();
         Operation operation = TwoPrograms(session).Programlist[0].Operationlist[0];
         operation.Robotpath.Status = NodeStatus.UserEdited;
         TreeNodeOperationRobotpath node = session.Nodes<TreeNodeOperationRobotpath>().First();
@@ -339,10 +322,11 @@ public class GeneralJobTests
     [Fact]
     public void FileSaveStoresTheAddInsDataInTheStationAndARestartLoadsItBackIntoTheBrowser()
     {
-        AddInSession session = AddInSession.Activate();
+        AddInSession session = JobFixtures.Start();
         RobotGroup root = TwoPrograms(session);
         root.Programlist[1].Operationlist[0].Robotpath.Status = NodeStatus.UserEdited;
         root.Programlist[1].Operationlist[0].Property.TargetconfigSettings.Settings.Inherit = false;
+        Vector3[] positions = root.Programlist[1].Operationlist[0].GetRobotTargets().Select(t => t.Mat.Translation).ToArray();
         CCCalibration calibration = new CCCalibration("CalibTable");
         calibration.WorkObject = session.Station.ActiveTask.ActiveWorkObject;
         for (int i = 0; i < calibration.CalibPoints.Length; i++)
@@ -377,12 +361,13 @@ public class GeneralJobTests
             CAMConvertMainDatas.Instance = (CAMConvertMainDatas)Activator.CreateInstance(typeof(CAMConvertMainDatas), true);
             AddInSession restarted = AddInSession.Activate(session.Station.FileName);
 
-            Assert.Equal(new[] { "Program 1 (part1.nc)", "Program 2 (part2.nc)" }, restarted.Nodes<TreeNodeProgramGroup>().Select(n => n.Text));
-            Assert.Equal(Enumerable.Repeat("Operation {0} (3/3 points)", 4).Select((f, i) => string.Format(f, i % 2 + 1)), restarted.Nodes<TreeNodeOperationGroup>().Select(n => n.Text));
+            Assert.Equal(new[] { "Program 1 (partA.cls)", "Program 2 (partB.cls)" }, restarted.Nodes<TreeNodeProgramGroup>().Select(n => n.Text));
+            Assert.Equal(new[] { "Operation 1 (7/7 points)", "Operation 2 (4/4 points)", "Operation 1 (7/7 points)", "Operation 2 (4/4 points)" }, restarted.Nodes<TreeNodeOperationGroup>().Select(n => n.Text));
             Operation operation = CAMConvertMainDatas.Instance.RobotGroupRoot.Programlist[1].Operationlist[0];
             Assert.Equal(NodeStatus.UserEdited, operation.Robotpath.Status);
             Assert.False(operation.Property.TargetconfigSettings.Settings.Inherit);
-            Assert.Equal(0.5, operation.GetRobotTargets()[0].Mat.Translation.z / 1000, 9);
+            Assert.Equal(positions, operation.GetRobotTargets().Select(t => t.Mat.Translation).ToArray());
+            Assert.Equal(HostStation.MillingToolName, CAMConvertMainDatas.Instance.RobotGroupRoot.Programlist[0].GetRsToolData().Name);
             Assert.Equal(new[] { "CalibTable" }, restarted.Nodes<TreeNodeCalibration>().Select(n => n.Text));
             Assert.Equal(400, CAMConvertMainDatas.Instance.RobotGroupRoot.Property.CalibrationCollection.Calibrations.Single().CalibPoints[4].Position.x);
             Assert.Empty(restarted.Station.ActiveTask.Targets.Cast<RsTarget>());
