@@ -32,7 +32,7 @@ public class ToolJobTests
     public void ToolBuilderMakesCuttersWithTheirToolDataKeepsOneAProgramUsesDeletesAnotherAndKeepsTheLibrary()
     {
         CutterLib.Instance.FileName = Path.Combine(Path.GetTempPath(), "CAMConvertTests", Guid.NewGuid().ToString("N") + ".xml");
-        AddInSession session = AddInSession.Activate();
+        AddInSession session = JobFixtures.Start();
 
         CommandBarButton.FromID(MainClass.BTN_TOOLBUILDER_ID).Execute();
 
@@ -51,10 +51,7 @@ public class ToolJobTests
 
         // An imported program's cutter is set up to use tBall12: that cutter stays.
         JobFixtures.ImportGCode(session, JobFixtures.WriteGCode(Path.Combine(session.RunDirectory, "cnc")));
-        CommandBarButton.FromID(MainClass.BTN_TOOLSETUP_ID).Execute();
-        UCToolSetupOnly setup = (UCToolSetupOnly)ToolWindowManager.SearchToolWindow(MainClass.BTN_TOOLSETUP_ID).Control;
-        AddInSession.All(setup).OfType<DataGridView>().Single().Rows[0].Cells[1].Value = "tBall12";
-        AddInSession.Click(setup, ResManager.GetString("TOOLSETUP_CONFIRM"));
+        JobFixtures.SetUpTool(session, "tBall12");
         string said = null;
         AddInSession.WhenShown(AddInSession.IsMessageBox, box =>
         {
@@ -100,9 +97,9 @@ public class ToolJobTests
     }
 
     [Fact]
-    public void CalibrationIsCreatedEditedRenamedAndDeletedAndABadNameIsRefused()
+    public void CalibrationIsCreatedEditedRenamedExportedAndDeletedAndABadNameIsRefused()
     {
-        AddInSession session = AddInSession.Activate();
+        AddInSession session = JobFixtures.Start();
         RsWorkObject table = new RsWorkObject();
         table.Name = "wobjTable";
         session.Station.ActiveTask.DataDeclarations.Add(table);
@@ -154,13 +151,25 @@ public class ToolJobTests
         Assert.Equal(0.007, calibration.CalibPoints[1].Position.z, 9);
         Assert.Equal(0.2, calibration.CalibPoints[1].Position.x, 9);
 
-        // Rename through the browser's label edit, then delete.
+        // Rename through the browser's label edit.
         session.Menu(node, "CalibrationRenameCalibration");
         node.TreeView.Controls.OfType<TextBox>().Single().Text = "CalibA";
         node.EndEdit(false);
         Assert.Equal("CalibA", calibration.Name);
         Assert.Equal("CalibA", node.Text);
 
+        // Export writes the calibration data module beside the program's modules.
+        JobFixtures.ImportGCode(session, JobFixtures.WriteGCode(Path.Combine(session.RunDirectory, "cnc")));
+        JobFixtures.SetUpTool(session);
+        JobFixtures.Convert(session);
+        AddInSession.WhenShown(f => f is FrmExportResult, f => JobFixtures.Later(f, f.Close), () => session.Run(MainClass.BTN_EXPORT_ID));
+        string module = File.ReadAllText(Directory.GetFiles(session.RunDirectory, "Main_part_CalibData.mod", SearchOption.AllDirectories).Single());
+        Assert.StartsWith("MODULE CalibData", module);
+        Assert.Contains("CONST robtarget CalibPoint_2:=[[200,20,7],[1,0,0,0],[0,0,0,0],[9E9,9E9,9E9,9E9,9E9,9E9]];", module);
+        Assert.Contains("PROC CalibA()\n\t\tCalibWOBJ wobjTable,CalibPoint_1,CalibPoint_2,CalibPoint_3,CalibPoint_4,CalibPoint_5,CalibPoint_1_c,", module);
+
+        // The import built the browser anew.
+        node = (TreeNodeCalibration)session.Browser.CalibListNode.Nodes.Cast<TreeNode>().Single();
         session.Menu(node, "CalibrationDeleteCalibration");
         Assert.Empty(calibrations.Calibrations);
         Assert.Empty(session.Browser.CalibListNode.Nodes);
