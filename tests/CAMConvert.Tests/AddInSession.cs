@@ -48,6 +48,7 @@ internal sealed class AddInSession
         session.RunDirectory = Path.Combine(Path.GetTempPath(), "CAMConvertTests", Guid.NewGuid().ToString("N"));
         session.Station = stationFile == null ? HostStation.Build(session.RunDirectory) : HostStation.Open(stationFile, session.RunDirectory);
         HostUI.Build(new AddInHost());
+        Watch();
         // A tab left by an earlier session goes, as the host takes an add-in's tab away when it
         // deactivates.
         RibbonTab oldTab = UIEnvironment.RibbonTabs[MainClass.THIS_ADDIN_ID];
@@ -173,6 +174,7 @@ internal sealed class AddInSession
     public static void WhenShown(Func<Form, bool> match, Action<Form> answer, Action action)
     {
         HashSet<Form> answered = new HashSet<Form>();
+        Exception failure = null;
         Timer timer = new Timer { Interval = 50 };
         timer.Tick += delegate
         {
@@ -181,7 +183,17 @@ internal sealed class AddInSession
                 if (form.Visible && !answered.Contains(form) && match(form))
                 {
                     answered.Add(form);
-                    answer(form);
+                    try
+                    {
+                        answer(form);
+                    }
+                    catch (Exception e)
+                    {
+                        // Thrown in the dialog's message loop it would wait for a user: the
+                        // dialog goes and the test fails with it.
+                        failure = e;
+                        form.Close();
+                    }
                 }
             }
         };
@@ -195,6 +207,45 @@ internal sealed class AddInSession
             timer.Stop();
             timer.Dispose();
         }
+        if (failure != null)
+        {
+            throw new InvalidOperationException("The answer to a dialog failed", failure);
+        }
+    }
+
+    private static Timer _watchdog;
+    private static readonly Dictionary<Form, DateTime> _dialogsSeen = new Dictionary<Form, DateTime>();
+
+    /// <summary>
+    /// A modal dialog that no test answers would hold the whole run: one left open for three
+    /// minutes is closed, and the test that opened it fails on what it expected instead.
+    /// </summary>
+    private static void Watch()
+    {
+        if (_watchdog != null)
+        {
+            _watchdog.Stop();
+            _watchdog.Dispose();
+        }
+        _watchdog = new Timer { Interval = 1000 };
+        _watchdog.Tick += delegate
+        {
+            foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+            {
+                DateTime seen;
+                if (!_dialogsSeen.TryGetValue(form, out seen))
+                {
+                    _dialogsSeen[form] = DateTime.Now;
+                }
+                else if (DateTime.Now - seen > TimeSpan.FromMinutes(3))
+                {
+                    Console.Error.WriteLine("Closed a dialog no test answered: " + form.GetType().Name + " \"" + form.Text + "\"");
+                    _dialogsSeen.Remove(form);
+                    form.Close();
+                }
+            }
+        };
+        _watchdog.Start();
     }
 
     /// <summary>Clicks the button with the given text (mnemonic ampersands ignored) on a form.</summary>
