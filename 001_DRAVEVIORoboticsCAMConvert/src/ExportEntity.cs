@@ -230,12 +230,16 @@ namespace DRAVEVIO.Robotics.CAMConvert
             AddToNameTypeList(totalName, "Path_", "Path");
             AddToNameTypeList(totalName, settings._robotConfigSettings.WorkObject.Name, "Work Object");
 
+            // A tool data that several CNC tools map to is declared once, so its name counts once.
             NameType nType;
             foreach (ToolMapping toolItem in toolList)
             {
                 nType.Name = toolItem.ToolDataName;
                 nType.Type = "Tool Data";
-                totalName.Add(nType);
+                if (!totalName.Contains(nType))
+                {
+                    totalName.Add(nType);
+                }
             }
 
             NameType moduleName;

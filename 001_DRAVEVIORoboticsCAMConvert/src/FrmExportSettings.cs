@@ -214,13 +214,16 @@ namespace DRAVEVIO.Robotics.CAMConvert
             ExportEntity.AddToNameTypeList(nameTypeList, pathConvertSettings._robotConfigSettings.WorkObject.Name, "Work Object");
             // NameType must be a value type for its fields to be set on an unassigned local. Each
             // Add therefore stores a copy, and reusing toolData across iterations leaves earlier
-            // entries unchanged.
+            // entries unchanged. A tool data that several CNC tools map to counts once.
             NameType toolData;
             foreach (ToolMapping tool in toolMappings)
             {
                 toolData.Name = tool.ToolDataName;
                 toolData.Type = "Tool Data";
-                nameTypeList.Add(toolData);
+                if (!nameTypeList.Contains(toolData))
+                {
+                    nameTypeList.Add(toolData);
+                }
             }
             NameType module = new NameType();
             module.Name = m_txtModuleName.Text;

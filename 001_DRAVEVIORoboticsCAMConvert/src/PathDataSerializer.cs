@@ -38,6 +38,11 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
         public static RobotGroupData Read(Stream stream)
         {
+            // protobuf-net reads a length-prefixed list only once its serializer is prepared, which
+            // writing does; a load that comes first, as on a restart, prepares them here.
+            Serializer.PrepareSerializer<List<RobotInstructionNode>>();
+            Serializer.PrepareSerializer<List<UDE>>();
+            Serializer.PrepareSerializer<List<UDEAtt>>();
             BinaryReader reader = new BinaryReader(stream);
             RobotGroupData data = new RobotGroupData();
             int programCount = reader.ReadInt32();

@@ -36,10 +36,19 @@ namespace DRAVEVIO.Robotics.CAMConvert {
     }
 
     private void _buttonLoad_Click(object sender, EventArgs e) {
-      // Runs the host's geometry import command by its id; this handler only re-enables the editor
-      // afterwards.
+      // Runs the host's geometry import command by its id. The host selects the part it added:
+      // that part becomes the one the editor drives and the drag monitor watches.
       CommandBarButton file_import_bt = CommandBarButton.FromID("FileImportGeometry");
       file_import_bt.Execute();
+      foreach (object obj in Selection.SelectedObjects) {
+        if (obj is Part) {
+          part = obj as Part;
+          _offsetEditor.Offset = part.Transform.GlobalMatrix;
+          _dragMonitor.Stop();
+          _dragMonitor.MonitoredObject = part.Name;
+          _dragMonitor.Start();
+        }
+      }
       _offsetEditor.EnableNumericUpDowns(true);
       _offsetEditor.EnableNotify = true;
     }

@@ -444,8 +444,15 @@ namespace DRAVEVIO.Robotics.Process.Machining
             IEnumerable<Speedinfo> _speedGroup = _speedList.Where(item => item.TCP.AlmostEquals(speedVal));
             if (_speedGroup.Count() == 0)
             {
-                string _speedTitle = SpeedPrefix + exportUserLocalAtts.SpeedSuffixNumber.ToString();
-                exportUserLocalAtts.SpeedSuffixNumber++;
+                // The list outlives this generator and holds the speeds of earlier exports and the
+                // user's own, so a number whose name is taken there is skipped.
+                string _speedTitle;
+                do
+                {
+                    _speedTitle = SpeedPrefix + exportUserLocalAtts.SpeedSuffixNumber.ToString();
+                    exportUserLocalAtts.SpeedSuffixNumber++;
+                }
+                while (_speedList.Any(item => string.Equals(item.Name, _speedTitle, StringComparison.OrdinalIgnoreCase)));
                 Speedinfo speed = new Speedinfo(_speedTitle, speedVal, 500);
                 _speedList.Add(speed);
                 if (exportUserLocalAtts._strCurSpeed == string.Empty)

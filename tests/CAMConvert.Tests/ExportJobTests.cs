@@ -109,12 +109,7 @@ public class ExportJobTests
         Assert.Equal("Some robot paths are not converted. Convert them before the export.", said);
 
         JobFixtures.Convert(session);
-        string listed = null;
-        AddInSession.WhenShown(f => f is FrmExportResult, f =>
-        {
-            listed = AddInSession.All(f).OfType<TextBoxBase>().Single().Text;
-            f.Close();
-        }, () => session.Run(MainClass.POP_EXPORT_ID));
+        string listed = Export(session);
 
         // The settings split the program by operation: the main module loads the sub-module of
         // the one operation, and the calibration data module lies beside them.
@@ -153,6 +148,75 @@ public class ExportJobTests
             Assert.Contains("PERS speeddata " + tail.Groups[1].Value + " := [" + path[i].Speed + ",", main);
         }
         Assert.Equal(JobFixtures.GCodePoints.Length, k);
+    }
+
+    [Fact]
+    public void AToolDataOfTwoCncToolsClashesOnlyWithOtherNamesAndSpeedNamesStayOneSpeedAfterDeleteAll()
+    {
+        AddInSession session = JobFixtures.Start();
+        JobFixtures.ImportGCode(session, JobFixtures.WriteGCode(Path.Combine(session.RunDirectory, "cnc")));
+        JobFixtures.SetUpTool(session);
+        JobFixtures.Convert(session);
+        Export(session);
+        AddInSession.WhenShown(AddInSession.IsMessageBox, box => AddInSession.Click(box, "Yes"),
+            () => session.Menu(session.Nodes<TreeNodeRobot>().Single(), "BtnDeleteAllProgram"));
+
+        // Another program, with other feeds, whose CNC tools T3 and T4 both map to tMill.
+        string file = Path.Combine(session.RunDirectory, "tools.nc");
+        File.WriteAllLines(file, new[]
+        {
+            "%", "O3000", "N10 G21 G90 G17", "N20 T3 M06", "N30 G00 X1000 Y0 Z400 M03 S8000", "N40 G01 Z300 F321", "N50 X1100",
+            "N60 G00 Z400", "N70 T4 M06", "N80 G00 X1200 Y100 Z400", "N90 G01 Z300 F123", "N100 Y-100", "N110 G00 Z400", "N120 M30", "%"
+        });
+        JobFixtures.ImportGCode(session, file);
+        JobFixtures.SetUpTool(session);
+        Assert.Equal(new[] { "tMill", "tMill" }, CAMConvertMainDatas.Instance.ToolSetup.ToolMappingList.Where(m => m.CutterTag == "3" || m.CutterTag == "4").Select(m => m.ToolDataName));
+        JobFixtures.Convert(session);
+
+        // A module named as the tool data clashes with it; the tool data alone does not.
+        List<string> said = new List<string>();
+        AddInSession.WhenShown(f => f is FrmExportSettings, f =>
+        {
+            TextBox module = AddInSession.All(f).OfType<TextBox>().Single(t => t.Name == "m_txtModuleName");
+            AddInSession.WhenShown(AddInSession.IsMessageBox, box =>
+            {
+                said.Add(AddInSession.MessageText(box));
+                AddInSession.Click(box, "OK");
+            }, () =>
+            {
+                module.Text = "tMill";
+                AddInSession.Click(f, "OK");
+                module.Text = "Main_tools";
+                AddInSession.Click(f, "OK");
+            });
+        }, () => session.Run(MainClass.BTN_EXPORTSETTINGS_ID));
+        Assert.Equal(new[] { "tMill (Tool Data) and tMill (Main Module Name) use the same name" }, said);
+
+        Assert.Contains("Main_tools.mod", Export(session));
+        string folder = Path.Combine(session.Station.Irc5Controllers[0].SystemPath, "HOME", "Main_tools");
+        string main = File.ReadAllText(Path.Combine(folder, "Main_tools.mod"));
+        List<Match> declared = Regex.Matches(main, @"PERS speeddata (\w+) := \[([^,]+),").Cast<Match>().ToList();
+        Assert.Equal(declared.Count, declared.Select(m => m.Groups[1].Value.ToUpperInvariant()).Distinct().Count());
+        Dictionary<string, string> tcp = declared.ToDictionary(m => m.Groups[1].Value, m => m.Groups[2].Value);
+        IEnumerable<string> moveSpeeds = Directory.GetFiles(folder, "Group_*.mod").OrderBy(f => f).SelectMany(File.ReadAllLines)
+            .Where(l => l.TrimStart().StartsWith("Move")).Select(l => tcp[Regex.Match(l, @"\]\], (\w+), ").Groups[1].Value]);
+        IEnumerable<RobotInstructionNode> nodes = CAMConvertMainDatas.Instance.RobotGroupRoot.Programlist.SelectMany(p => p.Operationlist).SelectMany(o => o.theOperationData.RobotPath);
+        Assert.Equal(nodes.Select(n => n.Speed.ToString()), moveSpeeds);
+    }
+
+    /// <summary>
+    /// Runs the ribbon's Export and returns the list of written modules its result shows, or the
+    /// message it showed instead.
+    /// </summary>
+    private static string Export(AddInSession session)
+    {
+        string listed = null;
+        AddInSession.WhenShown(f => f is FrmExportResult || AddInSession.IsMessageBox(f), f =>
+        {
+            listed = f is FrmExportResult ? AddInSession.All(f).OfType<TextBoxBase>().Single().Text : AddInSession.MessageText(f);
+            f.Close();
+        }, () => session.Run(MainClass.POP_EXPORT_ID));
+        return listed;
     }
 
     private static double[] Numbers(string list)

@@ -125,8 +125,9 @@ public class GeneralJobTests
             AddInSession.Click(form, "OK");
         }, () => session.Run(MainClass.BTN_GENERALHELP_ABOUT_ID));
 
-        Version version = typeof(MainClass).Assembly.GetName().Version;
-        Assert.Equal("Version " + version.Major + "." + version.Minor, labels["m_versionLabel"]);
+        Assert.Equal("Version 1.0", labels["m_versionLabel"]);
+        Assert.Equal("Build 1.00.0000,0000", labels["m_camConverterVersion"]);
+        Assert.Equal("Copyright © 2026 the CAMConvert developers", labels["m_label3"]);
         Assert.Equal("License valid until: " + DateTime.MinValue.ToShortDateString(), labels["m_licenseDate"]);
     }
 
@@ -357,28 +358,44 @@ public class GeneralJobTests
             Assert.DoesNotContain("\"" + cutter.MountInfo.ToolGcName + "\"", saved);
             Assert.True(File.Exists(CutterLib.Instance.FileName));
 
-            // A restart: the add-in's data starts as new, the host opens the saved station.
-            CAMConvertMainDatas.Instance = (CAMConvertMainDatas)Activator.CreateInstance(typeof(CAMConvertMainDatas), true);
-            AddInSession restarted = AddInSession.Activate(session.Station.FileName);
-
-            Assert.Equal(new[] { "Program 1 (partA.cls)", "Program 2 (partB.cls)" }, restarted.Nodes<TreeNodeProgramGroup>().Select(n => n.Text));
-            Assert.Equal(new[] { "Operation 1 (7/7 points)", "Operation 2 (4/4 points)", "Operation 1 (7/7 points)", "Operation 2 (4/4 points)" }, restarted.Nodes<TreeNodeOperationGroup>().Select(n => n.Text));
-            Operation operation = CAMConvertMainDatas.Instance.RobotGroupRoot.Programlist[1].Operationlist[0];
-            Assert.Equal(NodeStatus.UserEdited, operation.Robotpath.Status);
-            Assert.False(operation.Property.TargetconfigSettings.Settings.Inherit);
-            Assert.Equal(positions, operation.GetRobotTargets().Select(t => t.Mat.Translation).ToArray());
-            Assert.Equal(HostStation.MillingToolName, CAMConvertMainDatas.Instance.RobotGroupRoot.Programlist[0].GetRsToolData().Name);
-            Assert.Equal(new[] { "CalibTable" }, restarted.Nodes<TreeNodeCalibration>().Select(n => n.Text));
-            Assert.Equal(400, CAMConvertMainDatas.Instance.RobotGroupRoot.Property.CalibrationCollection.Calibrations.Single().CalibPoints[4].Position.x);
-            Assert.Empty(restarted.Station.ActiveTask.Targets.Cast<RsTarget>());
+            // A restart: a new process (here a new application domain, where the add-in, the
+            // host and their libraries load again) opens the saved station.
+            AppDomain restart = AppDomain.CreateDomain("Restart", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                restart.SetData("station", session.Station.FileName);
+                restart.SetData("positions", positions.Select(p => new[] { p.x, p.y, p.z }).ToArray());
+                restart.DoCallBack(RestartOnTheSavedStation);
+            }
+            finally
+            {
+                AppDomain.Unload(restart);
+            }
         }
         finally
         {
-            // The restart loaded the library from the test's file: it is read again from its own.
+            // The library is read again from its own file, without the test's cutter; this test's
+            // calibration goes.
             CutterLib.Instance.FileName = library;
             CutterLib.Instance.Load();
-            // Activation keeps the calibrations: this test's one goes.
             CAMConvertMainDatas.Instance.RobotGroupRoot.Property.CalibrationCollection.Calibrations.Clear();
         }
+    }
+
+    /// <summary>The restart's part, in its own application domain: activation on the saved station.</summary>
+    private static void RestartOnTheSavedStation()
+    {
+        AddInSession restarted = AddInSession.Activate((string)AppDomain.CurrentDomain.GetData("station"));
+
+        Assert.Equal(new[] { "Program 1 (partA.cls)", "Program 2 (partB.cls)" }, restarted.Nodes<TreeNodeProgramGroup>().Select(n => n.Text));
+        Assert.Equal(new[] { "Operation 1 (7/7 points)", "Operation 2 (4/4 points)", "Operation 1 (7/7 points)", "Operation 2 (4/4 points)" }, restarted.Nodes<TreeNodeOperationGroup>().Select(n => n.Text));
+        Operation operation = CAMConvertMainDatas.Instance.RobotGroupRoot.Programlist[1].Operationlist[0];
+        Assert.Equal(NodeStatus.UserEdited, operation.Robotpath.Status);
+        Assert.False(operation.Property.TargetconfigSettings.Settings.Inherit);
+        Assert.Equal((double[][])AppDomain.CurrentDomain.GetData("positions"), operation.GetRobotTargets().Select(t => new[] { t.Mat.Translation.x, t.Mat.Translation.y, t.Mat.Translation.z }).ToArray());
+        Assert.Equal(HostStation.MillingToolName, CAMConvertMainDatas.Instance.RobotGroupRoot.Programlist[0].GetRsToolData().Name);
+        Assert.Equal(new[] { "CalibTable" }, restarted.Nodes<TreeNodeCalibration>().Select(n => n.Text));
+        Assert.Equal(400, CAMConvertMainDatas.Instance.RobotGroupRoot.Property.CalibrationCollection.Calibrations.Single().CalibPoints[4].Position.x);
+        Assert.Empty(restarted.Station.ActiveTask.Targets.Cast<RsTarget>());
     }
 }

@@ -83,16 +83,24 @@ public class StationJobTests
             Assert.Equal(DockStyle.Right, window.DockStyle);
             Assert.IsType<UCImportCAD>(window.Control);
 
-            // Load, then drag the new part in the view: the editor follows it, and an edit moves it.
+            // Load, then type an offset: the part the host's import added moves, with no drag.
             AddInSession.All(window.Control).OfType<Button>().Single().PerformClick();
             Part part = session.Station.GraphicComponents.OfType<Part>().Single(p => p.Name == "fixture");
+            GroupBox[] groups = AddInSession.All(window.Control).OfType<GroupBox>().ToArray();
+            NumericUpDown[] position = groups.Single(g => g.Text.StartsWith("Position")).Controls.OfType<NumericUpDown>().ToArray();
+            position[0].Value = 700;
+            position[1].Value = -300;
+            position[2].Value = 50;
+            groups.Single(g => g.Text.StartsWith("Orientation")).Controls.OfType<NumericUpDown>().Last().Value = 90;
+            Vector3 moved = part.Transform.GlobalMatrix.Translation;
+            Assert.Equal(new[] { 0.7, -0.3, 0.05 }, new[] { moved.x, moved.y, moved.z }.Select(v => System.Math.Round(v, 9)));
+            Assert.Equal(System.Math.PI / 2, part.Transform.GlobalMatrix.EulerZYX.z, 6);
+
+            // A drag of the part in the view: the editor shows where it went.
+            part.Transform.GlobalMatrix = Matrix4.Identity;
             GraphicControl view = (GraphicControl)UIEnvironment.Windows.OfType<DocumentWindow>().First().Control;
             view.Picker.OnAfterFreehand(view, new object[] { part });
-            GroupBox[] groups = AddInSession.All(window.Control).OfType<GroupBox>().ToArray();
-            groups.Single(g => g.Text.StartsWith("Position")).Controls.OfType<NumericUpDown>().First().Value = 250;
-            groups.Single(g => g.Text.StartsWith("Orientation")).Controls.OfType<NumericUpDown>().Last().Value = 90;
-            Assert.Equal(0.25, part.Transform.GlobalMatrix.Translation.x, 9);
-            Assert.Equal(System.Math.PI / 2, part.Transform.GlobalMatrix.EulerZYX.z, 6);
+            Assert.Equal(0, position[0].Value);
             ToolWindowManager.Remove(window);
         }
         finally
@@ -111,6 +119,7 @@ public class StationJobTests
         Operation operation = CAMConvertMainDatas.Instance.RobotGroupRoot.Programlist.Single().Operationlist.Single();
         Assert.Equal(NodeStatus.Right, operation.Robotpath.Status);
         Mechanism track = AddAxis(session.Station, "TRACK_1", "Track", -1.0, 3.0);
+        session.Station.ActiveTask.DataDeclarations.Add(new RsWorkObject { Name = "wobjFixed", UserFrameProgrammed = false });
         string[][] lists = null;
         AddInSession.WhenShown(f => f is FrmEditStation, f =>
         {
@@ -126,7 +135,7 @@ public class StationJobTests
         Assert.Contains(new[] { "", "Track" }, lists);
         Assert.Contains(new[] { HostStation.RobotName }, lists);
         Assert.Contains(new[] { "tool0", HostStation.MillingToolName }, lists);
-        Assert.Contains(new[] { "wobj0" }, lists);
+        Assert.Contains(new[] { "wobj0", "wobjFixed (Stationary)" }, lists);
         Assert.Equal(HostStation.MillingToolName, session.Station.ActiveTask.ActiveTool.Name);
         PathConvertSettings settings = CAMConvertMainDatas.Instance.RobotGroupRoot.GetConvertSettings();
         Assert.Equal(HostStation.MillingToolName, settings._robotConfigSettings.BaseTooling.Name);

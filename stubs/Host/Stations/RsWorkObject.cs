@@ -12,7 +12,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             UserFrame = new Transform(this, UserFrameParent);
             ObjectFrame = new Transform(this, () => UserFrame.GlobalMatrix);
             UserFrameProgrammed = true;
-            UserFrameMechanicalUnit = "";
         }
 
         /// <summary>True when the robot holds the work object (the tool is then stationary).</summary>
@@ -21,7 +20,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         /// <summary>True when the user frame is fixed; false when a mechanical unit moves it.</summary>
         public bool UserFrameProgrammed { get; set; }
 
-        /// <summary>The name of the mechanical unit that moves the user frame, or "".</summary>
+        /// <summary>The name of the mechanical unit that moves the user frame, or null.</summary>
         public string UserFrameMechanicalUnit { get; set; }
 
         public Transform UserFrame { get; }

@@ -154,7 +154,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
                 {
                     e.Add(new XElement("WorkObject", new XAttribute("name", wobj.Name), new XAttribute("robotHold", wobj.RobotHold),
                         new XAttribute("userFrameProgrammed", wobj.UserFrameProgrammed),
-                        new XAttribute("userFrameMechanicalUnit", wobj.UserFrameMechanicalUnit ?? ""),
+                        wobj.UserFrameMechanicalUnit == null ? null : new XAttribute("userFrameMechanicalUnit", wobj.UserFrameMechanicalUnit),
                         new XAttribute("userFrame", MatrixText(wobj.UserFrame.Matrix)),
                         new XAttribute("objectFrame", MatrixText(wobj.ObjectFrame.Matrix)),
                         AttributesOf(wobj)));
