@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.CAMConvert;
@@ -358,44 +359,30 @@ public class GeneralJobTests
             Assert.DoesNotContain("\"" + cutter.MountInfo.ToolGcName + "\"", saved);
             Assert.True(File.Exists(CutterLib.Instance.FileName));
 
-            // A restart: a new process (here a new application domain, where the add-in, the
-            // host and their libraries load again) opens the saved station.
-            AppDomain restart = AppDomain.CreateDomain("Restart", null, AppDomain.CurrentDomain.SetupInformation);
-            try
-            {
-                restart.SetData("station", session.Station.FileName);
-                restart.SetData("positions", positions.Select(p => new[] { p.x, p.y, p.z }).ToArray());
-                restart.DoCallBack(RestartOnTheSavedStation);
-            }
-            finally
-            {
-                AppDomain.Unload(restart);
-            }
+            // A restart: the add-in's data and the serializer library's type model start as new
+            // (a new process has prepared no serializer yet), the host opens the saved station.
+            typeof(ProtoBuf.Meta.TypeModel).GetMethod("ResetDefaultModel", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+            CAMConvertMainDatas.Instance = (CAMConvertMainDatas)Activator.CreateInstance(typeof(CAMConvertMainDatas), true);
+            AddInSession restarted = AddInSession.Activate(session.Station.FileName);
+
+            Assert.Equal(new[] { "Program 1 (partA.cls)", "Program 2 (partB.cls)" }, restarted.Nodes<TreeNodeProgramGroup>().Select(n => n.Text));
+            Assert.Equal(new[] { "Operation 1 (7/7 points)", "Operation 2 (4/4 points)", "Operation 1 (7/7 points)", "Operation 2 (4/4 points)" }, restarted.Nodes<TreeNodeOperationGroup>().Select(n => n.Text));
+            Operation operation = CAMConvertMainDatas.Instance.RobotGroupRoot.Programlist[1].Operationlist[0];
+            Assert.Equal(NodeStatus.UserEdited, operation.Robotpath.Status);
+            Assert.False(operation.Property.TargetconfigSettings.Settings.Inherit);
+            Assert.Equal(positions, operation.GetRobotTargets().Select(t => t.Mat.Translation).ToArray());
+            Assert.Equal(HostStation.MillingToolName, CAMConvertMainDatas.Instance.RobotGroupRoot.Programlist[0].GetRsToolData().Name);
+            Assert.Equal(new[] { "CalibTable" }, restarted.Nodes<TreeNodeCalibration>().Select(n => n.Text));
+            Assert.Equal(400, CAMConvertMainDatas.Instance.RobotGroupRoot.Property.CalibrationCollection.Calibrations.Single().CalibPoints[4].Position.x);
+            Assert.Empty(restarted.Station.ActiveTask.Targets.Cast<RsTarget>());
         }
         finally
         {
-            // The library is read again from its own file, without the test's cutter; this test's
-            // calibration goes.
+            // The restart loaded the library from the test's file: it is read again from its own.
             CutterLib.Instance.FileName = library;
             CutterLib.Instance.Load();
+            // Activation keeps the calibrations: this test's one goes.
             CAMConvertMainDatas.Instance.RobotGroupRoot.Property.CalibrationCollection.Calibrations.Clear();
         }
-    }
-
-    /// <summary>The restart's part, in its own application domain: activation on the saved station.</summary>
-    private static void RestartOnTheSavedStation()
-    {
-        AddInSession restarted = AddInSession.Activate((string)AppDomain.CurrentDomain.GetData("station"));
-
-        Assert.Equal(new[] { "Program 1 (partA.cls)", "Program 2 (partB.cls)" }, restarted.Nodes<TreeNodeProgramGroup>().Select(n => n.Text));
-        Assert.Equal(new[] { "Operation 1 (7/7 points)", "Operation 2 (4/4 points)", "Operation 1 (7/7 points)", "Operation 2 (4/4 points)" }, restarted.Nodes<TreeNodeOperationGroup>().Select(n => n.Text));
-        Operation operation = CAMConvertMainDatas.Instance.RobotGroupRoot.Programlist[1].Operationlist[0];
-        Assert.Equal(NodeStatus.UserEdited, operation.Robotpath.Status);
-        Assert.False(operation.Property.TargetconfigSettings.Settings.Inherit);
-        Assert.Equal((double[][])AppDomain.CurrentDomain.GetData("positions"), operation.GetRobotTargets().Select(t => new[] { t.Mat.Translation.x, t.Mat.Translation.y, t.Mat.Translation.z }).ToArray());
-        Assert.Equal(HostStation.MillingToolName, CAMConvertMainDatas.Instance.RobotGroupRoot.Programlist[0].GetRsToolData().Name);
-        Assert.Equal(new[] { "CalibTable" }, restarted.Nodes<TreeNodeCalibration>().Select(n => n.Text));
-        Assert.Equal(400, CAMConvertMainDatas.Instance.RobotGroupRoot.Property.CalibrationCollection.Calibrations.Single().CalibPoints[4].Position.x);
-        Assert.Empty(restarted.Station.ActiveTask.Targets.Cast<RsTarget>());
     }
 }
