@@ -8,7 +8,6 @@ using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.Process.Machining;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
-using DRAVEVIO.Robotics.RobotStudio.Tools;
 using Xunit;
 
 [Collection("Station")]
@@ -122,18 +121,7 @@ public class ImportJobTests
     public void CadImportThroughTheRibbonAddsTheChosenModelAsAPart()
     {
         AddInSession session = JobFixtures.Start();
-        string stl = Path.Combine(session.RunDirectory, "fixture.stl");
-        File.WriteAllText(stl, "solid f\nfacet normal 0 0 1\nouter loop\nvertex 0 0 0\nvertex 100 0 0\nvertex 0 50 20\nendloop\nendfacet\nendsolid f\n");
-        Func<string> ask = StationCommands.AskGeometryFile;
-        StationCommands.AskGeometryFile = () => stl;
-        try
-        {
-            session.Run(MainClass.BTN_CADMODEL_ID);
-        }
-        finally
-        {
-            StationCommands.AskGeometryFile = ask;
-        }
+        string stl = JobFixtures.ChoosingGeometry(session, () => session.Run(MainClass.BTN_CADMODEL_ID));
 
         Part part = Assert.Single(session.Station.GraphicComponents.OfType<Part>(), p => p.SourceFile == stl);
         Assert.Equal("fixture", part.Name);

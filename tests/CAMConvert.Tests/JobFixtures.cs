@@ -8,6 +8,7 @@ using DRAVEVIO.Robotics.CAMConvert;
 using DRAVEVIO.Robotics.Process.UIControls;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
+using DRAVEVIO.Robotics.RobotStudio.Tools;
 using Xunit;
 
 /// <summary>
@@ -58,6 +59,27 @@ internal static class JobFixtures
             "RAPID", "GOTO/1200.0,-100.0,400.0", "END-OF-PATH"
         });
         return file;
+    }
+
+    /// <summary>
+    /// Writes fixture.stl (one triangle, mm) into the session's folder and runs the action with the
+    /// host's Import Geometry answered by that file, as a user would choose it. Returns its path.
+    /// </summary>
+    public static string ChoosingGeometry(AddInSession session, Action action)
+    {
+        string stl = Path.Combine(session.RunDirectory, "fixture.stl");
+        File.WriteAllText(stl, "solid f\nfacet normal 0 0 1\nouter loop\nvertex 0 0 0\nvertex 100 0 0\nvertex 0 50 20\nendloop\nendfacet\nendsolid f\n");
+        Func<string> ask = StationCommands.AskGeometryFile;
+        StationCommands.AskGeometryFile = () => stl;
+        try
+        {
+            action();
+        }
+        finally
+        {
+            StationCommands.AskGeometryFile = ask;
+        }
+        return stl;
     }
 
     /// <summary>Imports a G-code file as a user does: see ImportFile.</summary>

@@ -11,7 +11,6 @@ using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
-using DRAVEVIO.Robotics.RobotStudio.Tools;
 using Xunit;
 
 /// <summary>The station jobs: station layout, edit station, tool setup, target configuration.</summary>
@@ -72,11 +71,7 @@ public class StationJobTests
     public void StationLayoutDocksOnTheRightAndItsOffsetMovesTheImportedPart()
     {
         AddInSession session = JobFixtures.Start();
-        string stl = Path.Combine(session.RunDirectory, "fixture.stl");
-        File.WriteAllText(stl, "solid f\nfacet normal 0 0 1\nouter loop\nvertex 0 0 0\nvertex 100 0 0\nvertex 0 50 20\nendloop\nendfacet\nendsolid f\n");
-        Func<string> ask = StationCommands.AskGeometryFile;
-        StationCommands.AskGeometryFile = () => stl;
-        try
+        JobFixtures.ChoosingGeometry(session, () =>
         {
             Press(MainClass.BTN_STARTLAYOUT_ID);
             ToolWindow window = ToolWindowManager.SearchToolWindow(MainClass.BTN_STARTLAYOUT_ID);
@@ -102,11 +97,7 @@ public class StationJobTests
             view.Picker.OnAfterFreehand(view, new object[] { part });
             Assert.Equal(0, position[0].Value);
             ToolWindowManager.Remove(window);
-        }
-        finally
-        {
-            StationCommands.AskGeometryFile = ask;
-        }
+        });
     }
 
     [Fact]
