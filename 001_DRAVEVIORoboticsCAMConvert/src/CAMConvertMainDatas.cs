@@ -200,8 +200,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
         /// </summary>
         public string TemplatePath
         {
-            // Resolved on every read as a resource-named folder beside the executing assembly.
-            get { return Path.Combine(Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location), ResManager.GetString("TXT_TEMPLATEPATH")); }
+            // Resolved on every read against the folder of the executing assembly; a rooted value is used as is.
+            get { return Path.Combine(Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location), _TemplatePath); }
             set { _TemplatePath = value; }
         }
 
