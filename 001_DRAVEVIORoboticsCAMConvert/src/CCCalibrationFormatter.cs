@@ -6,6 +6,7 @@
  * result.
  */
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -27,7 +28,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             // Orientation is the identity quaternion, configuration zero and the six external axes
             // 9E9; the position is in metres and RAPID takes mm, so a point P1 at (0.01, 0.02,
             // 0.03) gives CONST robtarget P1:=[[10,20,30],...].
-            return String.Format("CONST robtarget {0}:=[[{1},{2},{3}],[1,0,0,0],[0,0,0,0],[9E9,9E9,9E9,9E9,9E9,9E9]];",
+            return String.Format(CultureInfo.InvariantCulture, "CONST robtarget {0}:=[[{1},{2},{3}],[1,0,0,0],[0,0,0,0],[9E9,9E9,9E9,9E9,9E9,9E9]];",
                 calibPoint.Name, calibPoint.Position.x * 1000, calibPoint.Position.y * 1000, calibPoint.Position.z * 1000);
         }
 
