@@ -64,7 +64,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 {
                     MessageBox.Show(ResManager.GetString("MSG_INVALID_RAPID_NAME"), ResManager.GetString("APP_NAME"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     _tbName.Text = _calibPointNode.Text;
-                    _btnApply.Enabled = false;
+                    _btnApply.Enabled = true;
                     return;
                 }
 
