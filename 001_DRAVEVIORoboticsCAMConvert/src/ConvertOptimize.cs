@@ -29,8 +29,10 @@ namespace DRAVEVIO.Robotics.CAMConvert
             }
             else
             {
-                FrmConvertOptimize optimize = new FrmConvertOptimize(UIItems.Instance.optimize, list);
-                optimize.ShowDialog();
+                using (FrmConvertOptimize optimize = new FrmConvertOptimize(UIItems.Instance.optimize, list))
+                {
+                    optimize.ShowDialog();
+                }
             }
         }
 
