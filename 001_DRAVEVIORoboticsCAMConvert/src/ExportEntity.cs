@@ -362,7 +362,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
             UIItems.Instance.Generator._ExportSettings.exportBaseAtts._fileFord.Replace("\\\\", "\\");
             string result = SyntaxChecker.Check(InputType.ProgramDescription, UIItems.Instance.Generator._ExportSettings.exportBaseAtts._fileFord);
-            if (str != string.Empty)
+            if (result != string.Empty)
             {
                 str = ResManager.GetString("TXT_WARNING_FOLDER_ERROR") + ", " + result;
                 return str;
