@@ -122,6 +122,15 @@ namespace DRAVEVIO.Robotics.CAMConvert
         /// </summary>
         public void _bWorker_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                CAMConvertLogger.WriteToLog(e.Error.ToString(), DebugLevel.General);
+                System.Windows.Forms.Timer errTimer = new System.Windows.Forms.Timer();
+                errTimer.Interval = 1000;
+                errTimer.Tick += new EventHandler(_closeProgressDialog);
+                errTimer.Start();
+                return;
+            }
             List<Operation> skipOprList = e.Result as List<Operation>;
             string returnMsg = "Converation finished.";
  					
@@ -416,10 +425,10 @@ namespace DRAVEVIO.Robotics.CAMConvert
                         CAMConvertLogger.WriteToLog(returnMsg, DebugLevel.General);
 
                         string strResult = string.Empty;
-                        strResult += "Total:     " + result.Count.ToString() + "\n";
-                        strResult += "OutReach:  "+ result.OutsideReach.ToString() + "\n";
-                        strResult += "JointError:" + result.OutOfRange_Singularity.ToString() + "\n";
-                        strResult += "Solved:    " + result.HasConfig.ToString();
+                        strResult += "Total:     " + optimizeResult.Count.ToString() + "\n";
+                        strResult += "OutReach:  "+ optimizeResult.OutsideReach.ToString() + "\n";
+                        strResult += "JointError:" + optimizeResult.OutOfRange_Singularity.ToString() + "\n";
+                        strResult += "Solved:    " + optimizeResult.HasConfig.ToString();
                         
                         CAMConvertLogger.WriteToLog(strResult, DebugLevel.General);		
 				
