@@ -219,7 +219,11 @@ namespace DRAVEVIO.Robotics.CAMConvert
             CAMConvert.CAMConvertLogger.WriteToLog("Station Edit - Robot : " + this._robotSettings._robotConfigSettings.Robot.Name, DebugLevel.General);
 
             // Tooling
-            targetTask.ActiveTool = StationEntity.GetToolData(targetTask, this.m_cmbTooling.Text);
+            RsToolData selectedTool = StationEntity.GetToolData(targetTask, this.m_cmbTooling.Text);
+            if (selectedTool != null)
+            {
+                targetTask.ActiveTool = selectedTool;
+            }
             this._robotSettings._robotConfigSettings.BaseTooling = targetTask.ActiveTool;
             CAMConvert.CAMConvertLogger.WriteToLog("Station Edit - Tooling : " + this._robotSettings._robotConfigSettings.BaseTooling.Name, DebugLevel.General);
 
