@@ -121,8 +121,10 @@ namespace DRAVEVIO.Robotics.CAMConvert
              if (exportLibrary != null && gcodeLibrary != null)
              {
 
-                 FrmTemplateDetails templateDetailsDialog = new FrmTemplateDetails(exportLibrary, gcodeLibrary);
-                 templateDetailsDialog.ShowDialog();
+                 using (FrmTemplateDetails templateDetailsDialog = new FrmTemplateDetails(exportLibrary, gcodeLibrary))
+                 {
+                     templateDetailsDialog.ShowDialog();
+                 }
              }
          }
 
