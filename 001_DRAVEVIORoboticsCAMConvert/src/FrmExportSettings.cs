@@ -388,10 +388,12 @@ namespace DRAVEVIO.Robotics.CAMConvert
             }
             Zoneinfo zoneinfo = CAMConvertMainDatas.Instance.RobotGroupRoot.Property.ExportConfig.ZoneList[m_cmbZone.Text];
             var zoneList = CAMConvertMainDatas.Instance.RobotGroupRoot.Property.ExportConfig.ZoneList;
-            FrmNewZone frmNewZone = new FrmNewZone(zones, zoneinfo);
-            if (frmNewZone.ShowDialog() == DialogResult.OK)
+            using (FrmNewZone frmNewZone = new FrmNewZone(zones, zoneinfo))
             {
-                frmNewZone.GetZone();
+                if (frmNewZone.ShowDialog() == DialogResult.OK)
+                {
+                    frmNewZone.GetZone();
+                }
             }
         }
 
