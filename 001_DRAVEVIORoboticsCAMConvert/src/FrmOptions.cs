@@ -66,7 +66,13 @@ namespace DRAVEVIO.Robotics.CAMConvert
                     // not each trigger layout.
                     _contentPanel.SuspendLayout();
                     this.SuspendLayout();
+                    Control[] removed = new Control[_contentPanel.Controls.Count];
+                    _contentPanel.Controls.CopyTo(removed, 0);
                             _contentPanel.Controls.Clear();
+                    foreach (Control c in removed)
+                    {
+                        if (c != _contentControl) c.Dispose();
+                    }
                     _contentPanel.Controls.Add(_contentControl);
                     _contentPanel.ResumeLayout(false);                    
                     this.ResumeLayout(false);
