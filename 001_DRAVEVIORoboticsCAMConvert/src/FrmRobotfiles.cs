@@ -129,8 +129,10 @@ namespace DRAVEVIO.Robotics.CAMConvert
             // operator the library types may define.
             if ((object)exportLibrary != null && (object)gcodeLibrary != null)
             {
-                FrmTemplateDetails details = new FrmTemplateDetails(exportLibrary, gcodeLibrary);
-                details.ShowDialog();
+                using (FrmTemplateDetails details = new FrmTemplateDetails(exportLibrary, gcodeLibrary))
+                {
+                    details.ShowDialog();
+                }
             }
         }
 
