@@ -452,7 +452,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
         /// </summary>
         public void DrawPrewviewDotLine(Matrix4 start, Vector3 direction, double length)
         {
-            // Always draws ten steps spaced 0.1 apart along direction from start, each with one
+            // Draws length / 0.1 steps spaced 0.1 apart along direction from start, each with one
             // dash from 0 to 0.01 and another from 0.04 to 0.07 into the step; for example step 3
             // gives dashes at 0.30–0.31 and 0.34–0.37.
             if (LineShow)
@@ -463,7 +463,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
             int i;
             double number = length / 0.1;
-            for (i = 0; i < 10; i++)
+            for (i = 0; i < number; i++)
             {
                 // Dividing by direction.Length() turns direction into a unit vector, so any
                 // nonzero length works; a zero vector makes the division by zero.
