@@ -96,14 +96,12 @@ namespace DRAVEVIO.Robotics.CAMConvert
                         Vector3 start1 = envelopLine[j - 1];
                         Vector3 end1 = envelopLine[j];
 
-                        if (start1.x - start.x < length && end1.x - start.x > length)
+                        if (start1.x - start.x < length && end1.x - start.x >= length)
                         {
                             Vector3 diff = end1 - start1;
                             // The cut point is interpolated by x: a segment from x 0.5 to 1.5 with
-                            // a cut at 1 gives factor 0.5, the segment's midpoint. The comparisons
-                            // are strict, so a cut that falls exactly on a vertex matches no
-                            // segment. In that case length is not advanced, every later cut misses
-                            // too, and the result holds fewer points.
+                            // a cut at 1 gives factor 0.5, the segment's midpoint. A cut that falls
+                            // exactly on a vertex is taken from the segment that ends there.
                             result.Add(start1 + (diff) * ((start.x + length - start1.x) / diff.x));
                             //move to next length
                             length += partLenght;
@@ -122,7 +120,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                         Vector3 start1 = envelopLine[j - 1];
                         Vector3 end1 = envelopLine[j];
 
-                        if (start1.x - start.x > length && end1.x - start.x < length)
+                        if (start1.x - start.x > length && end1.x - start.x <= length)
                         {
                             Vector3 diff = end1 - start1;
                             result.Add(start1 + (diff) * ((start.x + length - start1.x) / diff.x));
