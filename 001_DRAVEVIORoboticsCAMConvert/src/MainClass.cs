@@ -584,7 +584,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
             // One line per joint, with the joint count taken from the first target; joint n is
             // drawn in colors[n].
-            for (int jointId = 0; jointId < robotTargets[0].Joints.Length; jointId++)
+            for (int jointId = 0; robotTargets.Count > 0 && jointId < robotTargets[0].Joints.Length; jointId++)
             {
                 double[] jointValue = new double[robotTargets.Count];
                 for (int targetIndex = 0; targetIndex < jointValue.Length; targetIndex++)
@@ -705,7 +705,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
         }
 
         /// <summary>
-        /// Only stn_Closed sets this, and nothing shown clears it; OnDeactivate reads it to skip
+        /// Only stn_Closed sets this, and OnActivate clears it; OnDeactivate reads it to skip
         /// the save prompt once the station has closed.
         /// </summary>
         static bool _stationClosed = false;
@@ -742,7 +742,10 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 return false;
             }
 
+            _stationClosed = false;
+            Project.ActiveProject.Saving -= new SavingProjectEventHandler(OnProjectSaving);
             Project.ActiveProject.Saving += new SavingProjectEventHandler(OnProjectSaving);
+            Project.ActiveProject.Saved -= OnProjectSaved;
             Project.ActiveProject.Saved += OnProjectSaved;
             ProjectObject.ProjectObjectChanged += new ProjectObjectChangedEventHandler(ProjectObject_ProjectObjectChanged);
             Project project = Project.ActiveProject;
@@ -751,6 +754,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             // OnProjectSaving runs on the next save.
             if (stn != null)
             {
+                ((Project)stn).Closed -= new EventHandler(stn_Closed);
                 ((Project)stn).Closed += new EventHandler(stn_Closed);
 
                 ((Project)stn).IsDirty = true;
