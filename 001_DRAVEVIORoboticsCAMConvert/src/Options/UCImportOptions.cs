@@ -72,8 +72,8 @@ namespace DRAVEVIO.Robotics.CAMConvert.Options
             foreach (ToolHeightCompItem item in _options.ToolHeightCompList)
             {
                 object[] itemData = new object[3];
-                // Tool numbers are shown with an H prefix, so number 3 appears as H3.
-                itemData[0] = "H" + item.Number;
+                // Tool numbers are shown as plain numbers, so number 3 appears as 3.
+                itemData[0] = item.Number;
                 itemData[1] = item.Value;
                 itemData[2] = item.Comment;
                 _thcDataGrid.Rows.Add(itemData);
@@ -113,15 +113,16 @@ namespace DRAVEVIO.Robotics.CAMConvert.Options
         {
             DataGridViewRow dataRow = _thcDataGrid.Rows[e.RowIndex];
             string errorMessage = null;
+            int number;
             // Rows the user has not changed are left alone.
             if (!_thcDataGrid.IsCurrentRowDirty)
                 return;
 
-            if (!IsCellValueGEZero(dataRow.Cells[0]))
+            if (!IsCellValueGEZero(dataRow.Cells[0]) || !int.TryParse(dataRow.Cells[0].Value.ToString(), out number))
             {
                 errorMessage = "Invalid tool number";
             }
-            else if (HasDuplicatedToolNumber(e.RowIndex, int.Parse(dataRow.Cells[0].Value.ToString())))
+            else if (HasDuplicatedToolNumber(e.RowIndex, number))
             {
                 errorMessage = "Duplicated tool number";
             }
