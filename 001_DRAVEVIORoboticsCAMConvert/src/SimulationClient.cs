@@ -381,7 +381,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 // repeat existing ones.
                 int nameindex = path.MinValidNameIndex;
                 // With refPoint.instructionindex 4 and two nodes, the new targets get indices 5
-                // and 6, the block is inserted at list position 4, and instructions from position
+                // and 6, the block is inserted at list position 5, and instructions from position
                 // 7 onward have their target indices raised by 2.
                 int instructionindex = refPoint.instructionindex + 1;
 
@@ -412,7 +412,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 // The path's next free name index is stored so that later insertions keep counting
                 // from here.
                 path.MinValidNameIndex = nameindex;
-                path.Instructions.InsertRange(refPoint.instructionindex, sinstructions);
+                path.Instructions.InsertRange(refPoint.instructionindex + 1, sinstructions);
 
                 int inscount = list.Count;
 
