@@ -151,7 +151,9 @@ namespace DRAVEVIO.Robotics.CAMConvert
 		}
 		public TreeNodeProgramGroup GetFirstProgramGroup()
 		{
-			foreach (TreeNode node in _tree.TopNode.Nodes)
+			if (_tree.Nodes.Count == 0)
+				return null;
+			foreach (TreeNode node in _tree.Nodes[0].Nodes)
 			{
 				if(node is TreeNodeProgramGroup)
 					return (node as TreeNodeProgramGroup);
