@@ -100,7 +100,7 @@ namespace DRAVEVIO.Robotics.CAMConvert {
       var list = Selection.SelectedObjects;
       foreach (object obj in list) {
         if (obj is Part) {
-          Part part = obj as Part;
+          part = obj as Part;
           _offsetEditor.Offset = part.Transform.GlobalMatrix;
 
           bool bdragable = IsDraggable(part);
