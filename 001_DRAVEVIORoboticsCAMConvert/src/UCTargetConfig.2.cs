@@ -160,7 +160,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
             }
             else
             {
-                _tabExAxis.Hide();
+                m_tab.TabPages.Remove(_tabExAxis);
+                LayoutPage(m_tab.SelectedTab);
             }
         }
 
@@ -209,7 +210,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
             }
             else
             {
-                _tabExAxis.Hide();
+                m_tab.TabPages.Remove(_tabExAxis);
+                LayoutPage(m_tab.SelectedTab);
             }
         }
 
@@ -291,8 +293,9 @@ namespace DRAVEVIO.Robotics.CAMConvert
             
             this._robotConfigurationControl.CheckRobotConfig(config.Config, _hideFirst);
             this._toolAxisControl.CheckAxisSettings(config.AxisSettings);
-            // Subscribes the tool axis preview to changes in the axis page; each call to
-            // UpdatePage adds another subscription.
+            // Subscribes the tool axis preview to changes in the axis page; repeated calls to
+            // UpdatePage keep a single subscription.
+            this._toolAxisControl.update -= new UIUpdate(m_UCTargetConfigPage2_update);
             this._toolAxisControl.update += new UIUpdate(m_UCTargetConfigPage2_update);
             // Each external axis section is loaded only when its slot holds a setting of the
             // matching type; otherwise the control keeps its previous values.
