@@ -493,6 +493,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             // value back into m_numAngleZ.
             _blockTrackBarEvent = true;
             ucPolygon1.Angle = (double)m_numAngleZ.Value;
+            _blockTrackBarEvent = false;
             SetPercentage((double)m_numAngleZ.Value);
 
             if (update != null)
@@ -514,6 +515,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             // angle back into the polygon.
             _blockNumericUpDownEvent = true;
             m_numAngleZ.Value = (decimal)angle;
+            _blockNumericUpDownEvent = false;
             SetPercentage(angle);
 
             if (update != null)
