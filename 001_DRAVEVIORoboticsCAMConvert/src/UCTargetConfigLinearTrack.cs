@@ -173,7 +173,12 @@ namespace DRAVEVIO.Robotics.CAMConvert
             // box from these fields; that handler runs only when the index actually changes.
             _fixedValue = settings.FixedValue;
             _distanceValue = settings.DistanceValue;
+            bool sameMode = _strategyCombo.SelectedIndex == (int)settings.mode;
             _strategyCombo.SelectedIndex = (int)settings.mode;
+            if (sameMode)
+            {
+                _strategyCombo_SelectedIndexChanged(this, EventArgs.Empty);
+            }
             // StartDis and EndDis must lie within the track limits, or NumericUpDown throws
             // ArgumentOutOfRangeException.
             m_numStartDis.Value = (decimal)settings.StartDis;
@@ -268,13 +273,14 @@ namespace DRAVEVIO.Robotics.CAMConvert
         }
 
         /// <summary>
-        /// Only the range slider is moved here; no NotifyUpdate happens.
+        /// Moves the range slider and notifies the host unless the range slider set this value.
         /// </summary>
         private void m_numStartDis_ValueChanged(object sender, EventArgs e)
         {
             if (!_forbidRecursive)
             {
                 _rangeSlider.MinValue = (double)m_numStartDis.Value;
+                NotifyUpdate();
             }
         }
 
@@ -283,6 +289,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             if (!_forbidRecursive)
             {
                 _rangeSlider.MaxValue = (double)m_numEndDis.Value;
+                NotifyUpdate();
             }
         }
 
