@@ -64,10 +64,11 @@ namespace DRAVEVIO.Robotics.CAMConvert
                                   };
 
             ActivePositioner.formateCurrent();
-            // Setting the box raises ValueChanged, which moves the slider and refreshes the
-            // preview.
+            // Setting the box raises ValueChanged only when the value changes, which moves the
+            // slider; the preview is refreshed once the mode is set.
             m_numValue.Value = (decimal)((ExtAxisInterplationSetting)ActivePositioner).CurrentValue;
             m_comType.SelectedIndex = ActivePositioner.type;
+            resetPreview();
 
             if (m_comType.SelectedIndex == 0)
                 m_ValueText.Text = ResManager.GetString("TARGETCONFIG_POSITIONER_INDEX");
