@@ -488,6 +488,10 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 {
                     this.RefreshData();
                 }
+                else
+                {
+                    _invalidTargets = new List<RobotTarget>();
+                }
 
                 // A cancel during the collision pass resets the button and stops here, leaving the
                 // grid cleared.
