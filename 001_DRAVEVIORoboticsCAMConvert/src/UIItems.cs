@@ -192,7 +192,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             {
                 return true;
             }
-            FrmConvertWarning frmWarning = new FrmConvertWarning(erroperations);
+            using (FrmConvertWarning frmWarning = new FrmConvertWarning(erroperations))
             {
                 DialogResult re = frmWarning.ShowDialog();
                 // Yes converts everything: every group's simulation is cleared and the
