@@ -28,14 +28,14 @@ namespace DRAVEVIO.Robotics.Process.Machining
         {
             double dExAngle = 0;
 
-            // An out-of-range index yields 0, which CalcTurnNum turns into a shift of 0.
-            if (IndexOpe < 0 || IndexOpe >= pg.OperationDataList.Count)
+            // An out-of-range index or an empty block yields 0, which CalcTurnNum turns into a
+            // shift of 0.
+            if (IndexOpe < 0 || IndexOpe >= pg.OperationDataList.Count || pg.OperationDataList[IndexOpe].ToolPath.Count == 0)
             {
                 return dExAngle;
             }
 
-            // Reads the last target of the block at exactly IndexOpe, and an empty ToolPath makes
-            // Last() throw.
+            // Reads the last target of the block at exactly IndexOpe.
             dExAngle = pg.OperationDataList[IndexOpe].ToolPath.Last().ExAxisValues[rotaryIndex];
 
             return dExAngle;
@@ -84,9 +84,13 @@ namespace DRAVEVIO.Robotics.Process.Machining
 
                         // Read after the shift so that the next block follows this block's
                         // adjusted end angle.
-                        dExAngle = LastExAngle(pg, q, rotaryIndex);
-                        numOfTurn = AngleCalcHelper.CalcTurnNum(dExAngle);
-                        baseAngle = numOfTurn * 360;
+                        // A block with no tool path keeps the shift of the block before it.
+                        if (lTargetInfo.Count > 0)
+                        {
+                            dExAngle = LastExAngle(pg, q, rotaryIndex);
+                            numOfTurn = AngleCalcHelper.CalcTurnNum(dExAngle);
+                            baseAngle = numOfTurn * 360;
+                        }
                     }
                 }
                 catch (Exception)
