@@ -542,9 +542,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
         }
 
         //将CLInfo类型对象列表转换为目标定义列表
-        ConvertTarget(listCutterInfo, strFileName, pathInfo);
-
-        res = true;
+        res = ConvertTarget(listCutterInfo, strFileName, pathInfo);
       }
       catch
       {
