@@ -282,16 +282,18 @@ namespace DRAVEVIO.Robotics.Process.Machining
 			if (settings._robotConfigSettings.Track != null)
 			{
 				TrackInterpolationSetting trackInterpSetting = settings._targetConfigSettings.ExAxisSetting[1] as TrackInterpolationSetting;
-
-				LinearTrackInterpolater trackItp = new LinearTrackInterpolater();
-				trackItp.Mode = trackInterpSetting.mode;
-				// TrackOffset comes from CurrentValue, which
-				// TrackInterpolationSetting.formateCurrent fills according to the chosen mode.
-				trackItp.TrackOffset = trackInterpSetting.CurrentValue;
-				trackItp.FirstTargetOffset = trackInterpSetting.StartDis;
-				trackItp.LastTargetOffset = trackInterpSetting.EndDis;
-				trackItp.ReturnValve = trackInterpSetting.ReturnValve;
-				list.Add(trackItp);
+				if (trackInterpSetting != null)
+				{
+					LinearTrackInterpolater trackItp = new LinearTrackInterpolater();
+					trackItp.Mode = trackInterpSetting.mode;
+					// TrackOffset comes from CurrentValue, which
+					// TrackInterpolationSetting.formateCurrent fills according to the chosen mode.
+					trackItp.TrackOffset = trackInterpSetting.CurrentValue;
+					trackItp.FirstTargetOffset = trackInterpSetting.StartDis;
+					trackItp.LastTargetOffset = trackInterpSetting.EndDis;
+					trackItp.ReturnValve = trackInterpSetting.ReturnValve;
+					list.Add(trackItp);
+				}
 			}
 
 			return list;
