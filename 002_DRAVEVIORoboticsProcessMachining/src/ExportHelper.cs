@@ -13,6 +13,7 @@ using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RobotStudio;
 using System.Text.RegularExpressions;
 using System.IO;
+using System.Globalization;
 
 namespace DRAVEVIO.Robotics.Process.Machining
 {
@@ -53,9 +54,9 @@ namespace DRAVEVIO.Robotics.Process.Machining
 
         public static string GetStringFromVector3(Vector3 vec)
         {
-            // Components are written in x, y, z order with default ToString, e.g. (1,2,3) becomes
+            // Components are written in x, y, z order with invariant-culture ToString, e.g. (1,2,3) becomes
             // "[1,2,3]".
-            string strVec3 = "[" + vec.x.ToString() + "," + vec.y.ToString() + "," + vec.z.ToString()+ "]";
+            string strVec3 = "[" + vec.x.ToString(CultureInfo.InvariantCulture) + "," + vec.y.ToString(CultureInfo.InvariantCulture) + "," + vec.z.ToString(CultureInfo.InvariantCulture)+ "]";
             return strVec3;
         }
 
@@ -63,7 +64,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
         {
             // Writes q1 to q4 in that order inside brackets, with the same layout as the vector
             // form.
-            string strQu = "[" + q.q1.ToString() + "," + q.q2.ToString() + "," + q.q3.ToString() + "," + q.q4.ToString() + "]";
+            string strQu = "[" + q.q1.ToString(CultureInfo.InvariantCulture) + "," + q.q2.ToString(CultureInfo.InvariantCulture) + "," + q.q3.ToString(CultureInfo.InvariantCulture) + "," + q.q4.ToString(CultureInfo.InvariantCulture) + "]";
             return strQu;
         }
 
@@ -97,7 +98,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 }
                 else
                 {
-                    strAxis[iloop] = target.ExAxisValues[iloop].ToString();
+                    strAxis[iloop] = target.ExAxisValues[iloop].ToString(CultureInfo.InvariantCulture);
                 }
             }
             return string.Format("[{0},{1},{2},{3},{4},{5}]", strAxis[0], strAxis[1], strAxis[2], strAxis[3], strAxis[4], strAxis[5]);

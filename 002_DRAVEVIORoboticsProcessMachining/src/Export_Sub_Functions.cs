@@ -9,6 +9,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio;
@@ -63,25 +64,25 @@ namespace DRAVEVIO.Robotics.Process.Machining
             switch (para)
             {
                 case "%Target1_x":
-                    t_str = node.Target1.MatInActiveWobj.Translation.x.ToString();
+                    t_str = node.Target1.MatInActiveWobj.Translation.x.ToString(CultureInfo.InvariantCulture);
                     break;
                 case "%Target1_y":
-                    t_str = node.Target1.MatInActiveWobj.Translation.y.ToString();
+                    t_str = node.Target1.MatInActiveWobj.Translation.y.ToString(CultureInfo.InvariantCulture);
                     break;
                 case "%Target1_z":
-                    t_str = node.Target1.MatInActiveWobj.Translation.z.ToString();
+                    t_str = node.Target1.MatInActiveWobj.Translation.z.ToString(CultureInfo.InvariantCulture);
                     break;
                 case "%Target1_q1":                    
-                    t_str = node.Target1.MatInActiveWobj.Quaternion.q1.ToString();
+                    t_str = node.Target1.MatInActiveWobj.Quaternion.q1.ToString(CultureInfo.InvariantCulture);
                     break;
                 case "%Target1_q2":                    
-                    t_str = node.Target1.MatInActiveWobj.Quaternion.q2.ToString();
+                    t_str = node.Target1.MatInActiveWobj.Quaternion.q2.ToString(CultureInfo.InvariantCulture);
                     break;
                 case "%Target1_q3":                    
-                    t_str = node.Target1.MatInActiveWobj.Quaternion.q3.ToString();
+                    t_str = node.Target1.MatInActiveWobj.Quaternion.q3.ToString(CultureInfo.InvariantCulture);
                     break;
                 case "%Target1_q4":                    
-                    t_str = node.Target1.MatInActiveWobj.Quaternion.q4.ToString();
+                    t_str = node.Target1.MatInActiveWobj.Quaternion.q4.ToString(CultureInfo.InvariantCulture);
                     break;
                 // Config is indexed 0 to 3, so a target with fewer entries throws here.
                 case "%Target1_Config0":
@@ -105,25 +106,25 @@ namespace DRAVEVIO.Robotics.Process.Machining
                     t_str = ExportHelper.GetExAxisValuesForRapid(node.Target2);
                     break;
                 case "%Target2_x":
-                    t_str = node.Target2.MatInActiveWobj.Translation.x.ToString();
+                    t_str = node.Target2.MatInActiveWobj.Translation.x.ToString(CultureInfo.InvariantCulture);
                     break;
                 case "%Target2_y":
-                    t_str = node.Target2.MatInActiveWobj.Translation.y.ToString();
+                    t_str = node.Target2.MatInActiveWobj.Translation.y.ToString(CultureInfo.InvariantCulture);
                     break;
                 case "%Target2_z":
-                    t_str = node.Target2.MatInActiveWobj.Translation.z.ToString();
+                    t_str = node.Target2.MatInActiveWobj.Translation.z.ToString(CultureInfo.InvariantCulture);
                     break;
                 case "%Target2_q1":
-                    t_str = node.Target2.MatInActiveWobj.Quaternion.q1.ToString();
+                    t_str = node.Target2.MatInActiveWobj.Quaternion.q1.ToString(CultureInfo.InvariantCulture);
                     break;
                 case "%Target2_q2":
-                    t_str = node.Target2.MatInActiveWobj.Quaternion.q2.ToString();
+                    t_str = node.Target2.MatInActiveWobj.Quaternion.q2.ToString(CultureInfo.InvariantCulture);
                     break;
                 case "%Target2_q3":
-                    t_str = node.Target2.MatInActiveWobj.Quaternion.q3.ToString();
+                    t_str = node.Target2.MatInActiveWobj.Quaternion.q3.ToString(CultureInfo.InvariantCulture);
                     break;
                 case "%Target2_q4":
-                    t_str = node.Target2.MatInActiveWobj.Quaternion.q4.ToString();
+                    t_str = node.Target2.MatInActiveWobj.Quaternion.q4.ToString(CultureInfo.InvariantCulture);
                     break;
                 case "%Target2_Config0":
                     t_str = node.Target2.Config[0].ToString();

@@ -5,6 +5,7 @@
  */
 namespace DRAVEVIO.Robotics.Process.Machining
 {
+    using System.Globalization;
     using DRAVEVIO.Robotics.Math;
 
     public class MachToolDataInfo
@@ -42,13 +43,13 @@ namespace DRAVEVIO.Robotics.Process.Machining
             strTmp += "[" + ExportHelper.GetStringFromVector3(this.ToolFramePos);
             strTmp += "," + ExportHelper.GetStringFromQuaternion(this.ToolFrameRotate) + "],";
             strTmp += "[";
-            strTmp += this.Mass.ToString() + ",";
+            strTmp += this.Mass.ToString(CultureInfo.InvariantCulture) + ",";
             strTmp += ExportHelper.GetStringFromVector3(this.CenterOfGravity) + ",";
             strTmp += ExportHelper.GetStringFromQuaternion(this.AxesOfMoment) + ",";
             // Inertia is written as three bare numbers rather than through the vector formatter.
-            strTmp += this.Inertia.x.ToString() + ",";
-            strTmp += this.Inertia.y.ToString() + ",";
-            strTmp += this.Inertia.z.ToString();
+            strTmp += this.Inertia.x.ToString(CultureInfo.InvariantCulture) + ",";
+            strTmp += this.Inertia.y.ToString(CultureInfo.InvariantCulture) + ",";
+            strTmp += this.Inertia.z.ToString(CultureInfo.InvariantCulture);
             strTmp += "]";
             strTmp += "]";
             return strTmp;
