@@ -124,8 +124,9 @@ namespace DRAVEVIO.Robotics.Process.Machining
 			// The whole line must be two quoted tokens, the first a dollar sign plus one key;
 			// group 2 needs at least one character, so val is never empty.
 			System.Text.RegularExpressions.Regex regexMatchKeyword = new Regex(string.Format(@"^\s*""\$({0})""\s+""(.+)""\s*$",keys), RegexOptions.Compiled);
+			StreamReader sr = null;
 			try {
-				StreamReader sr = new StreamReader(puiFile);
+				sr = new StreamReader(puiFile);
 				while (!sr.EndOfStream) {
 					string lstr = sr.ReadLine();
 					System.Text.RegularExpressions.Match mat;
@@ -249,6 +250,10 @@ namespace DRAVEVIO.Robotics.Process.Machining
 				ret = true;
 			} catch (System.Exception) {
 				ret = false;
+			} finally {
+				if (sr != null) {
+					sr.Close();
+				}
 			}
 			return ret;
 		}
