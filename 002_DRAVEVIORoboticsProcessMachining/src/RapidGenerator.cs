@@ -533,8 +533,8 @@ namespace DRAVEVIO.Robotics.Process.Machining
             // otherwise it is base\Mod.mod.
             string strpath = bActiveSubPath ? (settings.exportUserDefinedAtts.ModuleName + "\\") : "";
             string _path = Path.GetFullPath(settings.exportBaseAtts._fileFord + "\\" + strpath + settings.exportUserDefinedAtts.ModuleName + ".mod");
-            // The module name is reported even when writing fails, because errors inside the try
-            // are swallowed.
+            // The module name is reported unless writing fails; errors are logged and the partial
+            // file is removed.
             _exportFilePaths.Insert(0, settings.exportUserDefinedAtts.ModuleName);
             StreamWriter swMainFile = new StreamWriter(_path);
             try
@@ -581,7 +581,13 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 WriteRapidFiles.Write_ProEnd(swMainFile, this._ruleLibrary, keywordsRoutine);
                 WriteRapidFiles.Write_FileEnd(swMainFile, this._ruleLibrary, keywordsRoutine);
             }
-            catch { }
+            catch (Exception e)
+            {
+                Logger.AddMessage(e.Message);
+                _exportFilePaths.Clear();
+                swMainFile.Close();
+                File.Delete(_path);
+            }
             finally
             {
                 swMainFile.Close();
@@ -641,9 +647,11 @@ namespace DRAVEVIO.Robotics.Process.Machining
             }
             catch (Exception e)
             {
-                // Errors are logged, and the module name is still returned.
+                // Errors are logged and the partial file removed; no module name is returned.
                 Logger.AddMessage(e.Message);
-                
+                swMainFile.Close();
+                File.Delete(_path);
+                return new List<string>();
             }
             finally
             {
@@ -775,7 +783,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 string _path = Path.GetFullPath(settings.exportBaseAtts._fileFord + "\\" + strpath + strSubModuleName + ".mod");
 
                 // The file is created before the keywords are checked. Only chunks written with
-                // non-empty keywords are reported, and errors are swallowed.
+                // non-empty keywords are reported; an error is logged and the partial file removed.
                 StreamWriter swMainFile = new StreamWriter(_path);
 
                 try
@@ -797,7 +805,12 @@ namespace DRAVEVIO.Robotics.Process.Machining
                         
                     }
                 }
-                catch { }
+                catch (Exception e)
+                {
+                    Logger.AddMessage(e.Message);
+                    swMainFile.Close();
+                    File.Delete(_path);
+                }
                 finally
                 {
                     swMainFile.Close();
