@@ -101,9 +101,8 @@ namespace DRAVEVIO.Robotics.Process.Machining
         public TargetConfigSetting(TargetConfigSetting setting)
         {
             Inherit = setting.Inherit;
-            // The RobotConfig object is shared with the source rather than copied, while the
-            // tool-roll setting is cloned.
-            this.Config = setting.Config;
+            // The RobotConfig object and the tool-roll setting are cloned.
+            this.Config = setting.Config.Clone();
             // Reading AxisSettings on the source creates a default one if it had none, so this
             // Clone call never meets null.
             this.AxisSettings = setting.AxisSettings.Clone();
