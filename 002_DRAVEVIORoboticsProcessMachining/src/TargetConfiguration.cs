@@ -151,6 +151,8 @@ namespace DRAVEVIO.Robotics.Process.Machining
                     // the Linear entry is dropped too.
                     var tiMid = ti;
                     n += 1;
+                    if (n >= listTarget.Count)
+                        break;
                     var tiEnd = listTarget[n];
                     if (tiEnd.Type != e_MotionType.Circular)
                         continue;
@@ -275,6 +277,8 @@ namespace DRAVEVIO.Robotics.Process.Machining
             if (error == Motion.MotionErrorType.NONE)
             {
                 error = this._kin.GetJointsClose2Prev(configurations, this._prevJoints, ref jointValues, ref strMsg);
+                if (error != Motion.MotionErrorType.NONE)
+                    return error;
                 for (int i = 0; i < 6; i++)
                     this._prevJoints[i] = target.Joints[i] = (float)jointValues[i];
                 for (int i = 0; i < 4; i++)
