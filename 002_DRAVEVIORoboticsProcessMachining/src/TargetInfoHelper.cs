@@ -120,9 +120,9 @@ namespace DRAVEVIO.Robotics.Process.Machining
         {
             activeWobj.Rotate(matExAxis.Translation, new Vector3(matExAxis.z), tableAngle);
 
-            // The pose is read as relative to matExAxis and returned relative to the identity
-            // frame.
-            return TransformMatrix(matOrigen, matExAxis, Matrix4.Identity);
+            // The pose is read as relative to the rotated activeWobj and returned relative to the
+            // identity frame.
+            return TransformMatrix(matOrigen, activeWobj, Matrix4.Identity);
         }
 
         /// <summary>
