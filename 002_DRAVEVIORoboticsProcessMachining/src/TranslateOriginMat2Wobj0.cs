@@ -165,6 +165,8 @@ namespace DRAVEVIO.Robotics.Process.Machining
 
       _interpolater = interpolater;
       _interplatedAngle = interplationAngle;
+
+      _angleHelper = new AngleContinuityInOperation(0.0);
     }
 
     public void Prepare(System.Collections.Generic.List<TargetInfo> targets)
