@@ -164,7 +164,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                         {
                             for (int i = 0; i < list.Count; i++)
                             {
-                                this._offsetList.Add(this._interpolater.FirstTargetOffset + num5 * (list[i].x - num2) / num4);
+                                this._offsetList.Add(this._interpolater.FirstTargetOffset + ((num4 == 0.0) ? 0.0 : num5 * (list[i].x - num2) / num4));
                             }
                             return;
                         }
@@ -302,7 +302,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                                                     }
                                                     num11 += item5.LengthInX();
                                                 }
-                                                keyMotionLine2.SplitAtX(num7, list);
+                                                keyMotionLine2.SplitAtX(num6, list);
                                                 for (int num20 = keyMotionLine2.StartPoint.TargetIndex; num20 < keyMotionLine2.SplitTargetIndex; num20++)
                                                 {
                                                     this._offsetList.Add(item3 - num9 * (num11 + System.Math.Abs(list[num20].x - keyMotionLine2.StartX)) / num17);
@@ -443,7 +443,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                             {
                                 for (int num38 = item10.StartPoint.TargetIndex; num38 < item10.EndPoint.TargetIndex; num38++)
                                 {
-                                    this._offsetList.Add(item + num35 * (num36 + System.Math.Abs(list[num38].x - item10.StartX)) / num37);
+                                    this._offsetList.Add(item + ((num37 == 0.0) ? 0.0 : num35 * (num36 + System.Math.Abs(list[num38].x - item10.StartX)) / num37));
                                 }
                                 num36 += item10.LengthInX();
                             }
