@@ -102,7 +102,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
         // The object frame is taken from its local Matrix, while the positioner base frame above
         // is taken as a global matrix.
         _ofMatrix = rsActWobj.ObjectFrame.Matrix;
-        if (!_baseframe.IsNaN)
+        if (!_ofMatrix.IsNaN)
         {
           TargetInfoHelper.MatM2MM(ref _ofMatrix);//unit meter converted to unit millimeter
         }
