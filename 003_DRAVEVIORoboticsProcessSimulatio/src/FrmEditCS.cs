@@ -101,6 +101,7 @@ namespace DRAVEVIO.Robotics.Process.Simulation
             // Modal. On OK the picker adds the part to list and sets RemoveBtn itself, so nothing
             // is read back here.
             frm.ShowDialog();
+            frm.Dispose();
         }
 
         void RemoveCollision(ListBox list, Button UpdataBtn)
