@@ -234,6 +234,7 @@ namespace DRAVEVIO.Robotics.Process.Simulation
                        new Interpolater(matFrom, matCirc, matTo, MaxDistPos, MaxDistOri);
 
                     EditPoint cir = InPoints[index].EditPoint;
+                    SimTarget cirTarget = InPoints[index];
 
                     // With three or more poses, the circular point's own target is removed and
                     // index moves back by one, so the new targets are inserted where it stood.
@@ -254,7 +255,7 @@ namespace DRAVEVIO.Robotics.Process.Simulation
                         Matrix4 mat = list[i];
                         // Every inserted target on the arc refers back to the circular edit point.
                         EditPoint edit = cir;
-                        SimTarget sim = InsertTarget(mat, InPoints[index], edit, index + i);
+                        SimTarget sim = InsertTarget(mat, cirTarget, edit, index + i);
                         if (i == cICIndex)
                         {
                             edit.OpPoint = sim;
