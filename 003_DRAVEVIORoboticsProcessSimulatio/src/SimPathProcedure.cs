@@ -31,10 +31,12 @@ namespace DRAVEVIO.Robotics.Process.Simulation
         public SimPathProcedure(RsPathProcedure path)
             : this(path.Name)
         {
-            // The foreach casts every instruction to RsMoveInstruction, so the path must hold only
-            // move instructions.
-            foreach (RsMoveInstruction ins1 in path.Instructions)
+            // Only move instructions are converted; any other instruction in the path is skipped.
+            foreach (var item in path.Instructions)
             {
+                RsMoveInstruction ins1 = item as RsMoveInstruction;
+                if (ins1 == null)
+                    continue;
                 RsTask denTask1 = Station.ActiveStation.ActiveTask as RsTask;
                 // The motion type comes from the instruction's description in the active task,
                 // looked up by instruction name.
