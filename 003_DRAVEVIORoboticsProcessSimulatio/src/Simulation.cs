@@ -160,9 +160,11 @@ namespace DRAVEVIO.Robotics.Process.Simulation
                 {
                     if (VCSimulator == null)
                     {
-                        // Made on the first switch away from the quick simulator; no handlers are
-                        // passed to it here.
+                        // Made on the first switch away from the quick simulator and given the
+                        // current handlers.
                         VCSimulator = new VCSimulator(_mech, _exAxisList);
+                        VCSimulator.OnUpdate = this.OnUpdate;
+                        VCSimulator.OnStop = this.OnStop;
                     }
                     this._simulator = VCSimulator;
                 }
@@ -186,7 +188,7 @@ namespace DRAVEVIO.Robotics.Process.Simulation
         }
 
         /// <summary>
-        /// Creates the virtual controller simulator the first time and passes it the stop handler;
+        /// Creates the virtual controller simulator the first time and passes it the update and stop handlers;
         /// later calls reset it instead. It does not change which simulator is selected.
         /// </summary>
         public void Prepare()
@@ -194,6 +196,7 @@ namespace DRAVEVIO.Robotics.Process.Simulation
             if (VCSimulator == null)
             {
                 VCSimulator = new VCSimulator(_mech, _exAxisList);
+                VCSimulator.OnUpdate = this.OnUpdate;
                 VCSimulator.OnStop = this.OnStop;
             }
             else
