@@ -116,6 +116,10 @@ namespace DRAVEVIO.Robotics.Process.Simulation
                                 Controller con = ControllerFactory.CreateFrom(cons[i]);
                                 if (IsControllerInReadyMode(con))
                                 {
+                                    if (_controller != null && !ReferenceEquals(_controller, con))
+                                    {
+                                        _controller.Dispose();
+                                    }
                                     _controller = con;
                                     // Logs on as the default user unless that user is already the
                                     // current one.
@@ -125,6 +129,10 @@ namespace DRAVEVIO.Robotics.Process.Simulation
                                         _controller.Logon(UserInfo.DefaultUser);
                                     }
                                     break;
+                                }
+                                if (con != null && !ReferenceEquals(con, _controller))
+                                {
+                                    con.Dispose();
                                 }
                             }
                         }

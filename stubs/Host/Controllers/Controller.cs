@@ -28,9 +28,10 @@ namespace DRAVEVIO.Robotics.Controllers
         EmergencyStop
     }
 
-    public class Controller
+    public class Controller : IDisposable
     {
         private readonly VirtualControllerSystem _system;
+        private bool _disposed;
 
         internal Controller(VirtualControllerSystem system)
         {
@@ -86,7 +87,21 @@ namespace DRAVEVIO.Robotics.Controllers
 
         public Rapid Rapid
         {
-            get { return _system.Rapid; }
+            get
+            {
+                if (_disposed)
+                {
+                    throw new ObjectDisposedException(nameof(Controller));
+                }
+                return _system.Rapid;
+            }
+        }
+
+        /// <summary>Logs off and releases this connection; the controller itself runs on.</summary>
+        public void Dispose()
+        {
+            CurrentUser = null;
+            _disposed = true;
         }
 
         internal VirtualControllerSystem System
