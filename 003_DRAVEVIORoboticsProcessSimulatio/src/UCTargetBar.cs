@@ -216,7 +216,8 @@ namespace DRAVEVIO.Robotics.Process.Simulation
             // that line covers -height to +height, so the visible 0..height strip is filled; the
             // 18-pixel bars get a 36-pixel pen.
             int penSize = _targetLine.Height * 2;
-            // New pens are created on every Init call.
+            // The previous pens are released and new pens are created on every Init call.
+            DisposePens();
             pGreen = new Pen(Color.Green, penSize);
             pGray = new Pen(Color.LightGray, penSize);
             pRed = new Pen(Color.Red, penSize);
@@ -236,6 +237,15 @@ namespace DRAVEVIO.Robotics.Process.Simulation
                 DrawLine(index);
             }
             NotifyRedraw();
+        }
+
+        private void DisposePens()
+        {
+            foreach (Pen pen in new Pen[] { pGreen, pGray, pRed, pYellow, pBlue, pLightPink, pLightYellow, pLightBlue })
+            {
+                if (pen != null)
+                    pen.Dispose();
+            }
         }
 
         /// <summary>
@@ -475,6 +485,16 @@ namespace DRAVEVIO.Robotics.Process.Simulation
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                DisposePens();
+                _targetGraphics.Dispose();
+                _interpolationGraphics.Dispose();
+                _collisionGraphics.Dispose();
+                _targetLine.Image.Dispose();
+                _interpolationLine.Image.Dispose();
+                _collisionLine.Image.Dispose();
             }
             base.Dispose(disposing);
         }
