@@ -74,8 +74,8 @@ namespace DRAVEVIO.Robotics.Process.Simulation
 
         private bool LoadRapid(string filePath)
         {
-            // Returns false only for a missing file. When execution is not stopped, nothing is
-            // loaded and true is still returned.
+            // Returns false for a missing file, or when execution is not stopped and nothing is
+            // loaded.
             if (!File.Exists(filePath))
                 return false;
 
@@ -90,6 +90,8 @@ namespace DRAVEVIO.Robotics.Process.Simulation
                         _task.LoadModuleFromFile(filePath, RapidLoadMode.Replace);
                         Thread.Sleep(1000);
                     }
+                    else
+                        return false;
                 }
                 else
                 {
@@ -101,6 +103,8 @@ namespace DRAVEVIO.Robotics.Process.Simulation
                             _task.LoadModuleFromFile(filePath, RapidLoadMode.Replace);
                             Thread.Sleep(1000);
                         }
+                        else
+                            return false;
                     }
                 }
             }
@@ -344,8 +348,10 @@ namespace DRAVEVIO.Robotics.Process.Simulation
                 return false;
             }
 
-            // The hash is refreshed on every Start so that an edited file triggers a reload.
-            CurrentProgramHashCode = ComputeHash(GetAbsolutePathOfMainRapidModule());
+            // The hash is refreshed on every Start so that an edited file triggers a reload; a
+            // missing file gives an empty hash, so the load is attempted and reports the failure.
+            string modulePath = GetAbsolutePathOfMainRapidModule();
+            CurrentProgramHashCode = File.Exists(modulePath) ? ComputeHash(modulePath) : string.Empty;
             if (NeedReloadRapid())
             {
                 if (!LoadToVC())
