@@ -162,7 +162,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
                 }
                 else
                 {
-                    TemporaryGraphic tg = _station.TemporaryGraphics.DrawArc(mat, r, angle1, angle3, width, color);
+                    TemporaryGraphic tg = _station.TemporaryGraphics.DrawArc(mat, r, angleStart, angleEnd, width, color);
                     _tgList.Add(tg);
                 }
             }
