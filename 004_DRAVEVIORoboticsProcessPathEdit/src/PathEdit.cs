@@ -395,12 +395,16 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
             }
             _setPositionTool.Show();
 
-            // When any target is selected the caption gets the multiple-selection text;
-            // SelectTarget later replaces it with the proxy name when the first target is selected
-            // while the tool is visible.
-            if (_selectedTargets.Count > 0)
+            // With more than one target selected the caption gets the multiple-selection text, with
+            // exactly one it gets the proxy name; SelectTarget later replaces it with the proxy name
+            // when the first target is selected while the tool is visible.
+            if (_selectedTargets.Count > 1)
             {
                 _setPositionTool.Caption = Resources.SetPosition + ": Multiple";
+            }
+            else if (_selectedTargets.Count == 1 && _rsTarget != null)
+            {
+                _setPositionTool.Caption = Resources.SetPosition + ": " + _rsTarget.Name;
             }
 
             ToolWindow parentToolWindow = ToolWindowManager.SearchToolWindow(kPostTreeId);
