@@ -220,7 +220,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
                 Logger.AddMessage(string.Format("    {0} : {1} ({2})",
                     fd.Name,
                     value,
-                    value.GetType().FullName));
+                    value == null ? "null" : value.GetType().FullName));
             }
         }
 
