@@ -85,19 +85,21 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
         }
 
         /// <summary>
-        /// Only looks up the window; opening it and hooking its buttons are left to Show.
+        /// Looks up the window and hooks its buttons again; opening it is left to Show.
         /// </summary>
         public void OnRibbonActivate()
         {
             _window = FindSetPositionWindow();
+            HandlePositionWindowEvents(true);
         }
 
         public void OnRibbonDeActivate()
         {
-            // Hides the window but keeps the reference, so a later Show or Visible setter acts on
-            // the same window.
+            // Hides the window and unhooks its buttons but keeps the reference, so a later Show
+            // or Visible setter acts on the same window; Show hooks the buttons again.
             if (_window != null)
             {
+                HandlePositionWindowEvents(false);
                 _window.Visible = false;
             }
         }
