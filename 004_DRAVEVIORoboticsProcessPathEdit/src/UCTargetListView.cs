@@ -178,8 +178,8 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
         private bool _rowsDeleting = false;
 
         /// <summary>
-        /// Worker filling the grid; it is non-null while a load runs and is set back to null only
-        /// after a load finishes without being cancelled.
+        /// Worker filling the grid; it is non-null while a load runs and is set back to null when
+        /// a load finishes, or is cancelled without a restart.
         /// </summary>
         private BackgroundWorker _bgWorker = null;
 
@@ -339,10 +339,9 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
 
         private void PlayerValueChanged()
         {
-            // Skipped while the view is hidden; otherwise the row at the player's value is
-            // selected and scrolled to the top of the grid, which assumes the grid already holds
-            // that row.
-            if (this.Visible)
+            // Skipped while the view is hidden or the grid does not yet hold the row at the
+            // player's value; otherwise that row is selected and scrolled to the top of the grid.
+            if (this.Visible && _player.Value >= 0 && _player.Value < _dataGrid.Rows.Count)
             {
                 int value = _player.Value;
                 _dataGrid.ClearSelection();
@@ -772,6 +771,11 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
                     _dataGrid.Rows.Clear();
                     LoadDataGridAsync();
                 }
+                else
+                {
+                    _dataGrid.Rows.Clear();
+                    _bgWorker = null;
+                }
             }
             else
             {
@@ -804,7 +808,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
             _bgWorker.DoWork += new DoWorkEventHandler(_bgWorker_DoWork);
             _bgWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(_bgWorker_RunWorkerCompleted);
             _bgWorker.ProgressChanged += new ProgressChangedEventHandler(_bgWorker_ProgressChanged);
-            _bgWorker.RunWorkerAsync(PGData[_operationComboBox.SelectedIndex].RobotPath);
+            _bgWorker.RunWorkerAsync(new List<RobotInstructionNode>(PGData[_operationComboBox.SelectedIndex].RobotPath));
         }
 
         private void UpdateInstructionList()
@@ -844,6 +848,11 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
                     _needsRestartBgWorker = true;
                     _bgWorker.CancelAsync();
                 }
+            }
+            else if (_bgWorker != null)
+            {
+                _needsRestartBgWorker = false;
+                _bgWorker.CancelAsync();
             }
 
             // The player and the active selection are pointed at the new operation even when it
@@ -1267,8 +1276,8 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
 
         /// <summary>
         /// Reads the integer that follows prefix up to the next underscore or the end of the name;
-        /// example: prefix "P10_" gives 2 for "P10_2" and 3 for "P10_3_1". int.Parse throws if that
-        /// text is not a number.
+        /// example: prefix "P10_" gives 2 for "P10_2" and 3 for "P10_3_1". Text that is not a
+        /// number gives 0.
         /// </summary>
         private int GetNumberFromName(string name, string prefix)
         {
@@ -1282,7 +1291,8 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
             {
                 numberStr = name.Substring(prefix.Length, pos - prefix.Length);
             }
-            return int.Parse(numberStr);
+            int number;
+            return int.TryParse(numberStr, out number) ? number : 0;
         }
 
         /// <summary>
