@@ -70,6 +70,7 @@ namespace DRAVEVIO.Robotics.CAMConvert.Options
             this._thcDataGrid.Name = "_thcDataGrid";
             this._thcDataGrid.Size = new System.Drawing.Size(380, 219);
             this._thcDataGrid.TabIndex = 0;
+            this._thcDataGrid.RowValidating += new System.Windows.Forms.DataGridViewCellCancelEventHandler(this._thcDataGrid_RowValidating);
             // 
             // Column4
             // 
