@@ -65,6 +65,7 @@ internal sealed class AddInSession
         Assert.False(addIn.OnActivate());
 
         // OnActivate from the licence check on, step by step.
+        typeof(MainClass).GetField("_stationClosed", Private).SetValue(null, false);
         Project project = Project.ActiveProject;
         project.Saving += (SavingProjectEventHandler)Delegate.CreateDelegate(typeof(SavingProjectEventHandler), addIn, Method("OnProjectSaving"));
         project.Saved += (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), addIn, Method("OnProjectSaved"));

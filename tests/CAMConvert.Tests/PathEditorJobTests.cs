@@ -115,7 +115,10 @@ public class PathEditorJobTests : IDisposable
         float[] joints = target.Joints.ToArray();
         operation.Recalculate = false;
 
-        ApplyX(SetPosition(view), before.x + 50);
+        // The window, opened on one row, is titled with that row's target.
+        Control setPosition = SetPosition(view);
+        Assert.EndsWith(": " + proxy.Name, UIEnvironment.Windows.Cast<Window>().Single(w => w.Control == setPosition).Caption);
+        ApplyX(setPosition, before.x + 50);
 
         AssertAt(target, before + new Vector3(50, 0, 0));
         PathConvertSettings settings = operation.GetConvertSettings();
@@ -194,10 +197,15 @@ public class PathEditorJobTests : IDisposable
         operation.Recalculate = false;
 
         // Copy, insert above: the copy takes the row's place and is selected; below the last row
-        // it is appended.
+        // it is appended. A row renamed (as the grid's rename sets it) to the copied name, an
+        // underscore and text is no copy of it, so this copy is the first.
+        path[2].CustomizedName = true;
+        path[2].NumberName = second.Name + "_x";
+        grid.Rows[2].Cells[1].Value = path[2].Name;
         SelectRows(grid, 1);
         Field<ToolStripMenuItem>(view, "insertAboveToolStripMenuItem1").PerformClick();
         Assert.Same(second, path[2]);
+        Assert.Equal(second.Name + "_1", path[1].Name);
         Assert.Equal(1, Assert.Single(grid.SelectedRows.Cast<DataGridViewRow>()).Index);
         AssertAt(path[1].Target1, second.Target1.MatInWobj0.Translation);
         SelectRows(grid, path.Count - 1);

@@ -304,6 +304,17 @@ public class SimulationJobTests
         Assert.False(bar.RunState);
         Assert.True((robot.GetFlangeMatrix().Translation - new Vector3(1.2, -0.1, 0.6)).Length() < 1e-6);
 
+        // With the module gone, Start says the controller could not be prepared, and stops.
+        File.Delete(module);
+        string said = null;
+        AddInSession.WhenShown(AddInSession.IsMessageBox, f =>
+        {
+            said = AddInSession.MessageText(f);
+            AddInSession.Click(f, "OK");
+        }, () => Press(bar, "Start"));
+        Assert.Equal("Failed to prepare for vc!", said);
+        Assert.False(bar.RunState);
+
         Press(bar, "Close Simulation");
     }
 }

@@ -178,6 +178,13 @@ public class StationJobTests
         AddInSession.Click(panel, ResManager.GetString("TARGETCONFIG_OK"));
         Assert.Equal(NodeStatus.Right, root.Property.TargetconfigSettings.Status);
         Assert.Equal(2500.0, ((TrackInterpolationSetting)root.Property.TargetconfigSettings.Settings.ExAxisSetting[1]).EndDis);
+
+        // The conversion gives every move a track offset, also the last moves, which cross the
+        // track and retract at one X.
+        JobFixtures.Convert(session);
+        OperationData data = root.Programlist.Single().Operationlist.Single().theOperationData;
+        Assert.NotEmpty(data.RobotPath);
+        Assert.DoesNotContain(data.RobotPath, n => double.IsNaN(n.Target1.ExAxisValues[0]));
     }
 
     /// <summary>Tool setup from the ribbon: the program's CNC tool mapped to the tool data, confirmed.</summary>
@@ -271,6 +278,8 @@ public class StationJobTests
         session.Menu(session.Nodes<TreeNodeProgramTargetcfg>().Single(), "BtnSettings");
         panel = (UCTargetConfig)ToolWindowManager.SearchToolWindow(program.Name).Control;
         Assert.Empty(AddInSession.All(panel).OfType<UCTargetConfigRobot>());
+        // With no external axis in the station, the tool axis page is the only tab.
+        Assert.Single(AddInSession.All(panel).OfType<TabControl>().Single().TabPages);
         AddInSession.Click(panel, ResManager.GetString("ActivateLocalSettings"));
         AddInSession.All(panel).OfType<UCTargetConfigToolAxis>().Single().m_numAngleZ.Value = 30;
         AddInSession.Click(panel, ok);
@@ -289,6 +298,14 @@ public class StationJobTests
         Assert.Equal(NodeStatus.UserEdited, operation.Property.TargetconfigSettings.Status);
         Assert.Equal(45, operation.Property.TargetconfigSettings.Settings.AxisSettings.AngleZ);
         Assert.Equal(30, program.Property.TargetconfigSettings.Settings.AxisSettings.AngleZ);
+
+        // A preview that is cancelled leaves the group's saved configuration as it was.
+        Press(MainClass.BTN_TARGETCONFIG_ID);
+        panel = (UCTargetConfig)ToolWindowManager.SearchToolWindow(ResManager.GetString("TREENODE_PROP_TARGET")).Control;
+        AddInSession.All(panel).OfType<UCTargetConfigRobot>().Single().m_radWristNegative.Checked = true;
+        AddInSession.Click(panel, preview);
+        AddInSession.Click(panel, ResManager.GetString("BUTTON_CANCEL"));
+        Assert.Equal(new[] { 0, 0, 0 }, group.Config.config.Take(3));
     }
 
     [Fact]
