@@ -124,7 +124,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
       _splitX = x;
       _splitTargetIndex = -1;
 
-      if ((int)Direction == (int)(MotionDir.FORWARD))
+      if (Direction == MotionDir.FORWARD)
       {
         // Scans the points list from the start index to the end index inclusive, so both indexes
         // must be valid in points.
