@@ -111,17 +111,17 @@ namespace DRAVEVIO.Robotics.Process.Machining
         {
             minX = lines[0].StartPoint.Position.x;
             maxX = lines[0].EndPoint.Position.x;
-            foreach (KeyMotionLine item in lines)
+            foreach (KeyMotionLine line in lines)
             {
-                double num = System.Math.Min(item.StartPoint.Position.x, item.EndPoint.Position.x);
-                double num2 = System.Math.Max(item.StartPoint.Position.x, item.EndPoint.Position.x);
-                if (num < minX)
+                double lineMinX = System.Math.Min(line.StartPoint.Position.x, line.EndPoint.Position.x);
+                double lineMaxX = System.Math.Max(line.StartPoint.Position.x, line.EndPoint.Position.x);
+                if (lineMinX < minX)
                 {
-                    minX = num;
+                    minX = lineMinX;
                 }
-                if (num2 > maxX)
+                if (lineMaxX > maxX)
                 {
-                    maxX = num2;
+                    maxX = lineMaxX;
                 }
             }
         }
@@ -140,315 +140,315 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 this._offsetList = new List<double>();
                 // Threshold on a run's X length. Runs at or below it are collected as short runs
                 // and blended by the branches below instead of taking the linear map.
-                double num = this._interpolater.ReturnValve;
+                double shortRunMaxX = this._interpolater.ReturnValve;
                 if (targets.Count >= 2)
                 {
-                    List<Vector3> list;
-                    // list holds one track-frame point per target, and each line's TargetIndex
+                    List<Vector3> trackPoints;
+                    // trackPoints holds one track-frame point per target, and each line's TargetIndex
                     // values index into it. Runs share end points, so every loop below covers
                     // indices from a run's start up to, but not including, its end; only the last
                     // target is added after the main loop.
-                    List<KeyMotionLine> list2 = TranslateOriginMat2Wobj0LinearTrack.SimplifyPath(this._exAxisFrame, this._wobj0Frame, targets, 0.0, out list);
-                    double num2;
-                    double num3;
-                    this.GetBoundInXOfLines(list2, out num2, out num3);
-                    double num4 = num3 - num2;
-                    double num5 = this._interpolater.LastTargetOffset - this._interpolater.FirstTargetOffset;
-                    double item = 0.0;
-                    if (list2.Count != 0)
+                    List<KeyMotionLine> runs = TranslateOriginMat2Wobj0LinearTrack.SimplifyPath(this._exAxisFrame, this._wobj0Frame, targets, 0.0, out trackPoints);
+                    double minX;
+                    double maxX;
+                    this.GetBoundInXOfLines(runs, out minX, out maxX);
+                    double spanX = maxX - minX;
+                    double offsetSpan = this._interpolater.LastTargetOffset - this._interpolater.FirstTargetOffset;
+                    double baseOffset = 0.0;
+                    if (runs.Count != 0)
                     {
                         // A single run covers every point, so each point takes the linear map.
                         // This loop already includes the last target, which is why it returns
                         // early.
-                        if (list2.Count == 1)
+                        if (runs.Count == 1)
                         {
-                            for (int i = 0; i < list.Count; i++)
+                            for (int i = 0; i < trackPoints.Count; i++)
                             {
-                                this._offsetList.Add(this._interpolater.FirstTargetOffset + ((num4 == 0.0) ? 0.0 : num5 * (list[i].x - num2) / num4));
+                                this._offsetList.Add(this._interpolater.FirstTargetOffset + ((spanX == 0.0) ? 0.0 : offsetSpan * (trackPoints[i].x - minX) / spanX));
                             }
                             return;
                         }
-                        // keyMotionLine is the last long run seen, and list3 collects the short
-                        // runs met since then. Meeting a new long run (keyMotionLine2) emits
+                        // lastLongRun is the last long run seen, and shortRuns collects the short
+                        // runs met since then. Meeting a new long run (run) emits
                         // offsets for the previous long run and for the shorts between the two.
-                        KeyMotionLine keyMotionLine = null;
-                        List<KeyMotionLine> list3 = new List<KeyMotionLine>();
-                        for (int j = 0; j < list2.Count; j++)
+                        KeyMotionLine lastLongRun = null;
+                        List<KeyMotionLine> shortRuns = new List<KeyMotionLine>();
+                        for (int j = 0; j < runs.Count; j++)
                         {
-                            KeyMotionLine keyMotionLine2 = list2[j];
-                            if (keyMotionLine2.LengthInX() <= num)
+                            KeyMotionLine run = runs[j];
+                            if (run.LengthInX() <= shortRunMaxX)
                             {
-                                list3.Add(keyMotionLine2);
+                                shortRuns.Add(run);
                             }
                             else
                             {
-                                if (keyMotionLine != null)
+                                if (lastLongRun != null)
                                 {
                                     // No shorts between two long runs, so the previous run's
                                     // remaining points, from CurTargetIndex onward, take the
                                     // linear map.
-                                    if (list3.Count == 0)
+                                    if (shortRuns.Count == 0)
                                     {
-                                        for (int k = keyMotionLine.CurTargetIndex; k < keyMotionLine.EndPoint.TargetIndex; k++)
+                                        for (int targetIndex = lastLongRun.CurTargetIndex; targetIndex < lastLongRun.EndPoint.TargetIndex; targetIndex++)
                                         {
-                                            this._offsetList.Add(this._interpolater.FirstTargetOffset + num5 * (list[k].x - num2) / num4);
+                                            this._offsetList.Add(this._interpolater.FirstTargetOffset + offsetSpan * (trackPoints[targetIndex].x - minX) / spanX);
                                         }
                                     }
                                     else
                                     {
-                                        double num6;
-                                        double num7;
-                                        this.GetBoundInXOfLines(list3, out num6, out num7);
-                                        double num8 = 0.0;
-                                        foreach (KeyMotionLine item2 in list3)
+                                        double shortsMinX;
+                                        double shortsMaxX;
+                                        this.GetBoundInXOfLines(shortRuns, out shortsMinX, out shortsMaxX);
+                                        double shortsLength = 0.0;
+                                        foreach (KeyMotionLine shortRun in shortRuns)
                                         {
-                                            num8 += item2.LengthInX();
+                                            shortsLength += shortRun.LengthInX();
                                         }
                                         // Both long runs go in the same X direction with shorts
-                                        // between them. The shorts' X extent (num7 − num6) is
-                                        // mapped to an offset span num9. The previous run is cut
-                                        // where it enters that extent: at num6 for a positive run,
-                                        // otherwise at num7.
-                                        if (keyMotionLine.Direction == keyMotionLine2.Direction)
+                                        // between them. The shorts' X extent (shortsMaxX − shortsMinX) is
+                                        // mapped to an offset span sectionOffsetSpan. The previous run is cut
+                                        // where it enters that extent: at shortsMinX for a positive run,
+                                        // otherwise at shortsMaxX.
+                                        if (lastLongRun.Direction == run.Direction)
                                         {
-                                            double num9 = num5 * (num7 - num6) / num4;
-                                            double num10 = (keyMotionLine.Direction != MotionDir.Positive) ? num7 : num6;
+                                            double sectionOffsetSpan = offsetSpan * (shortsMaxX - shortsMinX) / spanX;
+                                            double cutX = (lastLongRun.Direction != MotionDir.Positive) ? shortsMaxX : shortsMinX;
                                             // SplitAtX sets SplitTargetIndex. Points before it
                                             // keep the linear map, and CurTargetIndex then moves
                                             // to it so those points are not emitted twice.
-                                            keyMotionLine.SplitAtX(num10, list);
-                                            for (int l = keyMotionLine.CurTargetIndex; l < keyMotionLine.SplitTargetIndex; l++)
+                                            lastLongRun.SplitAtX(cutX, trackPoints);
+                                            for (int targetIndex = lastLongRun.CurTargetIndex; targetIndex < lastLongRun.SplitTargetIndex; targetIndex++)
                                             {
-                                                this._offsetList.Add(this._interpolater.FirstTargetOffset + num5 * (list[l].x - num2) / num4);
+                                                this._offsetList.Add(this._interpolater.FirstTargetOffset + offsetSpan * (trackPoints[targetIndex].x - minX) / spanX);
                                             }
-                                            keyMotionLine.CurTargetIndex = keyMotionLine.SplitTargetIndex;
-                                            double num11 = 0.0;
-                                            // item3 is the linear offset at the cut. The section
+                                            lastLongRun.CurTargetIndex = lastLongRun.SplitTargetIndex;
+                                            double travelled = 0.0;
+                                            // cutOffset is the linear offset at the cut. The section
                                             // from the cut, through the shorts, to the next run's
-                                            // cut at num7 starts from this value.
-                                            double item3 = this._interpolater.FirstTargetOffset + num5 * (num10 - num2) / num4;
+                                            // cut at shortsMaxX starts from this value.
+                                            double cutOffset = this._interpolater.FirstTargetOffset + offsetSpan * (cutX - minX) / spanX;
                                             // When the shorts span no X, every point of the
-                                            // section holds item3.
-                                            if (num9 == 0.0)
+                                            // section holds cutOffset.
+                                            if (sectionOffsetSpan == 0.0)
                                             {
-                                                for (int m = keyMotionLine.CurTargetIndex; m < keyMotionLine.EndPoint.TargetIndex; m++)
+                                                for (int targetIndex = lastLongRun.CurTargetIndex; targetIndex < lastLongRun.EndPoint.TargetIndex; targetIndex++)
                                                 {
-                                                    this._offsetList.Add(item3);
+                                                    this._offsetList.Add(cutOffset);
                                                 }
-                                                using (List<KeyMotionLine>.Enumerator enumerator2 = list3.GetEnumerator())
+                                                using (List<KeyMotionLine>.Enumerator enumerator2 = shortRuns.GetEnumerator())
                                                 {
                                                     while (enumerator2.MoveNext())
                                                     {
-                                                        KeyMotionLine keyMotionLine3 = enumerator2.Current;
-                                                        for (int n = keyMotionLine3.StartPoint.TargetIndex; n < keyMotionLine3.EndPoint.TargetIndex; n++)
+                                                        KeyMotionLine shortRun = enumerator2.Current;
+                                                        for (int targetIndex = shortRun.StartPoint.TargetIndex; targetIndex < shortRun.EndPoint.TargetIndex; targetIndex++)
                                                         {
-                                                            this._offsetList.Add(item3);
+                                                            this._offsetList.Add(cutOffset);
                                                         }
                                                     }
                                                 }
-                                                keyMotionLine2.SplitAtX(num7, list);
-                                                for (int num12 = keyMotionLine2.StartPoint.TargetIndex; num12 < keyMotionLine2.SplitTargetIndex; num12++)
+                                                run.SplitAtX(shortsMaxX, trackPoints);
+                                                for (int targetIndex = run.StartPoint.TargetIndex; targetIndex < run.SplitTargetIndex; targetIndex++)
                                                 {
-                                                    this._offsetList.Add(item3);
+                                                    this._offsetList.Add(cutOffset);
                                                 }
                                             }
-                                            else if (keyMotionLine.Direction == MotionDir.Positive)
+                                            else if (lastLongRun.Direction == MotionDir.Positive)
                                             {
-                                                // num13 is the total X distance travelled through
+                                                // sectionLength is the total X distance travelled through
                                                 // the section: the previous run past the cut, all
                                                 // short lengths, and the next run from its start to
-                                                // num7. The offset grows from item3 by num9 in
-                                                // proportion to the distance covered so far (num11
+                                                // shortsMaxX. The offset grows from cutOffset by sectionOffsetSpan in
+                                                // proportion to the distance covered so far (travelled
                                                 // plus progress within the current run). Example:
-                                                // num13 = 400 and num9 = 80, with 100 travelled,
-                                                // give item3 + 20.
-                                                double num13 = System.Math.Abs(keyMotionLine.EndX - num10) + num8 + System.Math.Abs(num7 - keyMotionLine2.StartX);
-                                                for (int num14 = keyMotionLine.CurTargetIndex; num14 < keyMotionLine.EndPoint.TargetIndex; num14++)
+                                                // sectionLength = 400 and sectionOffsetSpan = 80, with 100 travelled,
+                                                // give cutOffset + 20.
+                                                double sectionLength = System.Math.Abs(lastLongRun.EndX - cutX) + shortsLength + System.Math.Abs(shortsMaxX - run.StartX);
+                                                for (int targetIndex = lastLongRun.CurTargetIndex; targetIndex < lastLongRun.EndPoint.TargetIndex; targetIndex++)
                                                 {
-                                                    this._offsetList.Add(item3 + num9 * System.Math.Abs(list[num14].x - num10) / num13);
+                                                    this._offsetList.Add(cutOffset + sectionOffsetSpan * System.Math.Abs(trackPoints[targetIndex].x - cutX) / sectionLength);
                                                 }
-                                                num11 += System.Math.Abs(keyMotionLine.EndX - num10);
-                                                foreach (KeyMotionLine item4 in list3)
+                                                travelled += System.Math.Abs(lastLongRun.EndX - cutX);
+                                                foreach (KeyMotionLine shortRun in shortRuns)
                                                 {
-                                                    for (int num15 = item4.StartPoint.TargetIndex; num15 < item4.EndPoint.TargetIndex; num15++)
+                                                    for (int targetIndex = shortRun.StartPoint.TargetIndex; targetIndex < shortRun.EndPoint.TargetIndex; targetIndex++)
                                                     {
-                                                        this._offsetList.Add(item3 + num9 * (num11 + System.Math.Abs(list[num15].x - item4.StartX)) / num13);
+                                                        this._offsetList.Add(cutOffset + sectionOffsetSpan * (travelled + System.Math.Abs(trackPoints[targetIndex].x - shortRun.StartX)) / sectionLength);
                                                     }
-                                                    num11 += item4.LengthInX();
+                                                    travelled += shortRun.LengthInX();
                                                 }
-                                                keyMotionLine2.SplitAtX(num7, list);
-                                                for (int num16 = keyMotionLine2.StartPoint.TargetIndex; num16 < keyMotionLine2.SplitTargetIndex; num16++)
+                                                run.SplitAtX(shortsMaxX, trackPoints);
+                                                for (int targetIndex = run.StartPoint.TargetIndex; targetIndex < run.SplitTargetIndex; targetIndex++)
                                                 {
-                                                    this._offsetList.Add(item3 + num9 * (num11 + System.Math.Abs(list[num16].x - keyMotionLine2.StartX)) / num13);
+                                                    this._offsetList.Add(cutOffset + sectionOffsetSpan * (travelled + System.Math.Abs(trackPoints[targetIndex].x - run.StartX)) / sectionLength);
                                                 }
                                             }
-                                            else if (keyMotionLine.Direction == MotionDir.Negative)
+                                            else if (lastLongRun.Direction == MotionDir.Negative)
                                             {
                                                 // The same distance-based blend for a negative run,
-                                                // except that the offset falls from item3 by num9
+                                                // except that the offset falls from cutOffset by sectionOffsetSpan
                                                 // and the distance into the next run is measured to
-                                                // num6.
-                                                double num17 = System.Math.Abs(keyMotionLine.EndX - num10) + num8 + System.Math.Abs(num6 - keyMotionLine2.StartX);
-                                                for (int num18 = keyMotionLine.CurTargetIndex; num18 < keyMotionLine.EndPoint.TargetIndex; num18++)
+                                                // shortsMinX.
+                                                double sectionLength = System.Math.Abs(lastLongRun.EndX - cutX) + shortsLength + System.Math.Abs(shortsMinX - run.StartX);
+                                                for (int targetIndex = lastLongRun.CurTargetIndex; targetIndex < lastLongRun.EndPoint.TargetIndex; targetIndex++)
                                                 {
-                                                    this._offsetList.Add(item3 - num9 * System.Math.Abs(list[num18].x - num10) / num17);
+                                                    this._offsetList.Add(cutOffset - sectionOffsetSpan * System.Math.Abs(trackPoints[targetIndex].x - cutX) / sectionLength);
                                                 }
-                                                num11 += System.Math.Abs(keyMotionLine.EndX - num10);
-                                                foreach (KeyMotionLine item5 in list3)
+                                                travelled += System.Math.Abs(lastLongRun.EndX - cutX);
+                                                foreach (KeyMotionLine shortRun in shortRuns)
                                                 {
-                                                    for (int num19 = item5.StartPoint.TargetIndex; num19 < item5.EndPoint.TargetIndex; num19++)
+                                                    for (int targetIndex = shortRun.StartPoint.TargetIndex; targetIndex < shortRun.EndPoint.TargetIndex; targetIndex++)
                                                     {
-                                                        this._offsetList.Add(item3 - num9 * (num11 + System.Math.Abs(list[num19].x - item5.StartX)) / num17);
+                                                        this._offsetList.Add(cutOffset - sectionOffsetSpan * (travelled + System.Math.Abs(trackPoints[targetIndex].x - shortRun.StartX)) / sectionLength);
                                                     }
-                                                    num11 += item5.LengthInX();
+                                                    travelled += shortRun.LengthInX();
                                                 }
-                                                keyMotionLine2.SplitAtX(num6, list);
-                                                for (int num20 = keyMotionLine2.StartPoint.TargetIndex; num20 < keyMotionLine2.SplitTargetIndex; num20++)
+                                                run.SplitAtX(shortsMinX, trackPoints);
+                                                for (int targetIndex = run.StartPoint.TargetIndex; targetIndex < run.SplitTargetIndex; targetIndex++)
                                                 {
-                                                    this._offsetList.Add(item3 - num9 * (num11 + System.Math.Abs(list[num20].x - keyMotionLine2.StartX)) / num17);
+                                                    this._offsetList.Add(cutOffset - sectionOffsetSpan * (travelled + System.Math.Abs(trackPoints[targetIndex].x - run.StartX)) / sectionLength);
                                                 }
                                             }
                                             // The next long run resumes after its cut. When it
-                                            // later becomes keyMotionLine, its remaining points
+                                            // later becomes lastLongRun, its remaining points
                                             // take the linear map.
-                                            keyMotionLine2.CurTargetIndex = keyMotionLine2.SplitTargetIndex;
+                                            run.CurTargetIndex = run.SplitTargetIndex;
                                         }
                                         else
                                         {
                                             // Long runs in opposite directions: the previous run's
                                             // remaining points take the linear map. The next run
-                                            // is cut at num6 after a positive previous run, or at
-                                            // num7 otherwise.
-                                            for (int num21 = keyMotionLine.CurTargetIndex; num21 < keyMotionLine.EndPoint.TargetIndex; num21++)
+                                            // is cut at shortsMinX after a positive previous run, or at
+                                            // shortsMaxX otherwise.
+                                            for (int targetIndex = lastLongRun.CurTargetIndex; targetIndex < lastLongRun.EndPoint.TargetIndex; targetIndex++)
                                             {
-                                                this._offsetList.Add(this._interpolater.FirstTargetOffset + num5 * (list[num21].x - num2) / num4);
+                                                this._offsetList.Add(this._interpolater.FirstTargetOffset + offsetSpan * (trackPoints[targetIndex].x - minX) / spanX);
                                             }
-                                            double num22 = 0.0;
-                                            double num23 = (keyMotionLine.Direction != MotionDir.Positive) ? num7 : num6;
-                                            keyMotionLine2.SplitAtX(num23, list);
-                                            double num24 = num8 + System.Math.Abs(keyMotionLine2.StartX - num23);
-                                            // num25 is the linear offset where the previous run
-                                            // ends, and num26 is the offset span for the X gap
-                                            // between that end and the cut. num24 is the distance
+                                            double travelled = 0.0;
+                                            double cutX = (lastLongRun.Direction != MotionDir.Positive) ? shortsMaxX : shortsMinX;
+                                            run.SplitAtX(cutX, trackPoints);
+                                            double sectionLength = shortsLength + System.Math.Abs(run.StartX - cutX);
+                                            // endOffset is the linear offset where the previous run
+                                            // ends, and sectionOffsetSpan is the offset span for the X gap
+                                            // between that end and the cut. sectionLength is the distance
                                             // travelled through the shorts and along the next run
                                             // up to the cut.
-                                            double num25 = this._interpolater.FirstTargetOffset + num5 * (keyMotionLine.EndX - num2) / num4;
-                                            double num26 = num5 * System.Math.Abs(keyMotionLine.EndX - num23) / num4;
+                                            double endOffset = this._interpolater.FirstTargetOffset + offsetSpan * (lastLongRun.EndX - minX) / spanX;
+                                            double sectionOffsetSpan = offsetSpan * System.Math.Abs(lastLongRun.EndX - cutX) / spanX;
                                             // With no distance to travel, every point of the
-                                            // section holds num25.
-                                            if (num24 == 0.0)
+                                            // section holds endOffset.
+                                            if (sectionLength == 0.0)
                                             {
-                                                foreach (KeyMotionLine item6 in list3)
+                                                foreach (KeyMotionLine shortRun in shortRuns)
                                                 {
-                                                    for (int num27 = item6.StartPoint.TargetIndex; num27 < item6.EndPoint.TargetIndex; num27++)
+                                                    for (int targetIndex = shortRun.StartPoint.TargetIndex; targetIndex < shortRun.EndPoint.TargetIndex; targetIndex++)
                                                     {
-                                                        this._offsetList.Add(num25);
+                                                        this._offsetList.Add(endOffset);
                                                     }
                                                 }
-                                                for (int num28 = keyMotionLine2.StartPoint.TargetIndex; num28 < keyMotionLine2.SplitTargetIndex; num28++)
+                                                for (int targetIndex = run.StartPoint.TargetIndex; targetIndex < run.SplitTargetIndex; targetIndex++)
                                                 {
-                                                    this._offsetList.Add(num25);
+                                                    this._offsetList.Add(endOffset);
                                                 }
                                             }
-                                            else if (keyMotionLine.Direction == MotionDir.Positive)
+                                            else if (lastLongRun.Direction == MotionDir.Positive)
                                             {
                                                 // After a positive previous run the offset falls
-                                                // from num25 by num26 as distance is covered. After
+                                                // from endOffset by sectionOffsetSpan as distance is covered. After
                                                 // a negative one it rises by the same rule, in the
                                                 // branch below.
-                                                foreach (KeyMotionLine item7 in list3)
+                                                foreach (KeyMotionLine shortRun in shortRuns)
                                                 {
-                                                    for (int num29 = item7.StartPoint.TargetIndex; num29 < item7.EndPoint.TargetIndex; num29++)
+                                                    for (int targetIndex = shortRun.StartPoint.TargetIndex; targetIndex < shortRun.EndPoint.TargetIndex; targetIndex++)
                                                     {
-                                                        this._offsetList.Add(num25 - num26 * (num22 + System.Math.Abs(list[num29].x - item7.StartX)) / num24);
+                                                        this._offsetList.Add(endOffset - sectionOffsetSpan * (travelled + System.Math.Abs(trackPoints[targetIndex].x - shortRun.StartX)) / sectionLength);
                                                     }
-                                                    num22 += item7.LengthInX();
+                                                    travelled += shortRun.LengthInX();
                                                 }
-                                                for (int num30 = keyMotionLine2.StartPoint.TargetIndex; num30 < keyMotionLine2.SplitTargetIndex; num30++)
+                                                for (int targetIndex = run.StartPoint.TargetIndex; targetIndex < run.SplitTargetIndex; targetIndex++)
                                                 {
-                                                    this._offsetList.Add(num25 - num26 * (num22 + System.Math.Abs(list[num30].x - keyMotionLine2.StartX)) / num24);
+                                                    this._offsetList.Add(endOffset - sectionOffsetSpan * (travelled + System.Math.Abs(trackPoints[targetIndex].x - run.StartX)) / sectionLength);
                                                 }
                                             }
                                             else
                                             {
-                                                foreach (KeyMotionLine item8 in list3)
+                                                foreach (KeyMotionLine shortRun in shortRuns)
                                                 {
-                                                    for (int num31 = item8.StartPoint.TargetIndex; num31 < item8.EndPoint.TargetIndex; num31++)
+                                                    for (int targetIndex = shortRun.StartPoint.TargetIndex; targetIndex < shortRun.EndPoint.TargetIndex; targetIndex++)
                                                     {
-                                                        this._offsetList.Add(num25 + num26 * (num22 + System.Math.Abs(list[num31].x - item8.StartX)) / num24);
+                                                        this._offsetList.Add(endOffset + sectionOffsetSpan * (travelled + System.Math.Abs(trackPoints[targetIndex].x - shortRun.StartX)) / sectionLength);
                                                     }
-                                                    num22 += item8.LengthInX();
+                                                    travelled += shortRun.LengthInX();
                                                 }
-                                                for (int num32 = keyMotionLine2.StartPoint.TargetIndex; num32 < keyMotionLine2.SplitTargetIndex; num32++)
+                                                for (int targetIndex = run.StartPoint.TargetIndex; targetIndex < run.SplitTargetIndex; targetIndex++)
                                                 {
-                                                    this._offsetList.Add(num25 + num26 * (num22 + System.Math.Abs(list[num32].x - keyMotionLine2.StartX)) / num24);
+                                                    this._offsetList.Add(endOffset + sectionOffsetSpan * (travelled + System.Math.Abs(trackPoints[targetIndex].x - run.StartX)) / sectionLength);
                                                 }
                                             }
-                                            keyMotionLine2.CurTargetIndex = keyMotionLine2.SplitTargetIndex;
+                                            run.CurTargetIndex = run.SplitTargetIndex;
                                         }
                                     }
                                 }
-                                else if (list3.Count > 0)
+                                else if (shortRuns.Count > 0)
                                 {
                                     // Shorts at the start of the path, before any long run, all
                                     // hold the linear offset at the first long run's start.
-                                    item = this._interpolater.FirstTargetOffset + num5 * (keyMotionLine2.StartX - num2) / num4;
-                                    foreach (KeyMotionLine keyMotionLine4 in list3)
+                                    baseOffset = this._interpolater.FirstTargetOffset + offsetSpan * (run.StartX - minX) / spanX;
+                                    foreach (KeyMotionLine shortRun in shortRuns)
                                     {
-                                        for (int num33 = keyMotionLine4.StartPoint.TargetIndex; num33 < keyMotionLine4.EndPoint.TargetIndex; num33++)
+                                        for (int targetIndex = shortRun.StartPoint.TargetIndex; targetIndex < shortRun.EndPoint.TargetIndex; targetIndex++)
                                         {
-                                            this._offsetList.Add(item);
+                                            this._offsetList.Add(baseOffset);
                                         }
                                     }
                                 }
                                 // Shorts are cleared at every long run, so each group is blended
                                 // only into the gap just before the long run that follows it.
-                                list3.Clear();
-                                keyMotionLine = keyMotionLine2;
+                                shortRuns.Clear();
+                                lastLongRun = run;
                             }
                         }
                         // After the loop, the last long run still has points left to emit, and its
                         // end offset is kept for the final target.
-                        item = 0.0;
-                        if (keyMotionLine != null)
+                        baseOffset = 0.0;
+                        if (lastLongRun != null)
                         {
-                            for (int num34 = keyMotionLine.CurTargetIndex; num34 < keyMotionLine.EndPoint.TargetIndex; num34++)
+                            for (int targetIndex = lastLongRun.CurTargetIndex; targetIndex < lastLongRun.EndPoint.TargetIndex; targetIndex++)
                             {
-                                this._offsetList.Add(this._interpolater.FirstTargetOffset + num5 * (list[num34].x - num2) / num4);
+                                this._offsetList.Add(this._interpolater.FirstTargetOffset + offsetSpan * (trackPoints[targetIndex].x - minX) / spanX);
                             }
-                            item = this._interpolater.FirstTargetOffset + num5 * (keyMotionLine.EndX - num2) / num4;
+                            baseOffset = this._interpolater.FirstTargetOffset + offsetSpan * (lastLongRun.EndX - minX) / spanX;
                         }
                         // With no trailing shorts, the final target gets the last run's end
                         // offset, since it is the end point that the exclusive loops never emit.
                         // This gives exactly one offset per target.
-                        if (list3.Count <= 0)
+                        if (shortRuns.Count <= 0)
                         {
-                            this._offsetList.Add(item);
+                            this._offsetList.Add(baseOffset);
                         }
                         else
                         {
                             // Trailing shorts: offsets run from the linear value at the first
-                            // short's start to the value at the last short's end (span num35).
+                            // short's start to the value at the last short's end (span trailingOffsetSpan).
                             // They are spread by distance travelled over the total short length
-                            // num37, and the final target gets item + num35.
-                            item = this._interpolater.FirstTargetOffset + num5 * (list3[0].StartX - num2) / num4;
-                            double num35 = num5 * (list3[list3.Count - 1].EndX - list3[0].StartX) / num4;
-                            double num36 = 0.0;
-                            double num37 = 0.0;
-                            foreach (KeyMotionLine item9 in list3)
+                            // shortsLength, and the final target gets baseOffset + trailingOffsetSpan.
+                            baseOffset = this._interpolater.FirstTargetOffset + offsetSpan * (shortRuns[0].StartX - minX) / spanX;
+                            double trailingOffsetSpan = offsetSpan * (shortRuns[shortRuns.Count - 1].EndX - shortRuns[0].StartX) / spanX;
+                            double travelled = 0.0;
+                            double shortsLength = 0.0;
+                            foreach (KeyMotionLine shortRun in shortRuns)
                             {
-                                num37 += item9.LengthInX();
+                                shortsLength += shortRun.LengthInX();
                             }
-                            foreach (KeyMotionLine item10 in list3)
+                            foreach (KeyMotionLine shortRun in shortRuns)
                             {
-                                for (int num38 = item10.StartPoint.TargetIndex; num38 < item10.EndPoint.TargetIndex; num38++)
+                                for (int targetIndex = shortRun.StartPoint.TargetIndex; targetIndex < shortRun.EndPoint.TargetIndex; targetIndex++)
                                 {
-                                    this._offsetList.Add(item + ((num37 == 0.0) ? 0.0 : num35 * (num36 + System.Math.Abs(list[num38].x - item10.StartX)) / num37));
+                                    this._offsetList.Add(baseOffset + ((shortsLength == 0.0) ? 0.0 : trailingOffsetSpan * (travelled + System.Math.Abs(trackPoints[targetIndex].x - shortRun.StartX)) / shortsLength));
                                 }
-                                num36 += item10.LengthInX();
+                                travelled += shortRun.LengthInX();
                             }
-                            this._offsetList.Add(item + num35);
-                            list3.Clear();
+                            this._offsetList.Add(baseOffset + trailingOffsetSpan);
+                            shortRuns.Clear();
                         }
                     }
                 }
@@ -476,8 +476,8 @@ namespace DRAVEVIO.Robotics.Process.Machining
             {
                 Vector3 translation = target.MatInWobj0.Translation;
                 Vector3 axisVector = this._exAxisFrame.GetAxisVector(Axis.Y);
-                double num = System.Math.Cos((double)axisVector.Angle(translation));
-                target.ExAxisValues[this._trackIndex] = translation.Length() * num - this._interpolater.TrackOffset;
+                double cosAngle = System.Math.Cos((double)axisVector.Angle(translation));
+                target.ExAxisValues[this._trackIndex] = translation.Length() * cosAngle - this._interpolater.TrackOffset;
             }
             else if (this._interpolater.Mode == LinearTrackInterpolationMode.XOFFSET)
             {
@@ -504,43 +504,43 @@ namespace DRAVEVIO.Robotics.Process.Machining
         }
 
         /// <summary>
-        /// Needs at least two targets, because it reads list[1]. Each target position is taken from
+        /// Needs at least two targets, because it reads trackPoints[1]. Each target position is taken from
         /// wobj0 into the track frame with TransformPoint, and its z is overwritten with z minus
         /// the track frame's translation z. The converted points are returned through points.
         /// </summary>
         public static List<KeyMotionLine> SimplifyPath(Matrix4 trackFrame, Matrix4 wobj0Frame, List<TargetInfo> targets, double z, out List<Vector3> points)
         {
-            List<Vector3> list = new List<Vector3>();
+            List<Vector3> trackPoints = new List<Vector3>();
             foreach (TargetInfo target in targets)
             {
                 Vector3 translation = target.MatInWobj0.Translation;
                 translation = translation.TransformPoint(wobj0Frame, trackFrame);
                 translation.z = z - trackFrame.Translation.z;
-                list.Add(translation);
+                trackPoints.Add(translation);
             }
-            points = list;
-            List<KeyMotionLine> list2 = new List<KeyMotionLine>();
-            KeyMotionPoint keyMotionPoint = new KeyMotionPoint(list[0], 0);
-            Vector3 position = list[1];
+            points = trackPoints;
+            List<KeyMotionLine> runs = new List<KeyMotionLine>();
+            KeyMotionPoint runStart = new KeyMotionPoint(trackPoints[0], 0);
+            Vector3 previous = trackPoints[1];
             // The direction test compares the step from the run's start to the previous point with
             // the step from the previous point to the current one. A change closes the run at the
             // previous point (index i − 1), which also starts the next run. Example: X values 0,
             // 10, 20, 15, 5 give the runs 0→20 (indices 0–2) and 20→5 (indices 2–4).
-            for (int i = 2; i < list.Count; i++)
+            for (int i = 2; i < trackPoints.Count; i++)
             {
-                Vector3 vector = list[i];
-                if (!TranslateOriginMat2Wobj0LinearTrack.IsPointsInSameDirection(keyMotionPoint.Position, position, vector))
+                Vector3 current = trackPoints[i];
+                if (!TranslateOriginMat2Wobj0LinearTrack.IsPointsInSameDirection(runStart.Position, previous, current))
                 {
-                    KeyMotionLine keyMotionLine = new KeyMotionLine(keyMotionPoint, new KeyMotionPoint(position, i - 1));
-                    list2.Add(keyMotionLine);
-                    keyMotionPoint = keyMotionLine.EndPoint;
+                    KeyMotionLine run = new KeyMotionLine(runStart, new KeyMotionPoint(previous, i - 1));
+                    runs.Add(run);
+                    runStart = run.EndPoint;
                 }
-                position = vector;
+                previous = current;
             }
             // The final run always ends at the last point, so consecutive runs share end points
             // and together cover every target.
-            list2.Add(new KeyMotionLine(keyMotionPoint, new KeyMotionPoint(position, list.Count - 1)));
-            return list2;
+            runs.Add(new KeyMotionLine(runStart, new KeyMotionPoint(previous, trackPoints.Count - 1)));
+            return runs;
         }
     }
 }
