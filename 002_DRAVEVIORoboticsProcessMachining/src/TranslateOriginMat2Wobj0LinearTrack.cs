@@ -476,7 +476,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
             {
                 Vector3 translation = target.MatInWobj0.Translation;
                 Vector3 axisVector = this._exAxisFrame.GetAxisVector(Axis.Y);
-                double cosAngle = System.Math.Cos((double)axisVector.Angle(translation));
+                double cosAngle = System.Math.Cos(axisVector.Angle(translation));
                 target.ExAxisValues[this._trackIndex] = translation.Length() * cosAngle - this._interpolater.TrackOffset;
             }
             else if (this._interpolater.Mode == LinearTrackInterpolationMode.XOFFSET)
