@@ -157,60 +157,60 @@ namespace DRAVEVIO.Robotics.Process.Machining
             // First builds a tilt frame whose z axis is (tan Y, -sin X, cos X), normalized, and
             // then spins that frame about its z axis by angle Z. With all three angles at zero,
             // this z is (0,0,1).
-            Vector3 tempVector3 = new Vector3();
+            Vector3 zAxis = new Vector3();
 
-            tempVector3.x = System.Math.Tan(XYZ.y);
-            tempVector3.y = -System.Math.Sin(XYZ.x);
-            tempVector3.z = System.Math.Cos(XYZ.x);
+            zAxis.x = System.Math.Tan(XYZ.y);
+            zAxis.y = -System.Math.Sin(XYZ.x);
+            zAxis.z = System.Math.Cos(XYZ.x);
 
-            tempVector3.Normalize();
+            zAxis.Normalize();
 
-            Vector3 vector311;
+            Vector3 xAxis;
 
             // The helper axis (1,0,0) is crossed with z to get y. When z lies within 0.999 of plus
             // or minus x, that cross product would be nearly zero, so the helper is tipped
             // slightly in z to stay non-parallel.
-            if (tempVector3.x > 0.999)
-                vector311 = new Vector3(1, 0, -0.001);
-            else if (tempVector3.x < -0.999)
-                vector311 = new Vector3(1, 0, 0.001);
+            if (zAxis.x > 0.999)
+                xAxis = new Vector3(1, 0, -0.001);
+            else if (zAxis.x < -0.999)
+                xAxis = new Vector3(1, 0, 0.001);
             else
-                vector311 = new Vector3(1, 0, 0);
+                xAxis = new Vector3(1, 0, 0);
 
-            vector311.Normalize();
+            xAxis.Normalize();
             
             // y = z × helper and x = y × z give a right-handed orthonormal frame; for z = (0,0,1)
             // and helper (1,0,0), this gives y = (0,1,0) and x = (1,0,0).
-            Vector3 vector312 = tempVector3.Cross(vector311);
+            Vector3 yAxis = zAxis.Cross(xAxis);
 
-            vector312.Normalize();
-            vector311 = vector312.Cross(tempVector3);
-            vector311.Normalize();
+            yAxis.Normalize();
+            xAxis = yAxis.Cross(zAxis);
+            xAxis.Normalize();
 
-            Matrix4 resultMatrix312 = new Matrix4();
+            Matrix4 tiltFrame = new Matrix4();
 
-            resultMatrix312.x = new Vector4(vector311, 0);
-            resultMatrix312.y = new Vector4(vector312, 0);
-            resultMatrix312.z = new Vector4(tempVector3, 0);
+            tiltFrame.x = new Vector4(xAxis, 0);
+            tiltFrame.y = new Vector4(yAxis, 0);
+            tiltFrame.z = new Vector4(zAxis, 0);
 
             // The second frame is a pure rotation about z by angle Z: x = (cos Z, sin Z, 0) and y
             // = z × x = (-sin Z, cos Z, 0); Z = 0 gives the identity axes.
-            vector311.x = System.Math.Cos(XYZ.z);
-            vector311.y = System.Math.Sin(XYZ.z);
-            vector311.z = 0;
-            vector311.Normalize();
+            xAxis.x = System.Math.Cos(XYZ.z);
+            xAxis.y = System.Math.Sin(XYZ.z);
+            xAxis.z = 0;
+            xAxis.Normalize();
 
-            tempVector3 = new Vector3(0, 0, 1);
-            vector312 = tempVector3.Cross(vector311);
-            vector312.Normalize();
+            zAxis = new Vector3(0, 0, 1);
+            yAxis = zAxis.Cross(xAxis);
+            yAxis.Normalize();
 
             // The tilt frame is multiplied on the right by the spin frame, so the spin turns about
             // the tilted z axis rather than the world z axis.
-            Matrix4 Matrix4X = resultMatrix312.Multiply(new Matrix4()
+            Matrix4 tiltedSpin = tiltFrame.Multiply(new Matrix4()
             {
-                x = new Vector4(vector311, 0),
-                y = new Vector4(vector312, 0),
-                z = new Vector4(tempVector3, 0)
+                x = new Vector4(xAxis, 0),
+                y = new Vector4(yAxis, 0),
+                z = new Vector4(zAxis, 0)
             });
 
             // y and z are negated, which is a half turn about x. With all angles at zero, the
@@ -218,9 +218,9 @@ namespace DRAVEVIO.Robotics.Process.Machining
             // translation.
             return new Matrix4(translation)
             {
-                x = Matrix4X.x,
-                y = Reverse(Matrix4X.y),
-                z = Reverse(Matrix4X.z)
+                x = tiltedSpin.x,
+                y = Reverse(tiltedSpin.y),
+                z = Reverse(tiltedSpin.z)
             };
         }
 
@@ -229,9 +229,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
         /// </summary>
         private static Vector4 Reverse(Vector4 v)
         {
-            Vector4 result = new Vector4(-v.x, -v.y, -v.z, v.w);
-
-            return result;
+            return new Vector4(-v.x, -v.y, -v.z, v.w);
         }
 
         /// <summary>        
@@ -255,14 +253,12 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 tempMatrix.z = Reverse(tempMatrix.z);
             }
             //获取XYS矩阵
-            Matrix4 temp = Matrix_from_Trans_XYS(offset, new Vector3(Globals.DegToRad(angleXYS.x), Globals.DegToRad(angleXYS.y), Globals.DegToRad(angleXYS.z)));
+            Matrix4 xysFrame = Matrix_from_Trans_XYS(offset, new Vector3(Globals.DegToRad(angleXYS.x), Globals.DegToRad(angleXYS.y), Globals.DegToRad(angleXYS.z)));
 
             //矩阵求乘
-            Matrix4 temp2 = tempMatrix.Multiply(temp);
-
             // Because the XYS frame is multiplied on the right, the offset and angles are read in
             // the local axes of the input matrix, after any TCP flip.
-            return temp2;
+            return tempMatrix.Multiply(xysFrame);
         }
         #endregion
 
@@ -274,25 +270,25 @@ namespace DRAVEVIO.Robotics.Process.Machining
         /// <returns></returns>
         public static Matrix4 RotateAround_Z_To_Vector(Matrix4 mat, Vector3 toVec)
         {
-            Matrix4 temp = mat;
-            Vector3 zDir = toVec;
-            zDir.Normalize();
-            Vector3 curZ = new Vector3(temp.z);
+            Matrix4 result = mat;
+            Vector3 toDir = toVec;
+            toDir.Normalize();
+            Vector3 curZ = new Vector3(result.z);
             // When toVec is parallel or antiparallel to the current z, the cross product would
             // vanish, so the matrix is returned unchanged.
-            if (!curZ.AlmostEquals(zDir) && !curZ.AlmostEquals(-zDir))//叉乘避免平行向量
+            if (!curZ.AlmostEquals(toDir) && !curZ.AlmostEquals(-toDir))//叉乘避免平行向量
             {
                 // The new y is z × toVec and the new x is y × z, which is the part of toVec
                 // perpendicular to z; z and the translation stay as they were. For example, z =
                 // (0,0,1) and toVec = (0,1,0) give y = (-1,0,0) and x = (0,1,0).
-                Vector3 xDir = curZ.Cross(zDir); xDir.Normalize();
-                zDir = xDir.Cross(curZ); zDir.Normalize();
-                temp.x = new Vector4(zDir, 0);
-                temp.y = new Vector4(xDir, 0);
-                temp.z = new Vector4(curZ, 0);
+                Vector3 yAxis = curZ.Cross(toDir); yAxis.Normalize();
+                toDir = yAxis.Cross(curZ); toDir.Normalize();
+                result.x = new Vector4(toDir, 0);
+                result.y = new Vector4(yAxis, 0);
+                result.z = new Vector4(curZ, 0);
             }
 
-            return temp;
+            return result;
         }
     }
 }
