@@ -217,7 +217,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
     {
       // Called after the arc's start target is added, so the program-group change falls between
       // that target and the via point. Clearing the list stops the next pass, where this circular
-      // CL becomes cl0, from applying the same attributes again.
+      // CL becomes currentCL, from applying the same attributes again.
       if (cirCLInfo.pathAttrs != null && cirCLInfo.pathAttrs.Count > 0)
       {
         pathInfo.ChangeProgramGroupAndOperation(cirCLInfo.pathAttrs);
@@ -277,18 +277,18 @@ namespace DRAVEVIO.Robotics.Process.Machining
       int count = listCutterInfo.Count;
       if (count == 0)
       {
-        ReportProgress(94);//88+6
+        ReportProgress(FILE_READ_PERCENTAGE + TARGET_INFO_CONVERT_PERCENTAGE);//88+6
       }
       for (; firstIndex < count; firstIndex++)
       {
-        CLBaseInfo cl0 = listCutterInfo[firstIndex];
+        CLBaseInfo currentCL = listCutterInfo[firstIndex];
         // The current CL's attributes switch the program group before its target is added. For a
         // circular CL they were already cleared on the previous pass.
-        if (cl0.pathAttrs != null && cl0.pathAttrs.Count > 0)
+        if (currentCL.pathAttrs != null && currentCL.pathAttrs.Count > 0)
         {
-          pathInfo.ChangeProgramGroupAndOperation(cl0.pathAttrs);
+          pathInfo.ChangeProgramGroupAndOperation(currentCL.pathAttrs);
         }
-        CLBaseInfo cl1;
+        CLBaseInfo lastCL;
         TargetInfo targetInfo;
 
         // The last CL has no successor, so its frame uses the stored direction. For lines A, B, C,
@@ -296,11 +296,11 @@ namespace DRAVEVIO.Robotics.Process.Machining
         if (firstIndex == count - 1)
         {
           // at last, add last target
-          cl1 = listCutterInfo[firstIndex];
-          matOrient = MathHelper.GetMatrix(cl1.Direction, nextDir, cl1.Position, ref refMatrix);
-          TargetInfo lastTargetInfo = new TargetInfo(matOrient, true, CalcMotionType(cl1.Type), cl1.Feed);
-          lastTargetInfo.AddUDEs(cl1.UDElist);
-          lastTargetInfo.AddUDEAtts(cl1.UDEAttList);
+          lastCL = listCutterInfo[firstIndex];
+          matOrient = MathHelper.GetMatrix(lastCL.Direction, nextDir, lastCL.Position, ref refMatrix);
+          TargetInfo lastTargetInfo = new TargetInfo(matOrient, true, CalcMotionType(lastCL.Type), lastCL.Feed);
+          lastTargetInfo.AddUDEs(lastCL.UDElist);
+          lastTargetInfo.AddUDEAtts(lastCL.UDEAttList);
           pathInfo.AddTargetInfo(lastTargetInfo);
           pathInfo.CheckTheLastProgramGroup();
           break;
@@ -333,42 +333,42 @@ namespace DRAVEVIO.Robotics.Process.Machining
             // The centre is start + IJK, so start + 2·IJK is the point across the circle: start
             // (0,0,0) and IJK (5,0,0) give centre (5,0,0) and opposite point (10,0,0). The tool
             // direction there is the mean of both directions.
-            Vector3 opposite1 = start + 2 * nextCL.IJKOffset; //opposite
+            Vector3 oppositePoint = start + 2 * nextCL.IJKOffset; //opposite
             Vector3 oppositeOrient = (listCutterInfo[firstIndex].Direction + nextCL.Direction) * 0.5; //opposite orient
             // The circle is built as two half arcs around secondPoint, which is the centre. This
             // first half gives start, via and opposite point, and all three are added below.
-            List<Matrix4> matList = MathHelper.GetArcInfo(listCutterInfo[firstIndex].Position, listCutterInfo[firstIndex].Direction, opposite1, oppositeOrient, secondPoint, nextCL.IsClockwise, ref nextCL.RefNormal, ref refMatrix, out double angle);
+            List<Matrix4> arcFrames = MathHelper.GetArcInfo(listCutterInfo[firstIndex].Position, listCutterInfo[firstIndex].Direction, oppositePoint, oppositeOrient, secondPoint, nextCL.IsClockwise, ref nextCL.RefNormal, ref refMatrix, out double angle);
 
-            TargetInfo mid1Target = new TargetInfo(matList[0], true, CalcMotionType(listCutterInfo[firstIndex].Type), listCutterInfo[firstIndex].Feed);
+            TargetInfo mid1Target = new TargetInfo(arcFrames[0], true, CalcMotionType(listCutterInfo[firstIndex].Type), listCutterInfo[firstIndex].Feed);
             mid1Target.AddUDEs(nextCL.UDElist);
             mid1Target.AddUDEAtts(nextCL.UDEAttList);
 
             pathInfo.AddTargetInfo(mid1Target);
             HandleCircleBaseInfoAttrs(pathInfo, nextCL);
 
-            mid1Target = new TargetInfo(matList[1], true, e_MotionType.CircularVia, nextCL.Feed);
+            mid1Target = new TargetInfo(arcFrames[1], true, e_MotionType.CircularVia, nextCL.Feed);
             mid1Target.AddUDEs(nextCL.UDElist);
             mid1Target.AddUDEAtts(nextCL.UDEAttList);
             pathInfo.AddTargetInfo(mid1Target);
 
-            mid1Target = new TargetInfo(matList[2], true, e_MotionType.Circular, nextCL.Feed);
+            mid1Target = new TargetInfo(arcFrames[2], true, e_MotionType.Circular, nextCL.Feed);
             mid1Target.AddUDEs(nextCL.UDElist);
             mid1Target.AddUDEAtts(nextCL.UDEAttList);
             pathInfo.AddTargetInfo(mid1Target);
 
-            matList.Clear();
+            arcFrames.Clear();
             // The second half starts at the opposite point and takes the first half's end frame as
             // reference. Only its via point is added; its end becomes refMatrix, and the next pass
             // adds the closing target.
-            matList = MathHelper.GetArcInfo(opposite1, oppositeOrient, nextCL.Position, nextCL.Direction, secondPoint, nextCL.IsClockwise, ref nextCL.RefNormal, ref mid1Target.Mat, out angle);
+            arcFrames = MathHelper.GetArcInfo(oppositePoint, oppositeOrient, nextCL.Position, nextCL.Direction, secondPoint, nextCL.IsClockwise, ref nextCL.RefNormal, ref mid1Target.Mat, out angle);
 
-            mid1Target = new TargetInfo(matList[1], true, e_MotionType.CircularVia, nextCL.Feed);
+            mid1Target = new TargetInfo(arcFrames[1], true, e_MotionType.CircularVia, nextCL.Feed);
             mid1Target.AddUDEs(nextCL.UDElist);
             mid1Target.AddUDEAtts(nextCL.UDEAttList);
             pathInfo.AddTargetInfo(mid1Target);
 
-            refMatrix = matList[2];
-            nextDir = matList[2].GetAxisVector(Axis.X);
+            refMatrix = arcFrames[2];
+            nextDir = arcFrames[2].GetAxisVector(Axis.X);
             #endregion
           }
           else
@@ -384,13 +384,13 @@ namespace DRAVEVIO.Robotics.Process.Machining
             {
               continue;
             }
-            List<Matrix4> matList0 = MathHelper.GetArcInfo(start, listCutterInfo[firstIndex].Direction, end, nextCL.Direction, center, nextCL.IsClockwise, ref nextCL.RefNormal, ref refMatrix, out double angle);
+            List<Matrix4> arcFrames = MathHelper.GetArcInfo(start, listCutterInfo[firstIndex].Direction, end, nextCL.Direction, center, nextCL.IsClockwise, ref nextCL.RefNormal, ref refMatrix, out double angle);
 
             // Arcs under half a turn fit one start/via/end triple. Larger arcs are cut at the via
             // point, matMiddle, into two arcs, each resolved by its own GetArcInfo call.
             if (angle < System.Math.PI)
             {
-              TargetInfo mid1Target = new TargetInfo(matList0[0], true, CalcMotionType(listCutterInfo[firstIndex].Type), listCutterInfo[firstIndex].Feed);
+              TargetInfo mid1Target = new TargetInfo(arcFrames[0], true, CalcMotionType(listCutterInfo[firstIndex].Type), listCutterInfo[firstIndex].Feed);
               mid1Target.AddUDEs(nextCL.UDElist);
               mid1Target.AddUDEAtts(nextCL.UDEAttList);
 
@@ -398,24 +398,24 @@ namespace DRAVEVIO.Robotics.Process.Machining
 
               HandleCircleBaseInfoAttrs(pathInfo, nextCL);
 
-              mid1Target = new TargetInfo(matList0[1], true, e_MotionType.CircularVia, nextCL.Feed);
+              mid1Target = new TargetInfo(arcFrames[1], true, e_MotionType.CircularVia, nextCL.Feed);
               mid1Target.AddUDEs(nextCL.UDElist);
               mid1Target.AddUDEAtts(nextCL.UDEAttList);
               pathInfo.AddTargetInfo(mid1Target);
 
-              refMatrix = matList0[2];
-              nextDir = matList0[2].GetAxisVector(Axis.X);
+              refMatrix = arcFrames[2];
+              nextDir = arcFrames[2].GetAxisVector(Axis.X);
             }
             else
             {
-              Matrix4 matMiddle = matList0[1];
+              Matrix4 matMiddle = arcFrames[1];
 
-              matList0.Clear();
+              arcFrames.Clear();
               // First part: from the start to matMiddle, with matMiddle's Z axis as the tool
               // direction there. Its start, via and end are all added, the end with Circular
               // motion.
-              matList0 = MathHelper.GetArcInfo(listCutterInfo[firstIndex].Position, listCutterInfo[firstIndex].Direction, matMiddle.Translation, matMiddle.GetAxisVector(Axis.Z), center, nextCL.IsClockwise, ref nextCL.RefNormal, ref refMatrix, out angle);
-              TargetInfo mid2Target = new TargetInfo(matList0[0], true, CalcMotionType(listCutterInfo[firstIndex].Type), listCutterInfo[firstIndex].Feed);
+              arcFrames = MathHelper.GetArcInfo(listCutterInfo[firstIndex].Position, listCutterInfo[firstIndex].Direction, matMiddle.Translation, matMiddle.GetAxisVector(Axis.Z), center, nextCL.IsClockwise, ref nextCL.RefNormal, ref refMatrix, out angle);
+              TargetInfo mid2Target = new TargetInfo(arcFrames[0], true, CalcMotionType(listCutterInfo[firstIndex].Type), listCutterInfo[firstIndex].Feed);
               mid2Target.AddUDEs(nextCL.UDElist);
               mid2Target.AddUDEAtts(nextCL.UDEAttList);
 
@@ -423,28 +423,28 @@ namespace DRAVEVIO.Robotics.Process.Machining
 
               HandleCircleBaseInfoAttrs(pathInfo, nextCL);
 
-              mid2Target = new TargetInfo(matList0[1], true, e_MotionType.CircularVia, nextCL.Feed);
+              mid2Target = new TargetInfo(arcFrames[1], true, e_MotionType.CircularVia, nextCL.Feed);
               mid2Target.AddUDEs(nextCL.UDElist);
               mid2Target.AddUDEAtts(nextCL.UDEAttList);
               pathInfo.AddTargetInfo(mid2Target);
 
-              mid2Target = new TargetInfo(matList0[2], true, e_MotionType.Circular, nextCL.Feed);
+              mid2Target = new TargetInfo(arcFrames[2], true, e_MotionType.Circular, nextCL.Feed);
               mid2Target.AddUDEs(nextCL.UDElist);
               mid2Target.AddUDEAtts(nextCL.UDEAttList);
               pathInfo.AddTargetInfo(mid2Target);
 
-              matList0.Clear();
+              arcFrames.Clear();
               // Second part: from matMiddle to the arc end, with the first part's end frame as
               // reference. Only its via point is added, and its end is left to the next pass.
-              matList0 = MathHelper.GetArcInfo(matMiddle.Translation, matMiddle.GetAxisVector(Axis.Z), nextCL.Position, nextCL.Direction, center, nextCL.IsClockwise, ref nextCL.RefNormal, ref mid2Target.Mat, out angle);
+              arcFrames = MathHelper.GetArcInfo(matMiddle.Translation, matMiddle.GetAxisVector(Axis.Z), nextCL.Position, nextCL.Direction, center, nextCL.IsClockwise, ref nextCL.RefNormal, ref mid2Target.Mat, out angle);
 
-              mid2Target = new TargetInfo(matList0[1], true, e_MotionType.CircularVia, nextCL.Feed);
+              mid2Target = new TargetInfo(arcFrames[1], true, e_MotionType.CircularVia, nextCL.Feed);
               mid2Target.AddUDEs(nextCL.UDElist);
               mid2Target.AddUDEAtts(nextCL.UDEAttList);
               pathInfo.AddTargetInfo(mid2Target);
 
-              refMatrix = matList0[2];
-              nextDir = matList0[2].GetAxisVector(Axis.X);
+              refMatrix = arcFrames[2];
+              nextDir = arcFrames[2].GetAxisVector(Axis.X);
             }
           }
         }
@@ -473,7 +473,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
 
         // Maps the pass into the 88–94 band: pass 5 of 10 reports 0.5 × 6 + 88 = 91. Skipped
         // passes report nothing.
-        double percentProgress = ((double)firstIndex / (double)count) * TARGET_INFO_CONVERT_PERCENTAGE + FILE_READ_PERCENTAGE;
+        double percentProgress = ((double)firstIndex / count) * TARGET_INFO_CONVERT_PERCENTAGE + FILE_READ_PERCENTAGE;
         ReportProgress((int)percentProgress);
       }
 
