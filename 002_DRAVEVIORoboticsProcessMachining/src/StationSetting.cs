@@ -25,8 +25,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
         public const int kTrack = 1;
 
         /// <summary>
-        /// Matches the two-slot arrays that Init and Restore build, although those use the literal
-        /// 2 rather than this constant.
+        /// Matches the two-slot arrays that Init and Restore build.
         /// </summary>
         public const int kExAxisCount = 2;
 
@@ -98,10 +97,10 @@ namespace DRAVEVIO.Robotics.Process.Machining
             this.InitWobj0();
             this.BaseTooling = StationEntity.GetToolData(activeTask, this._baseToolingName);
             this.WorkObject = StationEntity.GetWorkObject(activeTask, this._workObjectName);
-            RsMechanicalUnit[] array = new RsMechanicalUnit[2];
-            for (int i = 0; i < array.Length; i++)
+            RsMechanicalUnit[] exAxisUnits = new RsMechanicalUnit[kExAxisCount];
+            for (int i = 0; i < exAxisUnits.Length; i++)
             {
-                array[i] = null;
+                exAxisUnits[i] = null;
             }
             // When the work object's user frame is not programmed but names a mechanical unit, the
             // external axis with that unit name goes into slot 0. Because the WorkObject getter
@@ -112,10 +111,10 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 RsMechanicalUnit exAxisAttachedWithWorkobj = this.GetExAxisAttachedWithWorkobj();
                 if (exAxisAttachedWithWorkobj != null)
                 {
-                    array[0] = exAxisAttachedWithWorkobj;
+                    exAxisUnits[kRotaryTable] = exAxisAttachedWithWorkobj;
                 }
             }
-            this.ExAxisList = array;
+            this.ExAxisList = exAxisUnits;
         }
 
         /// <summary>
@@ -134,27 +133,27 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 this._baseTooling = StationEntity.GetToolData(task, this._baseToolingName);
                 this._workObject = StationEntity.GetWorkObject(task, this._workObjectName);
                 this.InitWobj0();
-                RsMechanicalUnit[] array = new RsMechanicalUnit[2];
+                RsMechanicalUnit[] exAxisUnits = new RsMechanicalUnit[kExAxisCount];
                 // Each slot is looked up by its saved mechanism name, and a null name leaves the
                 // slot empty. Without a name list, both slots stay empty. The loop reads two
                 // entries, which matches name lists produced from the two-slot arrays built here.
                 if (this._exAxisNameList != null)
                 {
-                    for (int i = 0; i < array.Length; i++)
+                    for (int i = 0; i < exAxisUnits.Length; i++)
                     {
                         if (this._exAxisNameList[i] == null)
                         {
-                            array[i] = null;
+                            exAxisUnits[i] = null;
                         }
                         else
                         {
-                            array[i] = StationEntity.GetExternalAxisUnit(task, this._exAxisNameList[i]);
+                            exAxisUnits[i] = StationEntity.GetExternalAxisUnit(task, this._exAxisNameList[i]);
                         }
                     }
                 }
                 // Assigning through the setter re-applies the activation mode and rebuilds the
                 // name and index lists from the units actually found.
-                this.ExAxisList = array;
+                this.ExAxisList = exAxisUnits;
                 station.ActiveTask = task;
                 if (this._baseTooling != null)
                 {
@@ -280,17 +279,17 @@ namespace DRAVEVIO.Robotics.Process.Machining
                     this._exAxisIndexList = new int[this._exAxisList.Length];
                     for (int i = 0; i < this._exAxisList.Length; i++)
                     {
-                        RsMechanicalUnit rsMechanicalUnit = this._exAxisList[i];
-                        if (rsMechanicalUnit != null)
+                        RsMechanicalUnit unit = this._exAxisList[i];
+                        if (unit != null)
                         {
-                            rsMechanicalUnit.ActivationMode = MechanicalUnitActivationMode.ActiveMotionTask;
-                            int num = -1;
-                            if (rsMechanicalUnit.GetLogicalAxis().Length > 0)
+                            unit.ActivationMode = MechanicalUnitActivationMode.ActiveMotionTask;
+                            int axisIndex = -1;
+                            if (unit.GetLogicalAxis().Length > 0)
                             {
-                                num = rsMechanicalUnit.GetLogicalAxis()[0] - 7;
+                                axisIndex = unit.GetLogicalAxis()[0] - 7;
                             }
-                            this._exAxisIndexList[i] = num;
-                            this._exAxisNameList[i] = rsMechanicalUnit.Mechanism.Name;
+                            this._exAxisIndexList[i] = axisIndex;
+                            this._exAxisNameList[i] = unit.Mechanism.Name;
                         }
                         else
                         {
@@ -306,7 +305,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
         {
             get
             {
-                return this.ExAxisList[0];
+                return this.ExAxisList[kRotaryTable];
             }
         }
 
@@ -314,7 +313,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
         {
             get
             {
-                return this.ExAxisList[1];
+                return this.ExAxisList[kTrack];
             }
         }
 
@@ -338,17 +337,17 @@ namespace DRAVEVIO.Robotics.Process.Machining
         private RsMechanicalUnit GetExAxisAttachedWithWorkobj()
         {
             RsTask currentTask = StationEntity.GetCurrentTask();
-            RsMechanicalUnit rsMechanicalUnit = null;
-            RsMechanicalUnit[] array = RsIrc5Controller.FindMechanicalUnitsByTask(currentTask);
-            foreach (RsMechanicalUnit rsMechanicalUnit2 in array)
+            RsMechanicalUnit attachedUnit = null;
+            RsMechanicalUnit[] taskUnits = RsIrc5Controller.FindMechanicalUnitsByTask(currentTask);
+            foreach (RsMechanicalUnit unit in taskUnits)
             {
-                if (rsMechanicalUnit2.Mechanism.MechanismType == MechanismType.ExternalAxis && rsMechanicalUnit2.Name == this.WorkObject.UserFrameMechanicalUnit)
+                if (unit.Mechanism.MechanismType == MechanismType.ExternalAxis && unit.Name == this.WorkObject.UserFrameMechanicalUnit)
                 {
-                    rsMechanicalUnit = rsMechanicalUnit2;
+                    attachedUnit = unit;
                     break;
                 }
             }
-            return rsMechanicalUnit;
+            return attachedUnit;
         }
 
         /// <summary>
