@@ -147,18 +147,18 @@ namespace DRAVEVIO.Robotics.Process.Machining
             if (this.ExAxisSetting == null)
             {
                 this.ExAxisSetting = new ExtAxisInterplationSetting[3];
-                for (int num2 = 0; num2 < this.ExAxisSetting.Length; num2++)
+                for (int i = 0; i < this.ExAxisSetting.Length; i++)
                 {
-                    this.ExAxisSetting[num2] = null;
+                    this.ExAxisSetting[i] = null;
                 }
             }
 
             #region Set for index=0
             // exAxisList needs at least two entries: index 0 is read as the positioner and index 1
             // as the track.
-            if (exAxisList[0] != null)
+            if (exAxisList[StationSetting.kRotaryTable] != null)
             {
-                RsMechanicalUnit mechanicalUnit = exAxisList[0];
+                RsMechanicalUnit mechanicalUnit = exAxisList[StationSetting.kRotaryTable];
                 // The name joins the unit name and the mechanism name with a double underscore,
                 // and that form is what ExtAxisInterplationSetting.Name carries.
                 string name = mechanicalUnit.Name + "__" + mechanicalUnit.Mechanism.Name;
@@ -167,7 +167,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 int logicAxisValue = mechanicalUnit.GetLogicalAxis()[0] - 7;
                 if (logicAxisValue >= 0 && logicAxisValue < ExAngle.Length)
                 {
-                    if (ExAngle[logicAxisValue] == 9e9)
+                    if (ExAngle[logicAxisValue] == RobotTarget.INVALID_EXAXIS_VALUE)
                     {
                         ExAngle[logicAxisValue] = 0;
                     }
@@ -188,9 +188,9 @@ namespace DRAVEVIO.Robotics.Process.Machining
             #endregion
 
             #region Set for index=1
-            if (exAxisList[1] != null)
+            if (exAxisList[StationSetting.kTrack] != null)
             {
-                RsMechanicalUnit mechanicalUnit = exAxisList[1];
+                RsMechanicalUnit mechanicalUnit = exAxisList[StationSetting.kTrack];
                 string name = mechanicalUnit.Name + "__" + mechanicalUnit.Mechanism.Name;
                 if (this.ExAxisSetting[1] == null)
                 {
