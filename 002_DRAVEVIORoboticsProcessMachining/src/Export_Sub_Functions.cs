@@ -189,28 +189,28 @@ namespace DRAVEVIO.Robotics.Process.Machining
         public static int Write_NonMoveInst(this StreamWriter sw, ExportRuleLibrary _ruleLibrary, Dictionary<string, string> dicKeyWords, 
             e_CNCBehavior eBehavior)
         {
-            int num = 0;
-            ExportRule theoneRule = _ruleLibrary.SearchRules(eBehavior);
-            if (theoneRule != null)
+            int linesWritten = 0;
+            ExportRule rule = _ruleLibrary.SearchRules(eBehavior);
+            if (rule != null)
             {
-                string t = string.Empty;
-                foreach (ExportInstruction eachIns in theoneRule._instructions)
+                string line = string.Empty;
+                foreach (ExportInstruction eachIns in rule._instructions)
                 {
-                    t = eachIns._Instruction;
+                    line = eachIns._Instruction;
                     foreach (InstructionPara insPara in eachIns._paras)
                     {
                         // Each token listed in _paras must be a key of dicKeyWords, otherwise the
                         // indexer throws KeyNotFoundException. For example, "PROC %RoutineName()"
                         // with RoutineName "main" becomes "PROC main()".
-                        t = t.Replace(insPara._paraStr, dicKeyWords[insPara._paraStr]);
+                        line = line.Replace(insPara._paraStr, dicKeyWords[insPara._paraStr]);
                     }
                     // The count goes up once per written line, whatever the number of parameters,
                     // so the return value is the number of lines written.
-                    num++;
-                    sw.WriteLine(t);
+                    linesWritten++;
+                    sw.WriteLine(line);
                 }
             }
-            return num;
+            return linesWritten;
         }
 
         /// <summary>
@@ -396,11 +396,11 @@ namespace DRAVEVIO.Robotics.Process.Machining
         /// </summary>
         public static int Write_SpeedValue(this StreamWriter sw, List<Speedinfo> speedList, ExportSettings settings)
         {
-            string t = string.Empty;
+            string line = string.Empty;
             foreach (Speedinfo eachsp in speedList)
             {
-                t = settings.exportBaseAtts.strLineSpace + eachsp.ToString();
-                sw.WriteLine(t);
+                line = settings.exportBaseAtts.strLineSpace + eachsp.ToString();
+                sw.WriteLine(line);
             }
             return speedList.Count;
         }
