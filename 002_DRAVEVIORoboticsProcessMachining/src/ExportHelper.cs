@@ -31,8 +31,8 @@ namespace DRAVEVIO.Robotics.Process.Machining
             // number and restarts the scan, so the order of the list doesn't matter; e.g. used
             // {"A_1","A_2"} hits on A_1, then on A_2, and returns A_3. Comparison is exact and
             // case-sensitive.
-            int num = 1;
-            string newName = originalName + "_" + num;
+            int suffix = 1;
+            string newName = originalName + "_" + suffix;
             bool bContains = false;
             do
             {
@@ -42,8 +42,8 @@ namespace DRAVEVIO.Robotics.Process.Machining
                     if(curName.Equals(newName))
                     {
                         bContains = true;
-                        num += 1;
-                        newName = originalName + "_" + num;
+                        suffix += 1;
+                        newName = originalName + "_" + suffix;
                         break;
                     }
                 }
@@ -56,16 +56,14 @@ namespace DRAVEVIO.Robotics.Process.Machining
         {
             // Components are written in x, y, z order with invariant-culture ToString, e.g. (1,2,3) becomes
             // "[1,2,3]".
-            string strVec3 = "[" + vec.x.ToString(CultureInfo.InvariantCulture) + "," + vec.y.ToString(CultureInfo.InvariantCulture) + "," + vec.z.ToString(CultureInfo.InvariantCulture)+ "]";
-            return strVec3;
+            return "[" + vec.x.ToString(CultureInfo.InvariantCulture) + "," + vec.y.ToString(CultureInfo.InvariantCulture) + "," + vec.z.ToString(CultureInfo.InvariantCulture)+ "]";
         }
 
         public static string GetStringFromQuaternion(Quaternion q)
         {
             // Writes q1 to q4 in that order inside brackets, with the same layout as the vector
             // form.
-            string strQu = "[" + q.q1.ToString(CultureInfo.InvariantCulture) + "," + q.q2.ToString(CultureInfo.InvariantCulture) + "," + q.q3.ToString(CultureInfo.InvariantCulture) + "," + q.q4.ToString(CultureInfo.InvariantCulture) + "]";
-            return strQu;
+            return "[" + q.q1.ToString(CultureInfo.InvariantCulture) + "," + q.q2.ToString(CultureInfo.InvariantCulture) + "," + q.q3.ToString(CultureInfo.InvariantCulture) + "," + q.q4.ToString(CultureInfo.InvariantCulture) + "]";
         }
 
         public static MachToolDataInfo TransRStoTool(RsToolData data)
@@ -92,7 +90,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 // The test is exact equality: only a value of exactly 9E+09 is written in the
                 // short form "9E9", and every other value uses ToString. The result always has six
                 // entries, so ExAxisValues must hold at least six.
-                if (target.ExAxisValues[iloop] == 9E+09)
+                if (target.ExAxisValues[iloop] == RobotTarget.INVALID_EXAXIS_VALUE)
                 {
                     strAxis[iloop] = "9E9";
                 }
