@@ -16,7 +16,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
         /// </summary>
         public static List<string> CreateNonMoveInstructionLines(this RobotInstructionNode inst, ExportRuleLibrary _ruleLibrary)
         {
-            List<string> list = new List<string>();
+            List<string> lines = new List<string>();
             if (inst.UDElist != null && inst.UDElist.Count != 0)
             {
                 foreach (UDE ude in inst.UDElist)
@@ -26,18 +26,18 @@ namespace DRAVEVIO.Robotics.Process.Machining
                     {
                         foreach (ExportInstruction udeinstruction in exportRule._UDEinstructions)
                         {
-                            string text = udeinstruction._Instruction;
+                            string line = udeinstruction._Instruction;
                             foreach (InstructionPara udeparas in udeinstruction._udeparas)
                             {
-                                text = text.Replace(udeparas._paraStr, ExportHelper.getValue(ude, udeparas._behavior));
+                                line = line.Replace(udeparas._paraStr, ExportHelper.getValue(ude, udeparas._behavior));
                             }
-                            list.Add(text);
+                            lines.Add(line);
                         }
                     }
                 }
-                return list;
+                return lines;
             }
-            return list;
+            return lines;
         }
 
         /// <summary>
@@ -79,16 +79,16 @@ namespace DRAVEVIO.Robotics.Process.Machining
         /// </summary>
         private static string CreateMoveInstrucionLine(this RobotInstructionNode inst, ExportRuleLibrary _ruleLibrary, OperationData operationData, MoveInstAtts settings, ExportInstruction Instruction)
         {
-            string text = Instruction._Instruction;
+            string line = Instruction._Instruction;
             foreach (InstructionPara para in Instruction._paras)
             {
-                text = text.Replace(para._paraStr, WriteRapidFiles.FormateMovecode(inst, para._paraStr, operationData, settings));
+                line = line.Replace(para._paraStr, WriteRapidFiles.FormateMovecode(inst, para._paraStr, operationData, settings));
             }
             foreach (InstructionPara udepara in Instruction._udeparas)
             {
-                text = text.Replace(udepara._paraStr, ExportHelper.getValue(inst.UDEAttList, udepara._behavior));
+                line = line.Replace(udepara._paraStr, ExportHelper.getValue(inst.UDEAttList, udepara._behavior));
             }
-            return text;
+            return line;
         }
     }
 }
