@@ -116,11 +116,11 @@ namespace DRAVEVIO.Robotics.Process.Machining
                         // 5 and 10.
                         for (int i = 0; i < odata.ToolPath.Count; i += step)
                         {
-                            TargetInfo t = odata.ToolPath[i].Clone();
+                            TargetInfo sampled = odata.ToolPath[i].Clone();
                             // The motion type is set to Linear on the clone, so every sampled move
                             // is converted as linear.
-                            t.Type = e_MotionType.Linear; //全线性运动
-                            append_odata.ToolPath.Add(t);
+                            sampled.Type = e_MotionType.Linear; //全线性运动
+                            append_odata.ToolPath.Add(sampled);
                             sample_point_count++;
                         }
                         append_data.OperationDataList.Add(append_odata);
@@ -129,7 +129,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 }
                 // For example, 3 points kept out of 12 gives 0.25. The result can come out a
                 // little above 1/step because each path starts counting afresh from index 0.
-                return (double)sample_point_count / (double)point_count;
+                return (double)sample_point_count / point_count;
             }
         }
         #endregion
@@ -140,28 +140,28 @@ namespace DRAVEVIO.Robotics.Process.Machining
             // Copies two levels: each program group setting and its operation children.
             _settingsList = new List<PathConvertSettings>();
 
-            foreach (PathConvertSettings set1 in settingsList)
+            foreach (PathConvertSettings programSettings in settingsList)
             {
-                PathConvertSettings set1c = new PathConvertSettings();
-                _settingsList.Add(set1c);
+                PathConvertSettings programCopy = new PathConvertSettings();
+                _settingsList.Add(programCopy);
 
                 // TargetConfigSetting and its Config are rebuilt through their constructors, so
                 // later writes by UpdateTargetConfigSetttings land in these new objects; robot
                 // config settings and tool data are assigned as they stand.
-                set1c._targetConfigSettings = new TargetConfigSetting(set1._targetConfigSettings);
-                set1c._targetConfigSettings.Config = new RobotConfig(set1._targetConfigSettings.Config);
-                set1c._robotConfigSettings = set1._robotConfigSettings;
-                set1c.ToolData = set1.ToolData;
+                programCopy._targetConfigSettings = new TargetConfigSetting(programSettings._targetConfigSettings);
+                programCopy._targetConfigSettings.Config = new RobotConfig(programSettings._targetConfigSettings.Config);
+                programCopy._robotConfigSettings = programSettings._robotConfigSettings;
+                programCopy.ToolData = programSettings.ToolData;
 
-                foreach (PathConvertSettings set2 in set1._childs)
+                foreach (PathConvertSettings operationSettings in programSettings._childs)
                 {
-                    PathConvertSettings set2c = new PathConvertSettings();
-                    set1c._childs.Add(set2c);
+                    PathConvertSettings operationCopy = new PathConvertSettings();
+                    programCopy._childs.Add(operationCopy);
 
-                    set2c._targetConfigSettings = new TargetConfigSetting(set2._targetConfigSettings);
-                    set2c._targetConfigSettings.Config = new RobotConfig(set2._targetConfigSettings.Config);
-                    set2c._robotConfigSettings = set2._robotConfigSettings;
-                    set2c.ToolData = set2.ToolData;
+                    operationCopy._targetConfigSettings = new TargetConfigSetting(operationSettings._targetConfigSettings);
+                    operationCopy._targetConfigSettings.Config = new RobotConfig(operationSettings._targetConfigSettings.Config);
+                    operationCopy._robotConfigSettings = operationSettings._robotConfigSettings;
+                    operationCopy.ToolData = operationSettings.ToolData;
                 }
             }
         }
@@ -172,25 +172,25 @@ namespace DRAVEVIO.Robotics.Process.Machining
         /// <param name="tcSetting"></param>
         private void UpdateTargetConfigSetttings(TargetConfigSetting tcSetting)
         {
-            foreach (PathConvertSettings set1 in _settingsList)
+            foreach (PathConvertSettings programSettings in _settingsList)
             {
                 bool isInherit = false; //离散动作的继承类型决定 具体工序的配置不需要继承
                 // isInherit is true for a program group, or for a robot group whose own setting
                 // has Inherit set.
-                if (_type == PathGroupType.RobotGroup && set1._targetConfigSettings.Inherit
+                if (_type == PathGroupType.RobotGroup && programSettings._targetConfigSettings.Inherit
                     || _type == PathGroupType.ProgramGroup)
                     isInherit = true;
 
-                foreach (PathConvertSettings set2 in set1._childs)
+                foreach (PathConvertSettings operationSettings in programSettings._childs)
                 {
                     // A child takes the new values when it inherits and its group allows
                     // inheritance, or always when the type is Operation. For example, under
                     // RobotGroup with a non-inheriting group setting, no child is changed. The
                     // group-level settings themselves are never written here.
-                    if ((isInherit && set2._targetConfigSettings.Inherit)
+                    if ((isInherit && operationSettings._targetConfigSettings.Inherit)
                         || _type == PathGroupType.Operation)
                     {
-                        set2._targetConfigSettings.CopyValueWithoutInherit(tcSetting);     //非继承属性保留，继承属性覆盖
+                        operationSettings._targetConfigSettings.CopyValueWithoutInherit(tcSetting);     //非继承属性保留，继承属性覆盖
                     }
                 }
             }
@@ -207,11 +207,11 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 List<TargetInfo> targetInfoList = new List<TargetInfo>();
                 targetInfoList.Add(_sampleList[0].OperationDataList[0].ToolPath[0]);
 
-                PathConvertSettings setting2 = new PathConvertSettings(tcSetting, _settingsList[0]._childs[0]._robotConfigSettings, _settingsList[0]._childs[0].ToolData);
+                PathConvertSettings firstSettings = new PathConvertSettings(tcSetting, _settingsList[0]._childs[0]._robotConfigSettings, _settingsList[0]._childs[0].ToolData);
 
                 List<RobotInstructionNode> robotPath;
                 ConfigurationResult result = new ConfigurationResult();
-                ConvertCalculator.ConvertTargetInfo2RobotPathNode(targetInfoList, setting2, out robotPath, ref result);
+                ConvertCalculator.ConvertTargetInfo2RobotPathNode(targetInfoList, firstSettings, out robotPath, ref result);
 
                 if (robotPath.Count > 0)
                     return robotPath[0].Target1;
@@ -234,16 +234,16 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 // and oper_idx advance in step with the two loops.
                 foreach (ProgramGroupData data in _sampleList)
                 {
-                    PathConvertSettings set1 = _settingsList[prog_idx++];
+                    PathConvertSettings programSettings = _settingsList[prog_idx++];
                     int oper_idx = 0;
                     foreach (OperationData odata in data.OperationDataList)
                     {
-                        PathConvertSettings set2 = set1._childs[oper_idx++];
+                        PathConvertSettings operationSettings = programSettings._childs[oper_idx++];
                         ConfigurationResult result = new ConfigurationResult();
                         List<RobotInstructionNode> robotSegmentAssignment = new List<RobotInstructionNode>();
                         // Only results of conversions that return 0 are merged, so other
                         // operations add nothing to HasConfig or Count.
-                        if (ConvertCalculator.ConvertTargetInfo2RobotPathNode(odata.ToolPath, set2, out robotSegmentAssignment, ref result) == 0)
+                        if (ConvertCalculator.ConvertTargetInfo2RobotPathNode(odata.ToolPath, operationSettings, out robotSegmentAssignment, ref result) == 0)
                         {
                             config.Merge(result);
                         }
@@ -284,7 +284,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                     // data holds the share of sampled points that got a configuration, and
                     // validCount holds the raw count; for example, 180 of 200 gives 0.9 and 180. A
                     // Count of 0 gives 0/0 in double arithmetic, which is NaN.
-                    data[i] = (double)result.HasConfig / (double)result.Count;
+                    data[i] = (double)result.HasConfig / result.Count;
                     validCount[i] = result.HasConfig;
                 }
                 for (int i = 0; i < stepCount + 1; i++)
@@ -293,7 +293,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                     UpdateTargetConfigSetttings(tcSetting);
 
                     ConfigurationResult result = ConvertSample();
-                    data[stepCount + i] = (double)result.HasConfig / (double)result.Count;
+                    data[stepCount + i] = (double)result.HasConfig / result.Count;
                     validCount[stepCount + i] = result.HasConfig;
                 }
 
