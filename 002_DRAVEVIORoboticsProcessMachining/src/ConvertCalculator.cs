@@ -247,7 +247,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
 					TargetInfoHelper.MatM2MM(ref frame);
 					rotaryInterp = new RotaryTableInterpolater(
 						frame,
-						settings._robotConfigSettings.ExAxisIndexList[0],
+						settings._robotConfigSettings.ExAxisIndexList[StationSetting.kRotaryTable],
 						-180, 180,
 						(EnumStrategyType)locInterpSetting.type);
 				}
@@ -258,7 +258,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
 		{
 			// The list holds the rotary interpolater first and the track one second, and it is
 			// empty when neither axis is set up.
-			List<ExAxisInterpolater> list = new List<ExAxisInterpolater>();
+			List<ExAxisInterpolater> interpolaters = new List<ExAxisInterpolater>();
 			// rotary interpolater
 			if (settings._robotConfigSettings.RotaryTable != null)
 			{
@@ -270,10 +270,10 @@ namespace DRAVEVIO.Robotics.Process.Machining
 					TargetInfoHelper.MatM2MM(ref frame);
 					RotaryTableInterpolater rotaryInterp = new RotaryTableInterpolater(
                         frame,
-						settings._robotConfigSettings.ExAxisIndexList[0],
+						settings._robotConfigSettings.ExAxisIndexList[StationSetting.kRotaryTable],
 					    -180, 180,
 						(EnumStrategyType)locInterpSetting.type);
-					list.Add(rotaryInterp);
+					interpolaters.Add(rotaryInterp);
 				}
 
 			}
@@ -292,11 +292,11 @@ namespace DRAVEVIO.Robotics.Process.Machining
 					trackItp.FirstTargetOffset = trackInterpSetting.StartDis;
 					trackItp.LastTargetOffset = trackInterpSetting.EndDis;
 					trackItp.ReturnValve = trackInterpSetting.ReturnValve;
-					list.Add(trackItp);
+					interpolaters.Add(trackItp);
 				}
 			}
 
-			return list;
+			return interpolaters;
 		}
 	}
 }
