@@ -79,7 +79,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
             // Turning axis: +n for counter-clockwise, -n for clockwise.
             Vector3 axis = isClockwise ? -n : n;
             double sweep = System.Math.Atan2(p0.Cross(p1).Dot(axis), p0.Dot(p1));
-            if (sweep <= 1E-9)
+            if (sweep <= EPS)
             {
                 sweep += 2 * System.Math.PI;
             }
