@@ -16,8 +16,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
         public static int CalcTurnNum(double angle)
         {
             // Example: 725 gives 2, 359 gives 0 and -400 gives -1.
-            int num = (int)(angle / 360.0);
-            return num;
+            return (int)(angle / 360.0);
         }
     }
 }
