@@ -20,12 +20,11 @@ namespace DRAVEVIO.Robotics.Process.Machining
         private int GetAngleQuadrant(double angle)
         {
             /* 备注若角度为0，则返回第一象限 */
-            int a = (int)angle;
+            int degrees = (int)angle;
             // The int cast and the C# remainder keep the sign, so 405 gives quadrant 1 but -100
             // gives 0.
-            a %= 360;
-            int quadrant = a / 90 + 1;
-            return quadrant;
+            degrees %= 360;
+            return degrees / 90 + 1;
 
         }
 
