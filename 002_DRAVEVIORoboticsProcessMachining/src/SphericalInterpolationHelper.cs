@@ -150,29 +150,29 @@ namespace DRAVEVIO.Robotics.Process.Machining
             this._preType = this._type;
             if (this._type == DRAVEVIO.Robotics.Process.Machining.SphericalInterpolationHelper.eSphericalInterpType.WithZRotation)
             {                            
-                var xvector = new DRAVEVIO.Robotics.Math.Matrix4(DRAVEVIO.Robotics.Math.Vector3.XVector, DRAVEVIO.Robotics.Math.Vector3.YVector, DRAVEVIO.Robotics.Math.Vector3.ZVector, DRAVEVIO.Robotics.Math.Vector3.ZVector);
-                this._listBaseMatrix.Add(xvector);
-                var yvector = new DRAVEVIO.Robotics.Math.Matrix4(-DRAVEVIO.Robotics.Math.Vector3.ZVector, DRAVEVIO.Robotics.Math.Vector3.YVector, DRAVEVIO.Robotics.Math.Vector3.XVector, DRAVEVIO.Robotics.Math.Vector3.XVector);
-                this._listBaseMatrix.Add(yvector);
-                var zvector = new DRAVEVIO.Robotics.Math.Matrix4(DRAVEVIO.Robotics.Math.Vector3.XVector, -DRAVEVIO.Robotics.Math.Vector3.ZVector, DRAVEVIO.Robotics.Math.Vector3.YVector, DRAVEVIO.Robotics.Math.Vector3.YVector);
-                this._listBaseMatrix.Add(zvector);
-                var zvectorr = new DRAVEVIO.Robotics.Math.Matrix4(DRAVEVIO.Robotics.Math.Vector3.ZVector, DRAVEVIO.Robotics.Math.Vector3.YVector, -DRAVEVIO.Robotics.Math.Vector3.XVector, -DRAVEVIO.Robotics.Math.Vector3.XVector);
-                this._listBaseMatrix.Add(zvectorr);
-                var zvectorrr = new DRAVEVIO.Robotics.Math.Matrix4(DRAVEVIO.Robotics.Math.Vector3.XVector, DRAVEVIO.Robotics.Math.Vector3.ZVector, -DRAVEVIO.Robotics.Math.Vector3.YVector, -DRAVEVIO.Robotics.Math.Vector3.YVector);
-                this._listBaseMatrix.Add(zvectorrr);
+                var zUpFrame = new DRAVEVIO.Robotics.Math.Matrix4(DRAVEVIO.Robotics.Math.Vector3.XVector, DRAVEVIO.Robotics.Math.Vector3.YVector, DRAVEVIO.Robotics.Math.Vector3.ZVector, DRAVEVIO.Robotics.Math.Vector3.ZVector);
+                this._listBaseMatrix.Add(zUpFrame);
+                var zAlongXFrame = new DRAVEVIO.Robotics.Math.Matrix4(-DRAVEVIO.Robotics.Math.Vector3.ZVector, DRAVEVIO.Robotics.Math.Vector3.YVector, DRAVEVIO.Robotics.Math.Vector3.XVector, DRAVEVIO.Robotics.Math.Vector3.XVector);
+                this._listBaseMatrix.Add(zAlongXFrame);
+                var zAlongYFrame = new DRAVEVIO.Robotics.Math.Matrix4(DRAVEVIO.Robotics.Math.Vector3.XVector, -DRAVEVIO.Robotics.Math.Vector3.ZVector, DRAVEVIO.Robotics.Math.Vector3.YVector, DRAVEVIO.Robotics.Math.Vector3.YVector);
+                this._listBaseMatrix.Add(zAlongYFrame);
+                var zAlongNegXFrame = new DRAVEVIO.Robotics.Math.Matrix4(DRAVEVIO.Robotics.Math.Vector3.ZVector, DRAVEVIO.Robotics.Math.Vector3.YVector, -DRAVEVIO.Robotics.Math.Vector3.XVector, -DRAVEVIO.Robotics.Math.Vector3.XVector);
+                this._listBaseMatrix.Add(zAlongNegXFrame);
+                var zAlongNegYFrame = new DRAVEVIO.Robotics.Math.Matrix4(DRAVEVIO.Robotics.Math.Vector3.XVector, DRAVEVIO.Robotics.Math.Vector3.ZVector, -DRAVEVIO.Robotics.Math.Vector3.YVector, -DRAVEVIO.Robotics.Math.Vector3.YVector);
+                this._listBaseMatrix.Add(zAlongNegYFrame);
             }
             else
             {                
-                var bch = new DRAVEVIO.Robotics.Math.Matrix4(DRAVEVIO.Robotics.Math.Vector3.XVector, DRAVEVIO.Robotics.Math.Vector3.YVector, DRAVEVIO.Robotics.Math.Vector3.ZVector, DRAVEVIO.Robotics.Math.Vector3.ZVector);
-                this._listBaseMatrix.Add(bch);
-                var vch = new DRAVEVIO.Robotics.Math.Matrix4(-DRAVEVIO.Robotics.Math.Vector3.ZVector, DRAVEVIO.Robotics.Math.Vector3.YVector, DRAVEVIO.Robotics.Math.Vector3.XVector, DRAVEVIO.Robotics.Math.Vector3.XVector); 
-                this._listBaseMatrix.Add(vch);
-                vch = new DRAVEVIO.Robotics.Math.Matrix4(-DRAVEVIO.Robotics.Math.Vector3.ZVector, -DRAVEVIO.Robotics.Math.Vector3.XVector, DRAVEVIO.Robotics.Math.Vector3.YVector, DRAVEVIO.Robotics.Math.Vector3.YVector); 
-                this._listBaseMatrix.Add(vch);
-                vch = new DRAVEVIO.Robotics.Math.Matrix4(-DRAVEVIO.Robotics.Math.Vector3.ZVector, -DRAVEVIO.Robotics.Math.Vector3.YVector, -DRAVEVIO.Robotics.Math.Vector3.XVector, -DRAVEVIO.Robotics.Math.Vector3.XVector); 
-                this._listBaseMatrix.Add(vch);
-                vch = new DRAVEVIO.Robotics.Math.Matrix4(-DRAVEVIO.Robotics.Math.Vector3.ZVector, DRAVEVIO.Robotics.Math.Vector3.XVector, -DRAVEVIO.Robotics.Math.Vector3.YVector, -DRAVEVIO.Robotics.Math.Vector3.YVector);    
-                this._listBaseMatrix.Add(vch);
+                var zUpFrame = new DRAVEVIO.Robotics.Math.Matrix4(DRAVEVIO.Robotics.Math.Vector3.XVector, DRAVEVIO.Robotics.Math.Vector3.YVector, DRAVEVIO.Robotics.Math.Vector3.ZVector, DRAVEVIO.Robotics.Math.Vector3.ZVector);
+                this._listBaseMatrix.Add(zUpFrame);
+                var sideFrame = new DRAVEVIO.Robotics.Math.Matrix4(-DRAVEVIO.Robotics.Math.Vector3.ZVector, DRAVEVIO.Robotics.Math.Vector3.YVector, DRAVEVIO.Robotics.Math.Vector3.XVector, DRAVEVIO.Robotics.Math.Vector3.XVector); 
+                this._listBaseMatrix.Add(sideFrame);
+                sideFrame = new DRAVEVIO.Robotics.Math.Matrix4(-DRAVEVIO.Robotics.Math.Vector3.ZVector, -DRAVEVIO.Robotics.Math.Vector3.XVector, DRAVEVIO.Robotics.Math.Vector3.YVector, DRAVEVIO.Robotics.Math.Vector3.YVector); 
+                this._listBaseMatrix.Add(sideFrame);
+                sideFrame = new DRAVEVIO.Robotics.Math.Matrix4(-DRAVEVIO.Robotics.Math.Vector3.ZVector, -DRAVEVIO.Robotics.Math.Vector3.YVector, -DRAVEVIO.Robotics.Math.Vector3.XVector, -DRAVEVIO.Robotics.Math.Vector3.XVector); 
+                this._listBaseMatrix.Add(sideFrame);
+                sideFrame = new DRAVEVIO.Robotics.Math.Matrix4(-DRAVEVIO.Robotics.Math.Vector3.ZVector, DRAVEVIO.Robotics.Math.Vector3.XVector, -DRAVEVIO.Robotics.Math.Vector3.YVector, -DRAVEVIO.Robotics.Math.Vector3.YVector);    
+                this._listBaseMatrix.Add(sideFrame);
             }
         }
 
@@ -273,7 +273,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 this._bSetPreviousTarget = true;
                 // Example: target z along (-1, 1, c) gives Index 1 and Angle π/4, so the turn is
                 // π/4 + π/2 = 3π/4, the azimuth of (-1, 1).
-                double rotatedAng = quadInfo.Angle + (double)quadInfo.Index * Math.PI / 2.0;
+                double rotatedAng = quadInfo.Angle + quadInfo.Index * Math.PI / 2.0;
                 mat.Rotate(mat.Translation, mat.GetAxisVector(DRAVEVIO.Robotics.Math.Axis.Z), rotatedAng);
             }
             mat = this.RotateMatrix(mat, targetZVec);
