@@ -26,8 +26,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
             // The as cast yields null when the active project is not a station, and reading
             // ActiveTask then throws; CheckStation tests for this case.
             Station stn = Project.ActiveProject as Station;
-            RsTask task = stn.ActiveTask;
-            return task;
+            return stn.ActiveTask;
         }
 
         /// <summary>
@@ -99,15 +98,15 @@ namespace DRAVEVIO.Robotics.Process.Machining
         public static RsToolData GetToolData(RsTask task, string toolName)
         {
             RsToolData data = null;
-            RsToolData t;
+            RsToolData tool;
             // Only declarations of type RsToolData are scanned, and String.Equals compares
             // ordinally, so case must match.
             foreach (RsDataDeclaration declare in task.FindDataDeclarationsByType(typeof(RsToolData)))
             {
-                t = (RsToolData)declare;
-                if (String.Equals(t.Name, toolName))
+                tool = (RsToolData)declare;
+                if (String.Equals(tool.Name, toolName))
                 {
-                    data = t;
+                    data = tool;
                     break;
                 }
             }
@@ -123,13 +122,13 @@ namespace DRAVEVIO.Robotics.Process.Machining
         public static List<RsWorkObject> GetAllWorkObjects(RsTask task)
         {
             List<RsWorkObject> wObjs = new List<RsWorkObject>();
-            RsWorkObject d;
+            RsWorkObject workObject;
             // Returns every work-object declaration of the task, in the order
             // FindDataDeclarationsByType gives them.
             foreach (RsDataDeclaration declare in task.FindDataDeclarationsByType(typeof(RsWorkObject)))
             {
-                d = (RsWorkObject)declare;
-                wObjs.Add(d);
+                workObject = (RsWorkObject)declare;
+                wObjs.Add(workObject);
             }
 
             return wObjs;
@@ -144,15 +143,15 @@ namespace DRAVEVIO.Robotics.Process.Machining
         public static RsWorkObject GetWorkObject(RsTask task, string wobjName)
         {
             RsWorkObject wObj = null;
-            RsWorkObject d;
+            RsWorkObject workObject;
             foreach (RsDataDeclaration declare in task.FindDataDeclarationsByType(typeof(RsWorkObject)))
             {
-                d = (RsWorkObject)declare;
+                workObject = (RsWorkObject)declare;
                 // An exact, case-sensitive match, and the first work object with that name is
                 // returned.
-                if (d.Name.Equals(wobjName))
+                if (workObject.Name.Equals(wobjName))
                 {
-                    wObj = d;
+                    wObj = workObject;
                     break;
                 }
             }
