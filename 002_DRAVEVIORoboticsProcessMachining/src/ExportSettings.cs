@@ -48,7 +48,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
 		/// </summary>
 		public static ExportRuleLibraryAtts Clone(this ExportRuleLibraryAtts settings)
 		{
-			ExportRuleLibraryAtts newClone = new ExportRuleLibraryAtts
+			return new ExportRuleLibraryAtts
 			{
 				_FileHead_Num = settings._FileHead_Num,
 				_SplitMainFileHead_Num = settings._SplitMainFileHead_Num,
@@ -61,7 +61,6 @@ namespace DRAVEVIO.Robotics.Process.Machining
 				_AxisAct_Num = settings._AxisAct_Num,
 				_AxisDeact_Num = settings._AxisDeact_Num
 			};
-			return newClone;
 		}
 
 		#endregion
@@ -131,31 +130,31 @@ namespace DRAVEVIO.Robotics.Process.Machining
 			settings.UseSpeed = false;
 			settings.MaxLineCountInSubFile = -1;
 			// Builds the default zone that Write_Zone declares in the program.
-			Zoneinfo _z = new Zoneinfo();
-			_z.Name = "customized_zone";
-			_z.PathTcpPath = 1.0;
-			_z.PathOrientation = 15.0;
-			_z.PathExiAxis = 15.0;
-			_z.Orientation = 1.5;
-			_z.LinearAxis = 15.0;
-			_z.RotatingAxis = 1.5;
-			settings.ZONE = _z;
+			Zoneinfo defaultZone = new Zoneinfo();
+			defaultZone.Name = "customized_zone";
+			defaultZone.PathTcpPath = 1.0;
+			defaultZone.PathOrientation = 15.0;
+			defaultZone.PathExiAxis = 15.0;
+			defaultZone.Orientation = 1.5;
+			defaultZone.LinearAxis = 15.0;
+			defaultZone.RotatingAxis = 1.5;
+			settings.ZONE = defaultZone;
 			// Zone holds the name that move instructions use for the zone, and it must match the
 			// name declared by ZONE, so both come from the same object.
-			settings.Zone = _z.Name;
+			settings.Zone = defaultZone.Name;
 		}
 
 		/// <summary>
 		/// Changes only the split limits and module and routine names, so zone, speed and
 		/// ShowToolAndWork keep their current values.
 		/// </summary>
-		public static void updateValuesforVCSimulation(this ExportUserDefinedAtts settings, string mname, string rname)
+		public static void updateValuesforVCSimulation(this ExportUserDefinedAtts settings, string moduleName, string routineName)
 		{
 			settings.Split = true;
 			settings.MaxType = 0;
 			settings.Max = 1500;
-			settings.ModuleName = mname;
-			settings.RoutineName = rname;
+			settings.ModuleName = moduleName;
+			settings.RoutineName = routineName;
 			settings.SubModuleName = "mVC_sim_m";
 			settings.SubRoutineName = "mVC_sim_r";
 			settings.UseSpeed = false;		
@@ -166,7 +165,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
 			// FileFord is read through its getter, so a source with no directory set gives the
 			// clone an explicit "HOME/" + ModuleName value. For example, with ModuleName "M1" the
 			// clone stores "HOME/M1" and no longer follows later changes to its own ModuleName.
-			ExportUserDefinedAtts newClone = new ExportUserDefinedAtts
+			return new ExportUserDefinedAtts
 			{
 				Max = settings.Max,
 				MaxType = settings.MaxType,
@@ -183,8 +182,6 @@ namespace DRAVEVIO.Robotics.Process.Machining
 				ZONE = settings.ZONE,
 				FileFord = settings.FileFord
 			};
-
-			return newClone;
 		}
 		#endregion
 
@@ -214,7 +211,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
 
 		public static ExportUserLocalAtts Clone(this ExportUserLocalAtts settings)
 		{
-			ExportUserLocalAtts newClone = new ExportUserLocalAtts
+			return new ExportUserLocalAtts
 			{
 				_strCurSpeed = settings._strCurSpeed,
 				_SplitNum = settings._SplitNum,
@@ -231,8 +228,6 @@ namespace DRAVEVIO.Robotics.Process.Machining
 				FirstOperation = settings.FirstOperation,
 				EndOperation = settings.EndOperation
 			};
-
-			return newClone;
 		}
 
 		#endregion
