@@ -147,10 +147,10 @@ namespace DRAVEVIO.Robotics.CAMConvert
             {
                 TargetInfo t = arrPoints[i];
                 //0.001是了为了将毫米换算成米
-                Vector3 pp = new Vector3(Convert.ToDouble(t.Mat.Translation.x) / 1000,
-                                             Convert.ToDouble(t.Mat.Translation.y) / 1000,
-                                             Convert.ToDouble(t.Mat.Translation.z) / 1000);
-                returnPoints[i] = pp;
+                Vector3 point = new Vector3(t.Mat.Translation.x / 1000,
+                                             t.Mat.Translation.y / 1000,
+                                             t.Mat.Translation.z / 1000);
+                returnPoints[i] = point;
             }
             return returnPoints;
         }
@@ -220,129 +220,129 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 #region 先添加坐标原点
                 Vector3 midPoint = list.midpoint;
                 double radis = list.radis;
-                Matrix4 teaching = list.origin;
+                Matrix4 wobjFrame = list.origin;
                 // Path centre in world coordinates, as a homogeneous point with w = 1 so it can
                 // serve as the translation column of a matrix.
-                Vector4 _vec = new Vector4(midPoint.TransformPoint(teaching, Matrix4.Identity), 1);
-                Vector4 _vec1 = teaching.x;
-                Vector4 _vec2 = teaching.y;
-                Vector4 _vec3 = teaching.z;
+                Vector4 center = new Vector4(midPoint.TransformPoint(wobjFrame, Matrix4.Identity), 1);
+                Vector4 wobjAxisX = wobjFrame.x;
+                Vector4 wobjAxisY = wobjFrame.y;
+                Vector4 wobjAxisZ = wobjFrame.z;
                 // Centre frame has the work object's axes and the path centre as origin; the
                 // circle and arcs below are drawn in it too.
-                Matrix4 origin = new Matrix4(_vec1, _vec2, _vec3, _vec);
+                Matrix4 origin = new Matrix4(wobjAxisX, wobjAxisY, wobjAxisZ, center);
                 // Marker size is radis/11; for example radis 0.55 gives 0.05, so its arrows reach
                 // 1.5 × 0.05 = 0.075 out from the marker origin.
                 _points.Add(new MatrixPointGraphic(origin, radis / 11));
                 #endregion
                 #region 再添加X坐标点
-                Vector4 _vec111 = new Vector4(midPoint.TransformPoint(teaching, Matrix4.Identity), 1);
+                Vector4 centerForPosX = new Vector4(midPoint.TransformPoint(wobjFrame, Matrix4.Identity), 1);
                 // This marker sits radis along the work object's +X from the centre, so it lies on
                 // the circle.
-                Vector4 _vec4 = _vec111 + teaching.x * radis;
-                Vector4 y;
-                Vector4 z;
-                Vector4 x;
+                Vector4 posXPoint = centerForPosX + wobjFrame.x * radis;
+                Vector4 posXAxisX;
+                Vector4 posXAxisY;
+                Vector4 posXAxisZ;
                 if (With_z)
                 {
-                    y = -teaching.z;
-                    z = -teaching.y;
-                    x = -teaching.x;
+                    posXAxisX = -wobjFrame.z;
+                    posXAxisY = -wobjFrame.y;
+                    posXAxisZ = -wobjFrame.x;
                 }
                 else
                 {
-                    y = -teaching.z;
-                    z = -teaching.y;
-                    x = -teaching.x;
+                    posXAxisX = -wobjFrame.z;
+                    posXAxisY = -wobjFrame.y;
+                    posXAxisZ = -wobjFrame.x;
                 }
                 // Matrix columns become the marker's X, Y and Z axes, so this marker's Z is -X of
                 // the work object, pointing back toward the centre.
-                Matrix4 targetX = new Matrix4(y, z, x, _vec4);
+                Matrix4 posXMarker = new Matrix4(posXAxisX, posXAxisY, posXAxisZ, posXPoint);
                 // Spins the marker about its own Z through its origin; With_angle is in degrees,
                 // so 90 becomes π/2 radians, and every marker gets the same spin.
-                targetX.Rotate(targetX.Translation, new Vector3(targetX.z), With_angle * System.Math.PI / 180);
-                _points.Add(new MatrixPointGraphic(targetX, radis / 11));
+                posXMarker.Rotate(posXMarker.Translation, new Vector3(posXMarker.z), With_angle * System.Math.PI / 180);
+                _points.Add(new MatrixPointGraphic(posXMarker, radis / 11));
 
-                Vector4 _vec11 = new Vector4(midPoint.TransformPoint(teaching, Matrix4.Identity), 1);
+                Vector4 centerForNegY = new Vector4(midPoint.TransformPoint(wobjFrame, Matrix4.Identity), 1);
                 // Marker at -Y with its Z along +Y, again facing the centre.
-                Vector4 _vec5 = _vec11 - teaching.y * radis;
-                Vector4 d;
-                Vector4 e;
-                Vector4 f;
+                Vector4 negYPoint = centerForNegY - wobjFrame.y * radis;
+                Vector4 negYAxisX;
+                Vector4 negYAxisY;
+                Vector4 negYAxisZ;
                 if (With_z)
                 {
-                    d = teaching.x;
-                    e = -teaching.z;
-                    f = teaching.y;
+                    negYAxisX = wobjFrame.x;
+                    negYAxisY = -wobjFrame.z;
+                    negYAxisZ = wobjFrame.y;
                 }
                 else
                 {
-                    d = -teaching.z;
-                    e = -teaching.x;
-                    f = teaching.y;
+                    negYAxisX = -wobjFrame.z;
+                    negYAxisY = -wobjFrame.x;
+                    negYAxisZ = wobjFrame.y;
                 }
-                Matrix4 targetY = new Matrix4(d, e, f, _vec5);
-                targetY.Rotate(targetY.Translation, new Vector3(targetY.z), With_angle * System.Math.PI / 180);
-                _points.Add(new MatrixPointGraphic(targetY, radis / 11));
+                Matrix4 negYMarker = new Matrix4(negYAxisX, negYAxisY, negYAxisZ, negYPoint);
+                negYMarker.Rotate(negYMarker.Translation, new Vector3(negYMarker.z), With_angle * System.Math.PI / 180);
+                _points.Add(new MatrixPointGraphic(negYMarker, radis / 11));
                 #endregion
                 #region 再添加Y坐标点
-                Vector4 _vec11X = new Vector4(midPoint.TransformPoint(teaching, Matrix4.Identity), 1);
+                Vector4 centerForNegX = new Vector4(midPoint.TransformPoint(wobjFrame, Matrix4.Identity), 1);
                 // Marker at -X with its Z along +X of the work object, facing the centre.
-                Vector4 Xz = _vec11X - teaching.x * radis;
-                Vector4 Za;
-                Vector4 Zy;
-                Vector4 Zz;
+                Vector4 negXPoint = centerForNegX - wobjFrame.x * radis;
+                Vector4 negXAxisX;
+                Vector4 negXAxisY;
+                Vector4 negXAxisZ;
                 if (With_z)
                 {
-                    Za = teaching.z;
-                    Zy = -teaching.y;
-                    Zz = teaching.x;
+                    negXAxisX = wobjFrame.z;
+                    negXAxisY = -wobjFrame.y;
+                    negXAxisZ = wobjFrame.x;
                 }
                 else
                 {
-                    Za = -teaching.z;
-                    Zy = teaching.y;
-                    Zz = teaching.x;
+                    negXAxisX = -wobjFrame.z;
+                    negXAxisY = wobjFrame.y;
+                    negXAxisZ = wobjFrame.x;
                 }
-                Matrix4 pointZ = new Matrix4(Za, Zy, Zz, Xz);
-                pointZ.Rotate(pointZ.Translation, new Vector3(pointZ.z), With_angle * System.Math.PI / 180);
-                _points.Add(new MatrixPointGraphic(pointZ, radis / 11));
+                Matrix4 negXMarker = new Matrix4(negXAxisX, negXAxisY, negXAxisZ, negXPoint);
+                negXMarker.Rotate(negXMarker.Translation, new Vector3(negXMarker.z), With_angle * System.Math.PI / 180);
+                _points.Add(new MatrixPointGraphic(negXMarker, radis / 11));
             
-            Vector4 _vec11x = new Vector4(midPoint.TransformPoint(teaching, Matrix4.Identity), 1);
+            Vector4 centerForPosY = new Vector4(midPoint.TransformPoint(wobjFrame, Matrix4.Identity), 1);
             // Marker at +Y with its Z along -Y, facing the centre.
-            Vector4 y_1 = _vec11x + teaching.y * radis;
-            Vector4 rbase;
-            Vector4 z_2;
-            Vector4 zz;
+            Vector4 posYPoint = centerForPosY + wobjFrame.y * radis;
+            Vector4 posYAxisX;
+            Vector4 posYAxisY;
+            Vector4 posYAxisZ;
             if (With_z)
                 {
-                    rbase = teaching.x;
-                    z_2 = teaching.z;
-                    zz = -teaching.y;
+                    posYAxisX = wobjFrame.x;
+                    posYAxisY = wobjFrame.z;
+                    posYAxisZ = -wobjFrame.y;
                 }
                 else
                 {
-                    rbase = teaching.x;
-                    z_2 = teaching.z;
-                    zz = -teaching.y;
+                    posYAxisX = wobjFrame.x;
+                    posYAxisY = wobjFrame.z;
+                    posYAxisZ = -wobjFrame.y;
                 }
-                Matrix4 targetY_y = new Matrix4(rbase, z_2, zz, y_1);
-                targetY_y.Rotate(targetY_y.Translation, new Vector3(targetY_y.z), With_angle * System.Math.PI / 180);
-                _points.Add(new MatrixPointGraphic(targetY_y, radis / 11));
+                Matrix4 posYMarker = new Matrix4(posYAxisX, posYAxisY, posYAxisZ, posYPoint);
+                posYMarker.Rotate(posYMarker.Translation, new Vector3(posYMarker.z), With_angle * System.Math.PI / 180);
+                _points.Add(new MatrixPointGraphic(posYMarker, radis / 11));
             
                 #endregion
-                Vector4 _vec11y = new Vector4(midPoint.TransformPoint(teaching, Matrix4.Identity), 1);
+                Vector4 centerForPosZ = new Vector4(midPoint.TransformPoint(wobjFrame, Matrix4.Identity), 1);
                 // Marker above the centre along +Z with its Z along -Z, pointing back down; its
                 // matrix is always built but it is added only when With_z is true.
-                Vector4 _ft3 = _vec11y + teaching.z * radis * 1;
+                Vector4 posZPoint = centerForPosZ + wobjFrame.z * radis * 1;
 
-                Vector4 aab = teaching.x;
-                Vector4 dravevio = -teaching.y;
-                Vector4 acc = -teaching.z;
-                Matrix4 targetY_yy = new Matrix4(aab, dravevio, acc, _ft3);
-                targetY_yy.Rotate(targetY_yy.Translation, new Vector3(targetY_yy.z), With_angle * System.Math.PI / 180);
+                Vector4 posZAxisX = wobjFrame.x;
+                Vector4 dravevio = -wobjFrame.y;
+                Vector4 posZAxisZ = -wobjFrame.z;
+                Matrix4 posZMarker = new Matrix4(posZAxisX, dravevio, posZAxisZ, posZPoint);
+                posZMarker.Rotate(posZMarker.Translation, new Vector3(posZMarker.z), With_angle * System.Math.PI / 180);
                 if (With_z)
                 {
-                    _points.Add(new MatrixPointGraphic(targetY_yy, radis / 11));
+                    _points.Add(new MatrixPointGraphic(posZMarker, radis / 11));
 
                 }
                 //添加中轴
@@ -377,7 +377,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 DeletePrewviewAxisPoints();
             }
             int i = 0;
-            Matrix4 teaching = this.list.origin;
+            Matrix4 wobjFrame = this.list.origin;
             // Steps through every tenth target; for example 25 targets get markers at indexes 0,
             // 10 and 20.
             for (i = 0; i < list.list.Count; i += 10)
@@ -388,7 +388,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 Vector3 _pos = target.Mat.Translation/1000;
                 // Keeps the target's own orientation columns and maps only its position from the
                 // work object frame into world coordinates.
-                Matrix4 _mat = new Matrix4(target.Mat.x, target.Mat.y, target.Mat.z, new Vector4(_pos.TransformPoint(teaching, Matrix4.Identity), 1));
+                Matrix4 _mat = new Matrix4(target.Mat.x, target.Mat.y, target.Mat.z, new Vector4(_pos.TransformPoint(wobjFrame, Matrix4.Identity), 1));
                 _mat.Rotate(_mat.Translation, new Vector3(_mat.z), With_angle * System.Math.PI / 180);
 
                 // Fixed marker size of 0.01, whatever the value of radis.
@@ -410,10 +410,10 @@ namespace DRAVEVIO.Robotics.CAMConvert
             {
                 DeletePrewviewAxisPoints();
             }
-            Matrix4 teaching = this.list.origin;
+            Matrix4 wobjFrame = this.list.origin;
             TargetInfo target = this.list.list[0];
             Vector3 _pos = this.list.list[0].Mat.Translation / 1000;
-            Matrix4 _mat = new Matrix4(target.Mat.x, target.Mat.y, target.Mat.z, new Vector4(_pos.TransformPoint(teaching, Matrix4.Identity), 1));
+            Matrix4 _mat = new Matrix4(target.Mat.x, target.Mat.y, target.Mat.z, new Vector4(_pos.TransformPoint(wobjFrame, Matrix4.Identity), 1));
             _mat.Rotate(_mat.Translation, new Vector3(_mat.z), With_angle * System.Math.PI / 180);
             this._points.Add(new MatrixPointGraphic(_mat, 0.1));
             Points_Show = true;
@@ -627,8 +627,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             get
             {
                 Station activeStation = Project.ActiveProject as Station;
-                Matrix4 workObjectMatrix = activeStation.ActiveTask.ActiveWorkObject.ObjectFrame.GlobalMatrix;
-                return workObjectMatrix;
+                return activeStation.ActiveTask.ActiveWorkObject.ObjectFrame.GlobalMatrix;
             }
         }
         /// <summary>
@@ -646,11 +645,11 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 midpoint = GetMidPoint();
                 Vector3 minpoint = GetMinPoint();
                 Vector3 maxpoint = GetMaxPoint();
-                Vector3 midtemp = midpoint - minpoint;
-                Vector3 maxtemp = midpoint - maxpoint;
-                double lengthmid = midtemp.Length();
-                double lengthmax = maxtemp.Length();
-                radis = lengthmid > lengthmax ? lengthmid : lengthmax;
+                Vector3 minToMid = midpoint - minpoint;
+                Vector3 maxToMid = midpoint - maxpoint;
+                double distToMin = minToMid.Length();
+                double distToMax = maxToMid.Length();
+                radis = distToMin > distToMax ? distToMin : distToMax;
                 if (radis < 0.1)
                 {
                     radis = 0.1;
@@ -680,8 +679,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             translationX /= list.Count;
             translationY /= list.Count;
             translationZ /= list.Count;
-            Vector3 vect = new Vector3(translationX / 1000, translationY / 1000, translationZ / 1000);
-            return vect;
+            return new Vector3(translationX / 1000, translationY / 1000, translationZ / 1000);
         }
 
         /// <summary>
@@ -704,8 +702,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 if (translationZ > t.Mat.Translation.z)
                     translationZ = t.Mat.Translation.z;
             }
-            Vector3 vect = new Vector3(translationX / 1000, translationY / 1000, translationZ / 1000);
-            return vect;
+            return new Vector3(translationX / 1000, translationY / 1000, translationZ / 1000);
         }
 
         /// <summary>
@@ -728,8 +725,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 if (translationZ < t.Mat.Translation.z)
                     translationZ = t.Mat.Translation.z;
             }
-            Vector3 vect = new Vector3(translationX / 1000, translationY / 1000, translationZ / 1000);
-            return vect;
+            return new Vector3(translationX / 1000, translationY / 1000, translationZ / 1000);
         }
     }
 
