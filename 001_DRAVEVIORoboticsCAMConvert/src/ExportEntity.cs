@@ -275,9 +275,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 AddToNameTypeList(totalName, zone.Value.Name, "Zone Data");
             }
 
-            string output = SyntaxChecker.CheckDuplicateName(totalName);
-
-            return output;
+            return SyntaxChecker.CheckDuplicateName(totalName);
         }
 
         /// <summary>
@@ -287,11 +285,11 @@ namespace DRAVEVIO.Robotics.CAMConvert
         /// </summary>
         public static bool m_boxMaxLine_Check(string maxline)
         {
-            int num;
+            int maxLines;
 
-            if (int.TryParse(maxline, out num))
+            if (int.TryParse(maxline, out maxLines))
             {
-                if (num > 200)
+                if (maxLines > 200)
                 {
                     return true;
                 }
@@ -304,13 +302,13 @@ namespace DRAVEVIO.Robotics.CAMConvert
         /// Same rule as the line check but with a limit of 10: the size limit must parse as an int
         /// above 10.
         /// </summary>
-        public static bool m_boxMaxSize_Check(string maxline)
+        public static bool m_boxMaxSize_Check(string maxSizeText)
         {
-            int num;
+            int maxSize;
 
-            if (int.TryParse(maxline, out num))
+            if (int.TryParse(maxSizeText, out maxSize))
             {
-                if (num > 10)
+                if (maxSize > 10)
                 {
                     return true;
                 }
@@ -334,11 +332,11 @@ namespace DRAVEVIO.Robotics.CAMConvert
         /// </summary>
         public static string CheckSettings()
         {
-            string str = string.Empty;
+            string message = string.Empty;
             if ((CAMConvertMainDatas.Instance.RobotGroupRoot.GetToolPath() == null) || (CAMConvertMainDatas.Instance.RobotGroupRoot.GetToolPath().Count == 0))
             {
-                str = ResManager.GetString("TXT_WARNING_INPUT_ERROR");
-                return str;
+                message = ResManager.GetString("TXT_WARNING_INPUT_ERROR");
+                return message;
             }
 
             // The limit is stored as an int but checked through its string form, and MaxType
@@ -347,16 +345,16 @@ namespace DRAVEVIO.Robotics.CAMConvert
             {
                 if (!m_boxMaxLine_Check(UIItems.Instance.Generator._ExportSettings.exportUserDefinedAtts.Max.ToString()))
                 {
-                    str = ResManager.GetString("TXT_WARNING_MAX_LINE_ERROR");
-                    return str;
+                    message = ResManager.GetString("TXT_WARNING_MAX_LINE_ERROR");
+                    return message;
                 }
             }
             else
             {
                 if (!m_boxMaxSize_Check(UIItems.Instance.Generator._ExportSettings.exportUserDefinedAtts.Max.ToString()))
                 {
-                    str = ResManager.GetString("TXT_WARNING_MAX_SIZE_ERROR");
-                    return str;
+                    message = ResManager.GetString("TXT_WARNING_MAX_SIZE_ERROR");
+                    return message;
                 }
             }
 
@@ -364,8 +362,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
             string result = SyntaxChecker.Check(InputType.ProgramDescription, UIItems.Instance.Generator._ExportSettings.exportBaseAtts._fileFord);
             if (result != string.Empty)
             {
-                str = ResManager.GetString("TXT_WARNING_FOLDER_ERROR") + ", " + result;
-                return str;
+                message = ResManager.GetString("TXT_WARNING_FOLDER_ERROR") + ", " + result;
+                return message;
             }
 
             // Module and routine names are checked with the same InputType.MouldName rule. A
@@ -373,26 +371,26 @@ namespace DRAVEVIO.Robotics.CAMConvert
             result = SyntaxChecker.Check(InputType.MouldName, UIItems.Instance.Generator._ExportSettings.exportUserDefinedAtts.ModuleName);
             if (result != string.Empty)
             {
-                str = ResManager.GetString("TXT_WARNING_MODULE_ERROR") + ", " + result;
-                return str;
+                message = ResManager.GetString("TXT_WARNING_MODULE_ERROR") + ", " + result;
+                return message;
             }
 
             result = SyntaxChecker.Check(InputType.MouldName, UIItems.Instance.Generator._ExportSettings.exportUserDefinedAtts.RoutineName);
             if (result != string.Empty)
             {
-                str = ResManager.GetString("TXT_WARNING_ROUTINE_ERROR") + ", " + result;
-                return str;
+                message = ResManager.GetString("TXT_WARNING_ROUTINE_ERROR") + ", " + result;
+                return message;
             }
 
             // The main module and main routine must not share a name. For example, module "Main"
             // with routine "Main" fails here.
-            List<string> list = new List<string>();
-            list.Add(UIItems.Instance.Generator._ExportSettings.exportUserDefinedAtts.ModuleName);
-            list.Add(UIItems.Instance.Generator._ExportSettings.exportUserDefinedAtts.RoutineName);
-            if (!CheckName(list))
+            List<string> names = new List<string>();
+            names.Add(UIItems.Instance.Generator._ExportSettings.exportUserDefinedAtts.ModuleName);
+            names.Add(UIItems.Instance.Generator._ExportSettings.exportUserDefinedAtts.RoutineName);
+            if (!CheckName(names))
             {
-                str = ResManager.GetString("TXT_WARNING_NAME_SAME_ERROR");
-                return str;
+                message = ResManager.GetString("TXT_WARNING_NAME_SAME_ERROR");
+                return message;
             }
             return null;
         }
@@ -463,8 +461,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 Directory.CreateDirectory(path);
             }
 
-            string[] length = Directory.GetFiles(path, "*.mod");
-            if (length.Length > 0)
+            string[] modFiles = Directory.GetFiles(path, "*.mod");
+            if (modFiles.Length > 0)
             {
                 return false;
             }
@@ -528,9 +526,9 @@ namespace DRAVEVIO.Robotics.CAMConvert
             }
 
             // A program group is listed in the warning if any of its operations has not been
-            // converted or it contains an expired operation. flag records whether any group was
-            // listed.
-            bool flag = true;
+            // converted or it contains an expired operation. allGroupsReady turns false when any group
+            // is listed.
+            bool allGroupsReady = true;
             string operationWarning = ResManager.GetString("TXT_WARNING_EXPORT_SOME_OPERATION_NOT_READY") + "\n";
 
 
@@ -548,11 +546,11 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 if ((!isConverted) || pgG.IsExpiredOperationIncluded()) 
                 {
                     operationWarning += "\n" + pgG.Name;
-                    flag = false;
+                    allGroupsReady = false;
                 }
             }
 
-            if (!flag)
+            if (!allGroupsReady)
             {
                 // Answering Yes returns null without exporting; No continues the export with the
                 // listed groups as they are.
@@ -566,8 +564,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
             // Output goes to a subfolder named after the main module. CheckFolder runs before the
             // name check, so this folder is created even when the name check then stops the
             // export.
-            string str3 = Path.Combine(UIItems.Instance.Generator._ExportSettings.exportBaseAtts._fileFord, UIItems.Instance.Generator._ExportSettings.exportUserDefinedAtts.ModuleName);
-            bool exsit = CheckFolder(str3);
+            string moduleFolder = Path.Combine(UIItems.Instance.Generator._ExportSettings.exportBaseAtts._fileFord, UIItems.Instance.Generator._ExportSettings.exportUserDefinedAtts.ModuleName);
+            bool noModFiles = CheckFolder(moduleFolder);
 
             string AdditionMessage = CheckDuplicateName(false);
             if (AdditionMessage != string.Empty)
@@ -578,7 +576,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
             // When .mod files already exist, the export continues only if FrmCheckFolder returns
             // Yes; otherwise nothing is written.
-            if (!exsit)
+            if (!noModFiles)
             {
                 FrmCheckFolder dialog = new FrmCheckFolder();
                 if (dialog.ShowDialog() == DialogResult.Yes)
@@ -588,7 +586,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                     CCCalibrationFormatter formatter = new CCCalibrationFormatter(CAMConvertMainDatas.Instance.RobotGroupRoot.Property.CalibrationCollection);
                     formatter.ToFile(UIItems.Instance.Generator._ExportSettings);
                     string exportResult = ExportHelper.ExportResult(UIItems.Instance.Generator);
-                    ShowDialog(exportResult, str3);
+                    ShowDialog(exportResult, moduleFolder);
                 }
                 return null;
             }
@@ -599,8 +597,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
             UIItems.Instance.Generator.GenerateRapid(CAMConvertMainDatas.Instance.RobotGroupRoot.RgData, UICAMConverterSettings.Instance.Options.CustomSpeedList);
             CCCalibrationFormatter formatterCalibration = new CCCalibrationFormatter(CAMConvertMainDatas.Instance.RobotGroupRoot.Property.CalibrationCollection);
             formatterCalibration.ToFile(UIItems.Instance.Generator._ExportSettings);
-            string info2 = ExportHelper.ExportResult(UIItems.Instance.Generator);
-            ShowDialog(info2, str3);
+            string exportSummary = ExportHelper.ExportResult(UIItems.Instance.Generator);
+            ShowDialog(exportSummary, moduleFolder);
             return null;
         }
     }
