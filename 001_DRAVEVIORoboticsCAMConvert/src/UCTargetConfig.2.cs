@@ -391,17 +391,17 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 }
                 // Track only: 230 + 26 = 256. Both controls: 180 + 230 + 26 = 436, so the height
                 // also covers the rotary table above the track control.
-                int height1 = _linearTrackControl.Height + height;
+                int tabHeight = _linearTrackControl.Height + height;
                 if(rotation)
                 {
                     if(rail)
                     {
-                        height1 = _linearTrackControl.Location.Y + _linearTrackControl.Height + height;
+                        tabHeight = _linearTrackControl.Location.Y + _linearTrackControl.Height + height;
                     }
                 }
                 
                 this.m_tab.Bounds = new Rectangle(p,
-                                                  new System.Drawing.Size(width, height1));
+                                                  new System.Drawing.Size(width, tabHeight));
                 // Redraws the external axis preview for the tab just shown.
                 this.OnLinearTrackUpdate();
             }
@@ -625,34 +625,34 @@ namespace DRAVEVIO.Robotics.CAMConvert
                         // and its position mapped through the active work object frame.
                         var station = Station.ActiveProject as Station;
 
-                        var wobj0Frame = station.ActiveTask.ActiveWorkObject.ObjectFrame.GlobalMatrix;
+                        var activeWobjFrame = station.ActiveTask.ActiveWorkObject.ObjectFrame.GlobalMatrix;
                         var toolTip0 = _targets[0];
 
                         var tooltip0Position = toolTip0.Mat.Translation / 1000;
-                        var wobjFrame = new Matrix4(toolTip0.Mat.x, toolTip0.Mat.y, toolTip0.Mat.z, new Vector4(tooltip0Position.TransformPoint(wobj0Frame, Matrix4.Identity), 1));
+                        var firstTargetFrame = new Matrix4(toolTip0.Mat.x, toolTip0.Mat.y, toolTip0.Mat.z, new Vector4(tooltip0Position.TransformPoint(activeWobjFrame, Matrix4.Identity), 1));
 
-                        var radianG1 = (double)_rotaryTableControl.m_numValue.Value;
+                        var angleDegrees = (double)_rotaryTableControl.m_numValue.Value;
                         var g1Plane = new Vector3(1, 0, 0);
                         // The angle field is in degrees and turned into a unit direction in the XY
                         // plane: 90 gives (cos 90°, sin 90°, 0) = (0, 1, 0) before the work object
                         // rotation is applied.
-                        g1Plane.x = System.Math.Cos(radianG1 * System.Math.PI / 180);
-                        g1Plane.y = System.Math.Sin(radianG1 * System.Math.PI / 180);
-                        var g1Dir = g1Plane.TransformVector(wobj0Frame, Matrix4.Identity);
-                        GraphicDraw.Instance.DrawPrewviewDotLine(wobjFrame, g1Dir, 1);
+                        g1Plane.x = System.Math.Cos(angleDegrees * System.Math.PI / 180);
+                        g1Plane.y = System.Math.Sin(angleDegrees * System.Math.PI / 180);
+                        var g1Dir = g1Plane.TransformVector(activeWobjFrame, Matrix4.Identity);
+                        GraphicDraw.Instance.DrawPrewviewDotLine(firstTargetFrame, g1Dir, 1);
                     }
                     else if (_rotaryTableControl.m_comType.SelectedIndex == 1)
                     {
                         // Mode 1: the line starts at the active work object frame itself.
-                        var station1 = Station.ActiveProject as Station;
+                        var station = Station.ActiveProject as Station;
 
-                        var positioner = station1.ActiveTask.ActiveWorkObject.ObjectFrame.GlobalMatrix;
+                        var positioner = station.ActiveTask.ActiveWorkObject.ObjectFrame.GlobalMatrix;
                         var toolTip0 = _targets[0];
 
-                        var radianG1 = (double)_rotaryTableControl.m_numValue.Value;
+                        var angleDegrees = (double)_rotaryTableControl.m_numValue.Value;
                         var g1Plane = new Vector3(1, 0, 0);
-                        g1Plane.x = System.Math.Cos(radianG1 * System.Math.PI / 180);
-                        g1Plane.y = System.Math.Sin(radianG1 * System.Math.PI / 180);
+                        g1Plane.x = System.Math.Cos(angleDegrees * System.Math.PI / 180);
+                        g1Plane.y = System.Math.Sin(angleDegrees * System.Math.PI / 180);
                         var g1Dir = g1Plane.TransformVector(positioner, Matrix4.Identity);
                         GraphicDraw.Instance.DrawPrewviewDotLine(positioner, g1Dir, 1);
                     }
@@ -756,17 +756,17 @@ namespace DRAVEVIO.Robotics.CAMConvert
                     {
                         // Strategy 2: the carriage moves between the first and last target
                         // offsets; the camera focus is their midpoint.
-                        var m0 = sliderBase;
-                        m0.TranslateLocal(_linearTrackControl.FirstTargetOffset / 1000, 0, rz - sliderBase.Translation.z);
+                        var firstCarriage = sliderBase;
+                        firstCarriage.TranslateLocal(_linearTrackControl.FirstTargetOffset / 1000, 0, rz - sliderBase.Translation.z);
 
-                        var m1 = sliderBase;
-                        m1.TranslateLocal(_linearTrackControl.LastTargetOffset / 1000, 0, rz - sliderBase.Translation.z);
+                        var lastCarriage = sliderBase;
+                        lastCarriage.TranslateLocal(_linearTrackControl.LastTargetOffset / 1000, 0, rz - sliderBase.Translation.z);
 
-                        focus = (m0.Translation + m1.Translation) / 2;
+                        focus = (firstCarriage.Translation + lastCarriage.Translation) / 2;
 
                         // Links bend at a y halfway between the carriage line and the mean
-                        // envelope y: with m0.y 0 and mean y 2, midY is 1.
-                        var midY = m0.Translation.y + (points.Average(item => item.y) - m0.Translation.y) / 2;
+                        // envelope y: with firstCarriage.y 0 and mean y 2, midY is 1.
+                        var midY = firstCarriage.Translation.y + (points.Average(item => item.y) - firstCarriage.Translation.y) / 2;
                         var midPoints = new List<Vector3>();
                         foreach (var p in points)
                         {
@@ -775,7 +775,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
                         // Carriage markers are spaced equally between the two end positions; the
                         // loop below takes one marker for each envelope point.
-                        var alignPoses = LinearTrackHelper.SplitLineEqually(m0.Translation, m1.Translation, 4);
+                        var alignPoses = LinearTrackHelper.SplitLineEqually(firstCarriage.Translation, lastCarriage.Translation, 4);
 
                         SetOffsetForLinearTrack(alignPoses[0].x - sliderBase.Translation.x);
 
@@ -851,7 +851,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
             _tcOptimizer.CalculateData(tmpSetting, out score, out orders);
 
-            _toolAxisControl.UpdatePolygon((double)_tcOptimizer.SampleStep, score, orders);
+            _toolAxisControl.UpdatePolygon(_tcOptimizer.SampleStep, score, orders);
         }
 
         /// <summary>
