@@ -192,20 +192,20 @@ namespace DRAVEVIO.Robotics.CAMConvert
             GCodeParser parser = CAMConvertHandlers.Instance.Parser as GCodeParser;
             if (_machineGroup.Visible)
             {
-                Kin5AxisCNCM.RotoaryAxisType type4 = Kin5AxisCNCM.RotoaryAxisType.Head;
-                Kin5AxisCNCM.RotoaryAxisType type5 = Kin5AxisCNCM.RotoaryAxisType.Table;
+                Kin5AxisCNCM.RotoaryAxisType axis4Type = Kin5AxisCNCM.RotoaryAxisType.Head;
+                Kin5AxisCNCM.RotoaryAxisType axis5Type = Kin5AxisCNCM.RotoaryAxisType.Table;
                 switch (MachineType)
                 {
-                    case Kin5AxisCNCM.MachineType._5_Axis_Dual_Head: type5 = Kin5AxisCNCM.RotoaryAxisType.Head; break;
-                    case Kin5AxisCNCM.MachineType._5_Axis_Dual_Table: type4 = Kin5AxisCNCM.RotoaryAxisType.Table; break;
-                    case Kin5AxisCNCM.MachineType._4_Axis_Head: type5 = Kin5AxisCNCM.RotoaryAxisType.None; break;
-                    case Kin5AxisCNCM.MachineType._4_Axis_Table: type4 = Kin5AxisCNCM.RotoaryAxisType.Table; type5 = Kin5AxisCNCM.RotoaryAxisType.None; break;
+                    case Kin5AxisCNCM.MachineType._5_Axis_Dual_Head: axis5Type = Kin5AxisCNCM.RotoaryAxisType.Head; break;
+                    case Kin5AxisCNCM.MachineType._5_Axis_Dual_Table: axis4Type = Kin5AxisCNCM.RotoaryAxisType.Table; break;
+                    case Kin5AxisCNCM.MachineType._4_Axis_Head: axis5Type = Kin5AxisCNCM.RotoaryAxisType.None; break;
+                    case Kin5AxisCNCM.MachineType._4_Axis_Table: axis4Type = Kin5AxisCNCM.RotoaryAxisType.Table; axis5Type = Kin5AxisCNCM.RotoaryAxisType.None; break;
                 }
                 Kin5AxisCNCM.Kin5AxisData data = new Kin5AxisCNCM.Kin5AxisData();
                 data.Type = MachineType;
                 data.pivot_distance = PivotLength;
-                SetAxis(data.Axis4, _digest.AxisList.Count > 0 ? _digest.AxisList[0] : string.Empty, type4, Axis4Rotation);
-                SetAxis(data.Axis5, _digest.AxisList.Count > 1 && type5 != Kin5AxisCNCM.RotoaryAxisType.None ? _digest.AxisList[1] : string.Empty, type5, Axis5Rotation);
+                SetAxis(data.Axis4, _digest.AxisList.Count > 0 ? _digest.AxisList[0] : string.Empty, axis4Type, Axis4Rotation);
+                SetAxis(data.Axis5, _digest.AxisList.Count > 1 && axis5Type != Kin5AxisCNCM.RotoaryAxisType.None ? _digest.AxisList[1] : string.Empty, axis5Type, Axis5Rotation);
                 if (parser != null)
                 {
                     parser.MachineData = data;
