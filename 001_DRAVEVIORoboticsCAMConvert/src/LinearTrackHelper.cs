@@ -84,7 +84,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             double partLenght = (end.x - start.x) / (partNumber -1);
             result.Add(start);
 
-            double length = partLenght;
+            double cutDistance = partLenght;
             //X direction move positive or negtive
             if (partLenght > 0)
             {
@@ -93,18 +93,18 @@ namespace DRAVEVIO.Robotics.CAMConvert
                     //find what Segment the point will be cuted.
                     for (int j = 1; j < envelopLine.Count; j++)
                     {
-                        Vector3 start1 = envelopLine[j - 1];
-                        Vector3 end1 = envelopLine[j];
+                        Vector3 segmentStart = envelopLine[j - 1];
+                        Vector3 segmentEnd = envelopLine[j];
 
-                        if (start1.x - start.x < length && end1.x - start.x >= length)
+                        if (segmentStart.x - start.x < cutDistance && segmentEnd.x - start.x >= cutDistance)
                         {
-                            Vector3 diff = end1 - start1;
+                            Vector3 diff = segmentEnd - segmentStart;
                             // The cut point is interpolated by x: a segment from x 0.5 to 1.5 with
                             // a cut at 1 gives factor 0.5, the segment's midpoint. A cut that falls
                             // exactly on a vertex is taken from the segment that ends there.
-                            result.Add(start1 + (diff) * ((start.x + length - start1.x) / diff.x));
-                            //move to next length
-                            length += partLenght;
+                            result.Add(segmentStart + (diff) * ((start.x + cutDistance - segmentStart.x) / diff.x));
+                            //move to next cutDistance
+                            cutDistance += partLenght;
                             break;
                         }
                     }
@@ -117,15 +117,15 @@ namespace DRAVEVIO.Robotics.CAMConvert
                     //find what Segment the point will be cuted.
                     for (int j = 1; j < envelopLine.Count; j++)
                     {
-                        Vector3 start1 = envelopLine[j - 1];
-                        Vector3 end1 = envelopLine[j];
+                        Vector3 segmentStart = envelopLine[j - 1];
+                        Vector3 segmentEnd = envelopLine[j];
 
-                        if (start1.x - start.x > length && end1.x - start.x <= length)
+                        if (segmentStart.x - start.x > cutDistance && segmentEnd.x - start.x <= cutDistance)
                         {
-                            Vector3 diff = end1 - start1;
-                            result.Add(start1 + (diff) * ((start.x + length - start1.x) / diff.x));
-                            //move to next length
-                            length += partLenght;
+                            Vector3 diff = segmentEnd - segmentStart;
+                            result.Add(segmentStart + (diff) * ((start.x + cutDistance - segmentStart.x) / diff.x));
+                            //move to next cutDistance
+                            cutDistance += partLenght;
                             break;
                         }
                     }
