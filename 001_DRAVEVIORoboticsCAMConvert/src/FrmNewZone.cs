@@ -120,12 +120,12 @@ namespace DRAVEVIO.Robotics.CAMConvert
        
         private void button1_Click(object sender, EventArgs e)
         {
-            string str;
+            string message;
             // Any non-empty string returned by the name check counts as a rejected name.
             if (SyntaxChecker.Check(InputType.MouldName, this._zoneName.Text) != string.Empty)
             {
-                str = ResManager.GetString("EXPORT_ZONE_NAME_ERROR");
-                MessageBox.Show(str);
+                message = ResManager.GetString("EXPORT_ZONE_NAME_ERROR");
+                MessageBox.Show(message);
                 return;
             }
 
@@ -133,8 +133,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
             // case-sensitive match.
             if (this._zone == null && this._list.Contains(this._zoneName.Text))
             {
-                str = ResManager.GetString("EXPORT_ZONE_NAME_SAME");
-                MessageBox.Show(str);
+                message = ResManager.GetString("EXPORT_ZONE_NAME_SAME");
+                MessageBox.Show(message);
                 return;
             }
 
@@ -143,43 +143,43 @@ namespace DRAVEVIO.Robotics.CAMConvert
             double val = 0;
             if (!double.TryParse(this.m_textTCPpath.Text, out val))
             {
-                str = ResManager.GetString("EXPORT_ZONE_PATHTCP_ERROR");
-                MessageBox.Show(str);
+                message = ResManager.GetString("EXPORT_ZONE_PATHTCP_ERROR");
+                MessageBox.Show(message);
                 return;
             }
 
             if (!double.TryParse(this.m_textPOrientation.Text, out val))
             {
-                str = ResManager.GetString("EXPORT_ZONE_PATHORI_ERROR");
-                MessageBox.Show(str);
+                message = ResManager.GetString("EXPORT_ZONE_PATHORI_ERROR");
+                MessageBox.Show(message);
                 return;
             }
 
             if (!double.TryParse(this.m_textPExi.Text, out val))
             {
-                str = ResManager.GetString("EXPORT_ZONE_PATHEXI_ERROR");
-                MessageBox.Show(str);
+                message = ResManager.GetString("EXPORT_ZONE_PATHEXI_ERROR");
+                MessageBox.Show(message);
                 return;
             }
 
             if (!double.TryParse(this.m_textOrientation.Text, out val))
             {
-                str = ResManager.GetString("EXPORT_ZONE_ORI_ERROR");
-                MessageBox.Show(str);
+                message = ResManager.GetString("EXPORT_ZONE_ORI_ERROR");
+                MessageBox.Show(message);
                 return;
             }
 
             if (!double.TryParse(this.m_textLAxis.Text, out val))
             {
-                str = ResManager.GetString("EXPORT_ZONE_LAXIS_ERROR");
-                MessageBox.Show(str);
+                message = ResManager.GetString("EXPORT_ZONE_LAXIS_ERROR");
+                MessageBox.Show(message);
                 return;
             }
 
             if (!double.TryParse(this.m_textRAxis.Text, out val))
             {
-                str = ResManager.GetString("EXPORT_ZONE_RAXIS_ERROR");
-                MessageBox.Show(str);
+                message = ResManager.GetString("EXPORT_ZONE_RAXIS_ERROR");
+                MessageBox.Show(message);
                 return;
             }
 
