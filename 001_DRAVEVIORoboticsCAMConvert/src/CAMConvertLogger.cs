@@ -59,7 +59,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 DateTime time = DateTime.Now;
                 // Each entry is the time to ten-thousandths of a second, a colon and the text,
                 // followed by a blank line.
-                String str = time.ToString("yyyy/MM/dd HH:mm:ss.ffff") + ": " + text;
+                String entry = time.ToString("yyyy/MM/dd HH:mm:ss.ffff") + ": " + text;
                 if (_bFile)
                 {
                     try
@@ -75,7 +75,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                         // FileMode.Append creates the file if it does not exist.
                         FileStream fStream = new FileStream(_strLogFileName, FileMode.Append);
                         StreamWriter writer = new StreamWriter(fStream);
-                        writer.WriteLine(str);
+                        writer.WriteLine(entry);
                         writer.WriteLine();
                         writer.Close();
                         fStream.Close();
@@ -86,7 +86,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 }
                 else
                 {
-                    System.Console.WriteLine(str);
+                    System.Console.WriteLine(entry);
                 }
             }
         }
