@@ -425,11 +425,11 @@ namespace DRAVEVIO.Robotics.CAMConvert
             ReportProgress(kCollisionCheckPercent + 85 * progress / _invalidTargets.Count);
         }
 
-        private void HideProgressBar(object obj, EventArgs args)
+        private void HideProgressBar(object sender, EventArgs args)
         {
             // Stops the timer started at the end of a run before hiding the bar, so it fires only
             // once.
-            Timer timer = obj as Timer;
+            Timer timer = sender as Timer;
             timer.Stop();
             _progressBar.Visible = false;
         }
@@ -559,7 +559,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                     // After a complete run the bar stays full for one second before
                     // HideProgressBar hides it; a cancelled run hides it at once.
                     Timer timer = new Timer();
-                    timer.Interval = (int)(1000); //second
+                    timer.Interval = 1000; //second
                     timer.Tick += new EventHandler(HideProgressBar);
                     timer.Start();
                 }
