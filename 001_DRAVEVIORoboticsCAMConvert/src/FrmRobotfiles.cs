@@ -125,9 +125,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             // dialog opens only when both builds return an object.
             ExportRuleLibrary exportLibrary = ExportRuleLibraryBuilder.BuildInitLibrary(UICAMConverterSettings.Instance.ExportTemplatePath, m_cmbTemplate.Text);
             GcodeRuleLibrary gcodeLibrary = GcodeRuleLibraryBuilder.BuildInitLibrary(UICAMConverterSettings.Instance.ImportTemplatePath, m_cmbCNClib.Text);
-            // The casts to object make these plain reference checks, bypassing any equality
-            // operator the library types may define.
-            if ((object)exportLibrary != null && (object)gcodeLibrary != null)
+            if (exportLibrary != null && gcodeLibrary != null)
             {
                 using (FrmTemplateDetails details = new FrmTemplateDetails(exportLibrary, gcodeLibrary))
                 {
