@@ -50,7 +50,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             if (settings == null) return;
             // Cloning keeps edits away from the caller's object until OutputRotaryTableSetting is
             // called.
-            ActivePositioner = ((ExtAxisInterplationSetting)settings).Clone() as PositionerInterpolationSetting;
+            ActivePositioner = settings.Clone() as PositionerInterpolationSetting;
             
         }
         public void CheckPMSettings()
@@ -66,7 +66,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             ActivePositioner.formateCurrent();
             // Setting the box raises ValueChanged only when the value changes, which moves the
             // slider; the preview is refreshed once the mode is set.
-            m_numValue.Value = (decimal)((ExtAxisInterplationSetting)ActivePositioner).CurrentValue;
+            m_numValue.Value = (decimal)ActivePositioner.CurrentValue;
             m_comType.SelectedIndex = ActivePositioner.type;
             resetPreview();
 
@@ -98,7 +98,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             else if (settings.type == 2)
                 settings.orientationValue = (double)m_numValue.Value;
 
-            ((ExtAxisInterplationSetting)settings).CurrentValue = (double)m_numValue.Value;
+            settings.CurrentValue = (double)m_numValue.Value;
         }
         private void m_comType_SelectedIndexChanged(object sender, EventArgs e)
         {
@@ -157,7 +157,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
         {
             // Only first axis
             RsMechanicalUnit rotaryTable =
-                CAMConvertMainDatas.Instance.RobotGroupRoot.Property.RobotConfig.Robotconfig.ExAxisList[0];
+                CAMConvertMainDatas.Instance.RobotGroupRoot.Property.RobotConfig.Robotconfig.ExAxisList[StationSetting.kRotaryTable];
 
             double[] jointValues = rotaryTable.Mechanism.GetJointValues();
             // Joint values are in radians, so 90 degrees becomes π/2 (about 1.5708); the other
