@@ -106,10 +106,10 @@ namespace DRAVEVIO.Robotics.CAMConvert
         /// </summary>
         void collapsibleGroupBox1_CollapseChanged(CollapsibleGroupBox sender, bool bCollapsed)
         {
-            int i = m_settingButton.Bottom;
+            int previousOkBottom = m_settingButton.Bottom;
             m_settingButton.Top = _groupAdvancedSettings.Bottom + 20;
             btn_cancel.Top = _groupAdvancedSettings.Bottom + 20;
-            this.Height += m_settingButton.Bottom - i;
+            this.Height += m_settingButton.Bottom - previousOkBottom;
         }
 
         private void SetControls()
@@ -137,7 +137,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             // selected.
             if (export.ZONE != null)
             {
-                m_cmbZone.SelectedItem = "customized_zone";
+                m_cmbZone.SelectedItem = ExportConfig.CUSTOMIZED_ZONE_NAME;
             }
             else
             {
@@ -247,8 +247,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             {
                 ExportEntity.AddToNameTypeList(nameTypeList, zone.Value.Name, "Zone Data");
             }
-            string msg = SyntaxChecker.CheckDuplicateName(nameTypeList);
-            return msg;
+            return SyntaxChecker.CheckDuplicateName(nameTypeList);
         }
 
         /// <summary>
@@ -410,7 +409,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
         private void m_cmbZone_SelectedIndexChanged(object sender, EventArgs e)
         {
             // Exact, case-sensitive comparison on the displayed text.
-            if (m_cmbZone.Text.Equals("customized_zone"))
+            if (m_cmbZone.Text.Equals(ExportConfig.CUSTOMIZED_ZONE_NAME))
             {
                 m_btnEditZone.Visible = true;
             }
