@@ -237,7 +237,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
             // Slot 0 holds the unit that moves the work object and slot 1 holds the track. Either
             // slot may stay null; with a fixed work object and no track, both are null.
-            RsMechanicalUnit[] exAixsList = new RsMechanicalUnit[2];
+            RsMechanicalUnit[] exAxisList = new RsMechanicalUnit[StationSetting.kExAxisCount];
             if (!activeWorkObject.UserFrameProgrammed && activeWorkObject.UserFrameMechanicalUnit != null)
             {
                 for (int i = 0; i < this._mechanicalUnits.Count; i++)
@@ -247,7 +247,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                     // string. If no unit matches, slot 0 stays null.
                     if (mechanicalUnit.Name == activeWorkObject.UserFrameMechanicalUnit)
                     {
-                        exAixsList[0] = mechanicalUnit;
+                        exAxisList[StationSetting.kRotaryTable] = mechanicalUnit;
                         break;
                     }
                 }
@@ -256,10 +256,10 @@ namespace DRAVEVIO.Robotics.CAMConvert
             // Index 0 is the empty "no track" entry, so only a real track fills slot 1.
             if (this._trackCombo.SelectedIndex > 0)//Track
             {
-                exAixsList[1] = StationEntity.GetExternalAxisUnit(targetTask, this._trackCombo.SelectedItem.ToString());
+                exAxisList[StationSetting.kTrack] = StationEntity.GetExternalAxisUnit(targetTask, this._trackCombo.SelectedItem.ToString());
             }
 
-            this._robotSettings._robotConfigSettings.ExAxisList = exAixsList;
+            this._robotSettings._robotConfigSettings.ExAxisList = exAxisList;
             string loginfo = "Station Edit - External Axis : ";
             // Null slots are skipped. Example: with only a track whose mechanism is "TRACK_1", the
             // log line ends with "TRACK_1".
