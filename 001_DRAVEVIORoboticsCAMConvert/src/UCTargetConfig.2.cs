@@ -572,9 +572,9 @@ namespace DRAVEVIO.Robotics.CAMConvert
             {
                 for (int i = lines[0].StartPoint.TargetIndex + 1; i < lines.Last().EndPoint.TargetIndex; i++)
                 {
-                    var px0 = _targets[i - 1].MatInWobj0.Translation / 1000;
-                    var px1 = _targets[i].MatInWobj0.Translation / 1000;
-                    GraphicDraw.Instance.DrawLine(px0, px1, 2, Color.Orange);
+                    var segmentStart = _targets[i - 1].MatInWobj0.Translation / 1000;
+                    var segmentEnd = _targets[i].MatInWobj0.Translation / 1000;
+                    GraphicDraw.Instance.DrawLine(segmentStart, segmentEnd, 2, Color.Orange);
                 }
             }
         }
@@ -614,10 +614,10 @@ namespace DRAVEVIO.Robotics.CAMConvert
         {
             if (_targets.Count > 0)
             {
-                var si = _TargetConfig.ExAxisSetting[0];
+                var positionerSetting = _TargetConfig.ExAxisSetting[0];
                 // Positioner mode 0 draws nothing; modes 1 and 2 draw a dotted line in the
                 // direction of the angle field.
-                if (si != null && si.SettingType == SettingType.Positioner && _rotaryTableControl.m_comType.SelectedIndex != 0)
+                if (positionerSetting != null && positionerSetting.SettingType == SettingType.Positioner && _rotaryTableControl.m_comType.SelectedIndex != 0)
                 {
                     if (_rotaryTableControl.m_comType.SelectedIndex == 2)
                     {
@@ -657,8 +657,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
                         GraphicDraw.Instance.DrawPrewviewDotLine(positioner, g1Dir, 1);
                     }
                 }
-                var li = _TargetConfig.ExAxisSetting[1];
-                if (li != null && li.SettingType == SettingType.Track)
+                var trackSetting = _TargetConfig.ExAxisSetting[1];
+                if (trackSetting != null && trackSetting.SettingType == SettingType.Track)
                 {
                     // The preview height in the options is divided by 1000, like the other
                     // millimetre values here.
