@@ -29,27 +29,27 @@ namespace DRAVEVIO.Robotics.CAMConvert
         {
             add
             {
-                UpdateHandle handle2;
-                UpdateHandle updateEvent = this.updateEvent;
+                UpdateHandle original;
+                UpdateHandle current = this.updateEvent;
                 do
                 {
-                    handle2 = updateEvent;
-                    UpdateHandle handle3 = (UpdateHandle)Delegate.Combine(handle2, value);
-                    updateEvent = System.Threading.Interlocked.CompareExchange<UpdateHandle>(ref this.updateEvent, handle3, handle2);
+                    original = current;
+                    UpdateHandle updated = (UpdateHandle)Delegate.Combine(original, value);
+                    current = System.Threading.Interlocked.CompareExchange<UpdateHandle>(ref this.updateEvent, updated, original);
                 }
-                while (updateEvent != handle2);
+                while (current != original);
             }
             remove
             {
-                UpdateHandle handle2;
-                UpdateHandle updateEvent = this.updateEvent;
+                UpdateHandle original;
+                UpdateHandle current = this.updateEvent;
                 do
                 {
-                    handle2 = updateEvent;
-                    UpdateHandle handle3 = (UpdateHandle)Delegate.Remove(handle2, value);
-                    updateEvent = System.Threading.Interlocked.CompareExchange<UpdateHandle>(ref this.updateEvent, handle3, handle2);
+                    original = current;
+                    UpdateHandle updated = (UpdateHandle)Delegate.Remove(original, value);
+                    current = System.Threading.Interlocked.CompareExchange<UpdateHandle>(ref this.updateEvent, updated, original);
                 }
-                while (updateEvent != handle2);
+                while (current != original);
             }
         }
 
@@ -170,9 +170,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
         {
             // Always builds a new object and never caches it: the parent group's target-config
             // settings, combined with this operation's robot config and the parent's tool data.
-            PathConvertSettings pathsettings = new PathConvertSettings(Parent.Property.TargetconfigSettings.Settings,
+            return new PathConvertSettings(Parent.Property.TargetconfigSettings.Settings,
         this.Property.RobotConfig.Robotconfig, this.Parent.GetRsToolData());
-            return pathsettings;
         }
 
         public void ResetSettings()
@@ -242,8 +241,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
             // The first two space-separated words of the parent name are joined, so a parent named
             // Group 1 gives the title Group1 plus the operation name. A parent name without a
             // space makes Split(' ')[1] throw.
-            string str = this.Parent.Name.Split(' ')[0];
-            string name = str + this.Parent.Name.Split(' ')[1];
+            string firstWord = this.Parent.Name.Split(' ')[0];
+            string name = firstWord + this.Parent.Name.Split(' ')[1];
             ConvertOptimize.ShowTargetConfig(name + " " + this.Name, this.Property.TargetconfigSettings.Settings,
                 this.GetParentConvertSettings()._targetConfigSettings, true,
                 new SaveSettings(this.savehandle), PathGroupType.Operation, this);
