@@ -18,10 +18,10 @@ namespace DRAVEVIO.Robotics.CAMConvert
     {
         /// <summary>
         /// Shows a warning when no station is open; otherwise opens FrmConvertOptimize modally on
-        /// the shared UIItems optimize settings and the given program groups, so the tem argument
+        /// the shared UIItems optimize settings and the given program groups, so the optimizeSettings argument
         /// is not passed to the dialog.
         /// </summary>
-        public static void ShowConvertOptimize(Optimize tem, List<ProgramGroup> list)
+        public static void ShowConvertOptimize(Optimize optimizeSettings, List<ProgramGroup> list)
         {
             if (!DRAVEVIO.Robotics.Process.Machining.StationEntity.CheckStation())
             {
@@ -66,7 +66,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
         /// Builds a target configuration panel for a robot group, program group or operation and
         /// docks it on the right under the id and caption tag; any other type gets a default panel.
         /// </summary>
-        public static void ShowTargetConfig(string tag, TargetConfigSetting tem, TargetConfigSetting temParent, bool hideFirst, SaveSettings savehandle, PathGroupType type, object pathGroup)
+        public static void ShowTargetConfig(string tag, TargetConfigSetting setting, TargetConfigSetting parentSetting, bool hideFirst, SaveSettings savehandle, PathGroupType type, object pathGroup)
         {
             if (!DRAVEVIO.Robotics.Process.Machining.StationEntity.CheckStation())
             {
@@ -84,32 +84,32 @@ namespace DRAVEVIO.Robotics.CAMConvert
                         // The setting templates are refreshed with the external axes configured
                         // for this group before the panel is built, so the panel starts from the
                         // group's current axis list.
-                        tem.UpdateExAxis(robotGroup.GetConvertSettings()._robotConfigSettings.ExAxisList);
+                        setting.UpdateExAxis(robotGroup.GetConvertSettings()._robotConfigSettings.ExAxisList);
                         optimizer = new TargetConfigOptimizer(robotGroup.RgData.PathCollectionList, robotGroup.GetConvertSettings()._childs, PathGroupType.RobotGroup, 0);
-                        ucTargetConfig = new UCTargetConfig(robotGroup.GetConvertSettings(), tem, hideFirst, robotGroup.GetToolPath(), optimizer, savehandle);
+                        ucTargetConfig = new UCTargetConfig(robotGroup.GetConvertSettings(), setting, hideFirst, robotGroup.GetToolPath(), optimizer, savehandle);
                     }
                     break;
                 case PathGroupType.ProgramGroup:
                     {
                         ProgramGroup programGroup = (ProgramGroup)pathGroup;
-                        tem.UpdateExAxis(programGroup.GetConvertSettings()._robotConfigSettings.ExAxisList);
-                        // For program groups and operations, temParent takes the parent's external
+                        setting.UpdateExAxis(programGroup.GetConvertSettings()._robotConfigSettings.ExAxisList);
+                        // For program groups and operations, parentSetting takes the parent's external
                         // axes, so the panel can compare the item's settings with those it
                         // inherits.
-                        temParent.UpdateExAxis(programGroup.Parent.GetConvertSettings()._robotConfigSettings.ExAxisList);
+                        parentSetting.UpdateExAxis(programGroup.Parent.GetConvertSettings()._robotConfigSettings.ExAxisList);
                         List<ProgramGroupData> pgList = new List<ProgramGroupData>();
                         pgList.Add(programGroup.GetProgramGroupData());
                         List<PathConvertSettings> settingsList = new List<PathConvertSettings>();
                         settingsList.Add(programGroup.GetConvertSettings());
                         optimizer = new TargetConfigOptimizer(pgList, settingsList, PathGroupType.ProgramGroup, 0);
-                        ucTargetConfig = new UCTargetConfig(programGroup.GetConvertSettings(), tem, temParent, hideFirst, programGroup.GetToolPath(), optimizer, savehandle);
+                        ucTargetConfig = new UCTargetConfig(programGroup.GetConvertSettings(), setting, parentSetting, hideFirst, programGroup.GetToolPath(), optimizer, savehandle);
                     }
                     break;
                 case PathGroupType.Operation:
                     {
                         Operation operation = (Operation)pathGroup;
-                        tem.UpdateExAxis(operation.GetConvertSettings()._robotConfigSettings.ExAxisList);
-                        temParent.UpdateExAxis(operation.Parent.GetConvertSettings()._robotConfigSettings.ExAxisList);
+                        setting.UpdateExAxis(operation.GetConvertSettings()._robotConfigSettings.ExAxisList);
+                        parentSetting.UpdateExAxis(operation.Parent.GetConvertSettings()._robotConfigSettings.ExAxisList);
                         List<ProgramGroupData> pgList = new List<ProgramGroupData>();
                         // A single operation is wrapped in a new ProgramGroupData, and its
                         // settings become the only child of a new PathConvertSettings. The
@@ -123,7 +123,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                         opConvertSettings._childs.Add(operation.GetConvertSettings());
                         settingsList.Add(opConvertSettings);
                         optimizer = new TargetConfigOptimizer(pgList, settingsList, PathGroupType.Operation, 0);
-                        ucTargetConfig = new UCTargetConfig(operation.GetConvertSettings(), tem, temParent, hideFirst, operation.GetToolPath(), optimizer, savehandle);
+                        ucTargetConfig = new UCTargetConfig(operation.GetConvertSettings(), setting, parentSetting, hideFirst, operation.GetToolPath(), optimizer, savehandle);
                     }
                     break;
                 default:
@@ -147,7 +147,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 ToolWindowManager.Remove(tag);
             }
 
-            ToolWindowManager.Add(tag, tag, ucTargetConfig, DockStyle.Right, "Addin_CamConvert_ID");
+            ToolWindowManager.Add(tag, tag, ucTargetConfig, DockStyle.Right, MainClass.THIS_ADDIN_ID);
         }
     }
 }
