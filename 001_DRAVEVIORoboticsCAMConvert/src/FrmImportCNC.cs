@@ -134,8 +134,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
                             // Stores the import page's choices before the settings are read for
                             // the parser.
                             m_UCImport.SaveData();
-                            string fn = UICAMConverterSettings.Instance.ImportTemplatePath;
-                            string tmp = UICAMConverterSettings.Instance.GCodeTemplateFileName;
+                            string templateFolder = UICAMConverterSettings.Instance.ImportTemplatePath;
+                            string templateFileName = UICAMConverterSettings.Instance.GCodeTemplateFileName;
                             // Set on the static list before a parser is created, so the new parser
                             // sees the current options.
                             GCodeParser.ToolHeightCompList = UICAMConverterSettings.Instance.Options
@@ -145,7 +145,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                             if (m_UCImport.SourceType == SourceFileType.GCode)
                             {
                                 parser = new GCodeParser();
-                                parser.UpdateCNCRuleLibrary(fn, tmp, false);
+                                parser.UpdateCNCRuleLibrary(templateFolder, templateFileName, false);
                             }
                             else
                             {
