@@ -130,8 +130,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 else
                 {
                     ProgramGroup last = Programlist.Last();
-                    string[] temp = last.Name.Split(' ');
-                    string index = temp[1];
+                    string[] nameWords = last.Name.Split(' ');
+                    string index = nameWords[1];
                     int i = 0;
                     if (int.TryParse(index, out i))
                     {
@@ -654,17 +654,17 @@ namespace DRAVEVIO.Robotics.CAMConvert
         /// operation levels. It then calls `UpdateExtAxisSettings`, so the path data gets the
         /// group's flags after the group settings have changed.
         /// </summary>
-        public void UpdateExtAxisData(RsMechanicalUnit[] exAxisLsit)
+        public void UpdateExtAxisData(RsMechanicalUnit[] exAxisList)
         {
-            this.Property.TargetconfigSettings.Settings.UpdateExAxis(exAxisLsit);
+            this.Property.TargetconfigSettings.Settings.UpdateExAxis(exAxisList);
             for (int i = 0; i < Programlist.Count; i++)
             {
                 ProgramGroup program = Programlist[i];
-                program.Property.TargetconfigSettings.Settings.UpdateExAxis(exAxisLsit);
+                program.Property.TargetconfigSettings.Settings.UpdateExAxis(exAxisList);
                 for (int j = 0; j < program.Operationlist.Count; j++)
                 {
                     Operation operation = program.Operationlist[j];
-                    operation.Property.TargetconfigSettings.Settings.UpdateExAxis(exAxisLsit);
+                    operation.Property.TargetconfigSettings.Settings.UpdateExAxis(exAxisList);
                 }
             }
             this.UpdateExtAxisSettings();
@@ -923,8 +923,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
             // The reinterpolation control is given this one program's data before a new control is
             // docked on the right.
             UCReinterpolation.ResetPath(new List<ProgramGroupData>() { proggroup.programdata });
-            DRAVEVIO.Robotics.Process.UIControls.ToolWindowManager.Add("PopReinterpolation", ResManager.GetString("BTN_REINTERPOLATION_CAP"), new UCReinterpolation(),
-                DockStyle.Right, "Addin_CamConvert_ID");
+            DRAVEVIO.Robotics.Process.UIControls.ToolWindowManager.Add(MainClass.POP_REINTERPOLATION_ID, ResManager.GetString("BTN_REINTERPOLATION_CAP"), new UCReinterpolation(),
+                DockStyle.Right, MainClass.THIS_ADDIN_ID);
         }
 
         public void OptimizeTargets(ProgramGroup proggroup)
@@ -938,8 +938,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
             }
 
             UCTargetOptimize.ProgramGroup = proggroup;
-            DRAVEVIO.Robotics.Process.UIControls.ToolWindowManager.Add("PopTargetOptimize", ResManager.GetString("BTN_TARGETOPTIMIZE_CAP"), new UCTargetOptimize(),
-                DockStyle.Right, "Addin_CamConvert_ID");
+            DRAVEVIO.Robotics.Process.UIControls.ToolWindowManager.Add(MainClass.POP_TARGETOPTIMIZE_ID, ResManager.GetString("BTN_TARGETOPTIMIZE_CAP"), new UCTargetOptimize(),
+                DockStyle.Right, MainClass.THIS_ADDIN_ID);
         }
 
         /// <summary>
@@ -1057,7 +1057,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             UCToolSetupOnly setupcontrol = new UCToolSetupOnly(cmd.Id);
             setupcontrol.CloseEvent += new EventHandler(ToolSetup_CloseEvent);
             DRAVEVIO.Robotics.Process.UIControls.ToolWindowManager.Add(cmd.Id, cmd.Caption, setupcontrol,
-                DockStyle.Right, "Addin_CamConvert_ID");
+                DockStyle.Right, MainClass.THIS_ADDIN_ID);
         }
         #endregion
         #region Other public methods
@@ -1084,10 +1084,10 @@ namespace DRAVEVIO.Robotics.CAMConvert
             }
             // New programs are numbered after the last existing one.
             int index = this.LastProgramIndex;
-            string addprefix = "";
+            string nameSuffix = "";
             if (Programlist.Count == 0)
             {
-                addprefix = "";
+                nameSuffix = "";
             }
             else
             {
@@ -1097,7 +1097,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 // give 0 and 1, so the suffix is "_2". No match gives no suffix. The same suffix
                 // goes on every new program in this call.
                 Regex re = new Regex(Regex.Escape(paths.PathCollectionList[0].FileName ?? string.Empty) + @"\)(_(?<value>\d+))?$", RegexOptions.Compiled);
-                int expression = -1;
+                int highestSuffix = -1;
                 foreach (ProgramGroup p in Programlist)
                 {
                     MatchCollection mc = re.Matches(p.Name);
@@ -1109,19 +1109,19 @@ namespace DRAVEVIO.Robotics.CAMConvert
                         {
                             digit = int.Parse(g.Value);
                         }
-                        if (expression < digit)
+                        if (highestSuffix < digit)
                         {
-                            expression = digit;
+                            highestSuffix = digit;
                         }
                     }
                 }
-                if (expression == -1)
+                if (highestSuffix == -1)
                 {
-                    addprefix = "";
+                    nameSuffix = "";
                 }
                 else
                 {
-                    addprefix = "_" + (expression + 1).ToString();
+                    nameSuffix = "_" + (highestSuffix + 1).ToString();
                 }
             }
 
@@ -1130,7 +1130,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             for (int i = 0; i < paths.PathCollectionList.Count; i++)
             {
                 ProgramGroup program = new ProgramGroup(this, i + index);
-                program.Name = "Program " + (i + index + 1).ToString() + " (" + paths.PathCollectionList[i].FileName + ")" + addprefix; ;
+                program.Name = "Program " + (i + index + 1).ToString() + " (" + paths.PathCollectionList[i].FileName + ")" + nameSuffix; ;
                 program.Property.Tooling.Name = paths.PathCollectionList[i].CutterTag;
                 program.Property.RobotConfig = this.Property.RobotConfig;
                 if (program.Property.TargetconfigSettings.Settings.Inherit == true)
