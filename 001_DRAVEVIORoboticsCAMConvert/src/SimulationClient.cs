@@ -113,17 +113,17 @@ namespace DRAVEVIO.Robotics.CAMConvert
             for (int i = 0; i < _progroup.Operationlist.Count; ++i)
             {
                 PathNode pathNode = this.Simulate.QuickSimulator.Data.PathNodes[i];
-                List<RobotTarget> toolPath = _progroup.Operationlist[i].theOperationData.RobotTargets;
-                for (int j = 0; j < toolPath.Count; ++j)
+                List<RobotTarget> robotTargets = _progroup.Operationlist[i].theOperationData.RobotTargets;
+                for (int j = 0; j < robotTargets.Count; ++j)
                 {
                     EditPoint targetNode = pathNode.Points[j];
                     if ((targetNode.mError & TaskErrorTypeValue.IKNoSolution) == TaskErrorTypeValue.IKNoSolution)
                     {
-                        toolPath[j].Collision = true;
+                        robotTargets[j].Collision = true;
                     }
                     else
                     {
-                        toolPath[j].Collision = false;
+                        robotTargets[j].Collision = false;
                     }
                 }
             }
@@ -236,7 +236,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
             Simulate.QuickSimulator.Setconfig(_progroup.Property.TargetconfigSettings.Settings.Config.config);
             String programName = _progroup.Name;
-            String ID = "Addin_CamConvert_ID";
+            String ID = MainClass.THIS_ADDIN_ID;
 
             // The same ID names the docked tool window and the add-in whose UI items are enabled
             // and disabled below.
@@ -257,7 +257,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
             // The window caption joins the prefix and program name, for example the prefix
             // followed by ": Prog1".
-            ToolWindowManager.Add("Simulate"
+            ToolWindowManager.Add(UCProcessBar.kToolWindowId
                 , _name + ": " + programName
                 , _ctrl
                 , System.Windows.Forms.DockStyle.Bottom,
@@ -266,8 +266,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
 			// The whole add-in UI is disabled, and then only target optimization and the path
 			// editor are enabled again while the simulation window is open.
 			MainClass.EnableUI(false);
-			UIItems.SetEnableByID("Addin_CamConvert_ID", "PopTargetOptimize", true);
-			UIItems.SetEnableByID("Addin_CamConvert_ID", "PopPathEditor", true);
+			UIItems.SetEnableByID(MainClass.THIS_ADDIN_ID, MainClass.POP_TARGETOPTIMIZE_ID, true);
+			UIItems.SetEnableByID(MainClass.THIS_ADDIN_ID, MainClass.POP_PATHEDITOR_ID, true);
 
             MainClass.Browser.Enabled = false;
 
@@ -510,7 +510,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
             //Show imported operations
             MainClass.EnableUI(true);
-			UIItems.SetEnableByID("Addin_CamConvert_ID", "PopTargetOptimize", false);
+			UIItems.SetEnableByID(MainClass.THIS_ADDIN_ID, MainClass.POP_TARGETOPTIMIZE_ID, false);
 
             MainClass.Browser.Enabled = true;
             // The robot path that the preview checkbox may have shown is hidden again when the
