@@ -554,7 +554,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             {
                 // Integer arithmetic spaces five ticks over the range without reaching its end;
                 // with interval 40 the ticks are 0, 8, 16, 24 and 32.
-                int value = (int)(i * interval / scale);
+                int value = i * interval / scale;
                 xAxis[i] = new AxisScale(value, value.ToString());
             }
 
@@ -671,7 +671,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
         /// </summary>
         private void Click_Calibration()
         {            
-            ToolWindowManager.Add("CalibrationCreateEditorId", ppText.TitleCreateCalibration, new CreateCalibEditor(), DockStyle.Left, THIS_ADDIN_ID);           
+            ToolWindowManager.Add(CreateCalibEditor.kCalibrationCreateEditorId, ppText.TitleCreateCalibration, new CreateCalibEditor(), DockStyle.Left, THIS_ADDIN_ID);           
         }
         #endregion
         #endregion
@@ -721,8 +721,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
             if (stn != null)
             {
                 ((Project)stn).Closed -= new EventHandler(stn_Closed);
-                CommandBarButton btnActivatePowerPac = CommandBarButton.FromID("DeactivatePowerPac");
-                btnActivatePowerPac.Execute();
+                CommandBarButton btnDeactivatePowerPac = CommandBarButton.FromID("DeactivatePowerPac");
+                btnDeactivatePowerPac.Execute();
             }
         }
 
@@ -1057,7 +1057,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
         /// </summary>
         private void HideToolWindow(string id)
         {
-            ToolWindow toolWindow = ToolWindowManager.SearchToolWindow(id) as ToolWindow;
+            ToolWindow toolWindow = ToolWindowManager.SearchToolWindow(id);
             if (toolWindow != null)
             {
                 toolWindow.SetTabVisibility(MainClass.THIS_ADDIN_ID, false); ;
