@@ -699,7 +699,6 @@ namespace DRAVEVIO.Robotics.CAMConvert
         /// </summary>
         public override void OnLoad()
         {
-            //Bug fix for PP501
             Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
             Logger.AddMessage(new LogMessage("CAM Converter Loading...", "License", LogMessageSeverity.Information));
         }
