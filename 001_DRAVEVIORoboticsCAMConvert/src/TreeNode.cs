@@ -109,13 +109,13 @@ namespace DRAVEVIO.Robotics.CAMConvert
 		/// </summary>
 		public TreeNodeCAM GetGetClosestOperationOrProgramGroup()
 		{
-			TreeNodeCAM node = (TreeNodeCAM)_tree.SelectedNode as TreeNodeCAM;
+			TreeNodeCAM node = (TreeNodeCAM)_tree.SelectedNode;
 			return GetClosestOperationOrProgramGroupRecursively(node);			
 		}				
 		
 		public ProgramGroup GetCurrentProgramGroup()
 		{
-			TreeNodeCAM node = (TreeNodeCAM)_tree.SelectedNode as TreeNodeCAM;
+			TreeNodeCAM node = (TreeNodeCAM)_tree.SelectedNode;
 			node = GetClosestOperationOrProgramGroupRecursively(node);
 			// For an operation node, the program group comes from the operation's Parent rather
 			// than from the tree.
@@ -127,7 +127,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
 		}
 		public TreeNodeProgramGroup GetCurrentProgramGroupNode()
 		{
-			TreeNodeCAM node = (TreeNodeCAM)_tree.SelectedNode as TreeNodeCAM;
+			TreeNodeCAM node = (TreeNodeCAM)_tree.SelectedNode;
 			node = GetClosestOperationOrProgramGroupRecursively(node);
 			if(node is TreeNodeProgramGroup)
 				return node as TreeNodeProgramGroup;
@@ -175,22 +175,22 @@ namespace DRAVEVIO.Robotics.CAMConvert
 		{
 			// LostFocus on the TreeNodeRobot root hides the robot path and tool path previews
 			// across the whole tree.
-			TreeNodeCAM tree = _tree.Nodes[0] as TreeNodeCAM;
-			if(tree!=null)
-				tree.LostFocus();
+			TreeNodeCAM root = _tree.Nodes[0] as TreeNodeCAM;
+			if(root!=null)
+				root.LostFocus();
 		}
 		public void HideSelectedProgramGroupRobotPath()
 		{
-			TreeNodeProgramGroup tree = this.GetCurrentProgramGroupNode();
-			if(tree!=null)
-				tree.HideRobotPathPreview();
+			TreeNodeProgramGroup programGroupNode = this.GetCurrentProgramGroupNode();
+			if(programGroupNode!=null)
+				programGroupNode.HideRobotPathPreview();
 		}
 
 		public void ShowSelectedProgramGroupRobotPath()
 		{
-			TreeNodeProgramGroup tree = this.GetCurrentProgramGroupNode();
-			if(tree!=null)
-				tree.ShowRobotPathPreview();
+			TreeNodeProgramGroup programGroupNode = this.GetCurrentProgramGroupNode();
+			if(programGroupNode!=null)
+				programGroupNode.ShowRobotPathPreview();
 		}
 		/// <summary>
 		/// Finds the node by matching its program group first and then the operation itself, and
@@ -199,17 +199,17 @@ namespace DRAVEVIO.Robotics.CAMConvert
 		/// </summary>
 		public void UpdateOperationNode(Operation operation,bool preview)
 		{
-			TreeNodeCAM tree = _tree.Nodes[0] as TreeNodeCAM;
-			if(tree!=null)
+			TreeNodeCAM root = _tree.Nodes[0] as TreeNodeCAM;
+			if(root!=null)
 			{
-				foreach (TreeNodeCAM pgn in tree.Nodes)
+				foreach (TreeNodeCAM pgn in root.Nodes)
 					if(pgn._ProgGoup==operation.Parent && pgn is TreeNodeProgramGroup)
 						foreach (TreeNodeCAM opn in pgn.Nodes)
 							if(opn is TreeNodeOperationGroup && (opn as TreeNodeOperationGroup)._Opera==operation)
 							{
-								TreeNodeOperationGroup topn = opn as TreeNodeOperationGroup;
-								topn.UpdateNameAndText();
-								if(preview && topn.IsRobotPathPreviewVisible)
+								TreeNodeOperationGroup operationNode = opn as TreeNodeOperationGroup;
+								operationNode.UpdateNameAndText();
+								if(preview && operationNode.IsRobotPathPreviewVisible)
 									opn.Action();
 							}
 			}
@@ -218,13 +218,13 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
 		public void ForcePreviewAllRobotPath()
 		{
-			TreeNodeCAM tree = _tree.Nodes[0] as TreeNodeCAM;
-			if(tree!=null)
+			TreeNodeCAM root = _tree.Nodes[0] as TreeNodeCAM;
+			if(root!=null)
 			{
 				// Existing previews are cleared first, then the root's Action redraws every robot
 				// path preview.
-				tree.Clear();
-				tree.Action();
+				root.Clear();
+				root.Action();
 			}
 		}
 		public void ClearPreviews()
@@ -277,18 +277,18 @@ namespace DRAVEVIO.Robotics.CAMConvert
 			// SetStatus gives each status node its first icon from the data's current status.
 			rn_prop_files.SetStatus(prop.Files.Status);
 			rn_prop.Nodes.Add(rn_prop_files);
-			TreeNodeRobotRobotcfg rn_prop_files_robotcfg =  new TreeNodeRobotRobotcfg(ResManager.GetString("TREENODE_PROP_STATION"),(int)NodeImageIndex.RobotCfgNone);
-			rn_prop_files_robotcfg.SetStatus(prop.RobotConfig.Status);
-			rn_prop.Nodes.Add(rn_prop_files_robotcfg);
-			TreeNodeProgramTooling rn_prop_files_robotcfg_tool =  new TreeNodeProgramTooling(ResManager.GetString("TREENODE_PROP_TOOLSETUP"),(int)NodeImageIndex.ToolingNone,null);
-			rn_prop_files_robotcfg_tool.SetStatus(prop.ToolSetup.Status);
-			rn_prop.Nodes.Add(rn_prop_files_robotcfg_tool);
-			TreeNodeRobotTargetcfg rn_prop_files_robotcfg_target=  new TreeNodeRobotTargetcfg(ResManager.GetString("TREENODE_PROP_TARGET"),(int)NodeImageIndex.TargetCfgOutOfTime);
-			rn_prop_files_robotcfg_target.SetStatus(prop.TargetconfigSettings.Status);
-			rn_prop.Nodes.Add(rn_prop_files_robotcfg_target);
-			TreeNodeRobotExportcfg rn_prop_files_exportcfg =  new TreeNodeRobotExportcfg(ResManager.GetString("TREENODE_PROP_EXPORT"),(int)NodeImageIndex.ExportCfgNone);
-			rn_prop_files_exportcfg.SetStatus(prop.ExportConfig.Status);
-			rn_prop.Nodes.Add(rn_prop_files_exportcfg);
+			TreeNodeRobotRobotcfg rn_prop_robotcfg =  new TreeNodeRobotRobotcfg(ResManager.GetString("TREENODE_PROP_STATION"),(int)NodeImageIndex.RobotCfgNone);
+			rn_prop_robotcfg.SetStatus(prop.RobotConfig.Status);
+			rn_prop.Nodes.Add(rn_prop_robotcfg);
+			TreeNodeProgramTooling rn_prop_toolsetup =  new TreeNodeProgramTooling(ResManager.GetString("TREENODE_PROP_TOOLSETUP"),(int)NodeImageIndex.ToolingNone,null);
+			rn_prop_toolsetup.SetStatus(prop.ToolSetup.Status);
+			rn_prop.Nodes.Add(rn_prop_toolsetup);
+			TreeNodeRobotTargetcfg rn_prop_target=  new TreeNodeRobotTargetcfg(ResManager.GetString("TREENODE_PROP_TARGET"),(int)NodeImageIndex.TargetCfgOutOfTime);
+			rn_prop_target.SetStatus(prop.TargetconfigSettings.Status);
+			rn_prop.Nodes.Add(rn_prop_target);
+			TreeNodeRobotExportcfg rn_prop_exportcfg =  new TreeNodeRobotExportcfg(ResManager.GetString("TREENODE_PROP_EXPORT"),(int)NodeImageIndex.ExportCfgNone);
+			rn_prop_exportcfg.SetStatus(prop.ExportConfig.Status);
+			rn_prop.Nodes.Add(rn_prop_exportcfg);
 			// Create node for the calibration collection
 			this.CalibListNode = TreeNodeCalibrationCollection.Create(prop.CalibrationCollection);
 			rn_prop.Nodes.Add(this.CalibListNode);
@@ -317,7 +317,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
 				for (int j=0;j<pg.Operationlist.Count;j++)
 				{
-					Operation op =(Operation) pg.Operationlist[j];
+					Operation op = pg.Operationlist[j];
 					TreeNodeOperationGroup opn = new TreeNodeOperationGroup((int)NodeImageIndex.Operation,pg,op);
 					pgNode.Nodes.Add(opn);
 					TreeNodeOperationProperty opn_prop = new TreeNodeOperationProperty(ResManager.GetString("TREENODE_PROPERTIES"),(int)NodeImageIndex.Property,op);
@@ -325,12 +325,12 @@ namespace DRAVEVIO.Robotics.CAMConvert
 					TreeNodeOperationTargetcfg opn_prop_target = new TreeNodeOperationTargetcfg(ResManager.GetString("TREENODE_PROP_TARGET"),(int)NodeImageIndex.TargetCfgOutOfTime,op);
 					opn_prop_target.SetStatus(op.Property.TargetconfigSettings.Status);
 					opn_prop.Nodes.Add(opn_prop_target);
-					TreeNodeOperationToolpath opn_prop_tpath =  new TreeNodeOperationToolpath(ResManager.GetString("TREENODE_TOOLPATH"),(int)NodeImageIndex.ToolPath,op);
-					opn_prop_tpath.SetStatus(op.ToolPath.Status);
-					opn.Nodes.Add(opn_prop_tpath);
-					TreeNodeOperationRobotpath opn_prop_rpath =  new TreeNodeOperationRobotpath(ResManager.GetString("TREENODE_ROBOTPATH"),(int)NodeImageIndex.RobotPathNone,op);
-					opn_prop_rpath.SetStatus(op.Robotpath.Status);
-					opn.Nodes.Add(opn_prop_rpath);
+					TreeNodeOperationToolpath opn_tpath =  new TreeNodeOperationToolpath(ResManager.GetString("TREENODE_TOOLPATH"),(int)NodeImageIndex.ToolPath,op);
+					opn_tpath.SetStatus(op.ToolPath.Status);
+					opn.Nodes.Add(opn_tpath);
+					TreeNodeOperationRobotpath opn_rpath =  new TreeNodeOperationRobotpath(ResManager.GetString("TREENODE_ROBOTPATH"),(int)NodeImageIndex.RobotPathNone,op);
+					opn_rpath.SetStatus(op.Robotpath.Status);
+					opn.Nodes.Add(opn_rpath);
 				}
 			}
 			_tree.ExpandAll();
@@ -359,7 +359,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
 			// before AfterSelect acts on the new node.
 			if(_bAllowMouse)
 			{
-				TreeNodeCAM node =(TreeNodeCAM)_tree.SelectedNode as TreeNodeCAM;
+				TreeNodeCAM node =(TreeNodeCAM)_tree.SelectedNode;
 				if(node!=null)node.LostFocus();
 			}
 		}
@@ -384,7 +384,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
 					// Any mouse button selects the clicked node first, so the selection handlers
 					// have already run and a right-click popup acts on that node.
 					_tree.SelectedNode = currNode;
-					TreeNodeCAM node = (TreeNodeCAM)currNode as TreeNodeCAM;
+					TreeNodeCAM node = (TreeNodeCAM)currNode;
 					if(e.Button == MouseButtons.Right)
 						node.Popup(_tree.PointToScreen(e.Location));
 				}
@@ -538,19 +538,19 @@ namespace DRAVEVIO.Robotics.CAMConvert
 		{
 			// Three buttons are built here with their handlers; the four added by ID at the end
 			// carry no handler in this class.
-			CommandBarButton botpath = AddPopupButton("BtnToolPath",ResManager.GetString("BTN_SHOWTOOLPATH_CAP"),
+			CommandBarButton botpath = AddPopupButton(MainClass.BTN_SHOWTOOLPATH_ID,ResManager.GetString("BTN_SHOWTOOLPATH_CAP"),
 				ppImages.treenode_toolpath_16);
 			botpath.ExecuteCommand +=new ExecuteCommandEventHandler(butShowtoolpath_ExecuteCommand);
-			CommandBarButton botdelAll = AddPopupButton("BtnDeleteAllProgram",ResManager.GetString("BTN_DELETEALLPROGRAM_CAP"),
+			CommandBarButton botdelAll = AddPopupButton(MainClass.BTN_DELETEALLPROGRAME_ID,ResManager.GetString("BTN_DELETEALLPROGRAM_CAP"),
 				ppImages.treenode_toolpath_16);
 			botdelAll.ExecuteCommand +=new ExecuteCommandEventHandler(butDeleteAll_ExecuteCommand);
-			CommandBarButton butclearpathpreview = AddPopupButton("BtnHidePathPreview",ResManager.GetString("BTN_HIDE_PATH_PREVIEW_ID"),
+			CommandBarButton butclearpathpreview = AddPopupButton(MainClass.BTN_HIDE_PATH_PREVIEW_ID,ResManager.GetString("BTN_HIDE_PATH_PREVIEW_ID"),
 				ppImages.treenode_toolpath_16);
 			butclearpathpreview.ExecuteCommand+=new ExecuteCommandEventHandler(butHideAllPathPreview_ExecuteCommand);
-			AddPopupButtonFromID("BtnCncCode");
-			AddPopupButtonFromID("BtnCadModel");			
-			AddPopupButtonFromID("BtnEditCollisionSet");
-			AddPopupButtonFromID("BtnExport");
+			AddPopupButtonFromID(MainClass.BTN_CNCCODE_ID);
+			AddPopupButtonFromID(MainClass.BTN_CADMODEL_ID);			
+			AddPopupButtonFromID(MainClass.BTN_EDITCOLLISIONSET_ID);
+			AddPopupButtonFromID(MainClass.BTN_EXPORT_ID);
 		}
 
 		private void butHideAllPathPreview_ExecuteCommand(object sender, ExecuteCommandEventArgs e)
