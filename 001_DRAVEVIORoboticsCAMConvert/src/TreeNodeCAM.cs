@@ -123,9 +123,9 @@ namespace DRAVEVIO.Robotics.CAMConvert
             CreatePopup();
         }
 
-        protected TreeNodeCAM(String name, int imgindex, ProgramGroup ProgGoup)
+        protected TreeNodeCAM(String name, int imgindex, ProgramGroup programGroup)
         {
-            _ProgGoup = ProgGoup;
+            _ProgGoup = programGroup;
             Name = name;
             Text = name;
             ImageIndex = imgindex;
@@ -149,9 +149,9 @@ namespace DRAVEVIO.Robotics.CAMConvert
             CreatePopup();
         }
 
-        protected TreeNodeCAM(String name, int imgindex, ProgramGroup ProgGoup, Operation operation)
+        protected TreeNodeCAM(String name, int imgindex, ProgramGroup programGroup, Operation operation)
         {
-            _ProgGoup = ProgGoup;
+            _ProgGoup = programGroup;
             _Opera = operation;
             Name = name;
             Text = name;
