@@ -41,7 +41,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
         protected override void CreatePopup()
         {
-            CommandBarButton btnEditPoint = AddPopupButton("CalibrationEditPoint", "Properties", Resources.ppImages.treenode_toolpath_16);
+            CommandBarButton btnEditPoint = AddPopupButton(MainClass.BTN_CALIBRATION_EDIT_POINT, "Properties", Resources.ppImages.treenode_toolpath_16);
             btnEditPoint.ExecuteCommand += new ExecuteCommandEventHandler(ShowEditor);
         }
 
@@ -49,7 +49,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
         {
             // Only one editor window with this id is kept. If it exists, it is rebound to this
             // node and brought to the front rather than created again.
-            ToolWindow tw = ToolWindowManager.SearchToolWindow("CalibrationPointEditor");
+            ToolWindow tw = ToolWindowManager.SearchToolWindow(CalibrationPointEditor.kCalibrationPointEditorId);
             if (null != tw)
             {
                 CalibrationPointEditor editor = tw.Control as CalibrationPointEditor;
@@ -60,8 +60,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
             }
 
             // On first use the editor is created docked on the left.
-            ToolWindowManager.Add("CalibrationPointEditor", ResManager.GetString("POP_CALIBRATION_CAP"),
-                        new CalibrationPointEditor(this), DockStyle.Left, "Addin_CamConvert_ID");
+            ToolWindowManager.Add(CalibrationPointEditor.kCalibrationPointEditorId, ResManager.GetString("POP_CALIBRATION_CAP"),
+                        new CalibrationPointEditor(this), DockStyle.Left, MainClass.THIS_ADDIN_ID);
         }
         static public TreeNodeCalibPoint Create(CCCalibPoint point)
         {

@@ -35,7 +35,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
         {
             // The button caption is a fixed string, and its icon is the treenode_toolpath_16
             // image.
-            CommandBarButton cmdb = AddPopupButton("CalibrationDeleteWobj", "Delete", Resources.ppImages.treenode_toolpath_16);
+            CommandBarButton cmdb = AddPopupButton(MainClass.BTN_CALIBRATION_DELETE_WOBJ, "Delete", Resources.ppImages.treenode_toolpath_16);
             cmdb.ExecuteCommand += new ExecuteCommandEventHandler(DeleteWobj);
         }
 

@@ -28,9 +28,9 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
         protected override void CreatePopup()
         {
-            CommandBarButton cmdb = AddPopupButton("CalibrationRenameCalibration", ResManager.GetString("STRING_RENAME"), null);
+            CommandBarButton cmdb = AddPopupButton(MainClass.BTN_CALIBRATION_RENAME_CALIBRATION, ResManager.GetString("STRING_RENAME"), null);
             cmdb.ExecuteCommand += new ExecuteCommandEventHandler(renameButton_ExecuteCommand);
-            cmdb = AddPopupButton("CalibrationDeleteCalibration", ResManager.GetString("STRING_DELETE"), null);
+            cmdb = AddPopupButton(MainClass.BTN_CALIBRATION_DELETE_CALIBRATION, ResManager.GetString("STRING_DELETE"), null);
             cmdb.ExecuteCommand += new ExecuteCommandEventHandler(deleteButton_ExecuteCommand);
         }
 
