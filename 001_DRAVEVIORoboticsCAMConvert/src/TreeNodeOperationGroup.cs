@@ -53,15 +53,15 @@ namespace DRAVEVIO.Robotics.CAMConvert
         /// </summary>
         public void UpdateNameAndText()
         {
-            int poscnt = 0;
+            int pointCount = 0;
             if (_Opera.theOperationData.RobotTargets.Count > 0)
             {
-                poscnt = _Opera.theOperationData.RobotTargets.Count;
+                pointCount = _Opera.theOperationData.RobotTargets.Count;
             }
             else
-                poscnt = _Opera.theOperationData.ToolPath.Count;
+                pointCount = _Opera.theOperationData.ToolPath.Count;
             int solved = _Opera.CountSolvedTargetNumber();
-            Name = string.Format("{0} ({3}/{1} {2})", _Opera.Name, poscnt, ResManager.GetString("TXT_POINTS"), solved);
+            Name = string.Format("{0} ({3}/{1} {2})", _Opera.Name, pointCount, ResManager.GetString("TXT_POINTS"), solved);
             Text = this.Name;
         }
 
@@ -94,16 +94,16 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
         protected override void CreatePopup()
         {
-            CommandBarButton button0 = AddPopupButton("BtnToolPath", ResManager.GetString("BTN_SHOWTOOLPATH_CAP"), 
+            CommandBarButton toolPathButton = AddPopupButton(MainClass.BTN_SHOWTOOLPATH_ID, ResManager.GetString("BTN_SHOWTOOLPATH_CAP"), 
                 ppImages.treenode_toolpath_16);
-            button0.ExecuteCommand += new ExecuteCommandEventHandler(butShowtoolpath_ExecuteCommand);
+            toolPathButton.ExecuteCommand += new ExecuteCommandEventHandler(butShowtoolpath_ExecuteCommand);
 
-            CommandBarButton button1 = AddPopupButton("PopPathEditor", ResManager.GetString("CONTEXT_MENU_EDIT_PATH"), 
+            CommandBarButton pathEditorButton = AddPopupButton(MainClass.POP_PATHEDITOR_ID, ResManager.GetString("CONTEXT_MENU_EDIT_PATH"), 
                 ppImages.treenode_toolpath_16);
-            button1.ExecuteCommand += new ExecuteCommandEventHandler(butPathEditor_ExecuteCommand);
+            pathEditorButton.ExecuteCommand += new ExecuteCommandEventHandler(butPathEditor_ExecuteCommand);
 
-            CommandBarButton button2 = AddPopupButton("BtnDeleteCurrentOperation", ResManager.GetString("BTN_DELETE_CURRENT_OPERATION_CAP"), ppImages.treenode_toolpath_16);
-            button2.ExecuteCommand += new ExecuteCommandEventHandler(butDeleteoperation_ExecuteCommand);
+            CommandBarButton deleteButton = AddPopupButton(MainClass.BTN_Deleteoperation_ID, ResManager.GetString("BTN_DELETE_CURRENT_OPERATION_CAP"), ppImages.treenode_toolpath_16);
+            deleteButton.ExecuteCommand += new ExecuteCommandEventHandler(butDeleteoperation_ExecuteCommand);
         }
 
         /// <summary>
