@@ -35,8 +35,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
         #region Services
         #region Constructors
 
-        public TreeNodeOperationRobotpath(string name, int imgindex, Operation _operation)
-            : base(name, imgindex, _operation)
+        public TreeNodeOperationRobotpath(string name, int imgindex, Operation operation)
+            : base(name, imgindex, operation)
         {
             _Opera.Robotpath.Attach(new UpdateHandle(SetStatus));
         }
@@ -119,15 +119,15 @@ namespace DRAVEVIO.Robotics.CAMConvert
         /// </summary>
         protected override void CreatePopup()
         {
-            string status;
+            string caption;
             if (_Opera.Robotpath.Status == NodeStatus.UserEdited)
-                status = ResManager.GetString("BTN_UNLOCK_CAP");
+                caption = ResManager.GetString("BTN_UNLOCK_CAP");
             else
-                status = ResManager.GetString("BTN_LOCK_CAP");
+                caption = ResManager.GetString("BTN_LOCK_CAP");
 
-            CommandBarButton button1 = AddPopupButton("BtnUnlock", status,
+            CommandBarButton lockButton = AddPopupButton(MainClass.BTN_UNLOCK_ID, caption,
                 ppImages.treenode_unlock);
-            button1.ExecuteCommand += new ExecuteCommandEventHandler(but1_ExecuteCommand);
+            lockButton.ExecuteCommand += new ExecuteCommandEventHandler(but1_ExecuteCommand);
         }
 
 

@@ -14,8 +14,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
 {
     public class TreeNodeOperationTargetcfg : TreeNodeCAM
     {
-        public TreeNodeOperationTargetcfg(string name, int imgindex, Operation _operation)
-            : base(name, imgindex, _operation)
+        public TreeNodeOperationTargetcfg(string name, int imgindex, Operation operation)
+            : base(name, imgindex, operation)
         {
             // Attaching SetStatus here keeps the icon in step with later status changes.
             _Opera.Property.TargetconfigSettings.Attach(new UpdateHandle(this.SetStatus));
@@ -23,9 +23,9 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
         protected override void CreatePopup()
         {
-            CommandBarButton button1 = AddPopupButton("BtnSettings", ResManager.GetString("CONTEXT_MENU_EDIT"),
+            CommandBarButton editButton = AddPopupButton(MainClass.BTN_SETTING_ID, ResManager.GetString("CONTEXT_MENU_EDIT"),
                 ppImages.treenode_property_16);
-            button1.ExecuteCommand += new ExecuteCommandEventHandler(but1_ExecuteCommand);
+            editButton.ExecuteCommand += new ExecuteCommandEventHandler(but1_ExecuteCommand);
         }
 
         #region Private Functions

@@ -29,8 +29,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
         #region Services
         #region Constructors
 
-        public TreeNodeOperationToolpath(string name, int imgindex, Operation _operation)
-            : base(name, imgindex, _operation)
+        public TreeNodeOperationToolpath(string name, int imgindex, Operation operation)
+            : base(name, imgindex, operation)
         {
             _Opera.ToolPath.Attach(new UpdateHandle(this.SetStatus));
         }
