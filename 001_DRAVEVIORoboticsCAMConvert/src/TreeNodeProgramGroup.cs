@@ -70,8 +70,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 return indexProg >= 0 && indexProg < rob.Programlist.Count -1;
             }
         }
-        public TreeNodeProgramGroup(string name, int imgindex, ProgramGroup ProgGoup)
-            : base(name, imgindex, ProgGoup)
+        public TreeNodeProgramGroup(string name, int imgindex, ProgramGroup programGroup)
+            : base(name, imgindex, programGroup)
         {            
         }
 
@@ -128,32 +128,32 @@ namespace DRAVEVIO.Robotics.CAMConvert
         /// </summary>
         protected override void CreatePopup()
         {
-            CommandBarButton btnMoveUp = AddPopupButton("BtnMoveUpProgram", ResManager.GetString("BTN_PROGRAMGROUP_MOVE_UP"), ppImages.ArrowUp);
+            CommandBarButton btnMoveUp = AddPopupButton(MainClass.BTN_PROGRAMGROUP_MOVE_UP, ResManager.GetString("BTN_PROGRAMGROUP_MOVE_UP"), ppImages.ArrowUp);
             btnMoveUp.ExecuteCommand += new ExecuteCommandEventHandler(btnMoveUp_ExecuteCommand);
             btnMoveUp.DefaultEnabled = IsMoveUpEnabled;
 
-            CommandBarButton btnMoveDown = AddPopupButton("BtnMoveDownProgram", ResManager.GetString("BTN_PROGRAMGROUP_MOVE_DOWN"), ppImages.ArrowDown);
+            CommandBarButton btnMoveDown = AddPopupButton(MainClass.BTN_PROGRAMGROUP_MOVE_DOWN, ResManager.GetString("BTN_PROGRAMGROUP_MOVE_DOWN"), ppImages.ArrowDown);
             btnMoveDown.ExecuteCommand += new ExecuteCommandEventHandler(btnMoveDown_ExecuteCommand);
             btnMoveDown.DefaultEnabled = IsMoveDownEnabled;
 
-            CommandBarButton button0 = AddPopupButton("BtnToolPath", ResManager.GetString("BTN_SHOWTOOLPATH_CAP"),
+            CommandBarButton toolPathButton = AddPopupButton(MainClass.BTN_SHOWTOOLPATH_ID, ResManager.GetString("BTN_SHOWTOOLPATH_CAP"),
                 ppImages.convert_16);
-            button0.ExecuteCommand += new ExecuteCommandEventHandler(butShowtoolboth_ExecuteCommand);
+            toolPathButton.ExecuteCommand += new ExecuteCommandEventHandler(butShowtoolboth_ExecuteCommand);
 
-            CommandBarButton button1 = AddPopupButton("PopPathEditor", ResManager.GetString("CONTEXT_MENU_EDIT_PATH"),
+            CommandBarButton pathEditorButton = AddPopupButton(MainClass.POP_PATHEDITOR_ID, ResManager.GetString("CONTEXT_MENU_EDIT_PATH"),
                 ppImages.treenode_toolpath_16);
-            button1.ExecuteCommand += new ExecuteCommandEventHandler(butPathEditor_ExecuteCommand);
+            pathEditorButton.ExecuteCommand += new ExecuteCommandEventHandler(butPathEditor_ExecuteCommand);
 
-            CommandBarButton button2 = AddPopupButton("BtnSimulateGroup", ResManager.GetString("POP_SIMULATE_CAP"),
+            CommandBarButton simulateButton = AddPopupButton(MainClass.BTN_SIMULATE_GROUP_ID, ResManager.GetString("POP_SIMULATE_CAP"),
                 ppImages.simulation_16);
-            button2.ExecuteCommand += new ExecuteCommandEventHandler(but2_ExecuteCommand);
+            simulateButton.ExecuteCommand += new ExecuteCommandEventHandler(but2_ExecuteCommand);
 
-            CommandBarButton button3 = AddPopupButton("BtnConvertGroup", ResManager.GetString("BTN_CONVERT_GROUP_CAP"), ppImages.convert_16);
-            button3.ExecuteCommand += new ExecuteCommandEventHandler(but1_ExecuteCommand);
+            CommandBarButton convertButton = AddPopupButton(MainClass.BTN_CONVERT_GROUP_ID, ResManager.GetString("BTN_CONVERT_GROUP_CAP"), ppImages.convert_16);
+            convertButton.ExecuteCommand += new ExecuteCommandEventHandler(but1_ExecuteCommand);
 
-            CommandBarButton button4 = AddPopupButton("BtnDeleteCurrentProgramme", ResManager.GetString("BTN_DELETE_CURRENT_PROGRAM_CAP"),
+            CommandBarButton deleteButton = AddPopupButton(MainClass.BTN_DELETE_CURRENT_PROGRAMME_ID, ResManager.GetString("BTN_DELETE_CURRENT_PROGRAM_CAP"),
                 ppImages.treenode_toolpath_16);
-            button4.ExecuteCommand += new ExecuteCommandEventHandler(butdeleteprogram_ExecuteCommand);
+            deleteButton.ExecuteCommand += new ExecuteCommandEventHandler(butdeleteprogram_ExecuteCommand);
         }
 
         /// <summary>
@@ -167,8 +167,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
             {
                 foreach (CommandBarButton subButton in _popup.Controls)
                 {
-                    if (subButton.Id == "BtnMoveUpProgram") subButton.DefaultEnabled = IsMoveUpEnabled;
-                    else if (subButton.Id == "BtnMoveDownProgram") subButton.DefaultEnabled = IsMoveDownEnabled;
+                    if (subButton.Id == MainClass.BTN_PROGRAMGROUP_MOVE_UP) subButton.DefaultEnabled = IsMoveUpEnabled;
+                    else if (subButton.Id == MainClass.BTN_PROGRAMGROUP_MOVE_DOWN) subButton.DefaultEnabled = IsMoveDownEnabled;
                 }
             }
             base.Popup(pt);
@@ -185,12 +185,12 @@ namespace DRAVEVIO.Robotics.CAMConvert
             int indexProg = rob.Programlist.IndexOf(_ProgGoup);
             if (indexProg > 0)
             {
-                ProgramGroup tmp = rob.Programlist[indexProg - 1];
+                ProgramGroup previousProgram = rob.Programlist[indexProg - 1];
                 rob.Programlist[indexProg - 1] = _ProgGoup;
-                rob.Programlist[indexProg] = tmp;
-                ProgramGroupData tmpData = rob.RgData.PathCollectionList[indexProg - 1];
+                rob.Programlist[indexProg] = previousProgram;
+                ProgramGroupData previousData = rob.RgData.PathCollectionList[indexProg - 1];
                 rob.RgData.PathCollectionList[indexProg - 1] = rob.RgData.PathCollectionList[indexProg];
-                rob.RgData.PathCollectionList[indexProg] = tmpData;
+                rob.RgData.PathCollectionList[indexProg] = previousData;
 
                 // The tree is reordered to match: the selected node is removed and reinserted one
                 // position up, then reselected. This acts on the browser's current selection, not
@@ -215,12 +215,12 @@ namespace DRAVEVIO.Robotics.CAMConvert
             int indexProg = rob.Programlist.IndexOf(_ProgGoup);
             if (indexProg >= 0 & indexProg < rob.Programlist.Count - 1)
             {
-                ProgramGroup tmp = rob.Programlist[indexProg + 1];
+                ProgramGroup nextProgram = rob.Programlist[indexProg + 1];
                 rob.Programlist[indexProg + 1] = _ProgGoup;
-                rob.Programlist[indexProg] = tmp;
-                ProgramGroupData tmpData = rob.RgData.PathCollectionList[indexProg + 1];
+                rob.Programlist[indexProg] = nextProgram;
+                ProgramGroupData nextData = rob.RgData.PathCollectionList[indexProg + 1];
                 rob.RgData.PathCollectionList[indexProg + 1] = rob.RgData.PathCollectionList[indexProg];
-                rob.RgData.PathCollectionList[indexProg] = tmpData;
+                rob.RgData.PathCollectionList[indexProg] = nextData;
 
                 // Here the following sibling is moved in front of the selected node. NextNode is
                 // read before RemoveAt, because afterwards it would no longer be that sibling; the

@@ -14,8 +14,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
 {
     public class TreeNodeProgramTargetcfg : TreeNodeCAM
     {
-        public TreeNodeProgramTargetcfg(string name, int imgindex, ProgramGroup ProgGroup)
-            : base(name, imgindex, ProgGroup)
+        public TreeNodeProgramTargetcfg(string name, int imgindex, ProgramGroup programGroup)
+            : base(name, imgindex, programGroup)
         {
             // Attaching SetStatus here keeps the icon in step with later status changes.
             _ProgGoup.Property.TargetconfigSettings.Attach(new UpdateHandle(this.SetStatus));
@@ -23,9 +23,9 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
         protected override void CreatePopup()
         {
-            CommandBarButton button1 = AddPopupButton("BtnSettings", ResManager.GetString("CONTEXT_MENU_EDIT"),
+            CommandBarButton editButton = AddPopupButton(MainClass.BTN_SETTING_ID, ResManager.GetString("CONTEXT_MENU_EDIT"),
                 ppImages.treenode_property_16);
-            button1.ExecuteCommand += new ExecuteCommandEventHandler(but1_ExecuteCommand);
+            editButton.ExecuteCommand += new ExecuteCommandEventHandler(but1_ExecuteCommand);
         }
 
         #region Private Functions

@@ -15,8 +15,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
 {
     public class TreeNodeProgramTooling : TreeNodeCAM
     {
-        public TreeNodeProgramTooling(string name, int imgindex, ProgramGroup ProgGroup)
-            : base(name, imgindex, ProgGroup)
+        public TreeNodeProgramTooling(string name, int imgindex, ProgramGroup programGroup)
+            : base(name, imgindex, programGroup)
         {
             // With no program group, the node follows the root's ToolSetup instead of a group's
             // Tooling.
@@ -32,9 +32,9 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
         protected override void CreatePopup()
         {
-            CommandBarButton button1 = AddPopupButton("BtnConvertToolSetup", ResManager.GetString("CONTEXT_MENU_EDIT"),
+            CommandBarButton editButton = AddPopupButton(MainClass.BTN_TOOLSETUP_ID, ResManager.GetString("CONTEXT_MENU_EDIT"),
                 ppImages.toolsetup_16);
-            button1.ExecuteCommand += new ExecuteCommandEventHandler(but1_ExecuteCommand);
+            editButton.ExecuteCommand += new ExecuteCommandEventHandler(but1_ExecuteCommand);
         }
 
         #region Private Functions
