@@ -25,8 +25,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
 		protected override void CreatePopup()
 		{
-			CommandBarButton but1 = AddPopupButton("BtnExportSettings",ResManager.GetString("CONTEXT_MENU_EDIT"),ppImages.exportsetting_16);			
-			but1.ExecuteCommand +=new ExecuteCommandEventHandler(but1_ExecuteCommand);
+			CommandBarButton editButton = AddPopupButton(MainClass.BTN_EXPORTSETTINGS_ID,ResManager.GetString("CONTEXT_MENU_EDIT"),ppImages.exportsetting_16);			
+			editButton.ExecuteCommand +=new ExecuteCommandEventHandler(but1_ExecuteCommand);
 		}
 
 		private void but1_ExecuteCommand(object sender, ExecuteCommandEventArgs e)

@@ -23,8 +23,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
         protected override void CreatePopup()
         {
-            CommandBarButton but1 = AddPopupButton("BtnFiles", ResManager.GetString("CONTEXT_MENU_EDIT"), ppImages.treenode_files_none_16);
-            but1.ExecuteCommand += new ExecuteCommandEventHandler(but1_ExecuteCommand);
+            CommandBarButton editButton = AddPopupButton(MainClass.BTN_FILES_ID, ResManager.GetString("CONTEXT_MENU_EDIT"), ppImages.treenode_files_none_16);
+            editButton.ExecuteCommand += new ExecuteCommandEventHandler(but1_ExecuteCommand);
         }
 
         private void but1_ExecuteCommand(object sender, ExecuteCommandEventArgs e)

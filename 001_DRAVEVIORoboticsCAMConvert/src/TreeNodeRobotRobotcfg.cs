@@ -22,8 +22,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
 		protected override void CreatePopup()
 		{
-			CommandBarButton but1 = AddPopupButton("BtnEditStation",ResManager.GetString("CONTEXT_MENU_EDIT"),ppImages.editstation_16);
-			but1.ExecuteCommand +=new ExecuteCommandEventHandler(but1_ExecuteCommand);
+			CommandBarButton editButton = AddPopupButton(MainClass.BTN_EDITSTATION_ID,ResManager.GetString("CONTEXT_MENU_EDIT"),ppImages.editstation_16);
+			editButton.ExecuteCommand +=new ExecuteCommandEventHandler(but1_ExecuteCommand);
 		}
 
 		private void but1_ExecuteCommand(object sender, ExecuteCommandEventArgs e)

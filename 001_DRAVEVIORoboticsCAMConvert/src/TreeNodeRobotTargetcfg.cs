@@ -18,9 +18,9 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
 		protected override void CreatePopup()
 		{
-			CommandBarButton but1 = AddPopupButton("BtnSettings",ResManager.GetString("CONTEXT_MENU_EDIT"),ppImages.treenode_property_16);
+			CommandBarButton editButton = AddPopupButton(MainClass.BTN_SETTING_ID,ResManager.GetString("CONTEXT_MENU_EDIT"),ppImages.treenode_property_16);
 				
-			but1.ExecuteCommand +=new ExecuteCommandEventHandler(but1_ExecuteCommand);
+			editButton.ExecuteCommand +=new ExecuteCommandEventHandler(but1_ExecuteCommand);
 		}
 
 		private void but1_ExecuteCommand(object sender, ExecuteCommandEventArgs e)
