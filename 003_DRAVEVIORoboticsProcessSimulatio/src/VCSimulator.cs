@@ -218,22 +218,22 @@ namespace DRAVEVIO.Robotics.Process.Simulation
         /// </summary>
         private void HandleVirtualTimeMode()
         {
-            bool flag = false;
-            bool flag2 = Simulator.ActiveConfiguration.EventTable.EventTableEntries.Count > 0;
-            object value = Options.GetValue("RobotStudio", "VirtualTime.AutoVTMode");
-            object obj3 = Options.GetValue("RobotStudio", "VirtualTime.FreeRun");
-            if ((value != null) && ((bool)value))
+            bool lockStepByStep = false;
+            bool hasEventTableEntries = Simulator.ActiveConfiguration.EventTable.EventTableEntries.Count > 0;
+            object autoVTMode = Options.GetValue("RobotStudio", "VirtualTime.AutoVTMode");
+            object freeRun = Options.GetValue("RobotStudio", "VirtualTime.FreeRun");
+            if ((autoVTMode != null) && ((bool)autoVTMode))
             {
-                if (flag2)
+                if (hasEventTableEntries)
                 {
-                    flag = true;
+                    lockStepByStep = true;
                 }
             }
-            else if ((obj3 != null) && !((bool)obj3))
+            else if ((freeRun != null) && !((bool)freeRun))
             {
-                flag = true;
+                lockStepByStep = true;
             }
-            if (flag)
+            if (lockStepByStep)
             {
                 Simulator.ActiveConfiguration.VirtualTimeMode = VirtualTimeMode.LockedStepByStep;
             }
