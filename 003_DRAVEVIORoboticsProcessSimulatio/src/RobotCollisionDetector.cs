@@ -98,40 +98,40 @@ namespace DRAVEVIO.Robotics.Process.Simulation
 
         private void ExternalJustJumpTo(double[] joints)
         {
-            RsMechanicalUnit posExter = _externalAxis[0] as RsMechanicalUnit;
-            if (posExter != null)
+            RsMechanicalUnit positioner = _externalAxis[0] as RsMechanicalUnit;
+            if (positioner != null)
             {
                 // The first logical axis number minus 7 selects the entry in joints; for example,
                 // logical axis 8 reads joints[1]. That value is converted from degrees to radians
                 // and written into the mechanism's first joint, and its other joints keep their
                 // current values.
-                int loger1 = posExter.GetLogicalAxis()[0] - 7;
-                double[] exterposvalue = posExter.Mechanism.GetJointValues();
-                exterposvalue[0] = joints[loger1] * System.Math.PI / 180;
-                posExter.Mechanism.SetJointValues(exterposvalue, false);
+                int positionerJointIndex = positioner.GetLogicalAxis()[0] - 7;
+                double[] positionerJoints = positioner.Mechanism.GetJointValues();
+                positionerJoints[0] = joints[positionerJointIndex] * System.Math.PI / 180;
+                positioner.Mechanism.SetJointValues(positionerJoints, false);
             }
-            RsMechanicalUnit exterRota = _externalAxis[1] as RsMechanicalUnit;
-            if (exterRota != null)
+            RsMechanicalUnit track = _externalAxis[1] as RsMechanicalUnit;
+            if (track != null)
             {
-                int loger2 = exterRota.GetLogicalAxis()[0] - 7;
-                double[] exterrotavalue = exterRota.Mechanism.GetJointValues();
+                int trackJointIndex = track.GetLogicalAxis()[0] - 7;
+                double[] trackJoints = track.Mechanism.GetJointValues();
                 // This axis takes its value divided by 1000, so 250 becomes 0.25, with no angle
                 // conversion.
-                exterrotavalue[0] = joints[loger2] / 1000;
-                exterRota.Mechanism.SetJointValues(exterrotavalue, false);
+                trackJoints[0] = joints[trackJointIndex] / 1000;
+                track.Mechanism.SetJointValues(trackJoints, false);
             }
         }
         public bool Check()
         {
             try
             {
-                foreach (GraphicComponent graphi1 in _cs.FirstGroup)
+                foreach (GraphicComponent componentA in _cs.FirstGroup)
                 {
-                    foreach (GraphicComponent graphi2 in _cs.SecondGroup)
+                    foreach (GraphicComponent componentB in _cs.SecondGroup)
                     {
                         // Every pair across the two groups is tested with a zero distance margin,
                         // and the first collision found ends the search.
-                        if (CollisionDetector.CheckCollision(graphi1, graphi2, 0.0)
+                        if (CollisionDetector.CheckCollision(componentA, componentB, 0.0)
                             == CollisionType.Collision)
                         {
                             return true;
