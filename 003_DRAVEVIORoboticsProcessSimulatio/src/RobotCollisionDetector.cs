@@ -98,7 +98,7 @@ namespace DRAVEVIO.Robotics.Process.Simulation
 
         private void ExternalJustJumpTo(double[] joints)
         {
-            RsMechanicalUnit positioner = _externalAxis[0] as RsMechanicalUnit;
+            RsMechanicalUnit positioner = _externalAxis[0];
             if (positioner != null)
             {
                 // The first logical axis number minus 7 selects the entry in joints; for example,
@@ -110,7 +110,7 @@ namespace DRAVEVIO.Robotics.Process.Simulation
                 positionerJoints[0] = joints[positionerJointIndex] * System.Math.PI / 180;
                 positioner.Mechanism.SetJointValues(positionerJoints, false);
             }
-            RsMechanicalUnit track = _externalAxis[1] as RsMechanicalUnit;
+            RsMechanicalUnit track = _externalAxis[1];
             if (track != null)
             {
                 int trackJointIndex = track.GetLogicalAxis()[0] - 7;
