@@ -230,7 +230,7 @@ namespace DRAVEVIO.Robotics.Process.Simulation
                 {
                     Matrix4 matCirc = InPoints[index].EditPoint.MatInWobj0;
                     Matrix4 matTo = InPoints[index + 1].EditPoint.MatInWobj0;
-                    Interpolater list =
+                    Interpolater poses =
                        new Interpolater(matFrom, matCirc, matTo, MaxDistPos, MaxDistOri);
 
                     EditPoint cir = InPoints[index].EditPoint;
@@ -240,7 +240,7 @@ namespace DRAVEVIO.Robotics.Process.Simulation
                     // index moves back by one, so the new targets are inserted where it stood.
                     // Trace: [P0, C, T] with five poses becomes [P0, I1, I2, I3, T], and the
                     // method returns 4, the index of T.
-                    if (list.Count >= 3)
+                    if (poses.Count >= 3)
                     {
                         InPoints.Remove(InPoints[index]);
                         index -= 1;
@@ -249,10 +249,10 @@ namespace DRAVEVIO.Robotics.Process.Simulation
                     // The inserted target nearest to the circular point's position becomes that
                     // point's OpPoint and is marked as not interpolated, so the point stays linked
                     // to a target.
-                    int cICIndex = GetCircularPointIndexInInterpolation(list, cir.MatInWobj0);
-                    for (int i = 1; i < list.Count - 1; i++)
+                    int cICIndex = GetCircularPointIndexInInterpolation(poses, cir.MatInWobj0);
+                    for (int i = 1; i < poses.Count - 1; i++)
                     {
-                        Matrix4 mat = list[i];
+                        Matrix4 mat = poses[i];
                         // Every inserted target on the arc refers back to the circular edit point.
                         EditPoint edit = cir;
                         SimTarget sim = InsertTarget(mat, cirTarget, edit, index + i);
@@ -262,7 +262,7 @@ namespace DRAVEVIO.Robotics.Process.Simulation
                             sim.IsInterpolated = false;
                         }
                     }
-                    index += (list.Count - 2);
+                    index += (poses.Count - 2);
                 }
                 else
                 {
@@ -274,18 +274,18 @@ namespace DRAVEVIO.Robotics.Process.Simulation
             else if (InPoints[index].motionType == SimMoveType.Linear)
             {
                 Matrix4 matTo = InPoints[index].EditPoint.MatInWobj0;
-                Interpolater list =
+                Interpolater poses =
                     new Interpolater(matFrom, matTo, MaxDistPos, MaxDistOri);
 
-                // Only list[1] to list[Count - 2] become targets, and they are inserted ahead of
+                // Only poses[1] to poses[Count - 2] become targets, and they are inserted ahead of
                 // the linear target. Trace: [P0, L] with four poses becomes [P0, I1, I2, L], and
                 // the method returns 4, which is past L.
-                for (int i = 1; i < list.Count - 1; i++)
+                for (int i = 1; i < poses.Count - 1; i++)
                 {
-                    Matrix4 mat = list[i];
+                    Matrix4 mat = poses[i];
                     InsertTarget(mat, InPoints[index], InPoints[index].EditPoint, index + i - 1);
                 }
-                index += (list.Count - 2);
+                index += (poses.Count - 2);
             }
             index += 1;
             return index;
@@ -298,25 +298,25 @@ namespace DRAVEVIO.Robotics.Process.Simulation
             for (int index = 1; index < InPoints.Count; index = Interpolate(index)) ;
         }
 
-        private int GetCircularPointIndexInInterpolation(Interpolater list, Matrix4 circ)
+        private int GetCircularPointIndexInInterpolation(Interpolater poses, Matrix4 circ)
         {
-            List<double> temps = new List<double>();
-            foreach (Matrix4 mat in list)
+            List<double> distances = new List<double>();
+            foreach (Matrix4 mat in poses)
             {
-                double temp = (mat.Translation - circ.Translation).Length();
-                temps.Add(temp);
+                double distance = (mat.Translation - circ.Translation).Length();
+                distances.Add(distance);
             }
-            // If every distance exceeds 100, mintemp stays 100, IndexOf returns -1, and no
+            // If every distance exceeds 100, minDistance stays 100, IndexOf returns -1, and no
             // inserted target is picked. When distances tie, the first pose wins.
-            double mintemp = 100;
-            foreach (double myd in temps)
+            double minDistance = 100;
+            foreach (double distance in distances)
             {
-                if (myd < mintemp)
+                if (distance < minDistance)
                 {
-                    mintemp = myd;
+                    minDistance = distance;
                 }
             }
-            return temps.IndexOf(mintemp);
+            return distances.IndexOf(minDistance);
         }
 
         public void DeleteInterpolatedPoints(EditPoint point)
