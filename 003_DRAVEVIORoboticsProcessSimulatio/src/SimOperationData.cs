@@ -92,35 +92,35 @@ namespace DRAVEVIO.Robotics.Process.Simulation
         {
             // None maps to NotReady rather than None, so a point with no stored motion error
             // starts out as not ready. Values not listed map to Other.
-            ErrorType temp = ErrorType.NotReady;
+            ErrorType errorType = ErrorType.NotReady;
             switch (type)
             {
                 case MotionErrorType.None:
-                    temp = ErrorType.NotReady;
+                    errorType = ErrorType.NotReady;
                     break;
                 case MotionErrorType.OutsideReach://wrong robot type or the target is too far
-                    temp = ErrorType.OutsideReach;
+                    errorType = ErrorType.OutsideReach;
                     break;
                 case MotionErrorType.OutOfRange://the external and robot not in the range
-                    temp = ErrorType.OutOfRange;
+                    errorType = ErrorType.OutOfRange;
                     break;
                 case MotionErrorType.Singularity://it is in the singularity, eg the axis6 and 4 are in a line
-                    temp = ErrorType.Singularity;
+                    errorType = ErrorType.Singularity;
                     break;
                 case MotionErrorType.WristFlip://the singularity,but change the axis6 and axis4
-                    temp = ErrorType.WristFlip;
+                    errorType = ErrorType.WristFlip;
                     break;
                 case MotionErrorType.LargeJointChange://The axis angle is changed widly into outside range
-                    temp = ErrorType.LargeJointChange;
+                    errorType = ErrorType.LargeJointChange;
                     break;
                 case MotionErrorType.Collision:
-                    temp = ErrorType.Collision;
+                    errorType = ErrorType.Collision;
                     break;
                 default:
-                    temp = ErrorType.Other;
+                    errorType = ErrorType.Other;
                     break;
             }
-            return temp;
+            return errorType;
         }
 
         /// <summary>

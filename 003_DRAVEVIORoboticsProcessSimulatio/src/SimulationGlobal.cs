@@ -466,46 +466,46 @@ namespace DRAVEVIO.Robotics.Process.Simulation
             // InterSingularity, 64 to 511 WristFlip, 512 to 1023 Singularity, 1024 to 0xFFF
             // InterOutsideReach, and 0x1000 to 0x3FFF OutsideReach. Values from 0x4000 upward stay
             // NotReady. For example, 100 lies between 64 and 511 and gives WristFlip.
-            ErrorType temp = ErrorType.NotReady;
+            ErrorType priority = ErrorType.NotReady;
             // NotReady is tested before the bands, so it keeps its level whatever its numeric
             // value is.
             if (type == ErrorType.NotReady)
             {
-                temp = ErrorType.NotReady;
+                priority = ErrorType.NotReady;
             }
             else if ((int)type == 0)
             {
-                temp = ErrorType.None;
+                priority = ErrorType.None;
             }
             else if ((int)type < 2)
             {
-                temp = ErrorType.InterCollision;
+                priority = ErrorType.InterCollision;
             }
             else if ((int)type < 4)
             {
-                temp = ErrorType.Collision;
+                priority = ErrorType.Collision;
             }
             else if ((int)type < 64)
             {
-                temp = ErrorType.InterSingularity;
+                priority = ErrorType.InterSingularity;
             }
             else if ((int)type < 512)
             {
-                temp = ErrorType.WristFlip;
+                priority = ErrorType.WristFlip;
             }
             else if ((int)type < 1024)
             {
-                temp = ErrorType.Singularity;
+                priority = ErrorType.Singularity;
             }
             else if ((int)type < 0x1000)
             {
-                temp = ErrorType.InterOutsideReach;
+                priority = ErrorType.InterOutsideReach;
             }
             else if ((int)type < 0x4000)
             {
-                temp = ErrorType.OutsideReach;
+                priority = ErrorType.OutsideReach;
             }
-            return temp;
+            return priority;
         }
 
         /////////////////////////////////////////////////////////
@@ -520,84 +520,84 @@ namespace DRAVEVIO.Robotics.Process.Simulation
             // Follows the same mapping as SimOperationData.initErrorType, except that None gives
             // None and isInter selects the Inter level for interpolated points. Unlisted values
             // give Other or InterOther.
-            ErrorType temp;
+            ErrorType errorType;
             switch (type)
             {
                 case MotionErrorType.None:
-                    temp = ErrorType.None;
+                    errorType = ErrorType.None;
                     break;
                 case MotionErrorType.OutsideReach://wrong robot type or the target is too far
                     if (isInter)
                     {
-                        temp = ErrorType.InterOutsideReach;
+                        errorType = ErrorType.InterOutsideReach;
                     }
                     else
                     {
-                        temp = ErrorType.OutsideReach;
+                        errorType = ErrorType.OutsideReach;
                     }
                     break;
                 case MotionErrorType.OutOfRange://the external and robot not in the range
                     if (isInter)
                     {
-                        temp = ErrorType.InterOutOfRange;
+                        errorType = ErrorType.InterOutOfRange;
                     }
                     else
                     {
-                        temp = ErrorType.OutOfRange;
+                        errorType = ErrorType.OutOfRange;
                     }
                     break;
                 case MotionErrorType.Singularity://it is in the singularity, eg the axis6 and 4 are in a line
                     if (isInter)
                     {
-                        temp = ErrorType.InterSingularity;
+                        errorType = ErrorType.InterSingularity;
                     }
                     else
                     {
-                        temp = ErrorType.Singularity;
+                        errorType = ErrorType.Singularity;
                     }
                     break;
                 case MotionErrorType.WristFlip://the singularity,but change the axis6 and axis4
                     if (isInter)
                     {
-                        temp = ErrorType.InterWristFlip;
+                        errorType = ErrorType.InterWristFlip;
                     }
                     else
                     {
-                        temp = ErrorType.WristFlip;
+                        errorType = ErrorType.WristFlip;
                     }
                     break;
                 case MotionErrorType.LargeJointChange://The axis angle is changed widly into outside range
                     if (isInter)
                     {
-                        temp = ErrorType.InterLargeJointChange;
+                        errorType = ErrorType.InterLargeJointChange;
                     }
                     else
                     {
-                        temp = ErrorType.LargeJointChange;
+                        errorType = ErrorType.LargeJointChange;
                     }
                     break;
                 case MotionErrorType.Collision:
                     if (isInter)
                     {
-                        temp = ErrorType.InterCollision;
+                        errorType = ErrorType.InterCollision;
                     }
                     else
                     {
-                        temp = ErrorType.Collision;
+                        errorType = ErrorType.Collision;
                     }
                     break;
                 default:
                     if (isInter)
                     {
-                        temp = ErrorType.InterOther;
+                        errorType = ErrorType.InterOther;
                     }
                     else
                     {
-                        temp = ErrorType.Other;
+                        errorType = ErrorType.Other;
                     }
                     break;
             }
-            return temp;
+            return errorType;
         }
     }
 }
