@@ -34,33 +34,33 @@ namespace DRAVEVIO.Robotics.Process.Simulation
             // Only move instructions are converted; any other instruction in the path is skipped.
             foreach (var item in path.Instructions)
             {
-                RsMoveInstruction ins1 = item as RsMoveInstruction;
-                if (ins1 == null)
+                RsMoveInstruction instruction = item as RsMoveInstruction;
+                if (instruction == null)
                     continue;
-                RsTask denTask1 = Station.ActiveStation.ActiveTask as RsTask;
+                RsTask activeTask = Station.ActiveStation.ActiveTask as RsTask;
                 // The motion type comes from the instruction's description in the active task,
                 // looked up by instruction name.
-                RsMoveInstructionDescription des = (RsMoveInstructionDescription)denTask1.InstructionDescriptions[ins1.Name];
+                RsMoveInstructionDescription des = (RsMoveInstructionDescription)activeTask.InstructionDescriptions[instruction.Name];
 
-                SimMoveInstruction instmp = new SimMoveInstruction(des.MotionType);
+                SimMoveInstruction simInstruction = new SimMoveInstruction(des.MotionType);
 
-                if (SimulationGlobal.HasCircPoint(ins1))
+                if (SimulationGlobal.HasCircPoint(instruction))
                 {
                     // A named point must resolve to a target; if the lookup returns null, reading
                     // its Name throws.
-                    RsTarget tgcirc = SimulationGlobal.CircPoint(ins1);
-                    instmp.Target1 = new EditPoint();
-                    instmp.Target1.Name = tgcirc.Name;
-                    instmp.Target1.MatInWobj0 = tgcirc.Transform.Matrix;
+                    RsTarget tgcirc = SimulationGlobal.CircPoint(instruction);
+                    simInstruction.Target1 = new EditPoint();
+                    simInstruction.Target1.Name = tgcirc.Name;
+                    simInstruction.Target1.MatInWobj0 = tgcirc.Transform.Matrix;
                 }
-                if (SimulationGlobal.HasToPoint(ins1))
+                if (SimulationGlobal.HasToPoint(instruction))
                 {
-                    RsTarget tgto = SimulationGlobal.ToPoint(ins1);
-                    instmp.Target2 = new EditPoint();
-                    instmp.Target2.Name = tgto.Name;
-                    instmp.Target2.MatInWobj0 = tgto.Transform.Matrix;
+                    RsTarget tgto = SimulationGlobal.ToPoint(instruction);
+                    simInstruction.Target2 = new EditPoint();
+                    simInstruction.Target2.Name = tgto.Name;
+                    simInstruction.Target2.MatInWobj0 = tgto.Transform.Matrix;
                 }
-                Instructions.Add(instmp);
+                Instructions.Add(simInstruction);
             }
         }
     }
