@@ -37,7 +37,7 @@ namespace DRAVEVIO.Robotics.Process.Simulation
                 RsMoveInstruction instruction = item as RsMoveInstruction;
                 if (instruction == null)
                     continue;
-                RsTask activeTask = Station.ActiveStation.ActiveTask as RsTask;
+                RsTask activeTask = Station.ActiveStation.ActiveTask;
                 // The motion type comes from the instruction's description in the active task,
                 // looked up by instruction name.
                 RsMoveInstructionDescription des = (RsMoveInstructionDescription)activeTask.InstructionDescriptions[instruction.Name];
