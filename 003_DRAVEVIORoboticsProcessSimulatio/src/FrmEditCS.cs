@@ -69,18 +69,18 @@ namespace DRAVEVIO.Robotics.Process.Simulation
         /// </summary>
         List<GraphicComponent> GetComponentsFromListBox(ListBox lbx)
         {
-            List<GraphicComponent> lcmp = new List<GraphicComponent>();
+            List<GraphicComponent> listComponents = new List<GraphicComponent>();
             if (lbx != null)
             {
                 foreach (GraphicComponentItem item in lbx.Items)
                 {
                     if (item != null)
                     {
-                        lcmp.Add(item.Component);
+                        listComponents.Add(item.Component);
                     }
                 }
             }
-            return lcmp;
+            return listComponents;
         }
 
         void UpdateRemoveButtonsState()
@@ -104,12 +104,12 @@ namespace DRAVEVIO.Robotics.Process.Simulation
             frm.Dispose();
         }
 
-        void RemoveCollision(ListBox list, Button UpdataBtn)
+        void RemoveCollision(ListBox list, Button removeButton)
         {
             // An empty list has nothing to remove, so the button is only disabled.
             if (list.Items.Count == 0)
             {
-                UpdataBtn.Enabled = false; 
+                removeButton.Enabled = false; 
                 return;
             }
 
@@ -125,7 +125,7 @@ namespace DRAVEVIO.Robotics.Process.Simulation
                 list.SelectedIndex = index;
             }
             else  // all deleted, disable buttons
-                UpdataBtn.Enabled = false;
+                removeButton.Enabled = false;
         }
 
         void Updata3DView(ListBox list, UC3DView view)
@@ -193,11 +193,11 @@ namespace DRAVEVIO.Robotics.Process.Simulation
         /// </summary>
         CollisionSet AcceptCollisionSet()
         {
-            List<GraphicComponent> lcomp = GetComponentsFromListBox(m_listCollisionAList);
-            ResetCollisionGroup(_cs.FirstGroup, lcomp);
+            List<GraphicComponent> componentsA = GetComponentsFromListBox(m_listCollisionAList);
+            ResetCollisionGroup(_cs.FirstGroup, componentsA);
 
-            List<GraphicComponent> lcomp2 = GetComponentsFromListBox(m_listCollisionBList);
-            ResetCollisionGroup(_cs.SecondGroup, lcomp2);
+            List<GraphicComponent> componentsB = GetComponentsFromListBox(m_listCollisionBList);
+            ResetCollisionGroup(_cs.SecondGroup, componentsB);
             return _cs;
         }
 
