@@ -402,7 +402,7 @@ namespace DRAVEVIO.Robotics.Process.Simulation
                 }
                 // Example: width 766 and 384 points give step 2.0, so point 10 spans x 19 to 21;
                 // point 0 starts at -1 and is clipped at the left edge.
-                float step = ((float)_targetLine.Width / (float)(_pointcount - 1));
+                float step = ((float)_targetLine.Width / (_pointcount - 1));
                 DrawError(_points[curindex].IsReady,_points[curindex].mError, new Point((int)(curindex * step - step / 2f), 0), new Point((int)(curindex * step + step / 2f), 0));
             }
             else
@@ -413,7 +413,7 @@ namespace DRAVEVIO.Robotics.Process.Simulation
                 {
                     // Points per pixel column. Example: 1534 points on width 766 give step 2.0, so
                     // point 5 maps to column 2, whose bucket covers points 4 and 5.
-                    float step = (float)_pointcount / (float)(_targetLine.Width + 1);
+                    float step = (float)_pointcount / (_targetLine.Width + 1);
                     ErrorType errors = ErrorType.None;
                     int lineindex = ((int)(curindex / step));
 
@@ -447,7 +447,7 @@ namespace DRAVEVIO.Robotics.Process.Simulation
         /// </summary>
         public void InitLinePoints()
         {
-            float step = (float)_pointcount / (float)(_targetLine.Width + 1);
+            float step = (float)_pointcount / (_targetLine.Width + 1);
 
             // Reuses the list across calls, clearing stale buckets.
             if (_line == null)
