@@ -367,7 +367,7 @@ namespace DRAVEVIO.Robotics.Process.Simulation
             // Maps the click's x position to a slider value: with a width of 790 and a maximum of
             // 15, a click at x 395 gives 7.5, truncated to 7. Because _passive is false here, the
             // resulting ValueChanged moves the simulator to that point.
-            var value = (double)e.X / (double)m_trackbarProcess.Size.Width * (double)m_trackbarProcess.Maximum;
+            var value = (double)e.X / m_trackbarProcess.Size.Width * m_trackbarProcess.Maximum;
             m_trackbarProcess.Value = (int)value;
         }
         #endregion
