@@ -39,8 +39,8 @@ namespace DRAVEVIO.Robotics.Process.Simulation
         // called by the outside
         public void Init(List<GraphicComponent> listExcludeComponents)
         {
-            List<GraphicComponent> lcomp = GetAvailableParts(listExcludeComponents);
-            foreach (GraphicComponent comp in lcomp)
+            List<GraphicComponent> availableParts = GetAvailableParts(listExcludeComponents);
+            foreach (GraphicComponent comp in availableParts)
             {
                 m_listPart.Items.Add(new GraphicComponentItem(comp));
             }
@@ -48,7 +48,7 @@ namespace DRAVEVIO.Robotics.Process.Simulation
 
         List<GraphicComponent> GetAvailableParts(List<GraphicComponent> listExcludeComponents)
         {
-            List<GraphicComponent> lcomp = new List<GraphicComponent>();
+            List<GraphicComponent> availableParts = new List<GraphicComponent>();
 
             // Takes every graphic component of the active project as a Station and keeps those
             // that Contains does not find in the exclusion list.
@@ -57,25 +57,25 @@ namespace DRAVEVIO.Robotics.Process.Simulation
             {
                 if (!listExcludeComponents.Contains(comp))
                 {
-                    lcomp.Add(comp);
+                    availableParts.Add(comp);
                 }
             }
 
-            return lcomp;
+            return availableParts;
         }
 
         // called by the outside
         public List<GraphicComponent> GetSelectedComponents()
         {
-            List<GraphicComponent> lcomp = new List<GraphicComponent>();
+            List<GraphicComponent> selectedComponents = new List<GraphicComponent>();
 
             // The list uses the default single selection, so the result holds zero or one
             // component.
             GraphicComponentItem item = m_listPart.SelectedItem as GraphicComponentItem;
             if (item != null)
-                lcomp.Add(item.Component);
+                selectedComponents.Add(item.Component);
 
-            return lcomp;
+            return selectedComponents;
         }
 
         private void m_listPart_SelectedIndexChanged(object sender, EventArgs e)
@@ -94,15 +94,15 @@ namespace DRAVEVIO.Robotics.Process.Simulation
 
         private void m_btnOK_Click(object sender, EventArgs e)
         {
-            List<GraphicComponent> existComps = GetSelectedComponents();
-            foreach (GraphicComponent comp in existComps)
+            List<GraphicComponent> selectedComponents = GetSelectedComponents();
+            foreach (GraphicComponent comp in selectedComponents)
             {
                 _list.Items.Add(new GraphicComponentItem(comp));
             }
 
             // Selecting the new last item makes the caller's list preview it and allows its Remove
             // button to be enabled. With nothing picked, the caller's list is left as it is.
-            if (existComps.Count > 0)
+            if (selectedComponents.Count > 0)
             {
                 _list.SelectedIndex = _list.Items.Count - 1;
                 _btn.Enabled = (_list.Items.Count > 0 && _list.SelectedItem != null);
