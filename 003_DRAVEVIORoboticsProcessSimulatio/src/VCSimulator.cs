@@ -156,9 +156,9 @@ namespace DRAVEVIO.Robotics.Process.Simulation
                     // The mode change goes through the virtual panel with acknowledgement on and a
                     // 5000 ms wait. The mode is checked again afterwards, and any exception counts
                     // as failure.
-                    VirtualPanel _virtualPanel = VirtualPanel.Attach(_controller);
-                    _virtualPanel.AcknowledgeModeChanges = true;
-                    _virtualPanel.ChangeMode(ControllerOperatingMode.Auto, 5000);
+                    VirtualPanel virtualPanel = VirtualPanel.Attach(_controller);
+                    virtualPanel.AcknowledgeModeChanges = true;
+                    virtualPanel.ChangeMode(ControllerOperatingMode.Auto, 5000);
                     if (_controller.OperatingMode != ControllerOperatingMode.Auto)
                     {
                         return false;
@@ -289,21 +289,21 @@ namespace DRAVEVIO.Robotics.Process.Simulation
         /// Attempted only in automatic mode; it polls every 100 ms up to 200 times, about 20
         /// seconds, and returns whether the state was reached.
         /// </summary>
-        private bool SetControllerState(ControllerState State)
+        private bool SetControllerState(ControllerState targetState)
         {
-            if (_controller.State == State)
+            if (_controller.State == targetState)
                 return true;
 
             bool WaitSuccess = false;
             if (_controller.OperatingMode == ControllerOperatingMode.Auto)
             {
-                _controller.State = State;
+                _controller.State = targetState;
 
-                for (int i = 0; (_controller.State != State) && (i < 200); i++)
+                for (int i = 0; (_controller.State != targetState) && (i < 200); i++)
                 {
                     Thread.Sleep(100);
                 }
-                if (_controller.State == State)
+                if (_controller.State == targetState)
                 {
                     WaitSuccess = true;
                 }
@@ -452,10 +452,10 @@ namespace DRAVEVIO.Robotics.Process.Simulation
         /// </summary>
         public static string ComputeHash(string filePath)
         {
-            using (HashAlgorithm _algorithm = HashAlgorithm.Create())
+            using (HashAlgorithm algorithm = HashAlgorithm.Create())
             using (FileStream filestream = new FileStream(filePath, FileMode.Open))
             {
-                byte[] hashByteArray = _algorithm.ComputeHash(filestream);
+                byte[] hashByteArray = algorithm.ComputeHash(filestream);
                 return BitConverter.ToString(hashByteArray);
             }
         }
