@@ -233,22 +233,22 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
         /// <summary>
         /// Expresses both the reference and the moved matrix relative to refCoordSys, takes the
         /// transform between them, applies it to each matrix expressed in that frame and maps the
-        /// result back. Example with identity refCoordSys and pure translations: mat0 at (100,0,0)
-        /// and mat1 at (110,0,0) give a 10 mm x shift, so a target at (0,50,0) ends at (10,50,0).
+        /// result back. Example with identity refCoordSys and pure translations: fromMat at (100,0,0)
+        /// and toMat at (110,0,0) give a 10 mm x shift, so a target at (0,50,0) ends at (10,50,0).
         /// </summary>
-        private List<Matrix4> TransformByRefCoordSys(Matrix4 refCoordSys, Matrix4 mat0, Matrix4 mat1, List<Matrix4> matList0)
+        private List<Matrix4> TransformByRefCoordSys(Matrix4 refCoordSys, Matrix4 fromMat, Matrix4 toMat, List<Matrix4> targetMats)
         {
             Matrix4 refCoordSysInverse = refCoordSys.Inverse();
 
-            Matrix4 part0 = refCoordSysInverse * mat0;
-            Matrix4 part1 = refCoordSysInverse * mat1;
-            Matrix4 orginTransform = part0.Inverse() * part1;
+            Matrix4 fromInRef = refCoordSysInverse * fromMat;
+            Matrix4 toInRef = refCoordSysInverse * toMat;
+            Matrix4 moveInRef = fromInRef.Inverse() * toInRef;
 
             List<Matrix4> result = new System.Collections.Generic.List<Matrix4>();
 
-            foreach(Matrix4 mat in matList0)
+            foreach(Matrix4 mat in targetMats)
             {
-                result.Add(refCoordSys * (refCoordSysInverse * mat * orginTransform));
+                result.Add(refCoordSys * (refCoordSysInverse * mat * moveInRef));
             }
 
             return result;
