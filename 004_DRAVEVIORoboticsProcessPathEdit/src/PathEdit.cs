@@ -419,7 +419,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
         public void ShowTargetsView(ProgramGroupData pgData, OperationData opData, bool enabled)
         {
             _lastSelectedNodes.Clear();            
-            _targetsToolWindow = ToolWindowManager.SearchToolWindow("OperationInstructions");
+            _targetsToolWindow = ToolWindowManager.SearchToolWindow(UCTargetListView.ID);
             if (_targetsToolWindow == null)
             {
                 _targetsView = new UCTargetListView();
@@ -428,7 +428,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
 
                 Update(pgData, opData, true, true);
 
-                _targetsToolWindow = ToolWindowManager.Add("OperationInstructions", _targetsView.Caption, _targetsView, DockStyle.Right, kPostTreeId);
+                _targetsToolWindow = ToolWindowManager.Add(UCTargetListView.ID, _targetsView.Caption, _targetsView, DockStyle.Right, kPostTreeId);
             }
             else
             {
@@ -444,7 +444,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
                 _targetsToolWindow.Close();
                 // Searched again after Close, so the field reflects whether the window still
                 // exists.
-                _targetsToolWindow = ToolWindowManager.SearchToolWindow("OperationInstructions");
+                _targetsToolWindow = ToolWindowManager.SearchToolWindow(UCTargetListView.ID);
             }
         }
 
