@@ -791,7 +791,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
         /// </summary>
         private void ExternalJustJumpTo(double[] joints)
         {
-            RsMechanicalUnit ru = ExAxisList[0];
+            RsMechanicalUnit ru = ExAxisList[StationSetting.kRotaryTable];
             if (ru != null)
             {
                 int index = ru.GetLogicalAxis()[0] - 7;
@@ -799,7 +799,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
                 values[0] = joints[index] * System.Math.PI / 180.0;
                 ru.Mechanism.SetJointValues(values, false);
             }
-            ru = ExAxisList[1];
+            ru = ExAxisList[StationSetting.kTrack];
             if (ru != null)
             {
                 int index = ru.GetLogicalAxis()[0] - 7;
