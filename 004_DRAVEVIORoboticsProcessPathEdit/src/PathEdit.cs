@@ -791,21 +791,21 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
         /// </summary>
         private void ExternalJustJumpTo(double[] joints)
         {
-            RsMechanicalUnit ru = ExAxisList[StationSetting.kRotaryTable];
-            if (ru != null)
+            RsMechanicalUnit exAxisUnit = ExAxisList[StationSetting.kRotaryTable];
+            if (exAxisUnit != null)
             {
-                int index = ru.GetLogicalAxis()[0] - 7;
-                var values = ru.Mechanism.GetJointValues();
+                int index = exAxisUnit.GetLogicalAxis()[0] - 7;
+                var values = exAxisUnit.Mechanism.GetJointValues();
                 values[0] = joints[index] * System.Math.PI / 180.0;
-                ru.Mechanism.SetJointValues(values, false);
+                exAxisUnit.Mechanism.SetJointValues(values, false);
             }
-            ru = ExAxisList[StationSetting.kTrack];
-            if (ru != null)
+            exAxisUnit = ExAxisList[StationSetting.kTrack];
+            if (exAxisUnit != null)
             {
-                int index = ru.GetLogicalAxis()[0] - 7;
-                var values = ru.Mechanism.GetJointValues();
+                int index = exAxisUnit.GetLogicalAxis()[0] - 7;
+                var values = exAxisUnit.Mechanism.GetJointValues();
                 values[0] = joints[index] / 1000.0;
-                ru.Mechanism.SetJointValues(values, false);
+                exAxisUnit.Mechanism.SetJointValues(values, false);
             }
         }
         private void JumpTo(RobotTarget target)
