@@ -328,9 +328,9 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
 
                 // The frame chosen in the set-position tool picks the same matrix formulas as the
                 // freehand cases: local, world, station UCS or work object.
-                RefCoordSysItem items = _setPositionTool.ReferenceCoordSys.Current;
+                RefCoordSysItem currentRefCoordSys = _setPositionTool.ReferenceCoordSys.Current;
 
-                if (items is LocalRefCoordSys)
+                if (currentRefCoordSys is LocalRefCoordSys)
                 {
                     simulationDeltaMatrix = matCurrent.Inverse() * simtoolMatrix;                    
                     foreach (RobotTarget item in _selectedTargets)
@@ -342,23 +342,23 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
                     // empty, so ApplyNewPosition gets fewer matrices than targets.
                     if (IsPositionRelative)
                     {
-                        if (items is DRAVEVIO.Robotics.RobotStudio.Stations.Forms.WorldRefCoordSys)
+                        if (currentRefCoordSys is DRAVEVIO.Robotics.RobotStudio.Stations.Forms.WorldRefCoordSys)
                         {
                             simulationDeltaMatrix = simtoolMatrix * matCurrent.Inverse();
                             foreach (RobotTarget item in _selectedTargets)
                                 matrices.Add(simulationDeltaMatrix * item.MatInActiveWobj);
                         }
-                        else if (items is DRAVEVIO.Robotics.RobotStudio.Stations.Forms.UcsRefCoordSys)
+                        else if (currentRefCoordSys is DRAVEVIO.Robotics.RobotStudio.Stations.Forms.UcsRefCoordSys)
                         {
                             matrices = TransformByRefCoordSys(Station.ActiveStation.UCS.GlobalMatrix, matCurrent, simtoolMatrix,
                                 _selectedTargets.Select(item => item.MatInActiveWobj).ToList());
                         }
-                        else if (items is DRAVEVIO.Robotics.RobotStudio.Stations.Forms.ParentRefCoordSys)
+                        else if (currentRefCoordSys is DRAVEVIO.Robotics.RobotStudio.Stations.Forms.ParentRefCoordSys)
                         {
                             matrices = TransformByRefCoordSys(_targetsView.ConvertSettings._robotConfigSettings.WorkObject.ObjectFrame.GlobalMatrix, matCurrent, simtoolMatrix,
                                 _selectedTargets.Select(item => item.MatInActiveWobj).ToList());
                         }
-                        Logger.AddMessage("coordSys: " + items.Text);
+                        Logger.AddMessage("coordSys: " + currentRefCoordSys.Text);
                     }
                     else
                     {
