@@ -35,7 +35,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
 
         public RibbonGroup FreehandRibbonGroup
         {
-            get { return UIEnvironment.RibbonTabs["Home"].Groups["Freehand"]; }
+            get { return UIEnvironment.RibbonTabs[PathEdit.RIBBON_TAB_ID_HOME].Groups[PathEdit.RIBBON_GROUP_ID_FREEHAND]; }
         }
 
         public Int32 RefCoordSysIndex
@@ -106,13 +106,13 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
 
         private void ShowFreehand()
         {
-            RibbonTab addin = UIEnvironment.RibbonTabs["Addin_CamConvert_ID"];
+            RibbonTab addin = UIEnvironment.RibbonTabs[PathEdit.RIBBON_TAB_ID_CAM_CONVERTER];
 
             // Adds the group only if the add-in tab has none yet, so calling this twice does not
             // add a second one.
-            if (addin.Groups["Freehand"] == null)
+            if (addin.Groups[PathEdit.RIBBON_GROUP_ID_FREEHAND] == null)
             {
-                RibbonGroup freehandGroup = UIEnvironment.RibbonTabs["Home"].Groups["Freehand"];
+                RibbonGroup freehandGroup = UIEnvironment.RibbonTabs[PathEdit.RIBBON_TAB_ID_HOME].Groups[PathEdit.RIBBON_GROUP_ID_FREEHAND];
 
                 // Select "Use current workobject" on the groups refcoordsys control.
                 CommandBarComboBox groupComboBox = (CommandBarComboBox)freehandGroup.Controls[0];
@@ -124,8 +124,8 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
 
         private void HideFreehand()
         {
-            RibbonTab addin = UIEnvironment.RibbonTabs["Addin_CamConvert_ID"];
-            RibbonGroup freehandGroup = addin.Groups["Freehand"];
+            RibbonTab addin = UIEnvironment.RibbonTabs[PathEdit.RIBBON_TAB_ID_CAM_CONVERTER];
+            RibbonGroup freehandGroup = addin.Groups[PathEdit.RIBBON_GROUP_ID_FREEHAND];
             // Nothing is done when the group is not on the add-in tab.
             if (freehandGroup != null)
             {
