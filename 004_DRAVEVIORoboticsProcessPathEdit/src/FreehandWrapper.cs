@@ -106,11 +106,11 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
 
         private void ShowFreehand()
         {
-            RibbonTab addin = UIEnvironment.RibbonTabs[PathEdit.RIBBON_TAB_ID_CAM_CONVERTER];
+            RibbonTab addinTab = UIEnvironment.RibbonTabs[PathEdit.RIBBON_TAB_ID_CAM_CONVERTER];
 
             // Adds the group only if the add-in tab has none yet, so calling this twice does not
             // add a second one.
-            if (addin.Groups[PathEdit.RIBBON_GROUP_ID_FREEHAND] == null)
+            if (addinTab.Groups[PathEdit.RIBBON_GROUP_ID_FREEHAND] == null)
             {
                 RibbonGroup freehandGroup = UIEnvironment.RibbonTabs[PathEdit.RIBBON_TAB_ID_HOME].Groups[PathEdit.RIBBON_GROUP_ID_FREEHAND];
 
@@ -118,18 +118,18 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
                 CommandBarComboBox groupComboBox = (CommandBarComboBox)freehandGroup.Controls[0];
                 groupComboBox.SelectedIndex = 1;
 
-                addin.Groups.Add(freehandGroup);
+                addinTab.Groups.Add(freehandGroup);
             }
         }
 
         private void HideFreehand()
         {
-            RibbonTab addin = UIEnvironment.RibbonTabs[PathEdit.RIBBON_TAB_ID_CAM_CONVERTER];
-            RibbonGroup freehandGroup = addin.Groups[PathEdit.RIBBON_GROUP_ID_FREEHAND];
+            RibbonTab addinTab = UIEnvironment.RibbonTabs[PathEdit.RIBBON_TAB_ID_CAM_CONVERTER];
+            RibbonGroup freehandGroup = addinTab.Groups[PathEdit.RIBBON_GROUP_ID_FREEHAND];
             // Nothing is done when the group is not on the add-in tab.
             if (freehandGroup != null)
             {
-                addin.Groups.Remove(freehandGroup);
+                addinTab.Groups.Remove(freehandGroup);
             }
         }
 	}
