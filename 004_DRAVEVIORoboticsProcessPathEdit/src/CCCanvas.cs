@@ -212,8 +212,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
             Matrix4 mat = new Matrix4(-dx, dy, -n, c);
             // This graphic is not added to the list, so Clear, Visible and Attach never affect it;
             // the caller owns the returned graphic.
-            TemporaryGraphic tg = _station.TemporaryGraphics.DrawCircle(mat, r, 2, color);
-            return tg;
+            return _station.TemporaryGraphics.DrawCircle(mat, r, 2, color);
         }
 	}
 	
