@@ -975,7 +975,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
             //for enable shortcut
             UIEnvironment.Windows.Remove(tw);
 
-            ToolWindow setSpeedTw = ToolWindowManager.SearchToolWindow("SetSpeed");
+            ToolWindow setSpeedTw = ToolWindowManager.SearchToolWindow(UCSetSpeed.ID);
             if (setSpeedTw != null)
                 setSpeedTw.Close();
         }
@@ -1388,12 +1388,12 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
         {
             // The speed panel is created only when no SetSpeed window exists; its update callback
             // refreshes the selected rows, and SelectionChanged keeps its node list current.
-            ToolWindow tw = ToolWindowManager.SearchToolWindow("SetSpeed");
+            ToolWindow tw = ToolWindowManager.SearchToolWindow(UCSetSpeed.ID);
             if (tw == null)
             {
                 _ucSetSpeed = new UCSetSpeed();
                 _ucSetSpeed.SpeedDidUpdate = new Action(UpdateSelectedItems);
-                ToolWindowManager.Add("SetSpeed", "Set Speed", _ucSetSpeed, DockStyle.Left, "Addin_CamConvert_ID");
+                ToolWindowManager.Add(UCSetSpeed.ID, UCSetSpeed.CAPTION, _ucSetSpeed, DockStyle.Left, PathEdit.kPostTreeId);
                 _ucSetSpeed.Nodes = GetSelectedInstructions();
             }
         }
