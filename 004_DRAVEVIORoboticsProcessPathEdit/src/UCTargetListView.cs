@@ -529,7 +529,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
             // default ToString.
             return string.Format("{0,-9} {1}", name, info) +
                     "\n    Joints: { " + string.Join(", ", jointsDeg) + " }" +
-                    "\n    Ex-axis: { " + string.Join(", ", target.ExAxisValues.Select(item => { return item == 9e9 ? "9E9" : item.ToString(); })) + " }"; // use .net4.0
+                    "\n    Ex-axis: { " + string.Join(", ", target.ExAxisValues.Select(item => { return item == RobotTarget.INVALID_EXAXIS_VALUE ? "9E9" : item.ToString(); })) + " }"; // use .net4.0
         }
 
         private string GetToolTipOfInstruction(RobotInstructionNode node)
