@@ -343,10 +343,10 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
             // player's value; otherwise that row is selected and scrolled to the top of the grid.
             if (this.Visible && _player.Value >= 0 && _player.Value < _dataGrid.Rows.Count)
             {
-                int value = _player.Value;
+                int rowIndex = _player.Value;
                 _dataGrid.ClearSelection();
-                _dataGrid.Rows[value].Selected = true;
-                _dataGrid.FirstDisplayedScrollingRowIndex = value;
+                _dataGrid.Rows[rowIndex].Selected = true;
+                _dataGrid.FirstDisplayedScrollingRowIndex = rowIndex;
             }
         }
 
@@ -694,15 +694,15 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
                 object[] rowObj = CreateDataGridRow(node);
                 DataGridViewRow row = new DataGridViewRow();
 
-                DataGridViewImageCell cell = new DataGridViewImageCell();
-                cell.Value = rowObj[0];
-                row.Cells.Add(cell);
+                DataGridViewImageCell imageCell = new DataGridViewImageCell();
+                imageCell.Value = rowObj[0];
+                row.Cells.Add(imageCell);
 
                 for (int j = 1; j < rowObj.Length; ++j)
                 {
-                    DataGridViewTextBoxCell cell2 = new DataGridViewTextBoxCell();
-                    cell2.Value = rowObj[j];
-                    row.Cells.Add(cell2);
+                    DataGridViewTextBoxCell textCell = new DataGridViewTextBoxCell();
+                    textCell.Value = rowObj[j];
+                    row.Cells.Add(textCell);
                 }
 
                 row.Cells[1].ToolTipText = GetToolTipOfInstruction(node);
