@@ -94,14 +94,14 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
 
             // Indices 0 to 5 of ExAxisValues fill Eax_a to Eax_f in order, so the list must hold
             // at least six values.
-            DRAVEVIO.Robotics.RobotStudio.Stations.ExternalAxisValues axis = new DRAVEVIO.Robotics.RobotStudio.Stations.ExternalAxisValues();
-            axis.Eax_a = robotTarget.ExAxisValues[0];
-            axis.Eax_b = robotTarget.ExAxisValues[1];
-            axis.Eax_c = robotTarget.ExAxisValues[2];
-            axis.Eax_d = robotTarget.ExAxisValues[3];
-            axis.Eax_e = robotTarget.ExAxisValues[4];
-            axis.Eax_f = robotTarget.ExAxisValues[5];
-            rsTarget.RobTarget.SetExternalAxes(axis, false);
+            DRAVEVIO.Robotics.RobotStudio.Stations.ExternalAxisValues externalAxes = new DRAVEVIO.Robotics.RobotStudio.Stations.ExternalAxisValues();
+            externalAxes.Eax_a = robotTarget.ExAxisValues[0];
+            externalAxes.Eax_b = robotTarget.ExAxisValues[1];
+            externalAxes.Eax_c = robotTarget.ExAxisValues[2];
+            externalAxes.Eax_d = robotTarget.ExAxisValues[3];
+            externalAxes.Eax_e = robotTarget.ExAxisValues[4];
+            externalAxes.Eax_f = robotTarget.ExAxisValues[5];
+            rsTarget.RobTarget.SetExternalAxes(externalAxes, false);
         }
 
         /// <summary> Get RS Target name by robot target </summary>
@@ -209,16 +209,16 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
 
         public static void PrintObject(object obj)
         {
-            FieldInfo[] fs = obj.GetType().GetFields(
+            FieldInfo[] fields = obj.GetType().GetFields(
                 System.Reflection.BindingFlags.NonPublic |
                 System.Reflection.BindingFlags.Instance |
                 System.Reflection.BindingFlags.Public);
             Logger.AddMessage("obj: " + obj.ToString());
-            foreach (FieldInfo fd in fs)
+            foreach (FieldInfo field in fields)
             {
-                object value = fd.GetValue(obj);
+                object value = field.GetValue(obj);
                 Logger.AddMessage(string.Format("    {0} : {1} ({2})",
-                    fd.Name,
+                    field.Name,
                     value,
                     value == null ? "null" : value.GetType().FullName));
             }
@@ -228,17 +228,17 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
         public static Delegate GetKeyDown(Control control)
         {
             //Get the Keydown event
-            FieldInfo f = typeof(Control).GetField("EventKeyDown", BindingFlags.NonPublic | BindingFlags.Static);
+            FieldInfo keyDownField = typeof(Control).GetField("EventKeyDown", BindingFlags.NonPublic | BindingFlags.Static);
             // Reads Control's static key for the KeyDown event and the control's protected Events
             // list. Indexing the list with that key returns the combined KeyDown handlers, or null
             // if none are attached.
-            object obj = f.GetValue(null);
+            object keyDownKey = keyDownField.GetValue(null);
 
             //Get the Events property 
-            PropertyInfo pi = typeof(Component).GetProperty("Events", BindingFlags.NonPublic | BindingFlags.Instance);
-            EventHandlerList list = (EventHandlerList)pi.GetValue(control, null);
+            PropertyInfo eventsProperty = typeof(Component).GetProperty("Events", BindingFlags.NonPublic | BindingFlags.Instance);
+            EventHandlerList eventHandlers = (EventHandlerList)eventsProperty.GetValue(control, null);
 
-            return list[obj];
+            return eventHandlers[keyDownKey];
         }
 
         /// <summary> Get base workobject </summary>
