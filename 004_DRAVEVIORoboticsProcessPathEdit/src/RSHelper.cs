@@ -185,7 +185,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
                     Logger.AddMessage("[tool window]: " + window.Caption);
                     if (window.Caption == "Joint jog: RTT_BOBIN_11_7")
                     {
-                        TraverseControl(((window as ToolWindow) as Window).Control, "  ");
+                        TraverseControl(window.Control, "  ");
                         break;
                     }
                 }
