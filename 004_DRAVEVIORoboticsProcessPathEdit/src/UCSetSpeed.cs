@@ -186,11 +186,11 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
         // show as many decimal places as the speed value has, at most ten
         private void _speedNum_ValueChanged(object sender, EventArgs e)
         {
-            NumericUpDown num = sender as NumericUpDown;
+            NumericUpDown speedInput = sender as NumericUpDown;
             // Invariant culture guarantees '.' as the separator, and decimal keeps its scale, e.g.
             // 12.340 shows three places and 5 shows none.
-            string[] s = num.Value.ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
-            num.DecimalPlaces = s.Length == 2 ? System.Math.Min(s[1].Length, 10) : 0;
+            string[] valueParts = speedInput.Value.ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
+            speedInput.DecimalPlaces = valueParts.Length == 2 ? System.Math.Min(valueParts[1].Length, 10) : 0;
         }
         #endregion
     }
