@@ -137,9 +137,9 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
         /* operations */
 
         #region private
-        private void Run(object obj, EventArgs args)
+        private void Run(object sender, EventArgs args)
         {
-            (obj as Timer).Stop();
+            (sender as Timer).Stop();
 
             _cancellationPending = false;
             State = PathPlayerState.Running;
