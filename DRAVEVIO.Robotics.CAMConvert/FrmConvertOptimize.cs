@@ -125,10 +125,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             if (e.Error != null)
             {
                 CAMConvertLogger.WriteToLog(e.Error.ToString(), DebugLevel.General);
-                System.Windows.Forms.Timer errTimer = new System.Windows.Forms.Timer();
-                errTimer.Interval = 1000;
-                errTimer.Tick += new EventHandler(_closeProgressDialog);
-                errTimer.Start();
+                CloseProgressDialogLater();
                 return;
             }
             List<Operation> skipOprList = e.Result as List<Operation>;
@@ -166,17 +163,24 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 }
             }
 		
-			// Closes the progress dialog one second later rather than right away. Its modal loop
-			// is what keeps the constructor waiting, so the result table is filled while the
-			// dialog is still open.
-			System.Windows.Forms.Timer mTimer = new System.Windows.Forms.Timer();
-			mTimer.Interval = 1000;
-			mTimer.Tick += new EventHandler(_closeProgressDialog);
-			mTimer.Start();			
+			CloseProgressDialogLater();
 			
             ConfigurationResult result = _result;
 			ShowConfigResult(result, _list, skipOprList);			
         }
+
+		/// <summary>
+		/// Closes the progress dialog one second later rather than right away. Its modal loop
+		/// is what keeps the constructor waiting, so the result table is filled while the
+		/// dialog is still open.
+		/// </summary>
+		void CloseProgressDialogLater()
+		{
+			System.Windows.Forms.Timer mTimer = new System.Windows.Forms.Timer();
+			mTimer.Interval = 1000;
+			mTimer.Tick += new EventHandler(_closeProgressDialog);
+			mTimer.Start();
+		}
 
 		/// <summary>
 		/// Stops the timer first so that it fires only once, then closes the progress dialog; this

@@ -583,10 +583,8 @@ namespace DRAVEVIO.Robotics.Process.Machining
             }
             catch (Exception e)
             {
-                Logger.AddMessage(e.Message);
                 _exportFilePaths.Clear();
-                swMainFile.Close();
-                File.Delete(_path);
+                pvDiscardModule(swMainFile, _path, e);
             }
             finally
             {
@@ -648,9 +646,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
             catch (Exception e)
             {
                 // Errors are logged and the partial file removed; no module name is returned.
-                Logger.AddMessage(e.Message);
-                swMainFile.Close();
-                File.Delete(_path);
+                pvDiscardModule(swMainFile, _path, e);
                 return new List<string>();
             }
             finally
@@ -807,9 +803,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 }
                 catch (Exception e)
                 {
-                    Logger.AddMessage(e.Message);
-                    swMainFile.Close();
-                    File.Delete(_path);
+                    pvDiscardModule(swMainFile, _path, e);
                 }
                 finally
                 {
@@ -818,6 +812,16 @@ namespace DRAVEVIO.Robotics.Process.Machining
             }
 
             return exportFilePaths;
+        }
+
+        /// <summary>
+        /// Logs why writing a module failed, closes it and removes the partial file.
+        /// </summary>
+        private static void pvDiscardModule(StreamWriter writer, string path, Exception e)
+        {
+            Logger.AddMessage(e.Message);
+            writer.Close();
+            File.Delete(path);
         }
     }
 }
