@@ -132,7 +132,6 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 this.Robot = task.Mechanism;
                 this._baseTooling = StationEntity.GetToolData(task, this._baseToolingName);
                 this._workObject = StationEntity.GetWorkObject(task, this._workObjectName);
-                this.InitWobj0();
                 RsMechanicalUnit[] exAxisUnits = new RsMechanicalUnit[kExAxisCount];
                 // Each slot is looked up by its saved mechanism name, and a null name leaves the
                 // slot empty. Without a name list, both slots stay empty. The loop reads two
@@ -155,6 +154,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 // name and index lists from the units actually found.
                 this.ExAxisList = exAxisUnits;
                 station.ActiveTask = task;
+                this.InitWobj0();
                 if (this._baseTooling != null)
                 {
                     task.ActiveTool = this._baseTooling;

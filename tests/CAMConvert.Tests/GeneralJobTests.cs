@@ -375,6 +375,17 @@ public class GeneralJobTests
             Assert.Equal(new[] { "CalibTable" }, restarted.Nodes<TreeNodeCalibration>().Select(n => n.Text));
             Assert.Equal(400, CAMConvertMainDatas.Instance.RobotGroupRoot.Property.CalibrationCollection.Calibrations.Single().CalibPoints[4].Position.x);
             Assert.Empty(restarted.Station.ActiveTask.Targets.Cast<RsTarget>());
+
+            // Loaded while another task is active: the robot's task becomes active again, and
+            // the conversion's wobj0 is that task's own.
+            RsTask robotTask = restarted.Station.ActiveTask;
+            RsIrc5Task otherTask = new RsIrc5Task { Name = "T_ROB2" };
+            otherTask.DataDeclarations.Add(new RsWorkObject { Name = "wobj0" });
+            restarted.Station.Irc5Controllers.Cast<RsIrc5Controller>().Single().Tasks.Add(otherTask);
+            restarted.Station.ActiveTask = otherTask;
+            CAMConvertMainDatas.Instance.RobotGroupRoot.Restore();
+            Assert.Same(robotTask, restarted.Station.ActiveTask);
+            Assert.Same(StationEntity.GetWorkObject(robotTask, "wobj0"), CAMConvertMainDatas.Instance.RobotGroupRoot.Property.RobotConfig.Robotconfig.Wobj0);
         }
         finally
         {
