@@ -402,18 +402,18 @@ namespace DRAVEVIO.Robotics.Process.Simulation
         }
 
         /// <summary>
-        /// Shifts the slider by the number of points added since the last call, for example value
-        /// 10 with the count going from 20 to 23 gives 13, then stores the new count and resets the
-        /// maximum and label.
+        /// Stores the new count and resets the maximum and label, then shifts the slider by the
+        /// number of points added since the last call, for example value 10 with the count going
+        /// from 20 to 23 gives 13.
         /// </summary>
         public void UpdateSimulateUI()
         {
 
             var curIndex = m_trackbarProcess.Value;
             var count = Simulate.Data.InPoints.Count - _pointcount;
-            m_trackbarProcess.Value = curIndex + count;
             _pointcount = Simulate.Data.InPoints.Count;
             InitProcessBar();
+            m_trackbarProcess.Value = curIndex + count;
         }
 
         public void SetControl(int pointcount, int pathcount)
