@@ -140,9 +140,9 @@ namespace DRAVEVIO.Robotics.Process.Machining
         public static string GetParse(this ExportRuleLibrary ruleLibrary, string text)
         {
             // A key is one character from a to z, *, ^ or ? after a percent sign. Each key is
-            // parsed as an e_CNCBehavior member name, and every occurrence of "%key" is replaced
-            // by that rule's _behavior text, so a repeated key is handled by its first match. A
-            // key that names no member makes Enum.Parse throw.
+            // parsed as an e_CNCBehavior member name, ignoring case, and every occurrence of
+            // "%key" is replaced by that rule's _behavior text, so a repeated key is handled by
+            // its first match. A key that names no member, such as a symbol, is left as it is.
             MatchCollection matchs = Regex.Matches(text, @"%([a-z*^?])");
             if (matchs != null)
             {
@@ -150,7 +150,11 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 {
                     GroupCollection gc = item.Groups;
                     string strKey = gc[1].Value;
-                    text = text.Replace("%" + strKey, ruleLibrary.SearchRules((e_CNCBehavior)Enum.Parse(typeof(e_CNCBehavior), strKey))._behavior);
+                    e_CNCBehavior behavior;
+                    if (Enum.TryParse(strKey, true, out behavior))
+                    {
+                        text = text.Replace("%" + strKey, ruleLibrary.SearchRules(behavior)._behavior);
+                    }
                 }
             }
             return text;
